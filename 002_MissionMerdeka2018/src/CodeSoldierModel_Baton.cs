@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CodeSoldierModel_Baton : EntityModel
+{
+    public EntityHitboxBinder hitboxBinder;
+}

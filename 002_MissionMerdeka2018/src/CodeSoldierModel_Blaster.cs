@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CodeSoldierModel_Blaster : EntityModel
+{
+    public AimLine aimLine;
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using Prime31.StateKit;
+
+/// <summary>
+/// Melee attack mode; leaving it goes back to Detect.
+/// </summary>
+public class EnemyCodeBoss_AtkModeMelee :SKState<EnemyCodeBoss>{
+
+	public override void begin()
+	{
+		base.begin();
+		
+	}
+
+	public override void end()
+	{
+		base.end();
+		_context.ChangeStateDetect();
+	}
+
+	public override void update( float deltaTime )
+	{
+		
+	}
+}

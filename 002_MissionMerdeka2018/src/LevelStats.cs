@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Base for per-level settings that LevelStatsUtility picks by gadget level.
+/// </summary>
+[System.Serializable]
+public class LevelStats
+{
+	public string dummyString;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Main application controller.
+/// </summary>
+public class MainApplicationController : MonoBehaviour
+{
+}

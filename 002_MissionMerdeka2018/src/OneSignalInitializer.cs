@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// One signal initializer.
+/// </summary>
+public class OneSignalInitializer : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Player-specific type with no added behaviour.
+/// </summary>
+public class PlayerCharacterController : EntityCharacterController 
+{
+}

@@ -1,0 +1,7 @@
+public class PlayerModel_Mika : PlayerModel
+{
+	/// <summary>
+	/// Only addition to PlayerModel; Unity serializes this public field for the Inspector.
+	/// </summary>
+	public EntityHitboxBinder hitboxBinder;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it changes nothing at runtime.
+/// </summary>
+public class PrefabInstanceSpawner : MonoBehaviour
+{
+
+}
