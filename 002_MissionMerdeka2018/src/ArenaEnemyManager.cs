@@ -124,7 +124,7 @@ public class ArenaEnemyManager : Singleton<ArenaEnemyManager>
                 genericEnemy.SetCurrentTarget(playerEntity);
             }
 
-            if(spawnMethod == EnemySpawnMethod.Instant)
+            if(spawnMethod == EnemySpawnMethod.Default)
             {
                 StartCoroutine(SpawnEnemy_Instant(enemy));
             }

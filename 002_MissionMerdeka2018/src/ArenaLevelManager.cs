@@ -63,7 +63,7 @@ public class ArenaLevelManager : Singleton<ArenaLevelManager>
         var warpPoint = ArenaPlatformManager.instance.currentPlatform.warpPoint;
 
         var characterId = ArenaLevelDataManager.instance.characterId;
-        PlayerSpawner.SpawnPlayer(characterId, warpPoint.position, warpPoint.rotation);
+        PlayerSpawner.SpawnPlayer(characterId, warpPoint.position, warpPoint.rotation, 0, false);
         PlayerCharactersManager.instance.SwitchPlayer(characterId);
     }
 

@@ -16,11 +16,6 @@ public enum ArenaId
     HexZone
 }
 
-public enum ArenaPlatformType
-{
-    Normal, Trap
-}
-
 /// <summary>
 /// Undefined is 0, so default(CharacterId) names no character.
 /// </summary>

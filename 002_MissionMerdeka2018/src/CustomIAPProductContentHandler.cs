@@ -10,7 +10,7 @@ public class CustomIAPProductContentHandler : IAPProductContentHandler
     public override bool IsSoldOut(IAPProductInfo productInfo)
     {
         // Currency can always be bought again, so it is never sold out.
-        if (productInfo.productCategory == IAPProductCategory.Sand)
+        if (productInfo.productCategory == IAPProductCategory.Currency)
         {
             return false;
         }
@@ -31,7 +31,7 @@ public class CustomIAPProductContentHandler : IAPProductContentHandler
 
     public override void ProvideProductContent(IAPProductInfo productInfo)
     {
-        if (productInfo.productCategory == IAPProductCategory.Sand)
+        if (productInfo.productCategory == IAPProductCategory.Currency)
         {
             // Value is rounded to whole currency, e.g. 99.6 gives 100.
             ProvideCurrency(Mathf.RoundToInt(productInfo.value));

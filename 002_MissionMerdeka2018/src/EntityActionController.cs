@@ -318,11 +318,11 @@ public class EntityActionController : MonoBehaviour
 
     /// <summary>
     /// Equipping a gadget already in another slot moves it: the old slot is emptied and a fresh
-    /// instance is made for the new slot. Ids of None and out-of-range slots are ignored.
+    /// instance is made for the new slot. Undefined ids and out-of-range slots are ignored.
     /// </summary>
-    public void EquipGadget(GadgetId gadgetId, int index)
+    public void EquipGadget(GadgetId gadgetId, int index = 0)
     {
-        if (gadgetId == GadgetId.None)
+        if (gadgetId == GadgetId.Undefined)
         {
             return;
         }

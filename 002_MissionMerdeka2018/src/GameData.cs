@@ -603,7 +603,7 @@ public class GameData : IGameData
 	
 	public void UnlockGadget( GadgetId gadgetId )
 	{
-		if ( gadgetId == GadgetId.None )
+		if ( gadgetId == GadgetId.Undefined )
 		{
 			return;
 		}
@@ -749,7 +749,7 @@ public class GameData : IGameData
 	#region Debuts
 	public void AddDebutCharacter( CharacterId characterId )
 	{
-		if ( characterId == CharacterId.None )
+		if ( characterId == CharacterId.Undefined )
 		{
 			return;
 		}

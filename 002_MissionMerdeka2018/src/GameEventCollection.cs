@@ -161,7 +161,7 @@ public class Event_World_2_Level_15_UnexpectedEncounter : GameEventObject
 
         // Robot
         robot.gameObject.SetActive(true);
-        robot.animationController.ToggleActivactionState(showAnimation: true);
+        robot.animationController.ToggleActivactionState(true);
         robot.ToggleThrusters(true);
         robot.ToggleGroundSparks(true);
 

@@ -60,7 +60,7 @@ public class GameEventManager : Singleton<GameEventManager>
     /// Returns null when no prefab is found or a play-once event was already played; the init
     /// callback runs before queuing.
     /// </summary>
-    public GameEventObject PlayEvent(string eventName, System.Action<GameEventObject> eventObjectInitialization, bool playImmediatelyAfterCurrentEvent = false)
+    public GameEventObject PlayEvent(string eventName, System.Action<GameEventObject> eventObjectInitialization = null, bool playImmediatelyAfterCurrentEvent = false)
     {
         GameEventObject eventObject = CreateGameEventObject(eventName);
         if (eventObject == null)

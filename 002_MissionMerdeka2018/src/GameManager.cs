@@ -428,14 +428,14 @@ public class GameManager : Singleton<GameManager>
     }
 
 
-    public void Replay(bool showAds)
+    public void Replay(bool showAds = true)
     {
         string sceneName = GameSceneManager.GetCurrentSceneName();
         ProceedToScene(sceneName, showAds);
     }
 
 
-    public void Quit(bool showAds)
+    public void Quit(bool showAds = true)
     {
         ProceedToScene(ProjectConstants.Scenes.LEVEL_SELECTION, showAds);
     }

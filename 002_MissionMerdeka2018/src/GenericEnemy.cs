@@ -765,7 +765,7 @@ public class GenericEnemy : Enemy
         }
 
         // Potential targets.
-        if (entity.entityTag != entityTag && entity.entityTag != EntityTag.Default && !potentialTargets.Contains(entity))
+        if (entity.entityTag != entityTag && entity.entityTag != EntityTag.Untagged && !potentialTargets.Contains(entity))
         {
             potentialTargets.Add(entity);
         }

@@ -71,7 +71,7 @@ public class LevelSceneLoadController : Singleton<LevelSceneLoadController>
 	public void ProcessLevelSceneLoad(int level, LevelSceneType levelSceneType)
 	{
 		// Levels built into the player skip the bundle check entirely.
-		if(levelSceneType == LevelSceneType.Standard && LevelInfoManager.IsLevelEnabledInBuild(level))
+		if(levelSceneType == LevelSceneType.StoryMission && LevelInfoManager.IsLevelEnabledInBuild(level))
 		{
 			OnLevelSceneReadyToLoad();
 			return;
@@ -87,7 +87,7 @@ public class LevelSceneLoadController : Singleton<LevelSceneLoadController>
 		levelSceneLoadInfo = GameBundleManager.GetLevelSceneLoadInfo(level, levelSceneType);
 		// Loads straight away when the scene is already cached, or when the bundle is loaded and
 		// needs no fresh download.
-		if(levelSceneLoadInfo.state == LevelSceneLoadState.SceneCached || (levelSceneLoadInfo.state == LevelSceneLoadState.BundleLoaded && !levelSceneLoadInfo.shouldDownloadSceneBundle))
+		if(levelSceneLoadInfo.state == LevelSceneLoadState.EnabledInBuild || (levelSceneLoadInfo.state == LevelSceneLoadState.BundleLoaded && !levelSceneLoadInfo.shouldDownloadSceneBundle))
 		{
 			OnLevelSceneReadyToLoad();
 			return;
@@ -161,10 +161,10 @@ public class LevelSceneLoadController : Singleton<LevelSceneLoadController>
 		bool shouldProceed = false;
 		
 		// Download was cancelled
-		if(UIViewSingleton<AssetBundleDownloadPanelController>.instance.currentState == AssetBundleDownloadPanelController.State.PromptingDownload)
+		if(UIViewSingleton<AssetBundleDownloadPanelController>.instance.currentState == AssetBundleDownloadPanelController.State.DownloadPrompt)
 		{
 			// Only proceed if cached, in case we were downloading an updated bundle
-			if(levelSceneLoadInfo.state == LevelSceneLoadState.SceneCached || levelSceneLoadInfo.state == LevelSceneLoadState.BundleLoaded)
+			if(levelSceneLoadInfo.state == LevelSceneLoadState.EnabledInBuild || levelSceneLoadInfo.state == LevelSceneLoadState.BundleLoaded)
 			{
 				shouldProceed = true;
 			}

@@ -12,7 +12,7 @@ public class LevelSceneLoadInfo {
     /// </summary>
     public bool shouldDownloadSceneBundle {
         get {
-            if (state == LevelSceneLoadState.Normal) {
+            if (state == LevelSceneLoadState.EnabledInBuild) {
                 return false;
             }
             if (state == LevelSceneLoadState.BundleOutdated ||

@@ -4,8 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Base class for a statistic.
 /// </summary>
-[Serializable]
-public class LevelStats
+public partial class LevelStats
 {
 
 }

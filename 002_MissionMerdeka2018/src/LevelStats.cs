@@ -5,7 +5,7 @@ using UnityEngine;
 /// Base for per-level settings that LevelStatsUtility picks by gadget level.
 /// </summary>
 [System.Serializable]
-public class LevelStats
+public partial class LevelStats
 {
 	public string dummyString;
 }

@@ -275,7 +275,7 @@ public class MainCameraController : Singleton<MainCameraController>
 		lockedOnTargetLocks.Remove(target);
 	}
 
-	public IEnumerator Focus(Vector3 targetPosition, float duration, bool isIndependentUpdate) 
+	public IEnumerator Focus(Vector3 targetPosition, float duration = 1f, bool isIndependentUpdate = false) 
 	{
 		Vector3 focusPosition = targetPosition;
 		

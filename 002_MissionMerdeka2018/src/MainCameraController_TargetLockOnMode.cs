@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Main camera controller_ locked on mode.
 /// </summary>
-[System.Obsolete("No Longer in used. Please use MainCameraController_OrbitMode instead!",true)]
+[System.Obsolete("No Longer in used. Please use MainCameraController_OrbitMode instead!")]
 public class MainCameraController_TargetLockOnMode : MainCameraController
 {
 	public Transform primaryLockedOnTarget;

@@ -1,4 +1,3 @@
-using Zennomex.Units;
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;

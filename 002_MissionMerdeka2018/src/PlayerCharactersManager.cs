@@ -270,7 +270,7 @@ public class PlayerCharactersManager : Singleton<PlayerCharactersManager> {
 
     #region Respawn/Revive
     
-    public void RespawnPlayer(PlayerEntity playerEntity, int respawnDamage) {
+    public void RespawnPlayer(PlayerEntity playerEntity, int respawnDamage = 0) {
         StartCoroutine(RespawningPlayer(playerEntity, respawnDamage));
     }
     

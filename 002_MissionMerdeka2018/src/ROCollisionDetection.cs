@@ -60,6 +60,6 @@ public class ROCollisionDetection : MonoBehaviour
     {
         yield return new WaitForSeconds(delayDuration);
 
-        enemy.SetLookRotation(robot.transform.position, enemy.transform, toggleCharacterControllerRotation: true);
+        enemy.SetLookRotation(robot.transform.position, enemy.transform, true);
     }
 }

@@ -1,4 +1,3 @@
-using Fury;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -28,6 +28,6 @@ public class Raya2019_Wake : GameEventObject
 
         yield return new WaitForSeconds(1f);
         // Control is never given back here; the win ends the level instead.
-        Singleton<GameManager>.instance.WinGame(withUIFeedback: true);
+        Singleton<GameManager>.instance.WinGame(true);
     }
 }

@@ -1,7 +1,5 @@
-using Zennomex.Space;
 using UnityEngine;
 using UnityEngine.UI;
-using Zennomex.Units;
 using DG.Tweening;
 using TMPro;
 

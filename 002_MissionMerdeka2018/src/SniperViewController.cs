@@ -1,4 +1,3 @@
-using Zennomex.Space;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

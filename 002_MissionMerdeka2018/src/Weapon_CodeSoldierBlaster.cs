@@ -1,4 +1,3 @@
-using Core;
 using System.Collections;
 using UnityEngine;
 

@@ -757,15 +757,15 @@ public class Event_World_3_Level_25_Ending : GameEventObject
     {
         bool shouldProvideReward = false;
         // The reward is one-time. Equipment is skipped when the inventory already holds that id.
-        // Any reward type other than Equipment or Chips is never given.
+        // Any reward type other than Equipment or Currency is never given.
         if (this.completionReward.type == RewardType.Equipment)
         {
             if (!GameDataManager.gameData.playerInventory.ContainsItem(this.completionReward.id))
                 shouldProvideReward = true;
         }
-        else if (this.completionReward.type == RewardType.Chips)
+        else if (this.completionReward.type == RewardType.Currency)
         {
-            // Chips are given only if this level was not already marked completed. WinGame has
+            // Currency is given only if this level was not already marked completed. WinGame has
             // already run above, so whether it records completion decides if chips are ever paid
             // out here.
             if (!GameDataManager.gameData.IsLevelCompleted(LevelInfoManager.GetCurrentLevel()))

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public class YoyoShieldGadgetLevelStats : LevelStats
-{
-
-}
-
 /// <summary>
 /// Holding the button keeps a shield up that drains energy every frame and aims at the lock-on
 /// target; releasing drops it.

@@ -47,7 +47,7 @@ namespace MissionHariRaya2018
 
             // The win is registered without UI feedback, so the ending panel and reward panel
             // below are the only feedback shown.
-            Singleton<GameManager>.instance.WinGame(withUIFeedback: false);
+            Singleton<GameManager>.instance.WinGame(false);
 
             yield return StartCoroutine(GameEventUtil.ShowDialog(this, Dialog_PowerActivated));
 

@@ -1,0 +1,26 @@
+using System;
+
+/// <summary>
+/// Best result of a cleared level, kept in the save game.
+/// </summary>
+[Serializable]
+public class LevelRecord
+{
+    public int level;
+    public int stars;
+    public int score;
+
+    public LevelRecord() { }
+
+    public LevelRecord(int level, int stars, int score)
+    {
+        this.level = level;
+        this.stars = stars;
+        this.score = score;
+    }
+
+    public LevelRecord Clone()
+    {
+        return this.MemberwiseClone() as LevelRecord;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A beneficial status effect given by a power boost item.
+/// </summary>
+public class PowerBoostStatusEffect : StatusEffect
+{
+}

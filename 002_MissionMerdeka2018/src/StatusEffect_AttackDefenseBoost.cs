@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class StatusEffect_AttackDefenseBoost : PowerBoostStatusEffect
+{
+    private float originalAttackMultiplier;
+    private float originalDefenseMultiplier;
+
+    /// <summary>
+    /// Replaces the multiplier outright rather than scaling it.
+    /// </summary>
+    public float attackMultiplier = 2f;
+
+    /// <summary>
+    /// Replaces the multiplier outright rather than scaling it.
+    /// </summary>
+    public float defenseMultiplier = 2f;
+
+    public override void OnAdded()
+    {
+        base.OnAdded();
+
+        // Saving the current value lets removal restore it; a value set by an earlier effect is
+        // kept, not reset.
+        originalAttackMultiplier = effectController.owner.attackMultiplier;
+        effectController.owner.attackMultiplier = attackMultiplier;
+        originalDefenseMultiplier = effectController.owner.defenseMultiplier;
+        effectController.owner.defenseMultiplier = defenseMultiplier;
+    }
+
+    public override void OnRemoved()
+    {
+        base.OnRemoved();
+
+        effectController.owner.attackMultiplier = originalAttackMultiplier;
+        effectController.owner.defenseMultiplier = originalDefenseMultiplier;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Immobilizes the owner for its duration.
+/// </summary>
+public class StatusEffect_Stun : StatusAilment
+{
+    public override bool isImmobilizing
+    {
+        get { return true; }
+    }
+}

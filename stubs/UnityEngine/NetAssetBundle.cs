@@ -1,0 +1,61 @@
+// Stand-in for Unity's AssetBundle and Caching (plain: a bundle holds the downloaded bytes and reads no assets; the cache is kept in memory).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+        internal readonly byte[] data;
+
+        internal AssetBundle(string name, byte[] data)
+        {
+            this.name = name;
+            this.data = data;
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            DestroyImmediate(this);
+        }
+    }
+
+    // Entries are keyed as Unity keys them: by the file name at the end of the url, and the version.
+    public static class Caching
+    {
+        static readonly Dictionary<string, Dictionary<int, byte[]>> entries = new Dictionary<string, Dictionary<int, byte[]>>();
+
+        public static bool IsVersionCached(string url, int version)
+        {
+            return Get(KeyOf(url), version) != null;
+        }
+
+        public static bool ClearCache()
+        {
+            lock (entries) entries.Clear();
+            return true;
+        }
+
+        internal static string KeyOf(string url)
+        {
+            if (url == null) return "";
+            int query = url.IndexOf('?');
+            if (query >= 0) url = url.Substring(0, query);
+            return url.Substring(url.LastIndexOfAny(new[] { '/', '\\' }) + 1);
+        }
+
+        internal static byte[] Get(string key, int version)
+        {
+            lock (entries)
+                return entries.TryGetValue(key, out var versions) && versions.TryGetValue(version, out var data) ? data : null;
+        }
+
+        internal static void Put(string key, int version, byte[] data)
+        {
+            lock (entries)
+            {
+                if (!entries.TryGetValue(key, out var versions)) entries[key] = versions = new Dictionary<int, byte[]>();
+                versions[version] = data ?? new byte[0];
+            }
+        }
+    }
+}
