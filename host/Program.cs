@@ -3,36 +3,59 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <summary>Starts the game on the engine stand-in: Preloading, Splash, (LanguageSelection,) Title, then the next scene.</summary>
-public static class Program
+/// <summary>Starts the game on the engine stand-in: Preloading, Splash, (LanguageSelection,) Title, then the next scene,
+/// and runs the jobs that the game offers from there.</summary>
+public static partial class Program
 {
     public static int Main(string[] args)
     {
+        if (Array.IndexOf(args, "--library-example") >= 0)
+        {
+            LibraryExample.Run();
+            return 0;
+        }
         int i = Array.IndexOf(args, "--data");
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
-        Scenes.Setup(Path.GetFullPath(data));
-        SceneManager.LoadScene("Preloading");
-
-        if (!Scenes.RunUntil("Splash")) return Fail();
-        // The splash goes on to the language selection on the first start, to the title after that.
-        Scenes.RunUntil("Title", 30f);
-        if (Scenes.current == "LanguageSelection")
+        if (!Start(Path.GetFullPath(data)))
         {
-            Scenes.Press("English");
-            if (!Scenes.RunUntil("Title")) return Fail();
+            Console.WriteLine("Stopped in scene " + Scenes.current);
+            return 1;
         }
-        if (Scenes.current != "Title") return Fail();
-        Scenes.Press("StartButton");
-        Engine.Run(1f);
-        Scenes.RunUntil(GameDataCloudSyncManager.enableCloudSync ? "CloudSync" : "LevelSelection");
         Console.WriteLine("Save file: " + Path.Combine(Application.persistentDataPath, "GameData.dat") + (GameDataManager.IsGameDataFileExisted() ? "" : " (missing)"));
+
+        // The jobs that the game offers from level selection, each in its own file (ProgramLevel.cs, ...).
+        RunSettingsJobs();
+        RunLevelJobs();
+        RunStoreJobs();
+        RunProgressJobs();
+        RunModeJobs();
+        RunOnlineJobs();
         Engine.Quit();
         return 0;
     }
 
-    static int Fail()
+    /// <summary>The start: Preloading → Splash → (LanguageSelection →) Title → StartGame → the next scene.</summary>
+    public static bool Start(string dataPath, string language = "English")
     {
-        Console.WriteLine("Stopped in scene " + Scenes.current);
-        return 1;
+        Scenes.Setup(dataPath);
+        SceneManager.LoadScene("Preloading");
+        if (!Scenes.RunUntil("Splash")) return false;
+        // The splash goes on to the language selection on the first start, to the title after that.
+        Scenes.RunUntil("Title", 30f);
+        if (Scenes.current == "LanguageSelection")
+        {
+            Scenes.Press(language);
+            if (!Scenes.RunUntil("Title")) return false;
+        }
+        if (Scenes.current != "Title") return false;
+        Scenes.Press("StartButton");
+        return Scenes.RunUntil(GameDataCloudSyncManager.enableCloudSync ? "CloudSync" : "LevelSelection");
     }
+
+    static partial void RunSettingsJobs();
+    static partial void RunLevelJobs();
+    static partial void RunStoreJobs();
+    static partial void RunProgressJobs();
+    static partial void RunModeJobs();
+    static partial void RunOnlineJobs();
 }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// The scene table: the scenes are not shipped, so each builder creates a scene's objects from the game's
 /// real classes, with the values the scene would give them.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     public static readonly List<string> entered = new List<string>();
 
@@ -27,7 +27,19 @@ public static class Scenes
         SceneManager.Register("Title", BuildTitle);
         SceneManager.Register("CloudSync", BuildCloudSync);
         SceneManager.Register("LevelSelection", BuildLevelSelection);
+        RegisterLevelScenes();
+        RegisterStoreScenes();
+        RegisterProgressScenes();
+        RegisterModeScenes();
+        RegisterOnlineScenes();
     }
+
+    // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).
+    static partial void RegisterLevelScenes();
+    static partial void RegisterStoreScenes();
+    static partial void RegisterProgressScenes();
+    static partial void RegisterModeScenes();
+    static partial void RegisterOnlineScenes();
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
@@ -37,7 +49,7 @@ public static class Scenes
 
     public static string current { get { return SceneManager.GetActiveScene().name; } }
 
-    static T Add<T>(string name, Transform parent = null) where T : Component
+    public static T Add<T>(string name, Transform parent = null) where T : Component
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent, false);
@@ -53,6 +65,9 @@ public static class Scenes
         panel.promptConnectionRetryMessage = "Unable to connect to the server. Retry?";
         panel.promptGameUpdateMessage = "A new version of the game is available. Update now?";
         panel.promptDownloadUpdateMessageFormat = "New content is available ({0}). Download now?";
+        // The launch-time services and the bundle download panel (ScenesOnline.cs).
+        AddLaunchServices();
+        AddAssetBundleDownloadPanel();
     }
 
     static void BuildSplash()
@@ -85,9 +100,51 @@ public static class Scenes
         panel.loadingViewController = Add<LoadingViewController>("LoadingView", panel.transform);
     }
 
+    /// <summary>
+    /// Level selection's story mode (the mode picker is added by the modes' builder): a story button per world of
+    /// WorldLevelData, the world's level list (LevelListController and its LevelListItem prefab) and the level info
+    /// panel. The story view is left active, closed, so the mode picker finds it.
+    /// </summary>
     static void BuildLevelSelection()
     {
-        Add<LevelSelectionPanelController>("LevelSelectionPanel");
+        var panel = Add<LevelSelectionPanelController>("LevelSelectionPanel");
+        panel.gameMode = GameMode.StoryMode;
+        LevelButton("Back", panel.transform, panel.Back);
+
+        var list = Add<LevelListController>("LevelList", panel.transform);
+        var scroller = LevelRect<ScrollRect>("Pages", list.transform);
+        scroller.content = Add<RectTransform>("Content", scroller.transform);
+        list.scroller = scroller.gameObject.AddComponent<UnityEngine.UI.Extensions.HorizontalScrollSnap>();
+        list.listItemPageContainer = scroller.content;
+        list.listItemPagePrefab = Engine.BuildAsset(() => new GameObject("Page", typeof(RectTransform))).transform;
+        list.pageBulletContainer = new GameObject("PageBullets").transform;
+        list.pageBulletContainer.SetParent(list.transform, false);
+        list.pageBulletPrefab = Engine.BuildAsset(() => new GameObject("PageBullet", typeof(Image))).transform;
+        list.listItemPrefab = Engine.BuildAsset(BuildLevelListItem).GetComponent<LevelListItem>();
+        panel.levelListController = list;
+
+        var info = LevelView<LevelInfoPanelController>("LevelInfoPanel", null);
+        info.textLevel = Add<Text>("TextLevel", info.transform);
+        info.briefingPanelScroller = LevelRect<ScrollRect>("Briefing", info.transform);
+        info.textBriefing = Add<Text>("TextBriefing", info.briefingPanelScroller.transform);
+        LevelButton("StartLevel", info.transform, info.StartLevel);
+        LevelButton("CloseLevelInfo", info.transform, info.Close);
+        panel.levelInfoPanelController = info;
+
+        for (int world = 1; LevelInfoManager.GetWorldLevelInfo(world) != null; world++)
+        {
+            var data = ScriptableObject.CreateInstance<GameModeData_StoryMode>();
+            data.gameMode = GameMode.StoryMode;
+            data.world = world;
+            data.themeId = new[] { GameModeThemeId.Default, GameModeThemeId.Fire, GameModeThemeId.Grey }[(world - 1) % 3];
+            data.targetLevelToUnlock = world == 1 ? -1 : LevelInfoManager.GetWorldLevelInfo(world - 1).lastLevel;
+            if (world > 1) data.lockMessage = "Complete " + LevelInfoManager.GetWorldLevelInfo(world - 1).worldName + " to unlock.";
+            var button = Add<GameModeButton>("World" + world);
+            button.gameModeData = data;
+            button.labelLock = new GameObject("LabelLock");
+            button.labelLock.transform.SetParent(button.transform, false);
+            button.onClick.AddListener(button.OnClick);
+        }
     }
 
     /// <summary>Presses the button named <paramref name="name"/> in the current scene, as a player's tap does.</summary>

@@ -1129,7 +1129,7 @@ public class GameData : IGameData
 		{
 			//Player can only move to new rank when all is 100% complete.
 
-			RankedMissionRankingRecord.SetHighestRankAchieved( currentRank++ );
+			RankedMissionRankingRecord.SetHighestRankAchieved( currentRank + 1 );
 		}
 
 		return RankedMissionRankingRecord; 

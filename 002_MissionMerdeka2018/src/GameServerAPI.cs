@@ -7,9 +7,10 @@ public static class GameServerAPI
 {
 	/// <summary>
 	/// Plain HTTP base for every game API route; bundle routes use it too unless TestBundleHost is
-	/// set.
+	/// set. A run may point it (and PopUpMessageHost) at another server.
 	/// </summary>
-	private const string Host = "http://game-api.example";
+	public static string Host = "http://game-api.example";
+	public static string PopUpMessageHost = "https://content.example";
 	private const string BundleHost_Testing = "http://bundles-test.example/test_bundles";
 	public static readonly bool TestBundleHost = false;
 	private static string BundleHost
@@ -47,7 +48,7 @@ public static class GameServerAPI
 
 	public static string GetPopUpMessageInfoUrl()
 	{
-		return "https://content.example/notifications/notification" + DummyUrlParam;
+		return PopUpMessageHost + "/notifications/notification" + DummyUrlParam;
 	}
 
 	/// <summary>

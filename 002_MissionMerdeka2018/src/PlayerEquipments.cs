@@ -38,7 +38,7 @@ public class PlayerEquipments
             }
             return _sharedEquipmentSets;
         }
-        private set
+        set
         {
             _sharedEquipmentSets = value;
         }

@@ -4,13 +4,10 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Loads the ranked missions and maps them to scenes. Ranks hold MissionsPerRank levels each;
-/// overall level n = (rank - 1) * MissionsPerRank + level is the scene at build index n + 16,
-/// like the story levels.
+/// overall level n = (rank - 1) * MissionsPerRank + level is the scene Rank_&lt;rank&gt;_Mission_&lt;level&gt;.
 /// </summary>
 public static class RankedMissionInfoManager
 {
-    private const int LevelSceneIndexOffset = 16;
-
     private const int MissionsPerRank = 10;
 
     private const string RankedMissionDataDirectoryInResources = "RankedMission/Data";
@@ -70,6 +67,14 @@ public static class RankedMissionInfoManager
         }
 
         return missionsByRanking;
+    }
+
+    /// <summary>
+    /// Build index of the scene just before Rank_1_Mission_1, so that level 1 is that scene.
+    /// </summary>
+    private static int LevelSceneIndexOffset
+    {
+        get { return System.Array.IndexOf(ProjectConstants.Scenes.AllScenes, ProjectConstants.Scenes.RANK_1_MISSION_1) - 1; }
     }
 
     public static int GetLevelSceneIndex(int level)

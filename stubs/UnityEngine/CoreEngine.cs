@@ -27,6 +27,8 @@ namespace UnityEngine
         /// <summary>Clears every object and the clock (for a fresh start in tests).</summary>
         public static void Reset()
         {
+            foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
+            foreach (GameObject g in objects) g.destroyed = true;
             objects.Clear(); pendingDestroy.Clear(); deferredAwake.Clear(); buildDepth = 0; buildingAsset = false;
             Time.Reset();
             Input.ResetInputAxes();
@@ -50,7 +52,7 @@ namespace UnityEngine
             buildingAsset = true;
             buildDepth++;
             try { return build(); }
-            finally { buildDepth--; buildingAsset = was; deferredAwake.RemoveAll(c => c.owner.isAsset); }
+            finally { buildDepth--; buildingAsset = was; deferredAwake.RemoveAll(c => c.attachedTo.isAsset); }
         }
 
         static void FlushAwake()
@@ -59,7 +61,7 @@ namespace UnityEngine
             {
                 Component c = deferredAwake[0];
                 deferredAwake.RemoveAt(0);
-                if (!c.destroyed && !c.awoken && c.owner.activeInHierarchy) AwakeAndEnable(c);
+                if (!c.destroyed && !c.awoken && c.attachedTo.activeInHierarchy) AwakeAndEnable(c);
             }
         }
 
@@ -129,10 +131,10 @@ namespace UnityEngine
 
         internal static void Register(GameObject g) { objects.Add(g); }
 
-        internal static Component NewComponent(Type type, GameObject owner)
+        internal static Component NewComponent(Type type, GameObject attachedTo)
         {
             var c = (Component)Activator.CreateInstance(type, true);
-            c.owner = owner;
+            c.attachedTo = attachedTo;
             if (c is MonoBehaviour) FillSerialized(c, 0);
             return c;
         }
@@ -159,15 +161,15 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (c.owner.isAsset || buildDepth > 0) { deferredAwake.Add(c); return; }
-            if (c.owner.activeInHierarchy) AwakeAndEnable(c);
+            if (c.attachedTo.isAsset || buildDepth > 0) { deferredAwake.Add(c); return; }
+            if (c.attachedTo.activeInHierarchy) AwakeAndEnable(c);
         }
 
         static void AwakeAndEnable(Component c)
         {
             c.awoken = true;
             Call(c, "Awake");
-            if (!c.destroyed && c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Call(c, "OnEnable");
+            if (!c.destroyed && c is Behaviour b && b.enabled && c.attachedTo.activeInHierarchy) Call(c, "OnEnable");
         }
 
         internal static void ActivationChanged(GameObject g, bool nowActive)
@@ -278,8 +280,8 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
-                DestroyComponent(c, c.owner.activeInHierarchy);
-                c.owner.components.Remove(c);
+                DestroyComponent(c, c.attachedTo.activeInHierarchy);
+                c.attachedTo.components.Remove(c);
             }
             else obj.destroyed = true;
         }
@@ -358,7 +360,7 @@ namespace UnityEngine
             }
             foreach (Transform child in st.children) CloneTree(child.gameObject, map, pairs).transform.SetParent(t, false);
             if (!source.activeSelf) g.SetActive(false);
-            foreach (var (from, to) in pairs) if (to.owner == g && !(to is Transform)) ComponentAdded(to);
+            foreach (var (from, to) in pairs) if (to.attachedTo == g && !(to is Transform)) ComponentAdded(to);
             return g;
         }
 
@@ -467,7 +469,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal enum Phase { Frame, Fixed, EndOfFrame }
-        readonly MonoBehaviour owner;
+        readonly MonoBehaviour attachedTo;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly IEnumerator root;
         internal string methodName;
@@ -476,9 +478,9 @@ namespace UnityEngine
         int startedFrame;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); startedFrame = Time.frameCount; }
+        internal Coroutine(MonoBehaviour attachedTo, IEnumerator routine) { this.attachedTo = attachedTo; root = routine; stack.Push(routine); startedFrame = Time.frameCount; }
 
-        internal void Stop() { done = true; stack.Clear(); owner.coroutines.Remove(this); }
+        internal void Stop() { done = true; stack.Clear(); attachedTo.coroutines.Remove(this); }
 
         bool Ready(Phase phase)
         {
@@ -518,7 +520,7 @@ namespace UnityEngine
                 if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
                 return;
             }
-            if (!done) { done = true; owner.coroutines.Remove(this); }
+            if (!done) { done = true; attachedTo.coroutines.Remove(this); }
         }
     }
 }

@@ -195,31 +195,31 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject owner;
+        internal GameObject attachedTo;
         internal bool awoken, started;
 
-        public GameObject gameObject { get { return owner; } }
-        public Transform transform { get { return owner.transform; } }
-        public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool CompareTag(string t) { return owner.CompareTag(t); }
+        public GameObject gameObject { get { return attachedTo; } }
+        public Transform transform { get { return attachedTo.transform; } }
+        public override string name { get { return attachedTo != null ? attachedTo.name : base.name; } set { if (attachedTo != null) attachedTo.name = value; else base.name = value; } }
+        public string tag { get { return attachedTo.tag; } set { attachedTo.tag = value; } }
+        public bool CompareTag(string t) { return attachedTo.CompareTag(t); }
 
-        public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> results) { owner.GetComponents(results); }
-        public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return owner.GetComponentInChildren(type, includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { owner.GetComponentsInChildren(includeInactive, results); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return owner.GetComponentsInParent<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards(methodName, value, options); }
+        public T GetComponent<T>() { return attachedTo.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return attachedTo.GetComponent(type); }
+        public Component GetComponent(string type) { return attachedTo.GetComponent(type); }
+        public T[] GetComponents<T>() { return attachedTo.GetComponents<T>(); }
+        public void GetComponents<T>(List<T> results) { attachedTo.GetComponents(results); }
+        public Component[] GetComponents(Type type) { return attachedTo.GetComponents(type); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return attachedTo.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return attachedTo.GetComponentInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return attachedTo.GetComponentsInChildren<T>(includeInactive); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { attachedTo.GetComponentsInChildren(includeInactive, results); }
+        public T GetComponentInParent<T>() { return attachedTo.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return attachedTo.GetComponentsInParent<T>(includeInactive); }
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { attachedTo.SendMessage(methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { attachedTo.SendMessage(methodName, null, options); }
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { attachedTo.BroadcastMessage(methodName, value, options); }
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { attachedTo.SendMessageUpwards(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -232,10 +232,10 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (owner != null && awoken && owner.activeInHierarchy) Engine.Call(this, value ? "OnEnable" : "OnDisable");
+                if (attachedTo != null && awoken && attachedTo.activeInHierarchy) Engine.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return isEnabled && attachedTo != null && attachedTo.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

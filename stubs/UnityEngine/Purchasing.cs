@@ -247,6 +247,7 @@ namespace UnityEngine.Purchasing
             }
             product.transactionID = Guid.NewGuid().ToString();
             product.receipt = "{\"Store\":\"" + StandardPurchasingModule.StoreName + "\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
+            Security.CrossPlatformValidator.Issue(product);
             if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
                 pendingPurchases.Add(product);
         }

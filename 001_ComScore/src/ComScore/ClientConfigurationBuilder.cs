@@ -22,7 +22,7 @@ namespace ComScore
         /// Class handle shared by all builders and created on first use.
         /// </summary>
         private static AndroidJavaClass javaClass;
-        private AndroidJavaObject instance;
+        protected AndroidJavaObject instance;
         protected string _UUID = string.Empty;
 
         #endregion

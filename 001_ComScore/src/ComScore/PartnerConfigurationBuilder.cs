@@ -20,12 +20,6 @@ public class PartnerConfigurationBuilder : ClientConfigurationBuilder
 	// ---------------------------------------------------------------
 	static private UnityEngine.AndroidJavaClass javaClass;
 	
-	/// <summary>
-	/// Hides any same-named member of the base builder; this field holds the Java builder all calls
-	/// go to.
-	/// </summary>
-	private UnityEngine.AndroidJavaObject instance;
-
 	// ---------------------------------------------------------------
 	//
 	// INITIALIZATION

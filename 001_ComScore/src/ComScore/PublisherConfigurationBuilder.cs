@@ -20,11 +20,6 @@ public class PublisherConfigurationBuilder : ClientConfigurationBuilder
 	// ---------------------------------------------------------------
 	static private UnityEngine.AndroidJavaClass javaClass;
 	
-	/// <summary>
-	/// Separate from any base member; all builder calls go through this Java object.
-	/// </summary>
-	private UnityEngine.AndroidJavaObject instance;
-
 	// ---------------------------------------------------------------
 	//
 	// INITIALIZATION

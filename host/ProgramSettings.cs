@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>The save game, settings and language jobs. A second run on the same data folder shows the language
+/// scene skipped and the save, settings and language of the first run read back.</summary>
+public static partial class Program
+{
+    static partial void RunSettingsJobs()
+    {
+        bool firstStart = Scenes.entered.Contains("LanguageSelection");
+
+        // Save: made from Resources/Data/DefaultGameData on the first start, read back from the binary file after that.
+        Console.WriteLine("Save: " + (firstStart ? "new from DefaultGameData" : "read back") + ", play time " + GameDataManager.gameData.totalPlayTime.ToString("0.00") + " s, mission tokens " + GameDataManager.gameData.missionToken);
+
+        // Language: chosen in the language scene on the first start, kept after that; texts come from its strings.
+        ItemDescription description = ItemDataManager.LoadItemDescription("Ali_Default");
+        Console.WriteLine("Language: " + LocalizationManager.currentLanguage + (firstStart ? " (chosen)" : " (kept, LanguageSelection skipped)") + ", Ali_Default is \"" + (description != null ? description.name : "?") + "\"");
+
+        // Settings: the panel shows the kept volumes; new ones are applied to the music and sounds.
+        var music = Scenes.Add<BackgroundMusicController>("BackgroundMusic");
+        music.musicClip = AudioClip.Create("LevelSelectionMusic", 44100 * 60, 2, 44100, false);
+        Engine.Run(1.5f);
+        SettingsPanelController panel = Scenes.AddSettingsPanel();
+        panel.Show();
+        Console.WriteLine("Settings: music " + panel.sliderVolumeMusic.value + ", sound " + panel.sliderVolumeSound.value + ", language " + panel.textLanguage.text + (firstStart ? "" : " (kept)"));
+        panel.sliderVolumeMusic.value = 0.25f;
+        panel.sliderVolumeSound.value = 0.5f;
+        AudioClip click = AudioClip.Create("Click", 4410, 1, 44100, false);
+        AudioManager.PlaySound(click);
+        AudioSource[] sources = GameObject.Find("AudioManager").GetComponents<AudioSource>();
+        Console.WriteLine("Settings: music playing at " + sources.Where(s => s.isPlaying && s.clip == music.musicClip).Select(s => s.volume).FirstOrDefault() + ", sound at " + sources.First(s => s.clip == click).volume);
+        panel.Close();
+        Engine.Step();
+
+        // Pause: the progress is saved in the binary format.
+        GameObject.Find("GameDataManager").SendMessage("OnApplicationPause", true);
+        var saved = DataSerializer.DeserializeBinaryData(System.IO.Path.Combine(Application.persistentDataPath, "GameData.dat")) as GameData;
+        Console.WriteLine("Save: written on pause, play time " + (saved != null ? saved.totalPlayTime.ToString("0.00") + " s" : "unreadable"));
+    }
+}

@@ -1,0 +1,428 @@
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
+using Pathfinding;
+
+/// <summary>
+/// The level scenes: the opening movie, each level of WorldLevelData built from the game's real classes
+/// (game manager, in-level UI, the player from PlayerSpawner, enemies, crons, the goal), and the prefabs they load.
+/// </summary>
+public static partial class Scenes
+{
+    /// <summary>Levels whose scene rates stars by clear time (CustomLevelStarsCalculator_TimeBased).</summary>
+    static readonly int[] TimeBasedStarLevels = { 3 };
+
+    static partial void RegisterLevelScenes()
+    {
+        SceneManager.Register(ProjectConstants.Scenes.OPENING_MOVIE, BuildOpeningMovie);
+        for (int world = 1; LevelInfoManager.GetWorldLevelInfo(world) != null; world++)
+        {
+            WorldLevelInfo info = LevelInfoManager.GetWorldLevelInfo(world);
+            for (int level = info.startLevel; level <= info.lastLevel; level++)
+            {
+                int l = level;
+                SceneManager.Register(LevelInfoManager.GetLevelSceneName(l), () => BuildLevel(l));
+            }
+        }
+
+        Resources.Register(ProjectConstants.Resources.PLAYER_ALI, BuildPlayerAli);
+        Resources.Register(ProjectConstants.Resources.GENERIC_LEVEL_INTRO_EVENT, () => LevelEvent<LevelIntroEvent>("GenericLevelIntroEvent"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_1, () => LevelEvent<LevelIntro_Level_1>("LevelIntro_World_1_Level_1"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_2, () => LevelEvent<LevelIntro_Level_2>("LevelIntro_World_1_Level_2"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_3, () => LevelEvent<LevelIntro_Level_3>("LevelIntro_World_1_Level_3"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_4, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_4"));
+        Resources.Register(ProjectConstants.Resources.TUTORIAL_EVENT, () => LevelEvent<TutorialEvent>("TutorialEvent"));
+    }
+
+    static GameObject LevelEvent<T>(string name) where T : GameEventObject
+    {
+        T e = new GameObject(name).AddComponent<T>();
+        e.playOneTimeOnly = typeof(T) != typeof(LevelIntroEvent) && typeof(T) != typeof(TutorialEvent);
+        return e.gameObject;
+    }
+
+    /// <summary>The opening movie before level 1: its frames shown in turn, then the first level.</summary>
+    static void BuildOpeningMovie()
+    {
+        var panel = Add<SplashImagePanelController>("OpeningMoviePanel");
+        panel.splashImage = Add<Image>("Frame", panel.transform);
+        panel.imageInfoList = new[] { new SplashImageInfo { duration = 1f }, new SplashImageInfo { duration = 1f } };
+        panel.nextSceneName = LevelInfoManager.GetLevelSceneName(1);
+    }
+
+    /// <summary>
+    /// A level scene: the gameplay (BuildGameplay), two code soldiers ahead of the player, two cron blocks on the way
+    /// and the goal at the end.
+    /// </summary>
+    public static LevelModeGameManager BuildLevel(int level)
+    {
+        var gameManager = BuildGameplay<LevelModeGameManager>();
+        if (Array.IndexOf(TimeBasedStarLevels, level) >= 0)
+        {
+            var stars = gameManager.gameObject.AddComponent<CustomLevelStarsCalculator_TimeBased>();
+            stars.timeForStars3 = 30f;
+            stars.timeForStars2 = 60f;
+            stars.timeForStars1 = 90f;
+            gameManager.customLevelStarsCalculator = stars;
+        }
+
+        BuildCodeSoldier("CodeSoldier1", new Vector3(0f, 0f, 8f));
+        BuildCodeSoldier("CodeSoldier2", new Vector3(3f, 0f, 12f));
+        BuildCronBlock("CronBlock1", new Vector3(0f, 1f, 4f), 10);
+        BuildCronBlock("CronBlock2", new Vector3(0f, 1f, 14f), 10);
+
+        var goal = Add<LevelGoalTrigger>("LevelGoal");
+        goal.transform.position = new Vector3(0f, 0f, 20f);
+        goal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        return gameManager;
+    }
+
+    /// <summary>
+    /// What every play scene holds: the persistent managers a scene brings, the game manager of type
+    /// <typeparamref name="T"/>, the event manager, the camera, the floor, the in-level UI and the spawner of Ali.
+    /// </summary>
+    public static T BuildGameplay<T>() where T : GameManager
+    {
+        Add<GameDataManager>("GameDataManager");
+        var gameManager = Add<T>("GameManager");
+        gameManager.revivalCostUpgradeInfo = new UpgradeInfo { baseLevel = 1, limit = 100, baseCost = 10, costIncrement = 10 };
+        Add<GameEventManager>("GameEventManager");
+        Add<CutsceneManager>("CutsceneManager");
+        Add<GameInput>("GameInput");
+        Add<PlayerCharactersManager>("PlayerCharactersManager");
+
+        var camera = Add<Camera>("Main Camera");
+        camera.tag = "MainCamera";
+        camera.gameObject.AddComponent<TimeScaleController>();
+        camera.gameObject.AddComponent<MainCameraController>();
+        camera.transform.position = new Vector3(0f, 10f, -10f);
+        camera.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+
+        var floor = Add<BoxCollider>("Floor");
+        floor.size = new Vector3(40f, 1f, 60f);
+        floor.transform.position = new Vector3(0f, -0.5f, 10f);
+
+        BuildLevelUI(camera);
+
+        var spawner = Add<PlayerSpawner>("PlayerSpawner");
+        spawner.characterId = CharacterId.Ali;
+        return gameManager;
+    }
+
+    static void BuildLevelUI(Camera camera)
+    {
+        var ui = Add<GameUIManager>("GameUI");
+        ui.canvas = ui.gameObject.AddComponent<Canvas>();
+        ui.canvas.worldCamera = camera;
+        Transform root = ui.transform;
+
+        var hud = Add<CanvasGroup>("HUD", root);
+        ui.hudCanvasGroup = hud;
+        ui.cronPanelController = Add<CronPanelController>("CronPanel", hud.transform);
+        ui.cronPanelController.textCronCount = Add<Text>("TextCronCount", ui.cronPanelController.transform);
+        var pause = Add<ButtonPauseMenu>("PauseButton", hud.transform);
+        pause.gameObject.AddComponent<Button>().onClick.AddListener(pause.ShowMenu);
+
+        var players = Add<PlayerPanelController>("PlayerPanel", hud.transform);
+        players.content = new GameObject("Content");
+        players.content.transform.SetParent(players.transform, false);
+        players.playerStatsPanelPositioner = new[] { Add<RectTransform>("Slot1", players.transform), Add<RectTransform>("Slot2", players.transform) };
+        players.playerStatsPanelPrefab = Engine.BuildAsset(BuildPlayerStatsPanel).GetComponent<PlayerStatsPanelController>();
+
+        BuildVirtualPad(hud.transform, ui.canvas);
+
+        ui.playerCronPanel = LevelView<PlayerCronPanelController>("PlayerCronPanel", root);
+        ui.playerCronPanel.textCronCount = Add<Text>("TextCronCount", ui.playerCronPanel.transform);
+
+        var ready = LevelView<UIViewController>("GameReadyView", root);
+        ready.autoClose = true;
+        ui.gameReadyView = ready;
+
+        var pauseMenu = LevelView<PauseMenuController>("PauseMenu", root);
+        pauseMenu.textLevelPlayTime = Add<Text>("TextPlayTime", pauseMenu.transform);
+        pauseMenu.buttonRetry = LevelButton("Retry", pauseMenu.transform, pauseMenu.Retry);
+        LevelButton("Continue", pauseMenu.transform, pauseMenu.Continue);
+        LevelButton("Quit", pauseMenu.transform, pauseMenu.Quit);
+        ui.pauseMenu = pauseMenu;
+
+        var result = LevelView<LevelResultViewController>("LevelResultView", root);
+        result.stars = new[] { Add<Image>("Star1", result.transform), Add<Image>("Star2", result.transform), Add<Image>("Star3", result.transform) };
+        result.textLevel = Add<Text>("TextLevel", result.transform);
+        result.textClearTime = Add<Text>("TextClearTime", result.transform);
+        result.timePanel = new GameObject("TimePanel").transform;
+        result.timePanel.SetParent(result.transform, false);
+        result.scorePanel = Add<Text>("ScorePanel", result.transform).transform;
+        result.textScore = result.scorePanel.GetComponent<Text>();
+        result.cronPanel = Add<Text>("CronPanel", result.transform).transform;
+        result.textCollectedCronCount = result.cronPanel.GetComponent<Text>();
+        result.labelNewHighscore = Add<Text>("LabelNewHighscore", result.transform).transform;
+        result.scoreCountAudio = result.gameObject.AddComponent<AudioSource>();
+        result.messagePromptDoubleReward = "Watch a video to double your cron?";
+        LevelButton("ResultReplay", result.transform, result.Replay);
+        LevelButton("ResultContinue", result.transform, result.Continue);
+        LevelButton("ResultQuit", result.transform, result.Quit);
+
+        var win = LevelView<GameWinViewController>("GameWinView", root);
+        win.levelResultViewController = result;
+        win.music = AudioClip.Create("Win", 44100, 1, 44100, false);
+        win.backgroundMusic = AudioClip.Create("WinBackground", 44100, 1, 44100, false);
+        ui.gameWinView = win;
+
+        var revival = LevelView<RevivalViewController>("RevivalView", root);
+        revival.textRevivalCost = Add<Text>("TextRevivalCost", revival.transform);
+        revival.textTitle = Add<Text>("TextTitle", revival.transform);
+        revival.timer = Add<Slider>("Timer", revival.transform);
+        revival.buttonYes = LevelButton("ReviveYes", revival.transform, () => revival.MakeDecisionWithRevivalCost(true));
+        revival.buttonShowVideoAd = LevelButton("ReviveVideo", revival.transform, revival.ShowRewardedVideo);
+        LevelButton("ReviveNo", revival.transform, () => revival.MakeDecisionWithRevivalCost(false));
+
+        var lose = LevelView<GameOverViewController>("GameOverView", root);
+        lose.revivalViewController = revival;
+        lose.buttons = new GameObject("Buttons");
+        lose.buttons.transform.SetParent(lose.transform, false);
+        LevelButton("GameOverRetry", lose.buttons.transform, lose.Retry);
+        LevelButton("GameOverQuit", lose.buttons.transform, lose.Quit);
+        ui.gameLoseView = lose;
+
+        var dialog = LevelView<DialogPanelController>("DialogPanel", root);
+        dialog.iconCharacter = Add<Image>("IconCharacter", dialog.transform);
+        dialog.dialogImage = Add<Image>("DialogImage", dialog.transform);
+        dialog.textSpeech = Add<Text>("TextSpeech", dialog.transform);
+        dialog.buttonSkip = LevelButton("DialogSkip", dialog.transform, dialog.Skip);
+        dialog.backdrop = new GameObject("Backdrop");
+        dialog.backdrop.transform.SetParent(dialog.transform, false);
+        ui.dialogPanelController = dialog;
+
+        var tutorial = LevelView<TutorialPanelController>("TutorialPanel", root);
+        tutorial.imageTutorial = Add<Image>("ImageTutorial", tutorial.transform);
+        LevelButton("TutorialClose", tutorial.transform, tutorial.Close);
+        ui.tutorialPanelController = tutorial;
+    }
+
+    static GameObject BuildPlayerStatsPanel()
+    {
+        var panel = Add<PlayerStatsPanelController>("PlayerStatsPanel");
+        panel.button = panel.gameObject.AddComponent<Button>();
+        panel.iconPlayer = Add<Image>("IconPlayer", panel.transform);
+        panel.hpMeter = Add<ValueMeter>("HpMeter", panel.transform);
+        panel.hpMeter.slotContainer = panel.hpMeter.transform;
+        var slot = Add<ValueMeterSlot>("HpSlot", panel.transform);
+        slot.image = slot.gameObject.AddComponent<Image>();
+        slot.transform.SetParent(null);
+        panel.hpMeter.slotPrefab = slot;
+        panel.sliderEnergy = Add<EnergySlider>("EnergySlider", panel.transform);
+        panel.sliderEnergy.slider = Add<Slider>("Slider", panel.sliderEnergy.transform);
+        panel.sliderEnergy.energyInsufficientIndicator = Add<Image>("Insufficient", panel.sliderEnergy.transform);
+        return panel.gameObject;
+    }
+
+    static void BuildVirtualPad(Transform parent, Canvas canvas)
+    {
+        var pad = Add<VirtualPadController>("VirtualPad", parent);
+        pad.content = new GameObject("Content");
+        pad.content.transform.SetParent(pad.transform, false);
+
+        var joystick = LevelRect<VirtualJoystick>("Joystick", pad.content.transform);
+        joystick.canvas = canvas;
+        joystick.origin = new GameObject("Origin").transform;
+        joystick.origin.SetParent(joystick.transform, false);
+        joystick.thumb = new GameObject("Thumb").transform;
+        joystick.thumb.SetParent(joystick.transform, false);
+        var adapter = joystick.gameObject.AddComponent<VirtualJoystickAdapter>();
+        adapter.virtualJoystick = joystick;
+        pad.movementJoystickAdapter = adapter;
+
+        var action = Add<PrimaryActionButton>("Action1", pad.content.transform);
+        action.buttonName = "Action1";
+        action.button = action.gameObject.AddComponent<Button>();
+        action.imageIcon = Add<Image>("Icon", action.transform);
+        action.interactionIcon = Add<Image>("InteractionIcon", action.transform);
+        pad.gadgetMenuButton = new GameObject("GadgetMenuButton");
+        pad.gadgetMenuButton.transform.SetParent(pad.content.transform, false);
+        pad.itemMenuButton = new GameObject("ItemMenuButton");
+        pad.itemMenuButton.transform.SetParent(pad.content.transform, false);
+    }
+
+    /// <summary>Ali with his yoyo: the prefab that PlayerInfoManager loads from Players/Prefabs/PlayerAli.</summary>
+    static GameObject BuildPlayerAli()
+    {
+        var go = new GameObject("PlayerAli");
+        go.tag = "Player";
+        var mover = go.AddComponent<CharacterController>();
+        mover.center = new Vector3(0f, 1f, 0f);
+        var body = go.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        var physicsCollider = go.AddComponent<CapsuleCollider>();
+        physicsCollider.enabled = false;
+        go.AddComponent<TimeScaleController>();
+
+        var entity = go.AddComponent<PlayerEntity>();
+        entity.characterId = CharacterId.Ali;
+        entity.entityTag = EntityTag.Player;
+        entity.hpMax = 3;
+        entity.mainCollider = mover;
+        entity.virtualPadType = VirtualPadType.PlayerStandard;
+
+        var character = go.AddComponent<PlayerCharacterController>();
+        character.mover = mover;
+        character.attachedRigidbody = body;
+        character.physicsCollider = physicsCollider;
+        character.groundCheckOrigin = new GameObject("GroundCheck").transform;
+        character.groundCheckOrigin.SetParent(go.transform, false);
+        character.groundCheckOrigin.localPosition = new Vector3(0f, 0.1f, 0f);
+
+        var action = go.AddComponent<PlayerActionController>();
+        action.playerEntity = entity;
+        action.playerCharacterController = character;
+
+        var model = new GameObject("Model");
+        model.transform.SetParent(go.transform, false);
+        var animator = go.AddComponent<PlayerAnimatorController_Ali>();
+        animator.animator = model.AddComponent<Animator>();
+        animator.entity = entity;
+        animator.playerCharacterController = character;
+        animator.playerActionController = action;
+
+        var weapon = new GameObject("Yoyo").AddComponent<YoyoWeapon>();
+        weapon.transform.SetParent(go.transform, false);
+        weapon.transform.localPosition = new Vector3(0f, 1f, 0.5f);
+        weapon.weaponId = "Yoyo_Default";
+        weapon.statsList = new[] { new YoyoWeaponLevelStats { yoyoBallPrefab = BuildYoyoBall() } };
+        action.weaponContainer = weapon.transform;
+        action.equippedWeapon = weapon;
+
+        character.playerActionController = action;
+        character.playerAnimatorController = animator;
+        entity.characterController = character;
+        entity.actionController = action;
+        entity.animatorController = animator;
+        return go;
+    }
+
+    static YoyoBall BuildYoyoBall()
+    {
+        return Engine.BuildAsset(() =>
+        {
+            var ball = new GameObject("YoyoBall").AddComponent<YoyoBall>();
+            ball.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            ball.life = 1f;
+            return ball.gameObject;
+        }).GetComponent<YoyoBall>();
+    }
+
+    /// <summary>A code soldier with a baton, standing at <paramref name="position"/> and facing the player's start.</summary>
+    public static EnemyCodeSoldier_Baton BuildCodeSoldier(string name, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.transform.position = position;
+        go.transform.rotation = Quaternion.LookRotation(-position.normalized);
+        var collider = go.AddComponent<CapsuleCollider>();
+        collider.center = new Vector3(0f, 1f, 0f);
+
+        var seeker = go.AddComponent<Seeker>();
+        var mover = go.AddComponent<AstarPathMover>();
+        mover.seeker = seeker;
+
+        var soldier = go.AddComponent<EnemyCodeSoldier_Baton>();
+        soldier.enemyId = EnemyId.CodeSoldier_Baton;
+        soldier.entityTag = EntityTag.Enemy;
+        soldier.hpMax = 3;
+        soldier.mainCollider = collider;
+        soldier.pathfinderMover = mover;
+        soldier.groundCheckOrigin = new GameObject("GroundCheck").transform;
+        soldier.groundCheckOrigin.SetParent(go.transform, false);
+        soldier.groundCheckOrigin.localPosition = new Vector3(0f, 0.1f, 0f);
+        soldier.targetDetectionRangeTrigger = new GameObject("DetectionRange").transform;
+        soldier.targetDetectionRangeTrigger.SetParent(go.transform, false);
+        soldier.targetDetectionRangeTrigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        soldier.SetTargetDetectionRange(6f);
+
+        var model = new GameObject("Model");
+        model.transform.SetParent(go.transform, false);
+        var animation = model.AddComponent<AnimatorController_CodeSoldier_Baton>();
+        animation.animator = model.AddComponent<Animator>();
+        animation.entity = soldier;
+        animation.ownerEntityTransform = go.transform;
+        soldier.animationController = animation;
+
+        var baton = new GameObject("Baton").AddComponent<Weapon_CodeSoldierBaton>();
+        baton.transform.SetParent(go.transform, false);
+        baton.animatorController = animation;
+        baton.ownerEntity = soldier;
+        baton.autoLockOn = false;
+        soldier.weapon = baton;
+        return soldier;
+    }
+
+    public static CronBlock BuildCronBlock(string name, Vector3 position, int value)
+    {
+        var cron = Add<CronBlock>(name);
+        cron.transform.position = position;
+        cron.value = value;
+        cron.autoDestroy = false;
+        cron.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        cron.rendererVisibilityEventRelay = cron.gameObject.AddComponent<VisibilityEventRelay>();
+        cron.rotator = cron.gameObject.AddComponent<AutoRotate>();
+        cron.effects = new GameObject("Effects");
+        cron.effects.transform.SetParent(cron.transform, false);
+        return cron;
+    }
+
+    static GameObject BuildLevelListItem()
+    {
+        var item = Add<LevelListItem>("LevelListItem");
+        item.textLevel = Add<Text>("TextLevel", item.transform);
+        item.selectionIndicator = new GameObject("Selection");
+        item.lockIndicator = new GameObject("Lock");
+        item.iconDownload = new GameObject("IconDownload");
+        foreach (GameObject part in new[] { item.selectionIndicator, item.lockIndicator, item.iconDownload }) part.transform.SetParent(item.transform, false);
+        item.selectionIndicator.SetActive(false);
+        item.stars = new[] { Add<Image>("Star1", item.transform), Add<Image>("Star2", item.transform), Add<Image>("Star3", item.transform) };
+        item.starSprite_Filled = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        item.starSprite_Filled.name = "StarFilled";
+        item.starSprite_Empty = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        item.starSprite_Empty.name = "StarEmpty";
+        return item.gameObject;
+    }
+
+    /// <summary>A closed view: its object stays inactive until the view is shown.</summary>
+    static T LevelView<T>(string name, Transform parent) where T : UIViewController
+    {
+        T view = Add<T>(name, parent);
+        view.gameObject.SetActive(false);
+        return view;
+    }
+
+    /// <summary>A UI object laid out by a RectTransform.</summary>
+    static T LevelRect<T>(string name, Transform parent) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    static Button LevelButton(string name, Transform parent, UnityAction onClick)
+    {
+        var button = Add<Button>(name, parent);
+        button.onClick.AddListener(onClick);
+        return button;
+    }
+
+    /// <summary>A player's tap on <paramref name="button"/>: ignored when the button is hidden or not interactable.</summary>
+    public static void Tap(Button button)
+    {
+        button.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+    }
+
+    /// <summary>Taps the button named <paramref name="name"/> in the current scene.</summary>
+    public static void Tap(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) throw new InvalidOperationException("No button '" + name + "' in scene " + current);
+        Tap(go.GetComponent<Button>());
+    }
+}

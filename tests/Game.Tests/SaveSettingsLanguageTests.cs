@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using System.Linq;
+using CodeStage.AntiCheat.Detectors;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SaveSettingsLanguageTests
+{
+    static string NewDir() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
+
+    static GameData ReadSaveFile(string dir)
+    {
+        var data = (GameData)DataSerializer.DeserializeBinaryData(Path.Combine(dir, "GameData.dat"));
+        data.OnLoaded();
+        return data;
+    }
+
+    [Fact]
+    public void SaveIsMadeFromTheDefaultsWrittenOnPauseAndReadBack()
+    {
+        string dir = NewDir();
+        Assert.True(Program.Start(dir));
+        GameData data = GameDataManager.gameData;
+        Assert.Equal(3, data.missionToken);
+        data.currency = 1234;
+        Engine.Run(1f);
+        GameObject.Find("GameDataManager").SendMessage("OnApplicationPause", true);
+        Assert.Equal(1234, (int)ReadSaveFile(dir).currency);
+
+        data.currency = 0;
+        GameDataManager.Load();
+        Assert.Equal(1234, (int)GameDataManager.gameData.currency);
+        Assert.True(GameDataManager.gameData.totalPlayTime >= 1f);
+    }
+
+    [Theory]
+    [InlineData(-1f, false)]
+    [InlineData(0f, true)]
+    [InlineData(1f, true)]
+    public void LoadGameDataKeepsTheLongerPlayTime(float longer, bool replaced)
+    {
+        TestGame.Fresh();
+        GameData current = GameDataManager.gameData;
+        current.totalPlayTime = 100f;
+        GameData other = GameDataManager.LoadDefaultGameDataInResources();
+        other.totalPlayTime = 100f + longer;
+        GameDataManager.LoadGameData(other);
+        Assert.Same(replaced ? other : current, GameDataManager.gameData);
+    }
+
+    [Fact]
+    public void ASaveThatFailsToReadIsResetWithThePrefs()
+    {
+        string dir = TestGame.Fresh();
+        GameDataManager.gameData.currency = 500;
+        GameDataManager.Save();
+        GameSettingsManager.Set(GameSettings.Field.VolumeMusic, 0.2f);
+        File.WriteAllText(Path.Combine(dir, "GameData.dat"), "not a save");
+
+        GameDataManager.Load();
+        Assert.Equal(0, (int)GameDataManager.gameData.currency);
+        Assert.Equal(0, (int)ReadSaveFile(dir).currency);
+        Assert.Equal(1f, GameSettingsManager.Get<float>(GameSettings.Field.VolumeMusic));
+    }
+
+    [Fact]
+    public void NothingIsSavedOnceTamperedUntilTheSaveIsDeleted()
+    {
+        string dir = NewDir();
+        Assert.True(Program.Start(dir));
+        bool raised = false;
+        GameDataManager.instance.CheatingDetectedEvent += () => raised = true;
+        ObscuredCheatingDetector.RaiseCheatingDetected();
+        Assert.True(raised && GameDataManager.IsGameDataTampered());
+
+        GameDataManager.gameData.currency = 999;
+        Engine.Quit();
+        Assert.Equal(0, (int)ReadSaveFile(dir).currency);
+
+        GameDataManager.Delete();
+        Assert.False(File.Exists(Path.Combine(dir, "GameData.dat")));
+        Assert.False(GameDataManager.IsGameDataTampered());
+        GameDataManager.Save();
+        Assert.Equal(999, (int)ReadSaveFile(dir).currency);
+    }
+
+    [Fact]
+    public void SoundAndMusicAreAppliedAndKeptAfterARestart()
+    {
+        string dir = NewDir();
+        Assert.True(Program.Start(dir));
+        Scenes.Add<BackgroundMusicController>("Music").musicClip = AudioClip.Create("Music", 441000, 2, 44100, false);
+        Engine.Run(1.5f);
+        SettingsPanelController panel = Scenes.AddSettingsPanel();
+        panel.Show();
+        panel.sliderVolumeMusic.value = 0.25f;
+        panel.sliderVolumeSound.value = 0.5f;
+        AudioClip click = AudioClip.Create("Click", 4410, 1, 44100, false);
+        AudioManager.PlaySound(click);
+        AudioSource[] sources = GameObject.Find("AudioManager").GetComponents<AudioSource>();
+        Assert.Equal(0.25f, sources.Single(s => s.isPlaying && s.clip != click).volume);
+        Assert.Equal(0.5f, sources.Single(s => s.clip == click).volume);
+
+        Assert.True(Program.Start(dir));
+        panel = Scenes.AddSettingsPanel();
+        panel.Show();
+        Assert.Equal(new[] { 0.25f, 0.5f }, new[] { panel.sliderVolumeMusic.value, panel.sliderVolumeSound.value });
+    }
+
+    [Fact]
+    public void ChosenLanguageIsKeptAndItsTextsAreUsed()
+    {
+        string dir = NewDir();
+        Assert.True(Program.Start(dir, "Malay"));
+        Assert.True(Program.Start(dir));
+        Assert.DoesNotContain("LanguageSelection", Scenes.entered);
+        SettingsPanelController panel = Scenes.AddSettingsPanel();
+        panel.Show();
+        Assert.Equal("Malay", panel.textLanguage.text);
+        Assert.Null(ItemDataManager.LoadItemDescription("Ali_Default"));
+
+        Scenes.Press("NextLanguageButton");
+        Assert.Equal("English", LocalizationManager.currentLanguage);
+        Assert.Equal("Ali (Standard)", ItemDataManager.LoadItemDescription("Ali_Default").name);
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Test helpers: a fresh engine and save folder, with the host's scene table.</summary>
+public static class TestGame
+{
+    /// <summary>Resets the engine, registers the host's scenes with a new empty data folder and creates a new save.</summary>
+    public static string Fresh()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Scenes.Setup(dir);
+        GameDataManager.Reset();
+        return dir;
+    }
+
+    /// <summary>Loads <paramref name="scene"/> and steps frames until it is active.</summary>
+    public static void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        Assert.True(Scenes.RunUntil(scene, 10f), "scene " + scene + " not reached");
+    }
+}
