@@ -22,11 +22,7 @@ public static partial class Program
         Console.WriteLine("Tapped locked level 2: still in " + Scenes.current);
 
         // Level 1 through its briefing and the opening movie: the intro runs, both crons are collected, the goal wins.
-        Scenes.Tap(LevelItem(1));
-        Engine.Run(0.5f);
-        Console.WriteLine("Level info: level " + GameObject.Find("TextLevel").GetComponent<UnityEngine.UI.Text>().text);
-        Scenes.Press("StartLevel");
-        if (!Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(1), 30f)) return;
+        if (!ChooseLevel(1)) return;
         PlayToGoal(2);
         ShowResult();
         Scenes.Tap("ResultContinue");
@@ -35,10 +31,7 @@ public static partial class Program
         PrintLevelList();
 
         // Level 2: paused and resumed, then won; Continue loads level 3.
-        Scenes.Tap(LevelItem(2));
-        Engine.Run(0.5f);
-        Scenes.Press("StartLevel");
-        if (!Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(2))) return;
+        if (!ChooseLevel(2)) return;
         StartLevel();
         Scenes.Tap("PauseButton");
         Engine.Run(0.5f);
@@ -70,6 +63,8 @@ public static partial class Program
         if (!Scenes.RunUntil("LevelSelection")) return;
         Engine.Run(0.5f);
         PrintLevelList();
+        Scenes.Press("Back");
+        Engine.Run(0.5f);
     }
 
     static LevelListItem LevelItem(int level)
@@ -77,14 +72,29 @@ public static partial class Program
         return UnityEngine.Object.FindObjectsOfType<LevelListItem>().First(i => i.level == level);
     }
 
+    /// <summary>Taps the level in the list, starts it from its briefing when the info panel shows, and waits for its scene.</summary>
+    static bool ChooseLevel(int level)
+    {
+        Scenes.Tap(LevelItem(level));
+        Engine.Run(0.5f);
+        var info = UnityEngine.Object.FindObjectOfType<LevelInfoPanelController>();
+        if (info != null && info.viewState == ViewState.Shown)
+        {
+            Console.WriteLine("Level info " + info.textLevel.text + ": " + info.textBriefing.text);
+            Scenes.Press("StartLevel");
+        }
+        return Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(level), 30f);
+    }
+
     static void PrintLevelList()
     {
-        var items = UnityEngine.Object.FindObjectsOfType<LevelListItem>().OrderBy(i => i.level);
+        var items = UnityEngine.Object.FindObjectsOfType<LevelListItem>().OrderBy(i => i.level).Take(5);
         Console.WriteLine("Level list: " + string.Join(", ", items.Select(i => i.level + (i.isLocked ? " locked" :
-            " " + i.stars.Count(s => s.sprite == i.starSprite_Filled) + " stars"))) + "; cron " + (int)GameDataManager.gameData.currency);
+            " " + i.stars.Count(s => s.sprite == i.starSprite_Filled) + " stars"))) + ", ...; cron " + (int)GameDataManager.gameData.currency);
     }
 
     static GameManager watchedGameManager;
+    static string lastSpeech = "";
 
     /// <summary>Steps through Ready until the game has started and the level's intro events (dialog, tutorials) ended.</summary>
     static void StartLevel()
@@ -93,6 +103,7 @@ public static partial class Program
         {
             watchedGameManager = GameManager.instance;
             watchedGameManager.GameStateChangedEvent += s => Console.WriteLine("Game state: " + s);
+            Console.WriteLine("Game state: " + watchedGameManager.gameState);
         }
         for (float t = 0f; t < 30f; t += 1f / 30f)
         {
@@ -103,9 +114,10 @@ public static partial class Program
                 Console.WriteLine("Tutorial shown: closed");
                 Scenes.Tap("TutorialClose");
             }
-            var dialog = GameUIManager.instance.dialogPanelController;
-            if (dialog.viewState == ViewState.Shown && dialog.textSpeech.text.Length > 0 && !dialog.isFinished)
-                Console.WriteLine("Dialog: " + dialog.textSpeech.text);
+            // The typewriter shows a speech letter by letter: it is printed once it is complete.
+            string speech = GameUIManager.instance.dialogPanelController.viewState == ViewState.Closed ? "" : GameUIManager.instance.dialogPanelController.textSpeech.text;
+            if (!speech.StartsWith(lastSpeech) && lastSpeech.Length > 0) Console.WriteLine("Dialog: " + lastSpeech);
+            lastSpeech = speech;
             Engine.Step(1f / 30f);
         }
         Console.WriteLine("Level " + LevelInfoManager.GetCurrentLevel() + " started (paused " + GameManager.instance.isPaused + ")");
@@ -138,7 +150,7 @@ public static partial class Program
             + "; saved record " + record.stars + " stars, score " + record.score + "; cron " + (int)GameDataManager.gameData.currency);
     }
 
-    /// <summary>The player sees the soldier, and each yoyo thrown hits it until it is destroyed.</summary>
+    /// <summary>The player sees the soldier, and each yoyo thrown at it hits it (when it reaches it) until it is destroyed.</summary>
     static void AttackUntilKilled(EnemyCodeSoldier soldier)
     {
         soldier.stateMachine.onStateChanged += () => Console.WriteLine(soldier.name + ": " + soldier.stateMachine.currentState.GetType().Name);
@@ -150,9 +162,9 @@ public static partial class Program
             button.OnPointerDown();
             Engine.Step(1f / 30f);
             button.OnPointerUp();
-            Engine.Step(1f / 30f);
             YoyoBall ball = UnityEngine.Object.FindObjectOfType<YoyoBall>();
             if (ball == null) throw new InvalidOperationException("No yoyo thrown");
+            for (int i = 0; i < 30 && (ball.transform.position - soldier.transform.position).magnitude > 1f; i++) Engine.Step(1f / 30f);
             ball.gameObject.SendMessage("OnTriggerEnter", soldier.mainCollider, SendMessageOptions.DontRequireReceiver);
             Console.WriteLine("Yoyo hit " + soldier.name + ": hp " + soldier.hp + (soldier.isDestroyed ? " (destroyed)" : soldier.isHurt ? " (hurt)" : ""));
             Engine.Run(1f);
@@ -160,18 +172,28 @@ public static partial class Program
         Console.WriteLine("Destroyed enemies (save): " + GameDataManager.gameData.gameStatistics.destroyedEnemyCount + ", score now " + GameManager.instance.CalculateScore());
     }
 
-    /// <summary>The soldier sees the player and runs into it until the player has no hp left.</summary>
+    /// <summary>The soldier sees the player, comes at it and swings its baton, whose hitbox touches the player, until the player has no hp left.</summary>
     static void BeatenBy(EnemyCodeSoldier soldier)
     {
         PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
         soldier.gameObject.SendMessage("OnTriggerEnter", PlayerCollider, SendMessageOptions.DontRequireReceiver);
         while (player.hp > 0)
         {
+            for (int i = 0; i < 300 && !(soldier.stateMachine.currentState is EnemyCodeSoldierState_Baton_Attack); i++) Engine.Step(1f / 30f);
+            string state = soldier.stateMachine.currentState.GetType().Name;
+            SwingAt((EnemyCodeSoldier_Baton)soldier, PlayerCollider);
+            Console.WriteLine(soldier.name + " (" + state + ", " + (soldier.transform.position - player.transform.position).magnitude.ToString("0.0") + " m away) hit the player: hp " + player.hp);
             Engine.Run(1f);
-            soldier.gameObject.SendMessage("OnCollisionEnter", new Collision(PlayerCollider), SendMessageOptions.DontRequireReceiver);
-            Console.WriteLine(soldier.name + " (" + soldier.stateMachine.currentState.GetType().Name + ") hit the player: hp " + player.hp);
         }
-        Engine.Run(1f);
+    }
+
+    /// <summary>One swing of the soldier's baton: the attack clip switches its hitbox on, and the hitbox touches <paramref name="target"/>.</summary>
+    public static void SwingAt(EnemyCodeSoldier_Baton soldier, Collider target)
+    {
+        EntityHitboxBinder hitboxes = ((CodeSoldierModel_Baton)soldier.modelBinder.selectedEntityModel).hitboxBinder;
+        hitboxes.ToggleHitBoxGroups(true);
+        hitboxes.hitBoxes[0].gameObject.SendMessage("OnTriggerEnter", target, SendMessageOptions.DontRequireReceiver);
+        hitboxes.ToggleHitBoxGroups(false);
     }
 
     /// <summary>At the game over: revive for cron when the revive is offered, else stay on the game over view.</summary>
@@ -182,8 +204,15 @@ public static partial class Program
         Console.WriteLine("Game over: revive " + (revival.viewState == ViewState.Shown ? "offered" : "not offered") + " at "
             + gameManager.currentRevivalCost + " CR, cron " + (int)GameDataManager.gameData.currency);
         if (revival.viewState != ViewState.Shown) return;
+        Console.WriteLine("Revive buttons: cron " + (revival.buttonYes.interactable ? "on" : "off") + ", video " + (revival.buttonShowVideoAd.interactable ? "on" : "off"));
         Scenes.Tap("ReviveYes");
         Engine.Run(0.5f);
+        if (revival.viewState != ViewState.Closed)
+        {
+            Engine.Run(revival.decisionTimerDuration);
+            Console.WriteLine("Revive not taken: game state " + gameManager.gameState);
+            return;
+        }
         StartLevel();
         Console.WriteLine("Revived: hp " + PlayerCharactersManager.instance.selectedPlayer.hp + ", cron " + (int)GameDataManager.gameData.currency + ", revivals " + gameManager.revivalCount);
     }

@@ -11,7 +11,7 @@ public static partial class Program
         bool firstStart = Scenes.entered.Contains("LanguageSelection");
 
         // Save: made from Resources/Data/DefaultGameData on the first start, read back from the binary file after that.
-        Console.WriteLine("Save: " + (firstStart ? "new from DefaultGameData" : "read back") + ", play time " + GameDataManager.gameData.totalPlayTime.ToString("0.00") + " s, mission tokens " + GameDataManager.gameData.missionToken);
+        Console.WriteLine("Save: " + (firstStart ? "new from DefaultGameData" : "read back") + ", play time " + GameDataManager.gameData.totalPlayTime.ToString("0.00") + " s, cron " + (int)GameDataManager.gameData.currency);
 
         // Language: chosen in the language scene on the first start, kept after that; texts come from its strings.
         ItemDescription description = ItemDataManager.LoadItemDescription("Ali_Default");
@@ -32,6 +32,29 @@ public static partial class Program
         Console.WriteLine("Settings: music playing at " + sources.Where(s => s.isPlaying && s.clip == music.musicClip).Select(s => s.volume).FirstOrDefault() + ", sound at " + sources.First(s => s.clip == click).volume);
         panel.Close();
         Engine.Step();
+
+        // Control settings from a level's pause menu: the kept choice is applied to the joystick from the start, a new one at once.
+        Scenes.Press("World1");
+        Engine.Run(0.5f);
+        if (ChooseLevel(1))
+        {
+            StartLevel();
+            VirtualJoystick joystick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
+            Console.WriteLine("Controls: joystick " + (joystick.dynamicControl ? "dynamic" : "static") + ", range " + joystick.controlRange + (firstStart ? "" : " (kept)"));
+            Scenes.AddControlSettingsToPauseMenu();
+            Scenes.Tap("PauseButton");
+            Engine.Run(0.5f);
+            Scenes.Press("ControlSettingsButton");
+            Engine.Run(0.5f);
+            ControlSettingsPanelController controls = UIViewSingleton<ControlSettingsPanelController>.instance;
+            Scenes.WireControlSettings(controls);
+            controls.toggleStaticControl.isOn = true;
+            controls.sliderSensitivity.value = 0.75f;
+            Console.WriteLine("Controls: static chosen, sensitivity 0.75: joystick " + (joystick.dynamicControl ? "dynamic" : "static") + ", range " + joystick.controlRange);
+            controls.Close();
+            Scenes.Tap("Quit");
+            Scenes.RunUntil("LevelSelection");
+        }
 
         // Pause: the progress is saved in the binary format.
         GameObject.Find("GameDataManager").SendMessage("OnApplicationPause", true);

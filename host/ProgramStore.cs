@@ -15,6 +15,11 @@ public static partial class Program
             GameSceneManager.GoToScene(ProjectConstants.Scenes.LEVEL_SELECTION);
             Scenes.RunUntil(ProjectConstants.Scenes.LEVEL_SELECTION);
         }
+        if (GameObject.Find("ButtonStore") == null)
+        {
+            Console.WriteLine("Store: no store button in level selection");
+            return;
+        }
         Scenes.Press("ButtonStore");
         if (!Scenes.RunUntil(ProjectConstants.Scenes.STORE))
         {
@@ -26,7 +31,7 @@ public static partial class Program
         foreach (var item in UnityEngine.Object.FindObjectsOfType<ConsumableItemListItem>())
             Console.WriteLine("Store item: " + item.textName.text + " " + item.textPrice.text);
         foreach (var item in UnityEngine.Object.FindObjectsOfType<CostumeListItem>())
-            Console.WriteLine("Store costume: " + item.textName.text + (item.textPrice.gameObject.activeSelf ? " " + item.textPrice.text : " (owned)"));
+            Console.WriteLine("Store costume: " + item.textName.text + (item.textPrice.gameObject.activeSelf ? " " + item.textPrice.text : item.isLocked ? " (locked)" : " (owned)"));
         foreach (var item in UnityEngine.Object.FindObjectsOfType<UpgradeListItem>())
             Console.WriteLine("Store upgrade: " + item.textName.text + " level " + item.data.currentLevel + "/" + item.data.levelLimit + ", next " + item.data.upgradeCost + " CR");
         foreach (var item in UnityEngine.Object.FindObjectsOfType<IAPStoreProductListItem>())

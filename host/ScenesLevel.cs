@@ -31,17 +31,17 @@ public static partial class Scenes
 
         Resources.Register(ProjectConstants.Resources.PLAYER_ALI, BuildPlayerAli);
         Resources.Register(ProjectConstants.Resources.GENERIC_LEVEL_INTRO_EVENT, () => LevelEvent<LevelIntroEvent>("GenericLevelIntroEvent"));
-        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_1, () => LevelEvent<LevelIntro_Level_1>("LevelIntro_World_1_Level_1"));
-        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_2, () => LevelEvent<LevelIntro_Level_2>("LevelIntro_World_1_Level_2"));
-        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_3, () => LevelEvent<LevelIntro_Level_3>("LevelIntro_World_1_Level_3"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_1, () => LevelEvent<LevelIntro_Level_1>("LevelIntro_World_1_Level_1", true));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_2, () => LevelEvent<LevelIntro_Level_2>("LevelIntro_World_1_Level_2", true));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_3, () => LevelEvent<LevelIntro_Level_3>("LevelIntro_World_1_Level_3", true));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_4, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_4"));
         Resources.Register(ProjectConstants.Resources.TUTORIAL_EVENT, () => LevelEvent<TutorialEvent>("TutorialEvent"));
     }
 
-    static GameObject LevelEvent<T>(string name) where T : GameEventObject
+    static GameObject LevelEvent<T>(string name, bool playOneTimeOnly = false) where T : GameEventObject
     {
         T e = new GameObject(name).AddComponent<T>();
-        e.playOneTimeOnly = typeof(T) != typeof(LevelIntroEvent) && typeof(T) != typeof(TutorialEvent);
+        e.playOneTimeOnly = playOneTimeOnly;
         return e.gameObject;
     }
 
@@ -87,9 +87,13 @@ public static partial class Scenes
     /// </summary>
     public static T BuildGameplay<T>() where T : GameManager
     {
+        Add<GameSceneManager>("GameSceneManager");
         Add<GameDataManager>("GameDataManager");
+        var ads = Add<MobileAdsManager>("MobileAdsManager");
+        ads.interstitialAdsProvider = MobileAdsProvider.IronSource;
+        ads.rewardedVideoProvider = MobileAdsProvider.IronSource;
         var gameManager = Add<T>("GameManager");
-        gameManager.revivalCostUpgradeInfo = new UpgradeInfo { baseLevel = 1, limit = 100, baseCost = 10, costIncrement = 10 };
+        gameManager.revivalCostUpgradeInfo = new UpgradeInfo { baseLevel = 1, limit = 100, baseCost = 20, costIncrement = 10 };
         Add<GameEventManager>("GameEventManager");
         Add<CutsceneManager>("CutsceneManager");
         Add<GameInput>("GameInput");
@@ -103,6 +107,7 @@ public static partial class Scenes
         camera.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
 
         var floor = Add<BoxCollider>("Floor");
+        floor.gameObject.layer = ProjectConstants.Layers.PLATFORM;
         floor.size = new Vector3(40f, 1f, 60f);
         floor.transform.position = new Vector3(0f, -0.5f, 10f);
 
@@ -110,6 +115,7 @@ public static partial class Scenes
 
         var spawner = Add<PlayerSpawner>("PlayerSpawner");
         spawner.characterId = CharacterId.Ali;
+        spawner.transform.position = new Vector3(0f, 0.1f, 0f);
         return gameManager;
     }
 
@@ -273,7 +279,6 @@ public static partial class Scenes
         character.physicsCollider = physicsCollider;
         character.groundCheckOrigin = new GameObject("GroundCheck").transform;
         character.groundCheckOrigin.SetParent(go.transform, false);
-        character.groundCheckOrigin.localPosition = new Vector3(0f, 0.1f, 0f);
 
         var action = go.AddComponent<PlayerActionController>();
         action.playerEntity = entity;
@@ -292,6 +297,9 @@ public static partial class Scenes
         weapon.transform.localPosition = new Vector3(0f, 1f, 0.5f);
         weapon.weaponId = "Yoyo_Default";
         weapon.statsList = new[] { new YoyoWeaponLevelStats { yoyoBallPrefab = BuildYoyoBall() } };
+        weapon.fireEffectPrefab = Engine.BuildAsset(() => new GameObject("YoyoFireEffect")).transform;
+        weapon.targetDetector = weapon.gameObject.AddComponent<PlayerTargetDetector>();
+        weapon.targetDetector.targetLayers = 1 << ProjectConstants.Layers.ENEMY;
         action.weaponContainer = weapon.transform;
         action.equippedWeapon = weapon;
 
@@ -318,6 +326,7 @@ public static partial class Scenes
     public static EnemyCodeSoldier_Baton BuildCodeSoldier(string name, Vector3 position)
     {
         var go = new GameObject(name);
+        go.layer = ProjectConstants.Layers.ENEMY;
         go.transform.position = position;
         go.transform.rotation = Quaternion.LookRotation(-position.normalized);
         var collider = go.AddComponent<CapsuleCollider>();
@@ -326,6 +335,7 @@ public static partial class Scenes
         var seeker = go.AddComponent<Seeker>();
         var mover = go.AddComponent<AstarPathMover>();
         mover.seeker = seeker;
+        mover.pickNextWaypointDistance = 1f;
 
         var soldier = go.AddComponent<EnemyCodeSoldier_Baton>();
         soldier.enemyId = EnemyId.CodeSoldier_Baton;
@@ -341,16 +351,35 @@ public static partial class Scenes
         soldier.targetDetectionRangeTrigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
         soldier.SetTargetDetectionRange(6f);
 
-        var model = new GameObject("Model");
-        model.transform.SetParent(go.transform, false);
-        var animation = model.AddComponent<AnimatorController_CodeSoldier_Baton>();
-        animation.animator = model.AddComponent<Animator>();
+        var animation = go.AddComponent<AnimatorController_CodeSoldier_Baton>();
         animation.entity = soldier;
         animation.ownerEntityTransform = go.transform;
         soldier.animationController = animation;
 
+        // The model: its animator, and the baton's hitbox that the attack clips switch on during a swing.
+        var model = new GameObject("Model").AddComponent<CodeSoldierModel_Baton>();
+        model.transform.SetParent(go.transform, false);
+        model.animator = model.gameObject.AddComponent<Animator>();
+        model.hitboxBinder = model.gameObject.AddComponent<EntityHitboxBinder>();
+        var hitboxGroup = new GameObject("BatonHitBoxes");
+        hitboxGroup.transform.SetParent(model.transform, false);
+        var hitbox = new GameObject("BatonHitBox").AddComponent<HitBox>();
+        hitbox.transform.SetParent(hitboxGroup.transform, false);
+        hitbox.transform.localPosition = new Vector3(0f, 1f, 1f);
+        hitbox.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        model.hitboxBinder.hitBoxes = new[] { hitbox };
+        model.hitboxBinder.hitBoxGroups = new[] { hitboxGroup.transform };
+        hitboxGroup.SetActive(false);
+
+        var binder = go.AddComponent<EntityModelBinder>();
+        binder.entity = soldier;
+        binder.animatorController = animation;
+        binder.defaultEntityModel = model;
+        soldier.modelBinder = binder;
+
         var baton = new GameObject("Baton").AddComponent<Weapon_CodeSoldierBaton>();
         baton.transform.SetParent(go.transform, false);
+        baton.modelBinder = binder;
         baton.animatorController = animation;
         baton.ownerEntity = soldier;
         baton.autoLockOn = false;

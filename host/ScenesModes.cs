@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -14,6 +13,13 @@ public static partial class Scenes
         SceneManager.sceneLoaded -= OnModeSceneLoaded;
         SceneManager.sceneLoaded += OnModeSceneLoaded;
         SceneManager.Register(ProjectConstants.Scenes.RANKING, BuildRanking);
+        SceneManager.Register(ProjectConstants.Scenes.ARENA, BuildArena);
+        for (int level = 1; level <= 30; level++)
+            SceneManager.Register(RankedMissionInfoManager.GetLevelSceneName(level), BuildRankedMission);
+        SceneManager.Register(ProjectConstants.Scenes.MISSION_ELLATEC2018, BuildMissionELLATEC2018);
+        SceneManager.Register(ProjectConstants.Scenes.MISSION_RAYA2019, BuildMissionRaya2019);
+        SceneManager.Register(ProjectConstants.Scenes.MISSION_RAYA2018, BuildMissionRaya2018);
+        Resources.Register(ProjectConstants.Resources.GAME_OVER_EVENT, () => Add<GameOverEvent>("GameOverEvent").gameObject);
     }
 
     // Level selection is built by its own builder; the mode picker and the mode menus are added to it here.
@@ -46,10 +52,10 @@ public static partial class Scenes
         {
             modes = Add<GameModesPanelController>("GameModesPanel");
             modes.cronPanelController = AddCronPanel("CronPanel", modes.transform);
-            modes.gameModeViews = new GameModeViewController[] { UnityEngine.Object.FindObjectOfType<LevelSelectionPanelController>() };
+            modes.gameModeViews = UnityEngine.Object.FindObjectsOfType<LevelSelectionPanelController>();
         }
-        var arena = BuildArenaModePanel(null);
-        var ranked = BuildRankedMissionPanel(null);
+        var arena = BuildArenaModePanel();
+        var ranked = BuildRankedMissionPanel();
         var views = new System.Collections.Generic.List<GameModeViewController>(modes.gameModeViews) { arena, ranked };
         modes.gameModeViews = views.ToArray();
 
@@ -57,8 +63,6 @@ public static partial class Scenes
         AddModeButton<GameModeData_RankedMissionMode>("RankedMissionModeButton", modes.transform, GameMode.RankMissionMode);
         AddModeButton<GameModeData_HariRayaSpecial>("MissionRaya2018Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_RAYA2018;
         AddModeButton<GameModeData_HariRayaSpecial>("MissionRaya2019Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_RAYA2019;
-        AddModeButton<GameModeData_MissionMerdeka>("MissionMerdekaButton", modes.transform, GameMode.Custom);
-        AddModeButton<GameModeData_MissionMerdeka>("MissionMerdeka2018Button", modes.transform, GameMode.Custom).sceneName = "MissionMerdeka2018";
         AddModeButton<GameModeData_MissionMerdeka>("MissionELLATEC2018Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_ELLATEC2018;
         LevelButton("RankingButton", modes.transform, () => GameSceneManager.GoToScene(ProjectConstants.Scenes.RANKING));
     }
@@ -74,9 +78,9 @@ public static partial class Scenes
         return data;
     }
 
-    static ArenaModePanelController BuildArenaModePanel(Transform parent)
+    static ArenaModePanelController BuildArenaModePanel()
     {
-        var panel = LevelView<ArenaModePanelController>("ArenaModePanel", parent);
+        var panel = LevelView<ArenaModePanelController>("ArenaModePanel", null);
         panel.gameMode = GameMode.ArenaMode;
         Transform t = panel.transform;
 
@@ -129,9 +133,9 @@ public static partial class Scenes
         return toggle;
     }
 
-    static RankedMissionPanelController BuildRankedMissionPanel(Transform parent)
+    static RankedMissionPanelController BuildRankedMissionPanel()
     {
-        var panel = LevelView<RankedMissionPanelController>("RankedMissionPanel", parent);
+        var panel = LevelView<RankedMissionPanelController>("RankedMissionPanel", null);
         panel.gameMode = GameMode.RankMissionMode;
         Transform t = panel.transform;
 
@@ -222,5 +226,268 @@ public static partial class Scenes
         panel.rankingDetailsPanelController = details;
         LevelButton("RankingMyScoreButton", t, panel.SelectCurrentUserScore);
         LevelButton("RankingBackButton", t, () => GameSceneManager.GoToScene("LevelSelection"));
+    }
+
+    /// <summary>The countdown of the in-level UI (arena time, ranked time attack).</summary>
+    static CountdownTimer AddCountdownTimer(GameUIManager ui)
+    {
+        var timer = Add<CountdownTimer>("CountdownTimer", ui.transform);
+        timer.background = timer.gameObject.AddComponent<Image>();
+        timer.textTimer = Add<Text>("TextTimer", timer.transform);
+        timer.gameObject.SetActive(false);
+        ui.countdownTimer = timer;
+        return timer;
+    }
+
+    /// <summary>
+    /// The arena: the arena game manager and the in-level UI of a play scene (its player comes from the arena's
+    /// level manager, at the platform's warp point), the platform, the rounds and waves of the arena's level data
+    /// with an enemy for each enemy id there, the round intro, and the result after the game over.
+    /// </summary>
+    static void BuildArena()
+    {
+        BuildGameplay<ArenaModeGameManager>();
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("PlayerSpawner"));
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        AddCountdownTimer(ui);
+
+        Add<ArenaLevelDataManager>("ArenaLevelDataManager");
+
+        var platforms = Add<ArenaPlatformManager>("ArenaPlatformManager");
+        platforms.platformPrefabs = new[] { Engine.BuildAsset(() =>
+        {
+            var platform = Add<ArenaPlatform>("ArenaPlatform");
+            platform.type = ArenaPlatformType.None;
+            platform.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f * ArenaPlatformManager.StandardPlatformRadius, 1f, 2f * ArenaPlatformManager.StandardPlatformRadius);
+            platform.warpPoint = Add<CollisionMessageRelay>("WarpPoint", platform.transform).transform;
+            platform.warpPoint.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            platform.warpPoint.gameObject.SetActive(false);
+            return platform.gameObject;
+        }).GetComponent<ArenaPlatform>() };
+
+        var enemies = Add<ArenaEnemyManager>("ArenaEnemyManager");
+        enemies.enemyContainer = ModeChild("Enemies", null).transform;
+        enemies.enemyHPUpgradeInfo = new UpgradeInfo { baseLevel = 0, limit = 100, costIncrement = 1 };
+        var enemyIds = new System.Collections.Generic.List<EnemyId>();
+        foreach (ArenaRoundInfo round in ArenaLevelDataManager.LoadLevelData(ArenaLevelDataManager.LoadLevelDataAsset(ArenaId.HexZone)).roundInfoList)
+            foreach (EnemyWaveSet set in round.enemyWaveSets)
+                foreach (EnemyWaveInfo wave in set.waveInfoList)
+                    foreach (EnemySpawnInfo spawn in wave.spawnInfoList)
+                        if (!enemyIds.Contains(spawn.enemyId)) enemyIds.Add(spawn.enemyId);
+        enemies.enemyPrefabs = enemyIds.ConvertAll(id => (Enemy)Engine.BuildAsset(() =>
+        {
+            var enemy = BuildCodeSoldier(id.ToString(), Vector3.forward);
+            enemy.enemyId = id;
+            return enemy.gameObject;
+        }).GetComponent<Enemy>()).ToArray();
+
+        var levels = Add<ArenaLevelManager>("ArenaLevelManager");
+        levels.arenaRoundContainer = ModeChild("Rounds", null).transform;
+        levels.arenaRoundPrefab = Engine.BuildAsset(() => Add<ArenaRound>("ArenaRound").gameObject).GetComponent<ArenaRound>();
+        levels.enemyWavePrefab = Engine.BuildAsset(() => Add<ArenaEnemyWave>("ArenaEnemyWave").gameObject).GetComponent<ArenaEnemyWave>();
+        levels.roundDelay = 2f;
+        var intro = LevelView<ArenaRoundIntroPanelController>("ArenaRoundIntroPanel", ui.transform);
+        intro.textRound = Add<Text>("TextRound", intro.transform);
+        intro.autoClose = true;
+        levels.arenaRoundIntroPanel = intro;
+
+        var entrance = LevelView<ArenaEntranceDialogController>("ArenaEntranceDialog", ui.transform);
+        entrance.textEntranceFee = Add<Text>("EntranceFee", entrance.transform);
+        entrance.buttonStart = LevelButton("ArenaStartButton", entrance.transform, entrance.EnterArena);
+        LevelButton("ArenaEntranceCloseButton", entrance.transform, entrance.Close);
+
+        var result = LevelView<ArenaResultViewController>("ArenaResultView", ui.transform);
+        result.arenaEntranceDialogController = entrance;
+        result.levelUpPanelController = LevelView<UIViewController>("LevelUpPanel", result.transform);
+        result.levelUpPanelController.autoClose = true;
+        result.textClearedRound = Add<Text>("TextClearedRound", result.transform);
+        result.textTimeUsed = Add<Text>("TextTimeUsed", result.transform);
+        result.textScore = Add<Text>("TextScore", result.transform);
+        result.textLevel = Add<Text>("TextLevel", result.transform);
+        result.expBar = Add<Image>("ExpBar", result.transform);
+        result.playerPortrait = Add<Image>("PlayerPortrait", result.transform);
+        result.playerPortraitShadow = Add<Image>("PlayerPortraitShadow", result.transform);
+        result.music = AudioClip.Create("ArenaResult", 44100, 1, 44100, false);
+        result.backgroundMusic = AudioClip.Create("ArenaResultBackground", 44100, 1, 44100, false);
+        result.buttonReplay = LevelButton("ArenaReplay", result.transform, result.Replay);
+        LevelButton("ArenaQuit", result.transform, result.Quit);
+
+        var lose = (GameOverViewController)ui.gameLoseView;
+        var arenaLose = LevelView<ArenaGameOverViewController>("ArenaGameOverView", ui.transform);
+        arenaLose.revivalViewController = lose.revivalViewController;
+        arenaLose.resultViewController = result;
+        UnityEngine.Object.DestroyImmediate(lose.gameObject);
+        ui.gameLoseView = arenaLose;
+    }
+
+    /// <summary>
+    /// A ranked mission level: a play scene with the ranked game and mission managers (the mission comes from the
+    /// ranked mission data of the scene), two code soldiers, two cron blocks and the goal; its win shows the ranked result.
+    /// </summary>
+    static void BuildRankedMission()
+    {
+        BuildGameplay<RankedMissionModeGameManager>();
+        Add<RankedMissionMissionManager>("RankedMissionMissionManager").missionTypeBasedOnData = true;
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        AddCountdownTimer(ui);
+        var objective = Add<ObjectivePanelController>("ObjectivePanel", ui.transform);
+        objective.gameObject.SetActive(false);
+        objective.background = objective.gameObject.AddComponent<Image>();
+        objective.textObjective = Add<Text>("TextObjective", objective.transform);
+        objective.textProgress = Add<Text>("TextProgress", objective.transform);
+        ui.objectivePanel = objective;
+
+        var result = LevelView<RankedMissionResultViewController>("RankedMissionResultView", ui.transform);
+        result.textMissionTitle = Add<Text>("TextMissionTitle", result.transform);
+        result.textScore = Add<Text>("TextScore", result.transform);
+        result.textResult = Add<Text>("TextResult", result.transform);
+        result.textCollectedCronCount = Add<Text>("TextCollectedCronCount", result.transform);
+        result.textRewards = Add<Text>("TextRewards", result.transform);
+        LevelButton("RankedResultReplay", result.transform, result.Replay);
+        LevelButton("RankedResultContinue", result.transform, result.Continue);
+        LevelButton("RankedResultQuit", result.transform, result.Quit);
+        var win = (GameWinViewController)ui.gameWinView;
+        win.showLevelResultView = false;
+        win.showRankedMissionResultView = true;
+        win.rankedMissionResultViewController = result;
+
+        BuildCodeSoldier("CodeSoldier1", new Vector3(0f, 0f, 8f));
+        BuildCodeSoldier("CodeSoldier2", new Vector3(3f, 0f, 12f));
+        BuildCronBlock("CronBlock1", new Vector3(0f, 1f, 4f), 10);
+        BuildCronBlock("CronBlock2", new Vector3(0f, 1f, 14f), 10);
+        var goal = Add<LevelGoalTrigger>("LevelGoal");
+        goal.transform.position = new Vector3(0f, 0f, 20f);
+        goal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+    }
+
+    /// <summary>
+    /// The ELLATEC 2018 mission: exam papers come off the spawner (the conveyor's end); the player's papers delivered
+    /// to the three rooms score for the player, papers destroyed score for the opponents. All rooms full wins with a
+    /// reward by the opponents' score; the opponents' score reaching its limit loses. Events: start, completed, failed
+    /// and the ending back to level selection.
+    /// </summary>
+    static void BuildMissionELLATEC2018()
+    {
+        BuildGameplay<GameManager>();
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        var level = ModeChild("Level", null);
+        Add<MissionELLATEC2018.ScoreManager>("ScoreManager");
+
+        var papers = Add<PrefabSpawner>("ExamPaperSpawner", level.transform);
+        papers.prefab = Engine.BuildAsset(() =>
+        {
+            var paper = Add<MissionELLATEC2018.ExamPaperProp>("ExamPaper");
+            paper.hpMax = 1;
+            paper.mainCollider = paper.gameObject.AddComponent<BoxCollider>();
+            return paper.gameObject;
+        }).transform;
+
+        var switches = Add<MissionELLATEC2018.SwitchManager>("SwitchManager", level.transform);
+        switches.timer = new FloatRange(5f, 10f);
+        switches.switchableObjects = new SwitchableObjectGroup[7];
+        for (int i = 0; i < 7; i++) switches.switchableObjects[i] = Add<SwitchableObjectGroup>("ConveyorSwitches" + (i + 1), level.transform);
+
+        var counter = Add<MissionELLATEC2018.WinLoseCounter>("WinLoseCounter", level.transform);
+        counter.destinationCounters = new MissionELLATEC2018.DestinationCounter[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var room = Add<MissionELLATEC2018.DestinationCounter>("Room" + (i + 1), level.transform);
+            room.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            room.victoryCondition = counter;
+            room.switchManagers = switches;
+            room.counterEvent = 10f;
+            counter.destinationCounters[i] = room;
+        }
+        switches.counterReachedChecking = counter.destinationCounters;
+
+        var ending = Add<MissionELLATEC2018.Event_Ending>("Event_Ending");
+        ending.rewardRank1 = new Reward(RewardType.Currency, "", 1000);
+        ending.rewardRank2 = new Reward(RewardType.Currency, "", 500);
+        ending.rewardRank3 = new Reward(RewardType.Currency, "", 250);
+        ending.endingOverlay = LevelView<UIViewController>("EndingOverlay", ui.transform);
+        ending.endingPanelController = LevelView<UIViewController>("EndingPanel", ui.transform);
+        ending.winLoseCounter = counter;
+        ending.level = level;
+        var completed = Add<MissionELLATEC2018.Event_MissionCompleted>("Event_MissionCompleted");
+        completed.event_Ending = ending;
+        counter.event_MissionCompleted = completed;
+        counter.event_MissionFailed = Add<MissionELLATEC2018.Event_MissionFailed>("Event_MissionFailed");
+        Add<MissionELLATEC2018.Event_MissionStarted>("Event_MissionStarted").playOnStart = true;
+    }
+
+    static GameEventTrigger AddEventTrigger(string name, Transform parent, Vector3 position, GameEventObject eventObject)
+    {
+        var trigger = Add<GameEventTrigger>(name, parent);
+        trigger.transform.position = position;
+        trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        trigger.eventObject = eventObject;
+        return trigger;
+    }
+
+    /// <summary>The Hari Raya level's common part: its level manager, the green packet panel and three green packets.</summary>
+    static GameObject BuildRayaLevel()
+    {
+        BuildGameplay<GameManager>();
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        var level = ModeChild("Level", null);
+        Add<RayaLevelManager>("RayaLevelManager", level.transform);
+        Add<RayaGreenPacketPanelController>("GreenPacketPanel", ui.transform).textGreenPacketCount = Add<Text>("TextGreenPacketCount", ui.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            var packet = Add<RayaGreenPacket>("GreenPacket" + (i + 1), level.transform);
+            packet.transform.position = new Vector3(0f, 1f, 4f + 5f * i);
+            packet.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            packet.rendererVisibilityEventRelay = packet.gameObject.AddComponent<VisibilityEventRelay>();
+            packet.rotator = packet.gameObject.AddComponent<AutoRotate>();
+            packet.effects = ModeChild("Effects", packet.transform);
+        }
+        return level;
+    }
+
+    /// <summary>
+    /// Hari Raya 2019: green packets on the way home, the nostalgic and raya moments on the way, and at home the wake
+    /// and the ending, with the perfect reward (a costume) when every packet was collected.
+    /// </summary>
+    static void BuildMissionRaya2019()
+    {
+        var level = BuildRayaLevel();
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        AddEventTrigger("NostalgicTrigger", level.transform, new Vector3(0f, 0f, 6f), Add<Raya2019_Nostalgic>("Event_Nostalgic"));
+        AddEventTrigger("RayaTrigger", level.transform, new Vector3(0f, 0f, 12f), Add<Raya2019_Raya>("Event_Raya"));
+        var ending = Add<MissionHariRaya2019.HariRayaLevelEndingEvent_2019>("Event_Ending");
+        ending.level = level;
+        ending.endingPanelController = LevelView<UIViewController>("EndingPanel", ui.transform);
+        ending.perfectReward = new Reward(RewardType.Equipment, "Ali_HariRaya_A", 1);
+        ending.alternativePerfectReward = new Reward(RewardType.Currency, "", 1000);
+        ending.standardReward = new Reward(RewardType.Currency, "", 500);
+        ending.alternativeStandardReward = new Reward(RewardType.Currency, "", 250);
+        AddEventTrigger("HomeTrigger", level.transform, new Vector3(0f, 0f, 20f), ending);
+    }
+
+    /// <summary>
+    /// Hari Raya 2018: the race against the clock starts at once; green packets on the way and, at the tower, the
+    /// ending with its rewards.
+    /// </summary>
+    static void BuildMissionRaya2018()
+    {
+        var level = BuildRayaLevel();
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        AddCountdownTimer(ui);
+        // The race event stays after it has played: it ends the race when the clock runs out.
+        var race = Add<MissionHariRaya2018.HariRayaLevelRaceStartEvent>("Event_RaceStart");
+        race.playOnStart = true;
+        race.destroyOnEnded = false;
+        var ending = Add<MissionHariRaya2018.HariRayaLevelEndingEvent_2018>("Event_Ending");
+        ending.level = level;
+        ending.towerCameraRig = ModeChild("TowerCameraRig", level.transform).transform;
+        ending.towerCameraRigAnimator = ending.towerCameraRig.gameObject.AddComponent<Animator>();
+        ending.towerCameraRigAnimator.enabled = false;
+        ending.towerAnimator = ModeChild("Tower", level.transform).AddComponent<Animator>();
+        ending.endingPanelController = LevelView<UIViewController>("EndingPanel", ui.transform);
+        ending.perfectReward = new Reward(RewardType.Equipment, "Ali_HariRaya_A", 1);
+        ending.alternativePerfectReward = new Reward(RewardType.Currency, "", 1000);
+        ending.standardReward = new Reward(RewardType.Currency, "", 500);
+        ending.alternativeStandardReward = new Reward(RewardType.Currency, "", 250);
+        AddEventTrigger("TowerTrigger", level.transform, new Vector3(0f, 0f, 20f), ending);
     }
 }

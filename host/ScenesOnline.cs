@@ -34,11 +34,7 @@ public static partial class Scenes
         Add<GameDataCloudSyncManager>("GameDataCloudSyncManager");
         Add<FacebookGameServicesManager>("FacebookGameServicesManager");
 
-        // The ironSource plug-in starts its SDK with the app key of its settings at launch.
-        IronSource.Agent.init("YOUR_IRONSOURCE_APP_KEY");
-        var ads = Add<MobileAdsManager>("MobileAdsManager");
-        ads.interstitialAdsProvider = MobileAdsProvider.IronSource;
-        ads.rewardedVideoProvider = MobileAdsProvider.IronSource;
+        AddMobileAdsManager();
 
         // The Adjust prefab keeps itself across scenes, as the SDK's Adjust component does.
         var adjust = Add<Adjust>("Adjust");
@@ -58,6 +54,16 @@ public static partial class Scenes
     }
 
     static bool comScoreStarted;
+
+    /// <summary>The ads manager on ironSource for both ad kinds; the plug-in starts its SDK with the app key of its settings.</summary>
+    public static MobileAdsManager AddMobileAdsManager()
+    {
+        IronSource.Agent.init("YOUR_IRONSOURCE_APP_KEY");
+        var ads = Add<MobileAdsManager>("MobileAdsManager");
+        ads.interstitialAdsProvider = MobileAdsProvider.IronSource;
+        ads.rewardedVideoProvider = MobileAdsProvider.IronSource;
+        return ads;
+    }
 
     /// <summary>
     /// The bundle download panel: prompt, downloading (with its progress meter), failed (retry), completed, cancelled.
@@ -145,7 +151,10 @@ public static partial class Scenes
         panel.buttonDownloadAll = OnlineButton("ButtonDownloadAll", panel.transform, panel.DownloadAllUpdates);
     }
 
-    /// <summary>The pop-up message view that level selection holds, closed, with the cron count its reward updates.</summary>
+    /// <summary>
+    /// The pop-up message view that level selection holds, with the cron count its reward updates. It is left active and
+    /// closed, as the scene holds it, so the PopUpMessageEvent finds it.
+    /// </summary>
     public static PopUpMessageViewController AddPopUpMessageView()
     {
         var view = Add<PopUpMessageViewController>("PopUpMessageView");
@@ -158,8 +167,37 @@ public static partial class Scenes
         view.button = OnlineButton("ButtonPopUpMessage", view.contentPanel.transform, view.OnButtinClick).gameObject;
         view.textButton = Add<Text>("TextButton", view.button.transform);
         view.toggleDisableMessage = Add<Toggle>("ToggleDisableMessage", view.contentPanel.transform);
-        view.gameObject.SetActive(false);
         return view;
+    }
+
+    /// <summary>A 1x1 PNG image.</summary>
+    static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+    /// <summary>
+    /// What the server stand-in serves at the routes GameServerAPI names: the bundle dataset of version
+    /// <paramref name="datasetVersion"/>, one reward pop-up message and the poster ad of level 1, with their images.
+    /// The bundle file itself is served by ServeBundle.
+    /// </summary>
+    public static void ServeOnlineContent(GameServer server, string datasetVersion)
+    {
+        server.Put(Route(GameServerAPI.GameBundleDatasetUrl), "{\"version\":\"" + datasetVersion + "\",\"bundleInfoList\":[{\"id\":1,\"name\":\"missionellatec2018\","
+            + "\"version\":2,\"min_app_version\":\"1.0\",\"title\":\"Mission ELLATEC 2018\",\"description\":\"A special mission.\",\"whats_new\":\"New enemies.\",\"size\":2048}]}");
+        server.Put(Route(GameServerAPI.GetPopUpMessageInfoUrl()), "[{\"name\":\"welcome\",\"type\":\"reward\",\"image_url\":\"" + GameServer.Url + "/images/welcome.png\","
+            + "\"btn\":\"close\",\"btn_text\":\"Claim 100 CR\",\"value\":\"100\"}]");
+        server.Put("/images/welcome.png", Png);
+        server.Put(Route(GameServerAPI.GetPosterAdInfoListUrl()), "[{\"level\":1,\"image_path\":\"" + GameServer.Url + "/images/poster.png\"}]");
+        server.Put("/images/poster.png", Png);
+    }
+
+    /// <summary>Serves the file of the dataset's bundle (id 1).</summary>
+    public static void ServeBundle(GameServer server)
+    {
+        server.Put(Route(GameServerAPI.GetAssetBunldeDownloadUrl(1)), new byte[2048]);
+    }
+
+    static string Route(string url)
+    {
+        return new Uri(url).AbsolutePath;
     }
 
     /// <summary>

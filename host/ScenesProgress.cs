@@ -75,13 +75,6 @@ public static partial class Scenes
         missions.missionObjectContainer = new GameObject("MissionObjects").transform;
         missions.missionObjectContainer.SetParent(missions.transform, false);
         missions.shouldNotifyNewMission = true;
-
-        if (UnityEngine.Object.FindObjectOfType<MobileAdsManager>() == null)
-        {
-            var ads = Add<MobileAdsManager>("MobileAdsManager");
-            ads.interstitialAdsProvider = MobileAdsProvider.IronSource;
-            ads.rewardedVideoProvider = MobileAdsProvider.IronSource;
-        }
     }
 
     static void BuildLevelSelectionProgress()
@@ -115,7 +108,7 @@ public static partial class Scenes
         daily.rewardListItemContainer.SetParent(daily.transform, false);
         daily.messagePromptDoubleReward = "Watch a video to double today's reward?";
 
-        if (UnityEngine.Object.FindObjectOfType<GameEventManager>() == null) Add<GameEventManager>("GameEventManager");
+        Add<GameEventManager>("GameEventManager");
         Add<GameEventScheduler>("GameEventScheduler").scheduleEntries = new[]
         {
             new GameEventScheduleEntry { eventName = GenericGameEventPlayer.DailyRewardEventName, playTime = GameEventPlayTime.Start },

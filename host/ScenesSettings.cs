@@ -21,7 +21,8 @@ public static partial class Scenes
         return panel;
     }
 
-    /// <summary>The control settings prefab that GameUIManager instantiates: two toggles in a group and the sensitivity slider.</summary>
+    /// <summary>The control settings prefab that the level's GameUIManager instantiates: two toggles in a group and the
+    /// sensitivity slider.</summary>
     public static ControlSettingsPanelController BuildControlSettingsPrefab()
     {
         return Engine.BuildAsset(() =>
@@ -30,17 +31,29 @@ public static partial class Scenes
             var group = panel.gameObject.AddComponent<ToggleGroup>();
             panel.toggleDynamicControl = Add<Toggle>("DynamicControlToggle", panel.transform);
             panel.toggleStaticControl = Add<Toggle>("StaticControlToggle", panel.transform);
+            panel.toggleDynamicControl.group = group;
+            panel.toggleStaticControl.group = group;
             panel.sliderSensitivity = Add<Slider>("SensitivitySlider", panel.transform);
-            foreach (Toggle toggle in new[] { panel.toggleDynamicControl, panel.toggleStaticControl })
-            {
-                toggle.group = group;
-                Toggle sender = toggle;
-                toggle.onValueChanged.AddListener(on => panel.OnToggleValueChanged(sender));
-            }
-            panel.sliderSensitivity.onValueChanged.AddListener(v => panel.OnSliderSensitivityValueChanged(panel.sliderSensitivity));
-            Add<Button>("ResetButton", panel.transform).onClick.AddListener(panel.ResetSettings);
             panel.gameObject.SetActive(false);
             return panel.gameObject;
         }).GetComponent<ControlSettingsPanelController>();
+    }
+
+    /// <summary>The prefab's event calls, each passing its sender as the inspector sets them (an instance gets them
+    /// here, since the engine stand-in copies only calls without an argument).</summary>
+    public static void WireControlSettings(ControlSettingsPanelController panel)
+    {
+        panel.toggleDynamicControl.onValueChanged.AddListener(on => panel.OnToggleValueChanged(panel.toggleDynamicControl));
+        panel.toggleStaticControl.onValueChanged.AddListener(on => panel.OnToggleValueChanged(panel.toggleStaticControl));
+        panel.sliderSensitivity.onValueChanged.AddListener(v => panel.OnSliderSensitivityValueChanged(panel.sliderSensitivity));
+    }
+
+    /// <summary>The pause menu's control settings button and the panel prefab it opens, in the current level.</summary>
+    public static void AddControlSettingsToPauseMenu()
+    {
+        GameUIManager ui = GameUIManager.instance;
+        ui.controlSettingsPanelControllerPrefab = BuildControlSettingsPrefab();
+        var pauseMenu = (PauseMenuController)ui.pauseMenu;
+        Add<Button>("ControlSettingsButton", pauseMenu.transform).onClick.AddListener(pauseMenu.ShowControlSettings);
     }
 }

@@ -198,8 +198,8 @@ public static partial class Scenes
         panel.textPrice = Add<Text>("TextPrice", panel.transform);
         panel.messagePurchaseSucceeded = "Purchase successful. The levels are unlocked.";
         panel.messagePurchaseFailed = "Purchase failed.";
-        Add<Button>("ButtonPurchase", panel.transform).onClick.AddListener(panel.Purchase);
-        Add<Button>("ButtonRestorePurchase", panel.transform).onClick.AddListener(panel.RestorePurchase);
+        Add<Button>("ButtonPurchase", panel.transform).onClick.AddPersistentListener(panel, "Purchase");
+        Add<Button>("ButtonRestorePurchase", panel.transform).onClick.AddPersistentListener(panel, "RestorePurchase");
         panel.gameObject.SetActive(false);
         return panel.gameObject;
     }

@@ -144,7 +144,7 @@ public class ArenaResultViewController : UIViewController
 	{
 		ArenaModeGameManager arenaModeGameManager = (ArenaModeGameManager)GameManager.instance;
 		score = arenaModeGameManager.CalculateScore();
-		timeUsed = arenaModeGameManager.levelCompletedTime;
+		timeUsed = arenaModeGameManager.levelClearTime;
 		clearedRound = ArenaLevelManager.instance.currentRoundIndex;
 
 		GameData gameData = GameDataManager.gameData;		

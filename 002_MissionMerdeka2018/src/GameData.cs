@@ -1137,7 +1137,7 @@ public class GameData : IGameData
 
 	public int GetCompletedRankedMissionCount()
 	{
-		return RankedMissionRecords.Count;
+		return RankedMissionRecords.FindAll( record => record.isCompleted ).Count;
 	}
 
 	public bool IsRankedMissionCompleted( string id )

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Names of the messages sent through Messenger.
@@ -16,6 +17,15 @@ public static class Message
 public static class Messenger
 {
     private static readonly Dictionary<string, Delegate> listeners = new Dictionary<string, Delegate>();
+
+    /// <summary>
+    /// Listeners last until the scene changes, so the trackers that live on add theirs again when
+    /// the next scene is loaded.
+    /// </summary>
+    static Messenger()
+    {
+        SceneManager.sceneUnloaded += scene => listeners.Clear();
+    }
 
     public static void AddListener(string message, Action listener)
     {

@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             SceneManagement.SceneManager.ProcessPendingLoad();
             Time.BeginFrame(dt);
-            foreach (MonoBehaviour mb in Behaviours()) if (!mb.started && mb.enabled) { mb.started = true; Call(mb, "Start"); }
+            foreach (MonoBehaviour mb in Behaviours()) if (!mb.started && mb.enabled && !DestroyPending(mb)) { mb.started = true; Call(mb, "Start"); }
 
             if (Time.timeScale > 0f)
             {
@@ -249,6 +249,12 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && !mb.destroyed)
                         foreach (Coroutine co in mb.coroutines.ToArray()) co.Tick(phase);
             }
+        }
+
+        // An object destroyed in its Awake is gone before its Start.
+        static bool DestroyPending(Component c)
+        {
+            return pendingDestroy.Any(e => e.at <= Time.time && (ReferenceEquals(e.obj, c) || ReferenceEquals(e.obj, c.gameObject)));
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)

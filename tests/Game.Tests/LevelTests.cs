@@ -9,7 +9,7 @@ public class LevelTests
         return Object.FindObjectsOfType<LevelListItem>().First(i => i.level == level);
     }
 
-    static Collider Player { get { return PlayerCharactersManager.instance.selectedPlayer.mainCollider; } }
+    static PlayerEntity Player { get { return PlayerCharactersManager.instance.selectedPlayer; } }
 
     static void Touch(Component target, Collider other)
     {
@@ -18,7 +18,7 @@ public class LevelTests
     }
 
     /// <summary>Steps until the level has started and its intro events ended, closing tutorials as the player does.</summary>
-    static void Start()
+    static void WaitForStart()
     {
         for (int i = 0; i < 600 && (GameManager.instance.gameState != GameState.Started || GameEventManager.instance.isProcessingEvent); i++)
         {
@@ -27,6 +27,17 @@ public class LevelTests
         }
         Assert.Equal(GameState.Started, GameManager.instance.gameState);
         Assert.False(GameManager.instance.isPaused);
+    }
+
+    /// <summary>Plays the loaded level: <paramref name="crons"/> cron blocks collected, <paramref name="seconds"/> spent, the goal reached.</summary>
+    static void Win(int crons, float seconds = 0f)
+    {
+        WaitForStart();
+        foreach (CronBlock cron in Object.FindObjectsOfType<CronBlock>().OrderBy(c => c.name).Take(crons)) Touch(cron, Player.mainCollider);
+        Engine.Run(seconds, 0.1f);
+        Touch(Object.FindObjectOfType<LevelGoalTrigger>(), Player.mainCollider);
+        Assert.Equal(GameState.Completed, GameManager.instance.gameState);
+        Engine.Run(6f);
     }
 
     [Fact]
@@ -47,11 +58,7 @@ public class LevelTests
         Engine.Run(0.5f);
         Scenes.Press("StartLevel");
         Assert.True(Scenes.RunUntil("World_1_Level_1"));
-        Start();
-        foreach (CronBlock cron in Object.FindObjectsOfType<CronBlock>()) Touch(cron, Player);
-        Touch(Object.FindObjectOfType<LevelGoalTrigger>(), Player);
-        Assert.Equal(GameState.Completed, GameManager.instance.gameState);
-        Engine.Run(6f);
+        Win(2);
 
         LevelRecord record = GameDataManager.gameData.GetLevelRecord(1);
         Assert.Equal(3, record.stars);
@@ -59,7 +66,105 @@ public class LevelTests
         Scenes.Tap("ResultContinue");
         Assert.True(Scenes.RunUntil("LevelSelection"));
         Engine.Run(0.5f);
+        Assert.Equal(Item(1).starSprite_Filled, Item(1).stars[2].sprite);
         Assert.False(Item(2).isLocked);
         Assert.True(Item(3).isLocked);
+    }
+
+    [Fact]
+    public void LevelWhoseBundleIsNotLocalIsHeldAtTheBundleCheck()
+    {
+        TestGame.Fresh();
+        System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> addLoader = (scene, mode) => Engine.Build(() =>
+        {
+            Scenes.Add<GameBundleManager>("GameBundleManager");
+            Scenes.Add<LevelSceneLoadController>("LevelSceneLoadController").promptManageBundleMessage = "Manage the game's bundles?";
+            Scenes.AddAssetBundleDownloadPanel();
+        });
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += addLoader;
+        TestGame.Load("LevelSelection");
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= addLoader;
+        Scenes.Press("World1");
+        Engine.Run(0.5f);
+        Assert.True(Item(1).shouldDownload);
+
+        Scenes.Tap(Item(1));
+        Engine.Run(1f);
+        Assert.Equal(ViewState.Shown, AssetBundleDownloadPanelController.instance.viewState);
+        Assert.Equal(ViewState.Closed, Object.FindObjectOfType<LevelSelectionPanelController>().levelInfoPanelController.viewState);
+        Assert.Equal("LevelSelection", Scenes.current);
+    }
+
+    [Theory]
+    [InlineData(30, true)]
+    [InlineData(29, false)]
+    public void BeatenPlayerRevivesOnlyWithEnoughCron(int cron, bool revives)
+    {
+        TestGame.Fresh();
+        GameDataManager.gameData.AddCurrency(cron);
+        TestGame.Load("World_1_Level_2");
+        WaitForStart();
+        var soldier = GameObject.Find("CodeSoldier1").GetComponent<EnemyCodeSoldier_Baton>();
+        Touch(soldier, Player.mainCollider);
+        while (Player.hp > 0)
+        {
+            for (int i = 0; i < 300 && !(soldier.stateMachine.currentState is EnemyCodeSoldierState_Baton_Attack); i++) Engine.Step(1f / 30f);
+            Program.SwingAt(soldier, Player.mainCollider);
+            Engine.Run(1f);
+        }
+        Assert.Equal(GameState.GameOver, GameManager.instance.gameState);
+        Assert.Equal(30, GameManager.instance.currentRevivalCost);
+
+        var revival = ((GameOverViewController)GameUIManager.instance.gameLoseView).revivalViewController;
+        var states = new System.Collections.Generic.List<GameState>();
+        GameManager.instance.GameStateChangedEvent += states.Add;
+        Scenes.Tap(revival.buttonYes);
+        Engine.Run(revival.decisionTimerDuration + 0.5f);
+        Assert.Equal(revives ? 0 : cron, (int)GameDataManager.gameData.currency);
+        Assert.Equal(revives ? new[] { GameState.Ready, GameState.Started } : new GameState[0], states);
+        if (!revives) return;
+
+        Win(2);
+        Assert.Equal(Player.hpMax, Player.hp);
+        Assert.Equal(1, GameManager.instance.revivalCount);
+        Assert.Equal(2, GameDataManager.gameData.GetLevelRecord(2).stars);
+    }
+
+    [Theory]
+    [InlineData(10, 3)]
+    [InlineData(50, 2)]
+    [InlineData(85, 1)]
+    public void StarsAndScoreComeFromTheClearTime(float seconds, int stars)
+    {
+        TestGame.Fresh();
+        TestGame.Load("World_1_Level_3");
+        Win(0, seconds);
+
+        var gameManager = (LevelModeGameManager)GameManager.instance;
+        float benchmark = LevelInfoManager.GetLevelResultBenchmark(3).clearTime;
+        float timeScore = benchmark * gameManager.timeScorePerSecond - gameManager.timeOutPenaltyPerSecond * Mathf.Max(0f, gameManager.levelClearTime - benchmark);
+        LevelRecord record = GameDataManager.gameData.GetLevelRecord(3);
+        Assert.Equal(stars, record.stars);
+        Assert.Equal(Mathf.Max(0, Mathf.RoundToInt(timeScore)), record.score);
+    }
+
+    [Fact]
+    public void WorseReplayKeepsTheBetterRecord()
+    {
+        TestGame.Fresh();
+        TestGame.Load("World_1_Level_1");
+        Win(2);
+        LevelRecord best = GameDataManager.gameData.GetLevelRecord(1).Clone();
+
+        int entered = Scenes.entered.Count;
+        Scenes.Tap("ResultReplay");
+        for (int i = 0; i < 300 && Scenes.entered.LastIndexOf("World_1_Level_1") < entered; i++) Engine.Step(1f / 30f);
+        Assert.True(Scenes.RunUntil("World_1_Level_1"));
+        Win(0, 90f);
+        LevelRecord record = GameDataManager.gameData.GetLevelRecord(1);
+        Assert.Equal(3, best.stars);
+        Assert.Equal(best.stars, record.stars);
+        Assert.Equal(best.score, record.score);
+        Assert.False(Object.FindObjectOfType<LevelResultViewController>().labelNewHighscore.gameObject.activeSelf);
     }
 }

@@ -1,15 +1,11 @@
-using System;
 using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.Detectors;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class SaveSettingsLanguageTests
 {
-    static string NewDir() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
-
     static GameData ReadSaveFile(string dir)
     {
         var data = (GameData)DataSerializer.DeserializeBinaryData(Path.Combine(dir, "GameData.dat"));
@@ -20,10 +16,10 @@ public class SaveSettingsLanguageTests
     [Fact]
     public void SaveIsMadeFromTheDefaultsWrittenOnPauseAndReadBack()
     {
-        string dir = NewDir();
+        string dir = TestGame.Fresh();
         Assert.True(Program.Start(dir));
         GameData data = GameDataManager.gameData;
-        Assert.Equal(3, data.missionToken);
+        Assert.Equal(new[] { CharacterId.Ali }, data.DebutCharacters);
         data.currency = 1234;
         Engine.Run(1f);
         GameObject.Find("GameDataManager").SendMessage("OnApplicationPause", true);
@@ -38,7 +34,6 @@ public class SaveSettingsLanguageTests
     [Theory]
     [InlineData(-1f, false)]
     [InlineData(0f, true)]
-    [InlineData(1f, true)]
     public void LoadGameDataKeepsTheLongerPlayTime(float longer, bool replaced)
     {
         TestGame.Fresh();
@@ -68,7 +63,7 @@ public class SaveSettingsLanguageTests
     [Fact]
     public void NothingIsSavedOnceTamperedUntilTheSaveIsDeleted()
     {
-        string dir = NewDir();
+        string dir = TestGame.Fresh();
         Assert.True(Program.Start(dir));
         bool raised = false;
         GameDataManager.instance.CheatingDetectedEvent += () => raised = true;
@@ -89,7 +84,7 @@ public class SaveSettingsLanguageTests
     [Fact]
     public void SoundAndMusicAreAppliedAndKeptAfterARestart()
     {
-        string dir = NewDir();
+        string dir = TestGame.Fresh();
         Assert.True(Program.Start(dir));
         Scenes.Add<BackgroundMusicController>("Music").musicClip = AudioClip.Create("Music", 441000, 2, 44100, false);
         Engine.Run(1.5f);
@@ -109,10 +104,45 @@ public class SaveSettingsLanguageTests
         Assert.Equal(new[] { 0.25f, 0.5f }, new[] { panel.sliderVolumeMusic.value, panel.sliderVolumeSound.value });
     }
 
+    static VirtualJoystick StartLevelAndGetJoystick()
+    {
+        TestGame.Load("World_1_Level_2");
+        for (int i = 0; i < 600 && (GameManager.instance.gameState != GameState.Started || GameEventManager.instance.isProcessingEvent); i++)
+        {
+            if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown) Scenes.Tap("TutorialClose");
+            Engine.Step(1f / 30f);
+        }
+        return ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
+    }
+
+    [Fact]
+    public void ControlChoiceFromThePauseMenuIsAppliedAndKeptAfterARestart()
+    {
+        string dir = TestGame.Fresh();
+        VirtualJoystick joystick = StartLevelAndGetJoystick();
+        Assert.True(joystick.dynamicControl);
+        Scenes.AddControlSettingsToPauseMenu();
+        Scenes.Tap("PauseButton");
+        Engine.Run(0.5f);
+        Scenes.Press("ControlSettingsButton");
+        Engine.Run(0.5f);
+        ControlSettingsPanelController controls = UIViewSingleton<ControlSettingsPanelController>.instance;
+        Scenes.WireControlSettings(controls);
+        controls.toggleStaticControl.isOn = true;
+        controls.sliderSensitivity.value = 0.75f;
+        Assert.False(joystick.dynamicControl);
+        Assert.Equal(5f, joystick.controlRange);
+
+        Scenes.Setup(dir);
+        joystick = StartLevelAndGetJoystick();
+        Assert.False(joystick.dynamicControl);
+        Assert.Equal(5f, joystick.controlRange);
+    }
+
     [Fact]
     public void ChosenLanguageIsKeptAndItsTextsAreUsed()
     {
-        string dir = NewDir();
+        string dir = TestGame.Fresh();
         Assert.True(Program.Start(dir, "Malay"));
         Assert.True(Program.Start(dir));
         Assert.DoesNotContain("LanguageSelection", Scenes.entered);

@@ -118,8 +118,8 @@ public class StoreTests
         Assert.True(Object.FindObjectsOfType<IAPStoreProductListItem>().First(i => i.selectedProductInfo.productId == "levelpass_missioninferno").isSoldOut);
     }
 
-    // A new save with the given cron, and the store scene with a billing service connected anew (the store
-    // controller is kept in a static for the whole run of the game).
+    // A new save with the given cron, and the store scene; the billing service is connected anew, as the store
+    // controller is kept in a static for the whole run of the game.
     static void OpenStore(int cron)
     {
         TestGame.Fresh();
@@ -127,7 +127,6 @@ public class StoreTests
             typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameDataManager.gameData.currency = cron;
         TestGame.Load("Store");
-        IAPManager.instance.InitializePurchasing();
         Engine.Run(0.5f);
     }
 

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ModesTests
+{
+    static void StepUntil(Func<bool> done, float seconds = 120f)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 1f / 30f) Engine.Step(1f / 30f);
+        Assert.True(done());
+    }
+
+    static void WaitForStart()
+    {
+        StepUntil(() =>
+        {
+            if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown) Scenes.Tap("TutorialClose");
+            return GameManager.instance.gameState == GameState.Started && !GameEventManager.instance.isProcessingEvent;
+        });
+    }
+
+    static Enemy[] AliveEnemies()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Enemy>().Where(e => !e.isDestroyed).ToArray();
+    }
+
+    static void Touch(Component target)
+    {
+        target.gameObject.SendMessage("OnTriggerEnter", PlayerCharactersManager.instance.selectedPlayer.mainCollider, SendMessageOptions.DontRequireReceiver);
+        Engine.Run(0.1f);
+    }
+
+    /// <summary>Plays the arena: the enemies beaten as they appear until <paramref name="rounds"/> rounds are cleared, then the
+    /// countdown runs out. Returns each round's groups of enemies, as "id hp" in the order they appeared.</summary>
+    static List<List<string>> PlayArena(int rounds)
+    {
+        ArenaLevelDataManager.SetEntranceInfo(ArenaId.HexZone, CharacterId.Ali);
+        Engine.Run(2f);
+        TestGame.Load("Arena");
+        var levels = ArenaLevelManager.instance;
+        var groups = new List<List<string>>();
+        levels.RoundStartedEvent += i => groups.Add(new List<string>());
+        WaitForStart();
+        while (levels.currentRoundIndex < rounds)
+        {
+            Engine.Step(1f / 30f);
+            Enemy[] alive = AliveEnemies();
+            if (alive.Length == 0) continue;
+            Engine.Run(1f);
+            alive = AliveEnemies();
+            groups.Last().Add(string.Join(",", alive.Select(e => e.enemyId + " " + e.hp).OrderBy(s => s)));
+            foreach (Enemy enemy in alive) enemy.Kill();
+        }
+        StepUntil(() => GameManager.instance.gameState == GameState.GameOver);
+        Engine.Run(3f);
+        return groups;
+    }
+
+    [Fact]
+    public void ArenaRoundsFollowTheLevelDataAndTheBestRecordIsKept()
+    {
+        TestGame.Fresh();
+        var groups = PlayArena(2);
+
+        // Round 1 runs its waves one after another; round 2 starts its waves on their own delays, with more hp.
+        Assert.Equal(new[] { "CodeDroid 3,CodeDroid 3", "CodeDroid 3,CodeDrone 3" }, groups[0]);
+        Assert.Equal(new[] { "CodeDroid_Lv2 4,CodeDrone_Lv2 4", "CodeSoldier_Baton 4,CodeSoldier_Blaster 4" }, groups[1]);
+        Assert.Equal(3, groups.Count);
+        var result = UnityEngine.Object.FindObjectOfType<ArenaResultViewController>();
+        Assert.Equal(2, result.clearedRound);
+        var manager = (ArenaModeGameManager)GameManager.instance;
+        Assert.Equal(manager.levelClearTime, result.timeUsed, 3);
+        Assert.True(manager.levelStartTime > 1f);
+        ArenaRecord record = GameDataManager.gameData.GetArenaRecord(ArenaId.HexZone);
+        Assert.Equal(2, record.clearedRound);
+        Assert.Equal(result.score, record.score);
+        Assert.Equal(manager.CalculateExpGained(), GameDataManager.gameData.playerLevelStats.exp);
+        int best = record.score;
+
+        // A second run that clears nothing keeps the best round and score.
+        PlayArena(0);
+        Assert.Equal(0, UnityEngine.Object.FindObjectOfType<ArenaResultViewController>().clearedRound);
+        record = GameDataManager.gameData.GetArenaRecord(ArenaId.HexZone);
+        Assert.Equal(2, record.clearedRound);
+        Assert.Equal(best, record.score);
+    }
+
+    /// <summary>Opens a mode from the mode picker (level selection reopens the last mode chosen: back from it first).</summary>
+    static void OpenMode(string button)
+    {
+        if (!GameModesPanelController.instance.gameObject.activeInHierarchy) GameModesPanelController.instance.ReturnToGameModesSelection();
+        Engine.Run(0.5f);
+        Scenes.Press(button);
+        Engine.Run(0.5f);
+    }
+
+    static RankedMissionListItem[] RankedItems()
+    {
+        return UnityEngine.Object.FindObjectsOfType<RankedMissionListItem>().OrderBy(i => i.level).ToArray();
+    }
+
+    static string RankLabel { get { return GameObject.Find("RankLabel").GetComponent<UnityEngine.UI.Text>().text; } }
+
+    [Fact]
+    public void RankedMissionIsPlayedFromTheMenuAndItsRecordAndRewardKept()
+    {
+        TestGame.Fresh();
+        TestGame.Load("LevelSelection");
+        OpenMode("RankedMissionModeButton");
+        Assert.Equal("RANK 1", RankLabel);
+        Assert.Equal(10, RankedItems().Length);
+        Scenes.Tap(RankedItems()[0]);
+        Scenes.Tap("RankedMissionGoButton");
+        Assert.True(Scenes.RunUntil("Rank_1_Mission_1"));
+
+        WaitForStart();
+        Touch(UnityEngine.Object.FindObjectOfType<LevelGoalTrigger>());
+        Engine.Run(3f);
+        RankedMissionRecord record = GameDataManager.gameData.GetRankedMissionRecord("Rank_1_Mission_1");
+        Assert.True(record.isCompleted);
+        Assert.Equal(220, (int)GameDataManager.gameData.currency);
+
+        // Replayed and lost to the countdown: the record stays completed and the reward is not given again.
+        Scenes.Tap("RankedResultReplay");
+        Engine.Run(1f);
+        Assert.True(Scenes.RunUntil("Rank_1_Mission_1"));
+        WaitForStart();
+        StepUntil(() => GameManager.instance.gameState == GameState.GameOver, 200f);
+        Assert.True(GameDataManager.gameData.GetRankedMissionRecord("Rank_1_Mission_1").isCompleted);
+        Assert.Equal(220, (int)GameDataManager.gameData.currency);
+    }
+
+    [Fact]
+    public void NextRankIsRefusedUntilEveryMissionOfTheRankIsCompleted()
+    {
+        TestGame.Fresh();
+        GameData data = GameDataManager.gameData;
+        for (int level = 1; level <= 9; level++) data.SetRankedMissionRecord("Rank_1_Mission_" + level, 1, level, true, 1);
+        data.SetRankedMissionRecord("Rank_1_Mission_10", 1, 10, false, 1);
+        data.SetHighestRankAchieved(1);
+        TestGame.Load("LevelSelection");
+        OpenMode("RankedMissionModeButton");
+        Assert.Equal(9, RankedItems().Count(i => i.currentState == RankedMissionListItem.State.Completed));
+        Scenes.Tap("NextRankButton");
+        Assert.Equal("RANK 1", RankLabel);
+
+        // The tenth mission completed: rank 2 opens, rank 3 stays locked.
+        data.SetRankedMissionRecord("Rank_1_Mission_10", 1, 10, true, 1);
+        data.SetHighestRankAchieved(1);
+        OpenMode("RankedMissionModeButton");
+        Scenes.Tap("NextRankButton");
+        Engine.Step();
+        Assert.Equal("RANK 2", RankLabel);
+        Assert.All(RankedItems(), i => Assert.Equal(RankedMissionListItem.State.Ready, i.currentState));
+        Scenes.Tap("NextRankButton");
+        Assert.Equal("RANK 1", RankLabel);
+    }
+
+    static MissionELLATEC2018.ExamPaperProp NextExamPaper()
+    {
+        UnityEngine.Object.FindObjectOfType<PrefabSpawner>().Spawn();
+        return UnityEngine.Object.FindObjectsOfType<MissionELLATEC2018.ExamPaperProp>().First(p => !p.isDestroyed);
+    }
+
+    [Theory]
+    [InlineData(0, 1000)]
+    [InlineData(15, 500)]
+    [InlineData(25, 250)]
+    [InlineData(30, 0)]
+    public void ExamPaperMissionIsWonWhenTheRoomsFillAndLostWhenTooManyPapersAreDestroyed(int destroyed, int reward)
+    {
+        TestGame.Fresh();
+        TestGame.Load(ProjectConstants.Scenes.MISSION_ELLATEC2018);
+        WaitForStart();
+        for (int i = 0; i < destroyed; i++) NextExamPaper().Kill();
+        Engine.Run(0.5f);
+        foreach (var room in UnityEngine.Object.FindObjectsOfType<MissionELLATEC2018.DestinationCounter>())
+            for (int i = 0; i < 30; i++) room.gameObject.SendMessage("OnTriggerEnter", NextExamPaper().mainCollider, SendMessageOptions.DontRequireReceiver);
+        // After a loss the deliveries no longer score.
+        Assert.Equal(reward > 0 ? 90 : 0, MissionELLATEC2018.ScoreManager.instance.playerScore);
+
+        if (reward > 0)
+        {
+            Assert.True(Scenes.RunUntil("LevelSelection", 60f));
+        }
+        else
+        {
+            Engine.Run(5f);
+            Assert.Equal(GameState.GameOver, GameManager.instance.gameState);
+            Assert.False(GameManager.instance.CanRevive());
+        }
+        Assert.Equal(reward, (int)GameDataManager.gameData.currency);
+    }
+}

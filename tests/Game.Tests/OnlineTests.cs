@@ -1,0 +1,132 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class OnlineTests
+{
+    static PreloadingPanelController Preload()
+    {
+        SceneManager.LoadScene("Preloading");
+        Assert.True(Scenes.StepUntilOnline(() => MessageBox.current != null || Scenes.current == "Splash"));
+        return Object.FindObjectOfType<PreloadingPanelController>();
+    }
+
+    [Theory]
+    [InlineData("1.0", "1.1", true)]
+    [InlineData("1.9", "1.10", true)]
+    [InlineData("1.0", "1.0.0", false)]
+    [InlineData("1.10", "1.9", false)]
+    public void UpdateIsOfferedWhenTheDatasetVersionIsNewerThanTheBuild(string build, string dataset, bool offered)
+    {
+        TestGame.Fresh();
+        string version = Application.version;
+        Application.version = build;
+        try
+        {
+            using (var server = new GameServer())
+            {
+                Scenes.ServeOnlineContent(server, dataset);
+                PreloadingPanelController panel = Preload();
+                Assert.Equal(dataset, GameBundleManager.downloadedGameBundleDataset.version);
+                Assert.Equal(offered, MessageBox.current != null);
+                if (offered)
+                {
+                    Assert.Equal(panel.promptGameUpdateMessage, MessageBox.current.message);
+                    MessageBox.current.Answer(MessageBoxResult.Yes);
+                    Assert.True(Scenes.RunUntil("Splash"));
+                    Assert.Equal(ApplicationInfo.GooglePlayStoreUrl, Application.openedUrls[Application.openedUrls.Count - 1]);
+                }
+            }
+        }
+        finally
+        {
+            Application.version = version;
+        }
+    }
+
+    [Fact]
+    public void FailedDownloadsOfferARetryThatDownloads()
+    {
+        TestGame.Fresh();
+        Caching.ClearCache();
+        using (var server = new GameServer())
+        {
+            // The dataset: the connection fails, the retry prompt is answered Yes once the server has it.
+            PreloadingPanelController panel = Preload();
+            Assert.Equal(panel.promptConnectionRetryMessage, MessageBox.current.message);
+            Scenes.ServeOnlineContent(server, Application.version);
+            MessageBox.current.Answer(MessageBoxResult.Yes);
+            Assert.True(Scenes.StepUntilOnline(() => Scenes.current == "Splash"));
+            Assert.Equal(Application.version, GameBundleManager.downloadedGameBundleDataset.version);
+
+            // A bundle from the game update scene: not on the server yet, so it fails; the retry downloads and keeps it.
+            TestGame.Load(ProjectConstants.Scenes.GAME_UPDATE);
+            var update = Object.FindObjectOfType<GameUpdatePanelController>();
+            Assert.True(Scenes.StepUntilOnline(() => update.buttonDownloadAll.interactable));
+            AssetBundleDownloadPanelController download = update.assetBundleDownloadPanelController;
+            Scenes.Press("ButtonDownloadAll");
+            Scenes.Press("ButtonAcceptDownload");
+            Assert.True(Scenes.StepUntilOnline(() => download.currentState == AssetBundleDownloadPanelController.State.DownloadFailed));
+            Assert.True(download.downloadFailedPanel.activeSelf);
+            Scenes.ServeBundle(server);
+            Scenes.Press("ButtonRetryDownload");
+            Assert.True(Scenes.StepUntilOnline(() => download.currentState == AssetBundleDownloadPanelController.State.DownloadCompleted));
+            Assert.True(Caching.IsVersionCached("1", 2));
+        }
+    }
+
+    [Theory]
+    [InlineData(100f, 500f, false, 777)]
+    [InlineData(500f, 100f, true, 0)]
+    public void CloudSyncKeepsTheSaveWithTheLongerPlayTime(float localPlayTime, float cloudPlayTime, bool localSaved, int cron)
+    {
+        TestGame.Fresh();
+        GameSettingsManager.Set(GameSettings.Field.EnableCloudSync, true);
+        GameDataCloudSyncController cloud = GameDataCloudSyncManager.controller;
+        cloud.Init();
+        var cloudData = (GameData)DataSerializer.DeserializeBinaryData(DataSerializer.SerializeBinaryData(GameDataManager.gameData));
+        cloudData.AddCurrency(777);
+        cloudData.OnPreSave();
+        cloudData.totalPlayTime = cloudPlayTime;
+        cloud.SaveGameData(cloudData);
+
+        bool saved = false;
+        cloud.GameDataSavedEvent += result => saved = result;
+        GameDataManager.gameData.totalPlayTime = localPlayTime;
+        cloud.SaveGameData(GameDataManager.gameData);
+        Assert.Equal(localSaved, saved);
+
+        TestGame.Load("CloudSync");
+        Assert.True(Scenes.RunUntil("LevelSelection"));
+        Assert.Equal(cron, (int)GameDataManager.gameData.currency);
+        Assert.Equal(System.Math.Max(localPlayTime, cloudPlayTime), GameDataManager.gameData.totalPlayTime, 0.5f);
+    }
+
+    [Fact]
+    public void RewardedAdRevivesThePlayerWithoutCost()
+    {
+        var f = typeof(MobileAdsManager).GetField("RewardedVideoCompletedEvent", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Static);
+        var d = (System.Delegate)f.GetValue(null);
+        System.IO.File.WriteAllText("/tmp/subs.txt", d == null ? "none" : string.Join("\n", System.Linq.Enumerable.Select(d.GetInvocationList(), x => x.Target + " " + x.Method.Name + " " + ((x.Target as ViewController) != null ? ((ViewController)x.Target).viewState.ToString() : ""))));
+        TestGame.Fresh();
+        Scenes.AddMobileAdsManager();
+        TestGame.Load(LevelInfoManager.GetLevelSceneName(1));
+        Assert.True(Scenes.StepUntilOnline(() =>
+        {
+            if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown) Scenes.Tap("TutorialClose");
+            return GameManager.instance.gameState == GameState.Started && !GameEventManager.instance.isProcessingEvent;
+        }));
+        int cron = GameDataManager.gameData.currency;
+        PlayerCharactersManager.instance.selectedPlayer.Kill();
+        var revival = ((GameOverViewController)GameUIManager.instance.gameLoseView).revivalViewController;
+        Assert.True(Scenes.StepUntilOnline(() => revival.viewState == ViewState.Shown));
+        Assert.False(revival.buttonYes.interactable);
+
+        Scenes.Tap("ReviveVideo");
+        Assert.True(Scenes.StepUntilOnline(() => GameManager.instance.gameState == GameState.Started));
+        Assert.True(revival.hasCompletedVideoReward);
+        Assert.Equal(1, GameManager.instance.revivalCount);
+        Assert.True(PlayerCharactersManager.instance.selectedPlayer.hp > 0);
+        Assert.Equal(cron, (int)GameDataManager.gameData.currency);
+    }
+}
