@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The level jobs from level selection: choose a level of world 1, play it to a win and to a game over with and
@@ -75,6 +74,7 @@ public static partial class Program
     /// <summary>Taps the level in the list, starts it from its briefing when the info panel shows, and waits for its scene.</summary>
     static bool ChooseLevel(int level)
     {
+        Scenes.DismissDailyReward();
         Scenes.Tap(LevelItem(level));
         Engine.Run(0.5f);
         var info = UnityEngine.Object.FindObjectOfType<LevelInfoPanelController>();

@@ -38,7 +38,6 @@ public static partial class Scenes
 
         // The Adjust prefab keeps itself across scenes, as the SDK's Adjust component does.
         var adjust = Add<Adjust>("Adjust");
-        adjust.environment = AdjustEnvironment.Sandbox;
         adjust.gameObject.AddComponent<AdjustInitializer>().AppTokenAndroid = "YOUR_ADJUST_APP_TOKEN";
         adjust.gameObject.AddComponent<AdjustEventTracker>();
         UnityEngine.Object.DontDestroyOnLoad(adjust.gameObject);

@@ -54,6 +54,9 @@ public class ModesTests
             foreach (Enemy enemy in alive) enemy.Kill();
         }
         StepUntil(() => GameManager.instance.gameState == GameState.GameOver);
+        Engine.Run(1f);
+        // A revive offered (for a video) is declined.
+        if (((GameOverViewController)GameUIManager.instance.gameLoseView).revivalViewController.viewState == ViewState.Shown) Scenes.Tap("ReviveNo");
         Engine.Run(3f);
         return groups;
     }
@@ -96,6 +99,13 @@ public class ModesTests
         Engine.Run(0.5f);
     }
 
+    /// <summary>Back to the mode picker, so that level selection does not reopen the mode in later tests.</summary>
+    static void LeaveMode()
+    {
+        GameModesPanelController.instance.ReturnToGameModesSelection();
+        Engine.Run(0.5f);
+    }
+
     static RankedMissionListItem[] RankedItems()
     {
         return UnityEngine.Object.FindObjectsOfType<RankedMissionListItem>().OrderBy(i => i.level).ToArray();
@@ -130,6 +140,10 @@ public class ModesTests
         StepUntil(() => GameManager.instance.gameState == GameState.GameOver, 200f);
         Assert.True(GameDataManager.gameData.GetRankedMissionRecord("Rank_1_Mission_1").isCompleted);
         Assert.Equal(220, (int)GameDataManager.gameData.currency);
+        Engine.Run(1f);
+        Scenes.Tap("GameOverQuit");
+        Assert.True(Scenes.RunUntil("LevelSelection"));
+        LeaveMode();
     }
 
     [Fact]
@@ -156,6 +170,7 @@ public class ModesTests
         Assert.All(RankedItems(), i => Assert.Equal(RankedMissionListItem.State.Ready, i.currentState));
         Scenes.Tap("NextRankButton");
         Assert.Equal("RANK 1", RankLabel);
+        LeaveMode();
     }
 
     static MissionELLATEC2018.ExamPaperProp NextExamPaper()

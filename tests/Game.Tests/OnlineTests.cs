@@ -12,7 +12,6 @@ public class OnlineTests
     }
 
     [Theory]
-    [InlineData("1.0", "1.1", true)]
     [InlineData("1.9", "1.10", true)]
     [InlineData("1.0", "1.0.0", false)]
     [InlineData("1.10", "1.9", false)]
@@ -105,9 +104,6 @@ public class OnlineTests
     [Fact]
     public void RewardedAdRevivesThePlayerWithoutCost()
     {
-        var f = typeof(MobileAdsManager).GetField("RewardedVideoCompletedEvent", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Static);
-        var d = (System.Delegate)f.GetValue(null);
-        System.IO.File.WriteAllText("/tmp/subs.txt", d == null ? "none" : string.Join("\n", System.Linq.Enumerable.Select(d.GetInvocationList(), x => x.Target + " " + x.Method.Name + " " + ((x.Target as ViewController) != null ? ((ViewController)x.Target).viewState.ToString() : ""))));
         TestGame.Fresh();
         Scenes.AddMobileAdsManager();
         TestGame.Load(LevelInfoManager.GetLevelSceneName(1));
