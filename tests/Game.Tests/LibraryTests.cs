@@ -59,11 +59,10 @@ public class LibraryTests
         public void Dispose() { listener.Stop(); }
     }
 
-    /// <summary>The engine reset with a new data folder: the library needs neither the game's scenes nor its save.</summary>
+    /// <summary>The engine reset with a new data folder: the library needs no save.</summary>
     static string Fresh()
     {
-        Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Scenes.Setup(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
         return Application.persistentDataPath;
     }
 
@@ -178,8 +177,6 @@ public class LibraryTests
     public void SceneHistoryGoesBackThroughTheTransition()
     {
         Fresh();
-        // Engine.Reset leaves an earlier test's manager cached in the singleton.
-        if (GameSceneManager.instance != null) UnityEngine.Object.DestroyImmediate(GameSceneManager.instance.gameObject);
         SceneManager.Register("LibMenu", () =>
         {
             var manager = new GameObject("GameSceneManager").AddComponent<GameSceneManager>();
