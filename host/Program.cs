@@ -16,6 +16,7 @@ public static partial class Program
         }
         int i = Array.IndexOf(args, "--data");
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
+        bool firstStart = !File.Exists(Path.Combine(data, "GameData.dat"));
         if (!Start(Path.GetFullPath(data)))
         {
             Console.WriteLine("Stopped in scene " + Scenes.current);
@@ -25,6 +26,13 @@ public static partial class Program
 
         // The jobs that the game offers from level selection, each in its own file (ProgramLevel.cs, ...).
         RunSettingsJobs();
+        if (!firstStart)
+        {
+            // A restart shows what was kept; the other jobs play from a new save.
+            Console.WriteLine("The other jobs play from a new save: start with a new --data folder.");
+            Engine.Quit();
+            return 0;
+        }
         RunLevelJobs();
         RunStoreJobs();
         RunProgressJobs();

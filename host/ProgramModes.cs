@@ -52,6 +52,7 @@ public static partial class Program
         Console.WriteLine("Ranking: posted score " + (posted != null ? posted.FormData["score"] : "none") + ", friends listed "
             + panel.rankingItemListController.listItems.Count + ", player "
             + (panel.currentUserScoreInfo != null ? "No. " + panel.currentUserScoreInfo.rank : "not listed"));
+        Console.WriteLine("DBG ranking loading " + panel.loadingViewController.viewState + " " + panel.loadingViewController.state);
         Scenes.Press("RankingBackButton");
         Scenes.RunUntil("LevelSelection");
     }
@@ -181,6 +182,7 @@ public static partial class Program
         var posted = FB.GraphCalls.Last(c => c.Method == HttpMethod.POST);
         Console.WriteLine("Arena ranking: posted " + posted.FormData["arena"] + " score " + posted.FormData["score"] + " (" + posted.FormData["character"] + ", level "
             + posted.FormData["level"] + "), " + string.Join(", ", menu.arenaRankingPanelController.rankingItemListController.listItems.Select(i => i.textRank.text + " " + i.textName.text + " " + i.textScore.text)));
+        Console.WriteLine("DBG arena loading " + menu.arenaRankingPanelController.loadingViewController.viewState + " " + menu.arenaRankingPanelController.loadingViewController.state);
         Scenes.Tap("ArenaBackButton");
         Engine.Run(0.5f);
     }
@@ -272,6 +274,18 @@ public static partial class Program
             + ", packets " + RayaLevelManager.instance.collectedGreenPacketCount + "/" + RayaLevelManager.instance.totalGreenPacketCount
             + ", revive " + (GameManager.instance.CanRevive() ? "offered" : "not offered"));
         Scenes.Tap("GameOverQuit");
-        Scenes.RunUntil("LevelSelection");
+        if (!Scenes.RunUntil("LevelSelection")) return;
+
+        // Hari Raya 2018 again: every packet collected and the tower reached in time; the tower lights up and the ending gives
+        // its reward (the costume is owned already) and returns to level selection.
+        BackToModePicker();
+        Scenes.Press("MissionRaya2018Button");
+        if (!Scenes.RunUntil(ProjectConstants.Scenes.MISSION_RAYA2018)) return;
+        StartLevel();
+        foreach (string packet in new[] { "GreenPacket1", "GreenPacket2", "GreenPacket3" }) TouchNamed(packet);
+        cron = (int)GameDataManager.gameData.currency;
+        TouchNamed("TowerTrigger");
+        if (!Scenes.RunUntil("LevelSelection", 60f)) return;
+        Console.WriteLine("Raya 2018 won: packets 3/3, cron " + cron + " -> " + (int)GameDataManager.gameData.currency);
     }
 }

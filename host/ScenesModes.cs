@@ -482,6 +482,7 @@ public static partial class Scenes
         ending.towerCameraRig = ModeChild("TowerCameraRig", level.transform).transform;
         ending.towerCameraRigAnimator = ending.towerCameraRig.gameObject.AddComponent<Animator>();
         ending.towerCameraRigAnimator.enabled = false;
+        ending.towerCameraRig.gameObject.AddComponent<TowerCameraRigTransitions>().animator = ending.towerCameraRigAnimator;
         ending.towerAnimator = ModeChild("Tower", level.transform).AddComponent<Animator>();
         ending.endingPanelController = LevelView<UIViewController>("EndingPanel", ui.transform);
         ending.perfectReward = new Reward(RewardType.Equipment, "Ali_HariRaya_A", 1);
@@ -489,5 +490,25 @@ public static partial class Scenes
         ending.standardReward = new Reward(RewardType.Currency, "", 500);
         ending.alternativeStandardReward = new Reward(RewardType.Currency, "", 250);
         AddEventTrigger("TowerTrigger", level.transform, new Vector3(0f, 0f, 20f), ending);
+    }
+}
+
+/// <summary>
+/// The transitions of the tower camera rig's animator controller (the controller asset is not shipped): it enters
+/// FocusTower, then TowerRoaming, which goes on to TowerExit once readyToExit is set. Each transition leaves after its
+/// state has played once and takes a quarter second, during which the state left is still the current one.
+/// </summary>
+public class TowerCameraRigTransitions : MonoBehaviour
+{
+    public Animator animator;
+    const float TransitionEnd = 1.25f;
+
+    void Update()
+    {
+        if (!animator.enabled) return;
+        AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
+        if (state.shortNameHash == 0) animator.Play("FocusTower", 0, 0f);
+        else if (state.IsName("FocusTower") && state.normalizedTime >= TransitionEnd) animator.Play("TowerRoaming", 0, 0f);
+        else if (state.IsName("TowerRoaming") && state.normalizedTime >= TransitionEnd && animator.GetBool("readyToExit")) animator.Play("TowerExit", 0, 0f);
     }
 }

@@ -1,6 +1,7 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity.FB): one stand-in user, Graph answers from a local table, no network.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity.FB): one stand-in user, Graph answers from a local table, no network; answers come on a later frame.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -65,7 +66,7 @@ namespace Facebook.Unity
             if (!IsInitialized) result = FacebookResult.Failed(NotInitialized);
             else if (!GraphResults.TryGetValue(query, out json)) result = FacebookResult.Failed("Unknown Graph query: " + query);
             else result = new FacebookResult(json);
-            if (callback != null) callback(result);
+            if (callback != null) Answer(() => callback(result));
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
@@ -90,12 +91,31 @@ namespace Facebook.Unity
                 result.RequestID = requestId;
                 result.To = to != null ? new List<string>(to) : new List<string>();
             }
-            if (callback != null) callback(result);
+            if (callback != null) Answer(() => callback(result));
+        }
+
+        static FacebookAnswers answers;
+
+        // A fresh engine (Engine.Reset) drops the hidden object and the answers still queued on it.
+        static void Answer(Action answer)
+        {
+            if (answers == null)
+            {
+                GameObject go = new GameObject("UnityFacebookSDKPlugin");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                answers = go.AddComponent<FacebookAnswers>();
+            }
+            answers.queued.Add(answer);
         }
 
         const string NotInitialized = "FB.Init() has not been called.";
 
         static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            Answer(() => LoggedIn(permissions, callback));
+        }
+
+        static void LoggedIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
             FacebookResult result;
             if (!IsInitialized) result = FacebookResult.Failed(NotInitialized);
@@ -124,7 +144,20 @@ namespace Facebook.Unity
                 result = new FacebookResult("{\"id\":\"" + postId + "\"}");
                 result.PostId = postId;
             }
-            if (callback != null) callback(result);
+            if (callback != null) Answer(() => callback(result));
+        }
+    }
+
+    /// <summary>The SDK's hidden object: runs the answers queued by FB on the next engine frame.</summary>
+    public class FacebookAnswers : MonoBehaviour
+    {
+        internal readonly List<Action> queued = new List<Action>();
+
+        void Update()
+        {
+            Action[] due = queued.ToArray();
+            queued.Clear();
+            foreach (Action answer in due) answer();
         }
     }
 
