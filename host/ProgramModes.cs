@@ -52,7 +52,6 @@ public static partial class Program
         Console.WriteLine("Ranking: posted score " + (posted != null ? posted.FormData["score"] : "none") + ", friends listed "
             + panel.rankingItemListController.listItems.Count + ", player "
             + (panel.currentUserScoreInfo != null ? "No. " + panel.currentUserScoreInfo.rank : "not listed"));
-        Console.WriteLine("DBG ranking loading " + panel.loadingViewController.viewState + " " + panel.loadingViewController.state);
         Scenes.Press("RankingBackButton");
         Scenes.RunUntil("LevelSelection");
     }
@@ -182,7 +181,6 @@ public static partial class Program
         var posted = FB.GraphCalls.Last(c => c.Method == HttpMethod.POST);
         Console.WriteLine("Arena ranking: posted " + posted.FormData["arena"] + " score " + posted.FormData["score"] + " (" + posted.FormData["character"] + ", level "
             + posted.FormData["level"] + "), " + string.Join(", ", menu.arenaRankingPanelController.rankingItemListController.listItems.Select(i => i.textRank.text + " " + i.textName.text + " " + i.textScore.text)));
-        Console.WriteLine("DBG arena loading " + menu.arenaRankingPanelController.loadingViewController.viewState + " " + menu.arenaRankingPanelController.loadingViewController.state);
         Scenes.Tap("ArenaBackButton");
         Engine.Run(0.5f);
     }

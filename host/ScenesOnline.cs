@@ -188,10 +188,10 @@ public static partial class Scenes
         server.Put("/images/poster.png", Png);
     }
 
-    /// <summary>Serves the file of the dataset's bundle (id 1).</summary>
+    /// <summary>Serves the file of the dataset's bundle (id 1): a stand-in bundle file, its first line the bundle's name.</summary>
     public static void ServeBundle(GameServer server)
     {
-        server.Put(Route(GameServerAPI.GetAssetBunldeDownloadUrl(1)), new byte[2048]);
+        server.Put(Route(GameServerAPI.GetAssetBunldeDownloadUrl(1)), System.Text.Encoding.UTF8.GetBytes("missionellatec2018\n".PadRight(2048)));
     }
 
     static string Route(string url)

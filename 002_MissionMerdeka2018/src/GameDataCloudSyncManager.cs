@@ -37,7 +37,7 @@ public class GameDataCloudSyncManager : Singleton<GameDataCloudSyncManager>
 		}
 	}
 
-	private void OnDestroyed()
+	private void OnDestroy()
 	{
 		GameDataManager.GameDataSavedEvent -= OnGameDataSaved;
 	}

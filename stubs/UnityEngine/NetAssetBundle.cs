@@ -1,5 +1,7 @@
 // Stand-in for Unity's AssetBundle and Caching (plain: a bundle holds the downloaded bytes and reads no assets; the cache is kept in memory).
 using System.Collections.Generic;
+using System.Linq;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -7,9 +9,11 @@ namespace UnityEngine
     {
         internal readonly byte[] data;
 
-        internal AssetBundle(string name, byte[] data)
+        // A stand-in bundle file is text whose first line is the bundle's name; data without one is named by its file.
+        internal AssetBundle(string fileName, byte[] data)
         {
-            this.name = name;
+            string firstLine = Encoding.UTF8.GetString(data ?? new byte[0]).Split('\n')[0].Trim();
+            this.name = firstLine.Length > 0 && !firstLine.Any(char.IsControl) ? firstLine : fileName;
             this.data = data;
         }
 
