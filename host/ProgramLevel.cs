@@ -74,6 +74,7 @@ public static partial class Program
     /// <summary>Taps the level in the list, starts it from its briefing when the info panel shows, and waits for its scene.</summary>
     static bool ChooseLevel(int level)
     {
+        Scenes.DismissDailyReward();
         Scenes.Tap(LevelItem(level));
         Engine.Run(0.5f);
         var info = UnityEngine.Object.FindObjectOfType<LevelInfoPanelController>();

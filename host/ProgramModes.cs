@@ -14,6 +14,7 @@ public static partial class Program
         RunArenaJob();
         RunMissionELLATEC2018Job();
         RunMissionRayaJobs();
+        RunMissionMerdeka2017Job();
     }
 
     /// <summary>The Graph answers of the stand-in sign-in (the server's part): the player and two friends, the player's entry holding
@@ -285,5 +286,96 @@ public static partial class Program
         TouchNamed("TowerTrigger");
         if (!Scenes.RunUntil("LevelSelection", 60f)) return;
         Console.WriteLine("Raya 2018 won: packets 3/3, cron " + cron + " -> " + (int)GameDataManager.gameData.currency);
+    }
+
+    /// <summary>Opens Mission Merdeka 2017 from the mode picker, collects <paramref name="badges"/> MATA badges and walks into the trap;
+    /// Alicia comes down and steps on the switch, which sets off the ambush.</summary>
+    static bool StartMissionMerdeka2017(int badges)
+    {
+        BackToModePicker();
+        Scenes.Press("MissionMerdeka2017Button");
+        if (!Scenes.RunUntil(Scenes.MissionMerdeka2017)) return false;
+        StartLevel();
+        for (int i = 1; i <= badges; i++) TouchNamed("MATABadge" + i);
+        Console.WriteLine("Merdeka 2017: badges " + SimulationLevelManager.instance.collectedMATABadgeCount + "/" + SimulationLevelManager.instance.totalMATABadgeCount
+            + " (panel " + MATABadgePanelController.instance.textMATABadgeCount.text + ")");
+        TouchNamed("TrapTrigger");
+        StartLevel();
+        Console.WriteLine("Merdeka 2017 trap: player " + PlayerCharactersManager.instance.selectedPlayer.characterId + ", trap door "
+            + (GameObject.Find("TrapDoor").GetComponent<Door>().isOpened ? "open" : "shut"));
+        TouchNamed("SwitchTrigger");
+        for (float t = 0f; t < 10f && UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Length == 0; t += 0.1f) Engine.Run(0.1f);
+        StartLevel();
+        return true;
+    }
+
+    static void RunMissionMerdeka2017Job()
+    {
+        // Lost: Alicia is beaten by the first soldier of the ambush; no revive taken, quit to level selection.
+        if (!StartMissionMerdeka2017(1)) return;
+        BeatenBy(UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().OrderBy(e => e.name).First());
+        Engine.Run(2f);
+        Console.WriteLine("Merdeka 2017 lost: game " + GameManager.instance.gameState + ", revive "
+            + (((GameOverViewController)GameUIManager.instance.gameLoseView).revivalViewController.viewState == ViewState.Shown ? "offered: declined" : "not offered"));
+        Scenes.Tap("ReviveNo");
+        Engine.Run(1f);
+        Scenes.Tap("GameOverQuit");
+        if (!Scenes.RunUntil("LevelSelection")) return;
+
+        // Won: both badges; Alicia shoots down both waves, the trap opens and Ali leads into the colosseum, where Alicia
+        // paralyzes the walker with her lightning ball and shoots it down; the ending gives the perfect reward.
+        if (!StartMissionMerdeka2017(2)) return;
+        var spawner = UnityEngine.Object.FindObjectOfType<EnemyWavesSpawner>();
+        while (!spawner.isAllWavesCleared && GameManager.instance.gameState == GameState.Started)
+        {
+            var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed).OrderBy(e => e.name).FirstOrDefault();
+            if (soldier != null) ShootUntilKilled(soldier);
+            else Engine.Run(0.5f);
+        }
+        StartLevel();
+        Console.WriteLine("Merdeka 2017 ambush cleared: player " + PlayerCharactersManager.instance.selectedPlayer.characterId + ", trap door "
+            + (GameObject.Find("TrapDoor").GetComponent<Door>().isOpened ? "open" : "shut") + ", Alicia hp " + PlayerCharactersManager.instance.GetPlayer(CharacterId.Alicia).hp);
+        TouchNamed("ColosseumTrigger");
+        StartLevel();
+        var walker = UnityEngine.Object.FindObjectOfType<EnemyCodeAssaultWalker>();
+        Console.WriteLine("Merdeka 2017 final trial: walker " + (walker.enabled ? "active" : "waiting") + ", hp " + walker.hp);
+        int cron = (int)GameDataManager.gameData.currency;
+        for (float t = 0f; t < 120f && !walker.isDestroyed; t += 1f / 30f)
+        {
+            foreach (Projectile shot in UnityEngine.Object.FindObjectsOfType<Projectile>().Where(p => !p.isDestroyed && p.ownerEntity is PlayerEntity))
+                if ((shot.transform.position - walker.transform.position).magnitude < 3f)
+                {
+                    shot.gameObject.SendMessage("OnTriggerEnter", walker.mainCollider, SendMessageOptions.DontRequireReceiver);
+                    Console.WriteLine("Merdeka 2017: " + shot.name + " hit the walker: hp " + walker.hp + (walker.isImmobilize ? " (paralyzed)" : ""));
+                }
+            Engine.Step(1f / 30f);
+        }
+        if (!Scenes.RunUntil("LevelSelection", 60f)) return;
+        Console.WriteLine("Merdeka 2017 won: cron " + cron + " -> " + (int)GameDataManager.gameData.currency);
+    }
+
+    /// <summary>The soldier sees the player, and each shot of the player's weapon hits it (when it reaches it) until it is destroyed.</summary>
+    static void ShootUntilKilled(Enemy enemy)
+    {
+        enemy.gameObject.SendMessage("OnTriggerEnter", PlayerCollider, SendMessageOptions.DontRequireReceiver);
+        var button = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
+        while (!enemy.isDestroyed && GameManager.instance.gameState == GameState.Started)
+        {
+            button.OnPointerDown();
+            Engine.Step(1f / 30f);
+            button.OnPointerUp();
+            Engine.Step(1f / 30f);
+            Projectile shot = UnityEngine.Object.FindObjectsOfType<Projectile>().FirstOrDefault(p => !p.isDestroyed && p.ownerEntity == PlayerCharactersManager.instance.selectedPlayer);
+            if (shot == null)
+            {
+                Console.WriteLine("No shot: " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Projectile>().Select(p => p.name + " " + p.isDestroyed + " " + p.ownerEntity)) + " action " + PlayerCharactersManager.instance.selectedPlayer.actionController.enabled + " hurt " + PlayerCharactersManager.instance.selectedPlayer.isHurt);
+                Engine.Run(0.5f);
+                continue;
+            }
+            for (int i = 0; i < 30 && (shot.transform.position - enemy.transform.position).magnitude > 1.5f; i++) Engine.Step(1f / 30f);
+            shot.gameObject.SendMessage("OnTriggerEnter", enemy.mainCollider, SendMessageOptions.DontRequireReceiver);
+            Console.WriteLine(shot.name + " hit " + enemy.name + ": hp " + enemy.hp + (enemy.isDestroyed ? " (destroyed)" : ""));
+            Engine.Run(1f);
+        }
     }
 }

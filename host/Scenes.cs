@@ -15,6 +15,9 @@ public static partial class Scenes
     /// <summary>Resets the engine, points the save folder at <paramref name="dataPath"/> and registers every scene.</summary>
     public static void Setup(string dataPath)
     {
+        // The views still open are closed first, as a player leaves them, so none stays subscribed to the game's static events.
+        foreach (ViewController view in UnityEngine.Object.FindObjectsOfType<ViewController>())
+            if (view.viewState != ViewState.Closed) view.CloseImmediately();
         Engine.Reset();
         Application.persistentDataPath = dataPath;
         entered.Clear();
@@ -148,6 +151,13 @@ public static partial class Scenes
         Add<Button>("ButtonStore").gameObject.AddComponent<GoToSceneOnClick>().sceneName = ProjectConstants.Scenes.STORE;
     }
 
+    /// <summary>The daily reward popup covers level selection: a player dismisses it before leaving.</summary>
+    public static void DismissDailyReward()
+    {
+        var daily = UnityEngine.Object.FindObjectOfType<DailyRewardPanelController>();
+        if (daily != null && daily.viewState != ViewState.Closed) daily.CloseImmediately();
+    }
+
     /// <summary>Presses the button named <paramref name="name"/> in the current scene, as a player's tap does.</summary>
     public static void Press(string name)
     {
@@ -160,6 +170,7 @@ public static partial class Scenes
     /// <paramref name="answer"/>; false when it is not reached within <paramref name="seconds"/>.</summary>
     public static bool RunUntil(string scene, float seconds = 30f, MessageBoxResult answer = MessageBoxResult.No)
     {
+        if (current != scene) DismissDailyReward();
         for (float t = 0f; t < seconds; t += 1f / 30f)
         {
             if (current == scene && !GameSceneManager.IsTransitioning()) return true;

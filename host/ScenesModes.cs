@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.Video;
+using Pathfinding;
 
 /// <summary>
 /// The game modes: the mode picker with the arena and ranked mission menus (added to level selection), the
@@ -19,6 +21,9 @@ public static partial class Scenes
         SceneManager.Register(ProjectConstants.Scenes.MISSION_ELLATEC2018, BuildMissionELLATEC2018);
         SceneManager.Register(ProjectConstants.Scenes.MISSION_RAYA2019, BuildMissionRaya2019);
         SceneManager.Register(ProjectConstants.Scenes.MISSION_RAYA2018, BuildMissionRaya2018);
+        SceneManager.Register(MissionMerdeka2017, BuildMissionMerdeka2017);
+        Resources.Register("Players/Prefabs/PlayerAlicia", BuildPlayerAlicia);
+        Resources.Register("Gadgets/Prefabs/LightningBall", BuildLightningBallGadget);
         Resources.Register(ProjectConstants.Resources.GAME_OVER_EVENT, () => Add<GameOverEvent>("GameOverEvent").gameObject);
     }
 
@@ -64,6 +69,7 @@ public static partial class Scenes
         AddModeButton<GameModeData_HariRayaSpecial>("MissionRaya2018Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_RAYA2018;
         AddModeButton<GameModeData_HariRayaSpecial>("MissionRaya2019Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_RAYA2019;
         AddModeButton<GameModeData_MissionMerdeka>("MissionELLATEC2018Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_ELLATEC2018;
+        AddModeButton<GameModeData_MissionMerdeka>("MissionMerdeka2017Button", modes.transform, GameMode.Custom).sceneName = MissionMerdeka2017;
         LevelButton("RankingButton", modes.transform, () => GameSceneManager.GoToScene(ProjectConstants.Scenes.RANKING));
     }
 
@@ -490,6 +496,292 @@ public static partial class Scenes
         ending.standardReward = new Reward(RewardType.Currency, "", 500);
         ending.alternativeStandardReward = new Reward(RewardType.Currency, "", 250);
         AddEventTrigger("TowerTrigger", level.transform, new Vector3(0f, 0f, 20f), ending);
+    }
+
+    /// <summary>The scene of Mission Merdeka 2017 (its level intro and intro dialog go by this name in Resources).</summary>
+    public const string MissionMerdeka2017 = "MissionMerdeka2017";
+
+    /// <summary>
+    /// A playable character as its prefab Players/Prefabs/Player + id holds it: the entity, its movement and actions,
+    /// the animator controller <typeparamref name="TAnimator"/> on the model, and <paramref name="weapon"/> in hand.
+    /// </summary>
+    static PlayerEntity BuildModePlayer<TAnimator>(CharacterId id, PlayerWeapon weapon) where TAnimator : PlayerAnimatorController
+    {
+        var go = new GameObject("Player" + id);
+        go.tag = "Player";
+        var mover = go.AddComponent<CharacterController>();
+        mover.center = new Vector3(0f, 1f, 0f);
+        var body = go.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        var physicsCollider = go.AddComponent<CapsuleCollider>();
+        physicsCollider.enabled = false;
+        go.AddComponent<TimeScaleController>();
+
+        var entity = go.AddComponent<PlayerEntity>();
+        entity.characterId = id;
+        entity.entityTag = EntityTag.Player;
+        entity.hpMax = 3;
+        entity.mainCollider = mover;
+        entity.virtualPadType = VirtualPadType.PlayerStandard;
+
+        var character = go.AddComponent<PlayerCharacterController>();
+        character.mover = mover;
+        character.attachedRigidbody = body;
+        character.physicsCollider = physicsCollider;
+        character.groundCheckOrigin = ModeChild("GroundCheck", go.transform).transform;
+
+        var action = go.AddComponent<PlayerActionController>();
+        action.playerEntity = entity;
+        action.playerCharacterController = character;
+        action.gadgetContainer = ModeChild("Gadgets", go.transform).transform;
+
+        var model = ModeChild("Model", go.transform);
+        var animator = go.AddComponent<TAnimator>();
+        animator.animator = model.AddComponent<Animator>();
+        animator.entity = entity;
+        animator.playerCharacterController = character;
+        animator.playerActionController = action;
+
+        weapon.transform.SetParent(go.transform, false);
+        weapon.transform.localPosition = new Vector3(0f, 1f, 0.5f);
+        weapon.weaponId = PlayerInfoManager.GetPlayerInfo(id).weaponId;
+        weapon.targetDetector = weapon.gameObject.AddComponent<PlayerTargetDetector>();
+        weapon.targetDetector.targetLayers = 1 << ProjectConstants.Layers.ENEMY;
+        action.weaponContainer = weapon.transform;
+        action.equippedWeapon = weapon;
+
+        character.playerActionController = action;
+        character.playerAnimatorController = animator;
+        entity.characterController = character;
+        entity.actionController = action;
+        entity.animatorController = animator;
+        return entity;
+    }
+
+    /// <summary>A projectile prefab: a small trigger that flies on by itself for its life.</summary>
+    static T BuildModeProjectile<T>(string name, float speed) where T : Projectile
+    {
+        return Engine.BuildAsset(() =>
+        {
+            var projectile = Add<T>(name);
+            projectile.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            projectile.autoMove = true;
+            projectile.velocity = new Vector3(0f, 0f, speed);
+            return projectile.gameObject;
+        }).GetComponent<T>();
+    }
+
+    /// <summary>Alicia with her slingshot (its stone, and the fan of stones of a charged shot).</summary>
+    static GameObject BuildPlayerAlicia()
+    {
+        var slingshot = new GameObject("Slingshot").AddComponent<SlingshotWeapon>();
+        slingshot.chargeEffect = Add<ParticleSystem>("ChargeEffect", slingshot.transform);
+        slingshot.secondaryChargeEffect = Add<ParticleSystem>("SecondaryChargeEffect", slingshot.transform);
+        Projectile stone = BuildModeProjectile<Projectile>("SlingshotStone", 20f);
+        slingshot.statsList = new[] { new SlingshotWeaponLevelStats { normalProjectilePrefab = stone, chargeProjectilePrefab = stone } };
+        PlayerEntity alicia = BuildModePlayer<PlayerAnimatorController_Alicia>(CharacterId.Alicia, slingshot);
+        ((PlayerAnimatorController_Alicia)alicia.animatorController).targetBoneForAimingRotation = ModeChild("AimingBone", alicia.transform).transform;
+        return alicia.gameObject;
+    }
+
+    /// <summary>The lightning ball gadget: charged and released, its ball paralyzes what it hits.</summary>
+    static GameObject BuildLightningBallGadget()
+    {
+        var gadget = Add<ChargeProjectileGadget>("LightningBall");
+        gadget.gadgetId = GadgetId.LightningBall;
+        gadget.firingPoint = ModeChild("FiringPoint", gadget.transform).transform;
+        gadget.chargeEffect = ModeChild("ChargeEffect", gadget.transform);
+        gadget.chargeEffect.SetActive(false);
+        gadget.aimLine = Add<AimLine>("AimLine", gadget.transform);
+        gadget.aimLine.lineRenderer = gadget.aimLine.gameObject.AddComponent<LineRenderer>();
+        gadget.aimLine.gameObject.SetActive(false);
+        var ball = BuildModeProjectile<LightningBall>("LightningBallProjectile", 15f);
+        ball.statusAilments.Add(StatusAilmentType.Paralyze);
+        ball.statusAilmentDuration = 3f;
+        gadget.statsList = new[] { new ChargeProjectileGadgetLevelStats { projectilePrefab = ball, energyCost = 5f } };
+        return gadget.gameObject;
+    }
+
+    static Door ModeDoor(string name, Transform parent, bool isOpened)
+    {
+        var door = Add<Door>(name, parent);
+        door.isOpened = isOpened;
+        return door;
+    }
+
+    static Transform ModePoint(string name, Transform parent, Vector3 position)
+    {
+        var point = ModeChild(name, parent).transform;
+        point.position = position;
+        return point;
+    }
+
+    /// <summary>An NPC behaviour (inactive until an event activates it) with the path mover it seeks with.</summary>
+    static T AddNPCBehaviour<T>(string name, Transform parent) where T : NPCPlayerBehaviour
+    {
+        var npc = Add<T>(name, parent);
+        npc.gameObject.AddComponent<AstarPathMover>().seeker = npc.gameObject.AddComponent<Seeker>();
+        npc.gameObject.SetActive(false);
+        return npc;
+    }
+
+    /// <summary>The code assault walker: it takes damage only while paralyzed, and explodes when destroyed.</summary>
+    static EnemyCodeAssaultWalker BuildCodeAssaultWalker(string name, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.layer = ProjectConstants.Layers.ENEMY;
+        go.transform.position = position;
+        var mover = go.AddComponent<CharacterController>();
+        mover.center = new Vector3(0f, 2f, 0f);
+        var walker = go.AddComponent<EnemyCodeAssaultWalker>();
+        walker.enemyId = EnemyId.CodeAssaultWalker;
+        walker.entityTag = EntityTag.Enemy;
+        walker.hpMax = 10;
+        walker.mainCollider = mover;
+        walker.targetDetectionRangeTrigger = ModeChild("DetectionRange", go.transform).transform;
+        walker.targetDetectionRangeTrigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        walker.SetTargetDetectionRange(15f);
+        walker.statusEffectController = Add<StatusEffectController>("StatusEffects", go.transform);
+        walker.objectFlasher = go.AddComponent<RendererFlasher>();
+        var animation = Add<EnemyCodeAssaultWalkerAnimationController>("Model", go.transform);
+        animation.animator = animation.gameObject.AddComponent<Animator>();
+        walker.animationController = animation;
+        walker.contactDamageTrigger = Add<DamageTrigger>("ContactDamage", go.transform);
+        walker.contactDamageTrigger.ownerEntity = walker;
+        walker.contactDamageTrigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        walker.coreObjectsGroup = ModeChild("Core", go.transform);
+        walker.destructionExplosion = ModeChild("DestructionExplosion", go.transform);
+        walker.destructionExplosion.SetActive(false);
+        walker.beamWeapons = new ProjectileWeapon[0];
+        walker.missileWeapons = new TrackingProjectileWeapon[0];
+        walker.thrusters = new ParticleSystem[0];
+        walker.groundSparks = new ParticleSystem[0];
+        return walker;
+    }
+
+    /// <summary>
+    /// Mission Merdeka (2017): Ali collects the MATA badges on the way and walks into the trap, where Alicia takes over.
+    /// Her switch sets off the ambush (two waves of code soldiers, Ali fighting on inside the trap); the waves cleared,
+    /// the trap and the colosseum open, and the code assault walker comes out. Alicia keeps away from it and paralyzes it
+    /// with her lightning ball; destroyed, the ending gives the reward by the badges collected.
+    /// </summary>
+    static void BuildMissionMerdeka2017()
+    {
+        BuildGameplay<GameManager>();
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        ui.warningViewController = LevelView<WarningViewController>("WarningView", ui.transform);
+        ui.warningViewController.background = ui.warningViewController.gameObject.AddComponent<Image>();
+        Add<MissionMerdekaAnalytics>("MissionMerdekaAnalytics");
+        var music = Add<BackgroundMusicController>("BackgroundMusic");
+        music.musicClip = AudioClip.Create("MissionMerdeka", 44100, 1, 44100, false);
+        var level = ModeChild("Level", null).transform;
+        Add<SimulationLevelManager>("SimulationLevelManager");
+        Add<MATABadgePanelController>("MATABadgePanel", ui.transform).textMATABadgeCount = Add<Text>("TextMATABadgeCount", ui.transform);
+        for (int i = 0; i < 2; i++)
+        {
+            var badge = Add<MATABadge>("MATABadge" + (i + 1), level);
+            badge.transform.position = new Vector3(0f, 1f, 3f + 3f * i);
+            badge.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            badge.rendererVisibilityEventRelay = badge.gameObject.AddComponent<VisibilityEventRelay>();
+            badge.rotator = badge.gameObject.AddComponent<AutoRotate>();
+            badge.effects = ModeChild("Effects", badge.transform);
+        }
+
+        Door trapDoor = ModeDoor("TrapDoor", level, true);
+        Door hallLeft = ModeDoor("HallDoor_Left", level, false);
+        Door hallRight = ModeDoor("HallDoor_Right", level, false);
+        Door switchAreaA = ModeDoor("SwitchAreaDoorA", level, false);
+        Door switchAreaB = ModeDoor("SwitchAreaDoorB", level, false);
+        Door bridgeEntrance = ModeDoor("ColosseumBridgeEntranceDoor", level, false);
+        Door colosseumEntrance = ModeDoor("ColosseumEntranceDoor", level, false);
+
+        // Alicia stands by the hall, out of play until Ali is trapped.
+        PlayerEntity alicia = BuildPlayerAlicia().GetComponent<PlayerEntity>();
+        alicia.transform.position = new Vector3(6f, 0.1f, 10f);
+        alicia.transform.rotation = Quaternion.LookRotation(Vector3.left);
+        alicia.gameObject.SetActive(false);
+
+        var trap = Add<MissionMerdeka.MissionMerdekaEvent_Trap>("Event_Trap");
+        trap.trapDoor = trapDoor;
+        trap.hallDoor_Left = hallLeft;
+        trap.hallDoor_Right = hallRight;
+        trap.switchAreaDoorA = switchAreaA;
+        trap.switchAreaDoorB = switchAreaB;
+        trap.playerAlicia = alicia;
+        trap.enemyArea = ModeChild("EnemyArea", level);
+        AddEventTrigger("TrapTrigger", level, new Vector3(0f, 0f, 10f), trap);
+
+        // The ambush: Alicia's switch, the enemy waves, Ali fighting on in the trap, then Alicia following him.
+        var ambush = Add<MissionMerdeka.MissionMerdekaEvent_Ambush>("Event_Ambush");
+        ambush.trapDoor = trapDoor;
+        ambush.hallDoor_Left = hallLeft;
+        ambush.hallDoor_Right = hallRight;
+        ambush.colosseumBridgeEntranceDoor = bridgeEntrance;
+        ambush.colosseumEntranceDoor = colosseumEntrance;
+        ambush.npcBehavior_AliTrapped = AddNPCBehaviour<MissionMerdeka.NPCPlayerBehaviour_AliTrapped>("NPC_AliTrapped", level);
+        ambush.npcPlayerBehaviour_AliciaFollow = AddNPCBehaviour<NPCPlayerBehaviour_Seek>("NPC_AliciaFollow", level);
+        ambush.npcPlayerBehaviour_AliciaFollow.reachTargetDistance = 2f;
+        ambush.enemyViewBlocker = ModeChild("EnemyViewBlocker", level);
+        ambush.enemyViewBlocker.SetActive(false);
+        var spawner = Add<EnemyWavesSpawner>("EnemyWavesSpawner", level);
+        spawner.triggerOnStart = true;
+        spawner.objectsToActivateOnCleared = new GameObject[0];
+        spawner.waves = new EnemyWave[2];
+        for (int w = 0; w < 2; w++)
+        {
+            var wave = Add<EnemyActivationWave>("Wave" + (w + 1), spawner.transform);
+            wave.enemies = new Enemy[2];
+            for (int e = 0; e < 2; e++)
+            {
+                wave.enemies[e] = BuildCodeSoldier("Wave" + (w + 1) + "_CodeSoldier" + (e + 1), new Vector3(4f + 4f * e, 0f, 14f + 2f * w));
+                wave.enemies[e].transform.SetParent(wave.transform, true);
+            }
+            spawner.waves[w] = wave;
+        }
+        spawner.gameObject.SetActive(false);
+        ambush.enemyWavesSpawner = spawner;
+        AddEventTrigger("SwitchTrigger", trap.enemyArea.transform, new Vector3(10f, 0f, 10f), ambush);
+        trap.enemyArea.SetActive(false);
+
+        // The final trial in the colosseum: the walker, Alicia's evade points around it, and the ending.
+        EnemyCodeAssaultWalker walker = BuildCodeAssaultWalker("CodeAssaultWalker", new Vector3(0f, 0f, 40f));
+        walker.gameObject.SetActive(false);
+        var evadePoints = ModeChild("EvadePoints", level).transform;
+        foreach (Vector3 p in new[] { new Vector3(-12f, 0f, 40f), new Vector3(12f, 0f, 40f), new Vector3(0f, 0f, 28f), new Vector3(0f, 0f, 52f) })
+            ModePoint("EvadePoint", evadePoints, p);
+        var againstBoss = AddNPCBehaviour<MissionMerdeka.NPCPlayerBehaviour_AliciaAgainstCodeAssaultWalker>("NPC_AliciaAgainstBoss", level);
+        againstBoss.agent = alicia.playerCharacterController;
+        againstBoss.targetEnemy = walker;
+        againstBoss.evadePointsGroup = evadePoints;
+        againstBoss.reachTargetDistance = 2f;
+
+        var ending = Add<MissionMerdeka.MissionMerdekaEvent_Ending>("Event_Ending");
+        ending.perfectReward = new Reward(RewardType.Currency, "", 1000);
+        ending.alternativePerfectReward = new Reward(RewardType.Currency, "", 1000);
+        ending.standardReward = new Reward(RewardType.Currency, "", 500);
+        ending.alternativeStandardReward = new Reward(RewardType.Currency, "", 500);
+        ending.endingOverlay = LevelView<UIViewController>("EndingOverlay", ui.transform);
+        var endingPanel = LevelView<MissionMerdekaEndingPanelController>("EndingPanel", ui.transform);
+        endingPanel.videoPlayer = endingPanel.gameObject.AddComponent<VideoPlayer>();
+        endingPanel.videoPlayer.clip = new VideoClip(1280, 720, 10);
+        endingPanel.videoImage = Add<RawImage>("VideoImage", endingPanel.transform);
+        endingPanel.videoImageAspectRatioFitter = endingPanel.videoImage.gameObject.AddComponent<AspectRatioFitter>();
+        ending.endingPanelController = endingPanel;
+
+        var final = Add<MissionMerdeka.MissionMerdekaEvent_FinalTrial>("Event_FinalTrial");
+        final.endingEventObject = ending;
+        final.backgroundMusicController = music;
+        final.bossBattleMusic = AudioClip.Create("BossBattle", 44100, 1, 44100, false);
+        final.targetEnemy = walker;
+        final.aliciaStandbyPoint = ModePoint("AliciaStandbyPoint", level, new Vector3(-12f, 0.1f, 40f));
+        final.cameraStandbyPoint = ModePoint("CameraStandbyPoint", level, new Vector3(0f, 20f, 20f));
+        final.cameraStandbyPoint.rotation = Quaternion.Euler(45f, 0f, 0f);
+        final.cameraAnglesInBattle = new Vector3(50f, 0f, 0f);
+        final.npcPlayerBehaviour_AliciaFollow = ambush.npcPlayerBehaviour_AliciaFollow;
+        final.npcPlayerBehaviour_AliciaAgainstBoss = againstBoss;
+        final.colosseumEntranceDoor = colosseumEntrance;
+        final.bossWarningViewController = LevelView<UIViewController>("BossWarningView", ui.transform);
+        AddEventTrigger("ColosseumTrigger", level, new Vector3(0f, 0f, 28f), final);
     }
 }
 

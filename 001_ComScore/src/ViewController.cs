@@ -147,18 +147,6 @@ public class ViewController : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    /// <summary>
-    /// A view destroyed while open (its scene unloaded) releases what ActivateView took.
-    /// </summary>
-    protected virtual void OnDestroy()
-    {
-        if (viewState != ViewState.Closed)
-        {
-            viewState = ViewState.Closed;
-            DeactivateView();
-        }
-    }
-
     protected virtual void OnViewReady()
     {
         transitionCoroutine = null;

@@ -21,6 +21,7 @@ public static class TestGame
     /// <summary>Loads <paramref name="scene"/> and steps frames until it is active.</summary>
     public static void Load(string scene)
     {
+        Scenes.DismissDailyReward();
         SceneManager.LoadScene(scene);
         Assert.True(Scenes.RunUntil(scene, 10f), "scene " + scene + " not reached");
     }
