@@ -15,6 +15,7 @@ public static partial class Program
         RunMissionELLATEC2018Job();
         RunMissionRayaJobs();
         RunMissionMerdeka2017Job();
+        RunMissionMerdeka2018Job();
     }
 
     /// <summary>The Graph answers of the stand-in sign-in (the server's part): the player and two friends, the player's entry holding
@@ -304,9 +305,17 @@ public static partial class Program
         Console.WriteLine("Merdeka 2017 trap: player " + PlayerCharactersManager.instance.selectedPlayer.characterId + ", trap door "
             + (GameObject.Find("TrapDoor").GetComponent<Door>().isOpened ? "open" : "shut"));
         TouchNamed("SwitchTrigger");
-        for (float t = 0f; t < 10f && UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Length == 0; t += 0.1f) Engine.Run(0.1f);
-        StartLevel();
+        WaitForControl();
+        Console.WriteLine("Merdeka 2017 ambush: wave " + (UnityEngine.Object.FindObjectOfType<EnemyWavesSpawner>().currentWaveIndex + 1) + ", Ali "
+            + (PlayerCharactersManager.instance.GetPlayer(CharacterId.Ali).infiniteHp ? "kept alive" : "in danger") + " in the trap");
         return true;
+    }
+
+    /// <summary>Steps until an event that took the controls away gives them back.</summary>
+    static void WaitForControl()
+    {
+        Engine.Run(0.5f);
+        for (float t = 0f; t < 30f && !(GameInput.instance.enableInput && GameManager.instance.gameState == GameState.Started); t += 1f / 30f) Engine.Step(1f / 30f);
     }
 
     static void RunMissionMerdeka2017Job()
@@ -326,56 +335,167 @@ public static partial class Program
         // paralyzes the walker with her lightning ball and shoots it down; the ending gives the perfect reward.
         if (!StartMissionMerdeka2017(2)) return;
         var spawner = UnityEngine.Object.FindObjectOfType<EnemyWavesSpawner>();
-        while (!spawner.isAllWavesCleared && GameManager.instance.gameState == GameState.Started)
+        for (int i = 0; i < 60 && !spawner.isAllWavesCleared && GameManager.instance.gameState == GameState.Started; i++)
         {
             var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed).OrderBy(e => e.name).FirstOrDefault();
             if (soldier != null) ShootUntilKilled(soldier);
             else Engine.Run(0.5f);
         }
-        StartLevel();
+        WaitForPlayer(CharacterId.Ali);
         Console.WriteLine("Merdeka 2017 ambush cleared: player " + PlayerCharactersManager.instance.selectedPlayer.characterId + ", trap door "
             + (GameObject.Find("TrapDoor").GetComponent<Door>().isOpened ? "open" : "shut") + ", Alicia hp " + PlayerCharactersManager.instance.GetPlayer(CharacterId.Alicia).hp);
+        // Ali walks out of the opened trap to the colosseum's gate.
+        PlayerCharactersManager.instance.selectedPlayer.transform.position = GameObject.Find("ColosseumTrigger").transform.position + Vector3.up * 0.1f;
         TouchNamed("ColosseumTrigger");
-        StartLevel();
+        WaitForControl();
         var walker = UnityEngine.Object.FindObjectOfType<EnemyCodeAssaultWalker>();
         Console.WriteLine("Merdeka 2017 final trial: walker " + (walker.enabled ? "active" : "waiting") + ", hp " + walker.hp);
         int cron = (int)GameDataManager.gameData.currency;
-        for (float t = 0f; t < 120f && !walker.isDestroyed; t += 1f / 30f)
-        {
-            foreach (Projectile shot in UnityEngine.Object.FindObjectsOfType<Projectile>().Where(p => !p.isDestroyed && p.ownerEntity is PlayerEntity))
-                if ((shot.transform.position - walker.transform.position).magnitude < 3f)
-                {
-                    shot.gameObject.SendMessage("OnTriggerEnter", walker.mainCollider, SendMessageOptions.DontRequireReceiver);
-                    Console.WriteLine("Merdeka 2017: " + shot.name + " hit the walker: hp " + walker.hp + (walker.isImmobilize ? " (paralyzed)" : ""));
-                }
-            Engine.Step(1f / 30f);
-        }
+        FightWalker(walker);
         if (!Scenes.RunUntil("LevelSelection", 60f)) return;
         Console.WriteLine("Merdeka 2017 won: cron " + cron + " -> " + (int)GameDataManager.gameData.currency);
     }
 
-    /// <summary>The soldier sees the player, and each shot of the player's weapon hits it (when it reaches it) until it is destroyed.</summary>
-    static void ShootUntilKilled(Enemy enemy)
+    /// <summary>The walker fight: Ali throws his yoyo at the walker whenever it goes for Alicia (so that she can stop and charge her
+    /// lightning ball) and while it is paralyzed; each shot of theirs that reaches the walker hits it.</summary>
+    static void FightWalker(EnemyCodeAssaultWalker walker)
+    {
+        PlayerEntity ali = PlayerCharactersManager.instance.selectedPlayer;
+        var button = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
+        var hit = new System.Collections.Generic.HashSet<Projectile>();
+        VirtualJoystick stick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
+        float nextThrow = 0f;
+        for (float t = 0f; t < 240f && !walker.isDestroyed && GameManager.instance.gameState == GameState.Started; t += 1f / 30f)
+        {
+            if (t >= nextThrow && (walker.currentTarget != ali || walker.isImmobilize))
+            {
+                button.OnPointerDown();
+                Engine.Step(1f / 30f);
+                button.OnPointerUp();
+                nextThrow = t + 1f;
+            }
+            // While the walker is after Ali, he runs circles around it on the stick, so that it cannot turn its laser onto him.
+            Vector3 away = ali.transform.position - walker.transform.position;
+            away.y = 0f;
+            Vector3 run = walker.currentTarget == ali && !walker.isImmobilize
+                ? (Vector3.Cross(Vector3.up, away).normalized + away.normalized * Mathf.Clamp(6f - away.magnitude, -1f, 1f)).normalized : Vector3.zero;
+            stick.axis = new Vector2(run.x, run.z);
+            hit.RemoveWhere(p => p.isDestroyed || !p.gameObject.activeInHierarchy);
+            foreach (Projectile shot in UnityEngine.Object.FindObjectsOfType<Projectile>().Where(p => !p.isDestroyed && p.ownerEntity is PlayerEntity && !hit.Contains(p)))
+                if ((shot.transform.position - walker.transform.position).magnitude < 3f)
+                {
+                    hit.Add(shot);
+                    bool paralyzed = walker.isImmobilize;
+                    shot.gameObject.SendMessage("OnTriggerEnter", walker.mainCollider, SendMessageOptions.DontRequireReceiver);
+                    if (walker.isImmobilize != paralyzed || walker.isDestroyed || shot is LightningBall)
+                        Console.WriteLine("Merdeka 2017 at " + t.ToString("0") + " s: " + ((PlayerEntity)shot.ownerEntity).characterId + "'s " + shot.name.Replace("(Clone)", "")
+                            + " hit the walker: hp " + walker.hp + (walker.isDestroyed ? " (destroyed)" : walker.isImmobilize ? " (paralyzed)" : ""));
+                }
+            Engine.Step(1f / 30f);
+        }
+    }
+
+    /// <summary>The enemy sees the player, and each shot of the player's weapon (or gadget <paramref name="gadget"/>) hits it when it
+    /// reaches it, until it is destroyed.</summary>
+    static void ShootUntilKilled(Enemy enemy, int gadget = -1)
     {
         enemy.gameObject.SendMessage("OnTriggerEnter", PlayerCollider, SendMessageOptions.DontRequireReceiver);
         var button = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
-        while (!enemy.isDestroyed && GameManager.instance.gameState == GameState.Started)
+        var actions = (PlayerActionController)PlayerCharactersManager.instance.selectedPlayer.actionController;
+        int hits = 0;
+        string shotName = "", enemyName = enemy.name.Replace("(Clone)", "");
+        for (int tries = 0; tries < 30 && !enemy.isDestroyed && GameManager.instance.gameState == GameState.Started; tries++)
         {
-            button.OnPointerDown();
+            if (gadget < 0) button.OnPointerDown();
+            else actions.OnSecondaryActionButtonDown(gadget);
             Engine.Step(1f / 30f);
-            button.OnPointerUp();
+            if (gadget < 0) button.OnPointerUp();
+            else actions.OnSecondaryActionButtonUp(gadget);
             Engine.Step(1f / 30f);
-            Projectile shot = UnityEngine.Object.FindObjectsOfType<Projectile>().FirstOrDefault(p => !p.isDestroyed && p.ownerEntity == PlayerCharactersManager.instance.selectedPlayer);
-            if (shot == null)
-            {
-                Console.WriteLine("No shot: " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Projectile>().Select(p => p.name + " " + p.isDestroyed + " " + p.ownerEntity)) + " action " + PlayerCharactersManager.instance.selectedPlayer.actionController.enabled + " hurt " + PlayerCharactersManager.instance.selectedPlayer.isHurt);
-                Engine.Run(0.5f);
-                continue;
-            }
+            Projectile shot = UnityEngine.Object.FindObjectsOfType<Projectile>().FirstOrDefault(p => !p.isDestroyed && p.ownerEntity == actions.playerEntity);
+            if (shot == null) continue;
             for (int i = 0; i < 30 && (shot.transform.position - enemy.transform.position).magnitude > 1.5f; i++) Engine.Step(1f / 30f);
             shot.gameObject.SendMessage("OnTriggerEnter", enemy.mainCollider, SendMessageOptions.DontRequireReceiver);
-            Console.WriteLine(shot.name + " hit " + enemy.name + ": hp " + enemy.hp + (enemy.isDestroyed ? " (destroyed)" : ""));
-            Engine.Run(1f);
+            hits++;
+            shotName = shot.name.Replace("(Clone)", "");
+            if (!enemy.isDestroyed) Engine.Run(1f);
         }
+        Console.WriteLine(actions.playerEntity.characterId + "'s " + shotName + " hit " + enemyName + " " + hits + " times: "
+            + (enemy.isDestroyed ? "destroyed" : "hp " + enemy.hp));
+    }
+
+    /// <summary>Opens Mission Merdeka 2018 from the mode picker and steps through the prologue until the flag's defence begins.</summary>
+    static bool StartMissionMerdeka2018()
+    {
+        BackToModePicker();
+        Scenes.Press("MissionMerdeka2018Button");
+        if (!Scenes.RunUntil(Scenes.MissionMerdeka2018)) return false;
+        for (float t = 0f; t < 60f && UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.FlagStatsPanelController>() == null; t += 1f / 30f) Engine.Step(1f / 30f);
+        WaitForControl();
+        var players = PlayerCharactersManager.instance;
+        Console.WriteLine("Merdeka 2018 flag defence: player " + players.selectedPlayer.characterId + ", players " + string.Join("/", players.players.Select(p => p.characterId))
+            + ", guarding the flag " + string.Join("/", players.allPlayers.Where(p => !players.players.Contains(p) && p.gameObject.activeSelf).Select(p => p.characterId))
+            + ", flag " + GameObject.Find("TextTotalHpPercent").GetComponent<UnityEngine.UI.Text>().text);
+        return true;
+    }
+
+    static EnemyCodeSoldier NextHordeSoldier()
+    {
+        for (float t = 0f; t < 10f; t += 0.1f)
+        {
+            var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed && e.transform.parent != null && e.transform.parent.name == "HordeEnemies").OrderBy(e => e.name).FirstOrDefault();
+            if (soldier != null) return soldier;
+            Engine.Run(0.1f);
+        }
+        return null;
+    }
+
+    /// <summary>Steps until <paramref name="id"/> is the player and the controls are back.</summary>
+    static void WaitForPlayer(CharacterId id)
+    {
+        for (float t = 0f; t < 120f && !(PlayerCharactersManager.instance.selectedPlayer != null && PlayerCharactersManager.instance.selectedPlayer.characterId == id
+            && GameInput.instance.enableInput); t += 1f / 30f) Engine.Step(1f / 30f);
+    }
+
+    static void RunMissionMerdeka2018Job()
+    {
+        // Lost: the horde's soldiers reach the flag and beat it down; no revive, quit to level selection.
+        if (!StartMissionMerdeka2018()) return;
+        var flag = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.FlagEntity>();
+        for (var soldier = NextHordeSoldier(); soldier != null && !flag.isDestroyed && GameManager.instance.gameState == GameState.Started; soldier = NextHordeSoldier())
+        {
+            SwingAt((EnemyCodeSoldier_Baton)soldier, flag.mainCollider);
+            Engine.Run(0.5f);
+        }
+        Engine.Run(3f);
+        Console.WriteLine("Merdeka 2018 lost: flag hp " + flag.hp + ", game " + GameManager.instance.gameState + ", revive " + (GameManager.instance.CanRevive() ? "offered" : "not offered"));
+        Scenes.Tap("GameOverQuit");
+        if (!Scenes.RunUntil("LevelSelection")) return;
+
+        // Won: Ali beats the horde until the barrier goes up; leaping to the artillery he beats both gold soldiers and the
+        // operators; in the siege Lanbetec is revealed and brings Trez down with his lollipop sticks; Comot switches the
+        // stadium's system on, the ceremony opens and the ending gives the perfect reward.
+        if (!StartMissionMerdeka2018()) return;
+        var horde = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.EnemyHordeManager>();
+        for (var soldier = NextHordeSoldier(); soldier != null && horde.destroyedEnemyCount < 4 && GameManager.instance.gameState == GameState.Started; soldier = NextHordeSoldier())
+            ShootUntilKilled(soldier);
+        for (float t = 0f; t < 60f && UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.GoldEnemyTag>() == null; t += 1f / 30f) Engine.Step(1f / 30f);
+        WaitForControl();
+        var artillery = UnityEngine.Object.FindObjectsOfType<MissionMerdeka2018.ArtilleryWeapon>();
+        Console.WriteLine("Merdeka 2018 horde held off (" + horde.destroyedEnemyCount + " destroyed): artillery pieces firing " + artillery.Count(a => a.isOn)
+            + ", player at " + PlayerCharactersManager.instance.selectedPlayer.transform.position + ", gold soldiers " + MissionMerdeka2018.GoldEnemyPanelController.instance.textEnemyCount.text);
+        foreach (string name in new[] { "GoldCodeSoldier1", "GoldCodeSoldier2", "ArtilleryOperator1", "ArtilleryOperator2" })
+            ShootUntilKilled(GameObject.Find(name).GetComponent<Enemy>());
+        Console.WriteLine("Merdeka 2018 artillery silenced: pieces firing " + artillery.Count(a => a.isOn) + ", gold soldiers " + MissionMerdeka2018.GoldEnemyPanelController.instance.textEnemyCount.text);
+        WaitForPlayer(CharacterId.Lanbetec);
+        var trez = UnityEngine.Object.FindObjectOfType<EnemyBoss_Trez>();
+        Console.WriteLine("Merdeka 2018 siege: Lanbetec revealed and playing, Trez " + (trez.enabled ? "fighting" : "waiting") + ", hp " + trez.hp);
+        ShootUntilKilled(trez, 1);
+        WaitForPlayer(CharacterId.Comot);
+        Console.WriteLine("Merdeka 2018 control room: player " + PlayerCharactersManager.instance.selectedPlayer.characterId + ", players " + PlayerCharactersManager.instance.players.Count);
+        int cron = (int)GameDataManager.gameData.currency;
+        TouchNamed("SystemSwitchTrigger");
+        if (!Scenes.RunUntil("LevelSelection", 60f)) return;
+        Console.WriteLine("Merdeka 2018 won: cron " + cron + " -> " + (int)GameDataManager.gameData.currency);
     }
 }

@@ -24,6 +24,12 @@ public static partial class Scenes
         SceneManager.Register(MissionMerdeka2017, BuildMissionMerdeka2017);
         Resources.Register("Players/Prefabs/PlayerAlicia", BuildPlayerAlicia);
         Resources.Register("Gadgets/Prefabs/LightningBall", BuildLightningBallGadget);
+        SceneManager.Register(MissionMerdeka2018, BuildMissionMerdeka2018);
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_MISSION_MERDEKA2018, () => LevelEvent<MissionMerdeka2018.Event_Intro>("LevelIntro_MissionMerdeka2018"));
+        Resources.Register("Players/Prefabs/PlayerBakar", BuildPlayerBakar);
+        Resources.Register("Players/Prefabs/PlayerComot", BuildPlayerComot);
+        Resources.Register("Gadgets/Prefabs/DashSuit", BuildDashSuitGadget);
+        Resources.Register("Gadgets/Prefabs/Lollipop", BuildLollipopGadget);
         Resources.Register(ProjectConstants.Resources.GAME_OVER_EVENT, () => Add<GameOverEvent>("GameOverEvent").gameObject);
     }
 
@@ -70,6 +76,7 @@ public static partial class Scenes
         AddModeButton<GameModeData_HariRayaSpecial>("MissionRaya2019Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_RAYA2019;
         AddModeButton<GameModeData_MissionMerdeka>("MissionELLATEC2018Button", modes.transform, GameMode.Custom).sceneName = ProjectConstants.Scenes.MISSION_ELLATEC2018;
         AddModeButton<GameModeData_MissionMerdeka>("MissionMerdeka2017Button", modes.transform, GameMode.Custom).sceneName = MissionMerdeka2017;
+        AddModeButton<GameModeData_MissionMerdeka>("MissionMerdeka2018Button", modes.transform, GameMode.Custom).sceneName = MissionMerdeka2018;
         LevelButton("RankingButton", modes.transform, () => GameSceneManager.GoToScene(ProjectConstants.Scenes.RANKING));
     }
 
@@ -566,6 +573,7 @@ public static partial class Scenes
             var projectile = Add<T>(name);
             projectile.gameObject.AddComponent<SphereCollider>().isTrigger = true;
             projectile.autoMove = true;
+            projectile.life = 2f;
             projectile.velocity = new Vector3(0f, 0f, speed);
             return projectile.gameObject;
         }).GetComponent<T>();
@@ -584,22 +592,28 @@ public static partial class Scenes
         return alicia.gameObject;
     }
 
-    /// <summary>The lightning ball gadget: charged and released, its ball paralyzes what it hits.</summary>
-    static GameObject BuildLightningBallGadget()
+    /// <summary>A charged gadget of type <typeparamref name="T"/>: held, then released, it fires <paramref name="projectile"/>.</summary>
+    static GameObject BuildChargeGadget<T>(GadgetId id, Projectile projectile) where T : ChargeProjectileGadget
     {
-        var gadget = Add<ChargeProjectileGadget>("LightningBall");
-        gadget.gadgetId = GadgetId.LightningBall;
+        var gadget = Add<T>(id.ToString());
+        gadget.gadgetId = id;
         gadget.firingPoint = ModeChild("FiringPoint", gadget.transform).transform;
         gadget.chargeEffect = ModeChild("ChargeEffect", gadget.transform);
         gadget.chargeEffect.SetActive(false);
         gadget.aimLine = Add<AimLine>("AimLine", gadget.transform);
         gadget.aimLine.lineRenderer = gadget.aimLine.gameObject.AddComponent<LineRenderer>();
         gadget.aimLine.gameObject.SetActive(false);
+        gadget.statsList = new[] { new ChargeProjectileGadgetLevelStats { projectilePrefab = projectile, energyCost = 5f } };
+        return gadget.gameObject;
+    }
+
+    /// <summary>Alicia's lightning ball: its ball paralyzes what it hits.</summary>
+    static GameObject BuildLightningBallGadget()
+    {
         var ball = BuildModeProjectile<LightningBall>("LightningBallProjectile", 15f);
         ball.statusAilments.Add(StatusAilmentType.Paralyze);
         ball.statusAilmentDuration = 3f;
-        gadget.statsList = new[] { new ChargeProjectileGadgetLevelStats { projectilePrefab = ball, energyCost = 5f } };
-        return gadget.gameObject;
+        return BuildChargeGadget<ChargeProjectileGadget>(GadgetId.LightningBall, ball);
     }
 
     static Door ModeDoor(string name, Transform parent, bool isOpened)
@@ -636,7 +650,7 @@ public static partial class Scenes
         var walker = go.AddComponent<EnemyCodeAssaultWalker>();
         walker.enemyId = EnemyId.CodeAssaultWalker;
         walker.entityTag = EntityTag.Enemy;
-        walker.hpMax = 10;
+        walker.hpMax = 3;
         walker.mainCollider = mover;
         walker.targetDetectionRangeTrigger = ModeChild("DetectionRange", go.transform).transform;
         walker.targetDetectionRangeTrigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
@@ -652,6 +666,13 @@ public static partial class Scenes
         walker.coreObjectsGroup = ModeChild("Core", go.transform);
         walker.destructionExplosion = ModeChild("DestructionExplosion", go.transform);
         walker.destructionExplosion.SetActive(false);
+        walker.megaLaser = Add<LaserWeapon>("MegaLaser", go.transform);
+        walker.megaLaser.transform.localPosition = new Vector3(0f, 2f, 1f);
+        walker.megaLaser.ownerEntity = walker;
+        walker.megaLaser.laser = Add<Laser>("Laser", walker.megaLaser.transform);
+        walker.megaLaser.laser.line = Add<LineRenderer>("Line", walker.megaLaser.laser.transform);
+        walker.megaLaser.laser.line.positionCount = 2;
+        walker.megaLaser.laser.gameObject.SetActive(false);
         walker.beamWeapons = new ProjectileWeapon[0];
         walker.missileWeapons = new TrackingProjectileWeapon[0];
         walker.thrusters = new ParticleSystem[0];
@@ -743,7 +764,11 @@ public static partial class Scenes
         AddEventTrigger("SwitchTrigger", trap.enemyArea.transform, new Vector3(10f, 0f, 10f), ambush);
         trap.enemyArea.SetActive(false);
 
-        // The final trial in the colosseum: the walker, Alicia's evade points around it, and the ending.
+        // The final trial in the colosseum: its floor, the walker, Alicia's evade points around it, and the ending.
+        var colosseum = Add<BoxCollider>("ColosseumFloor", level);
+        colosseum.gameObject.layer = ProjectConstants.Layers.PLATFORM;
+        colosseum.size = new Vector3(50f, 1f, 40f);
+        colosseum.transform.position = new Vector3(0f, -0.5f, 50f);
         EnemyCodeAssaultWalker walker = BuildCodeAssaultWalker("CodeAssaultWalker", new Vector3(0f, 0f, 40f));
         walker.gameObject.SetActive(false);
         var evadePoints = ModeChild("EvadePoints", level).transform;
@@ -783,6 +808,360 @@ public static partial class Scenes
         final.bossWarningViewController = LevelView<UIViewController>("BossWarningView", ui.transform);
         AddEventTrigger("ColosseumTrigger", level, new Vector3(0f, 0f, 28f), final);
     }
+
+    /// <summary>The scene of Mission Merdeka 2018 (its level intro goes by this name in Resources).</summary>
+    public const string MissionMerdeka2018 = "MissionMerdeka2018";
+
+    /// <summary>Bakar with his combat gloves.</summary>
+    static GameObject BuildPlayerBakar()
+    {
+        var gloves = new GameObject("CombatGlove").AddComponent<CombatGlove>();
+        gloves.statsList = new[] { new CombatGloveLevelStats() };
+        return BuildModePlayer<PlayerAnimatorController_Bakar>(CharacterId.Bakar, gloves).gameObject;
+    }
+
+    /// <summary>Comot with his cat's scratch.</summary>
+    static GameObject BuildPlayerComot()
+    {
+        var cat = new GameObject("CatWeapon").AddComponent<CatWeapon>();
+        cat.statsList = new[] { new CatWeaponLevelStats() };
+        return BuildModePlayer<PlayerAnimatorController>(CharacterId.Comot, cat).gameObject;
+    }
+
+    /// <summary>Lanbetec in his combat suit.</summary>
+    static PlayerEntity BuildPlayerLanbetec()
+    {
+        var suit = new GameObject("CombatSuit").AddComponent<CombatSuit>();
+        suit.statsList = new[] { new CombatSuitLevelStats() };
+        suit.chargeEffects = new ParticleSystem[0];
+        return BuildModePlayer<PlayerAnimatorController_Lanbetec>(CharacterId.Lanbetec, suit);
+    }
+
+    /// <summary>Lanbetec's dash suit.</summary>
+    static GameObject BuildDashSuitGadget()
+    {
+        var gadget = Add<DashSuitGadget>("DashSuit");
+        gadget.gadgetId = GadgetId.DashSuit;
+        gadget.dashEffect = Add<ParticleSystem>("DashEffect", gadget.transform);
+        gadget.landDustEffect = Add<ParticleSystem>("LandDustEffect", gadget.transform);
+        gadget.statsList = new[] { new DashGadgetLevelStats { dashDuration = 0.3f, energyCost = 10f } };
+        return gadget.gameObject;
+    }
+
+    /// <summary>Lanbetec's lollipop: released without aiming, its stick flies at the nearest enemy.</summary>
+    static GameObject BuildLollipopGadget()
+    {
+        GameObject gadget = BuildChargeGadget<LollipopGadget>(GadgetId.Lollipop, BuildModeProjectile<LollipopStick>("LollipopStick", 15f));
+        gadget.GetComponent<LollipopGadget>().fireAtNearestTargetWhenNotAiming = true;
+        return gadget;
+    }
+
+    /// <summary>Trez: a boss behind a barrier, with his dash and smash; he stays still until the showtime.</summary>
+    static EnemyBoss_Trez BuildTrez(string name, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.layer = ProjectConstants.Layers.ENEMY;
+        go.transform.position = position;
+        var mover = go.AddComponent<CharacterController>();
+        mover.center = new Vector3(0f, 1.5f, 0f);
+        var trez = go.AddComponent<EnemyBoss_Trez>();
+        trez.enemyId = EnemyId.Trez;
+        trez.entityTag = EntityTag.Enemy;
+        trez.hpMax = 3;
+        trez.mainCollider = mover;
+        trez.mover = mover;
+        trez.statusEffectController = Add<StatusEffectController>("StatusEffects", go.transform);
+        trez.objectFlasher = go.AddComponent<RendererFlasher>();
+        var model = Add<AnimationController_Trez>("Model", go.transform);
+        model.animator = model.gameObject.AddComponent<Animator>();
+        trez.animationController = model;
+        trez.mainRenderer = model.gameObject.AddComponent<MeshRenderer>();
+        trez.materials_NormalForm = new Material[0];
+        trez.materials_BerserkForm = new Material[0];
+        trez.barrier = Add<Barrier>("Barrier", go.transform);
+        trez.barrier.hpMax = 3;
+        trez.barrier.gameObject.SetActive(false);
+        trez.dashSmashHitBox_Normal = Add<HitBox>("DashSmashHitBox", go.transform);
+        trez.dashSmashHitBox_Berserk = Add<HitBox>("DashSmashHitBox_Berserk", go.transform);
+        trez.dashDamageTrigger_Normal = Add<DamageTrigger>("DashDamageTrigger", go.transform);
+        trez.dashDamageTrigger_Berserk = Add<DamageTrigger>("DashDamageTrigger_Berserk", go.transform);
+        trez.dashChargeEffect = ModeChild("DashChargeEffect", go.transform);
+        trez.dashEffect_Normal = ModeChild("DashEffect", go.transform);
+        trez.dashEffect_Berserk = ModeChild("DashEffect_Berserk", go.transform);
+        trez.berserkEffect = ModeChild("BerserkEffect", go.transform);
+        foreach (Component part in new Component[] { trez.dashSmashHitBox_Normal, trez.dashSmashHitBox_Berserk, trez.dashDamageTrigger_Normal, trez.dashDamageTrigger_Berserk })
+            part.gameObject.SetActive(false);
+        foreach (GameObject effect in new[] { trez.dashChargeEffect, trez.dashEffect_Normal, trez.dashEffect_Berserk, trez.berserkEffect }) effect.SetActive(false);
+        trez.enabled = false;
+        return trez;
+    }
+
+    static PlayerSpawner ModeSpawner(CharacterId id, Transform parent, Vector3 position, int order)
+    {
+        var spawner = Add<PlayerSpawner>("PlayerSpawner_" + id, parent);
+        spawner.characterId = id;
+        spawner.order = order;
+        spawner.transform.position = position;
+        return spawner;
+    }
+
+    static EnemyCodeSoldier_Baton ModeSoldier(string name, Transform parent, Vector3 position)
+    {
+        var soldier = BuildCodeSoldier(name, position);
+        soldier.transform.SetParent(parent, true);
+        return soldier;
+    }
+
+    /// <summary>
+    /// Mission Merdeka 2018, the flag of the stadium: after the prologue Bakar and Alicia guard the flag while Ali holds off the
+    /// horde (the flag destroyed loses at once, with no revive); the barrier up, the artillery's operators (and the gold
+    /// soldiers) are beaten; the siege reveals Lanbetec, who takes on Trez; Trez beaten, Comot switches the stadium's system
+    /// on in the control room, the ceremony opens and the ending gives the reward by the gold soldiers beaten.
+    /// </summary>
+    static void BuildMissionMerdeka2018()
+    {
+        BuildGameplay<GameManager>();
+        var ui = UnityEngine.Object.FindObjectOfType<GameUIManager>();
+        // The boss fight locks the camera onto Trez: the scene's camera is the lock-on kind.
+        var cameraObject = GameObject.Find("Main Camera");
+        UnityEngine.Object.DestroyImmediate(cameraObject.GetComponent<MainCameraController>());
+        cameraObject.AddComponent<MainCameraController_TargetLockOnMode>();
+        var players = UnityEngine.Object.FindObjectOfType<PlayerPanelController>();
+        players.playerStatsPanelPositioner = new[] { players.playerStatsPanelPositioner[0], players.playerStatsPanelPositioner[1], Add<RectTransform>("Slot3", players.transform), Add<RectTransform>("Slot4", players.transform) };
+        Add<BackgroundMusicController>("BackgroundMusic").musicClip = AudioClip.Create("MissionMerdeka2018", 44100, 1, 44100, false);
+        AudioClip music = AudioClip.Create("Battle", 44100, 1, 44100, false);
+        var level = ModeChild("Level", null).transform;
+
+        // The cutscenes: each plays its timeline behind the transition view.
+        var cutscenes = UnityEngine.Object.FindObjectOfType<CutsceneManager>();
+        cutscenes.viewManager = Add<CutsceneViewManager>("CutsceneViewManager", ui.transform);
+        cutscenes.viewManager.cutsceneTransitionView = LevelView<UIViewController>("CutsceneTransitionView", cutscenes.viewManager.transform);
+        cutscenes.viewManager.letterbox = ModeChild("Letterbox", cutscenes.viewManager.transform);
+        cutscenes.viewManager.letterbox.SetActive(false);
+        cutscenes.cutsceneObjects = new System.Collections.Generic.List<CutsceneObject>();
+        foreach (string name in new[] { "Cutscene_Intro", "Cutscene_BarrierActivation", "Cutscene_ArtilleryAttack", "Cutscene_PlayerLeap", "Cutscene_LanbetecVsTrez", "Cutscene_CeremonyOpening" })
+        {
+            var cutscene = Add<CutsceneObject>(name, level);
+            cutscene.playableDirector = cutscene.gameObject.AddComponent<UnityEngine.Playables.PlayableDirector>();
+            cutscene.playableDirector.playableAsset = ScriptableObject.CreateInstance<CutsceneTimeline>();
+            cutscene.gameObject.SetActive(false);
+            cutscenes.cutsceneObjects.Add(cutscene);
+        }
+
+        // The party: Ali (the scene's spawner), Bakar and Alicia by the flag, Comot who leaves in the prologue.
+        var aliSpawner = GameObject.Find("PlayerSpawner").GetComponent<PlayerSpawner>();
+        var bakarSpawner = ModeSpawner(CharacterId.Bakar, level, new Vector3(-3f, 0.1f, 18f), 1);
+        var aliciaSpawner = ModeSpawner(CharacterId.Alicia, level, new Vector3(3f, 0.1f, 18f), 2);
+        var comotSpawner = ModeSpawner(CharacterId.Comot, level, new Vector3(0f, 0.1f, 2f), 3);
+        var npcBakar = AddNPCBehaviour<MissionMerdeka2018.NPCDefender_Bakar>("NPC_Bakar", level);
+        npcBakar.agentPlayerSpawner = bakarSpawner;
+        npcBakar.guardPoint = ModePoint("GuardPoint_Bakar", level, new Vector3(-3f, 0f, 18f));
+        var npcAlicia = AddNPCBehaviour<MissionMerdeka2018.NPCDefender_Alicia>("NPC_Alicia", level);
+        npcAlicia.agentPlayerSpawner = aliciaSpawner;
+        npcAlicia.guardPoint = ModePoint("GuardPoint_Alicia", level, new Vector3(3f, 0f, 18f));
+
+        // The flag, its barrier and its panel.
+        var flag = Add<MissionMerdeka2018.FlagEntity>("Flag", level);
+        flag.transform.position = new Vector3(0f, 0f, 20f);
+        flag.entityTag = EntityTag.Player;
+        flag.hpMax = 10;
+        flag.mainCollider = flag.gameObject.AddComponent<BoxCollider>();
+        var flagBarrier = Add<Barrier>("FlagBarrier", flag.transform);
+        flagBarrier.hpMax = 10;
+        flagBarrier.gameObject.SetActive(false);
+        var flagPanel = Add<MissionMerdeka2018.FlagStatsPanelController>("FlagStatsPanel", ui.transform);
+        flagPanel.gameObject.SetActive(false);
+        flagPanel.textTotalHpPercent = Add<Text>("TextTotalHpPercent", flagPanel.transform);
+        flagPanel.flagHpBar = Add<Image>("FlagHpBar", flagPanel.transform);
+        flagPanel.flagHpBarGradient = new Gradient();
+        flagPanel.barrierHpPanel = ModeChild("BarrierHpPanel", flagPanel.transform);
+        flagPanel.barrierHpBar = Add<Image>("BarrierHpBar", flagPanel.barrierHpPanel.transform);
+        flagPanel.flagEntity = flag;
+        flagPanel.flagBarrier = flagBarrier;
+        flagPanel.warningOverlay = ModeChild("WarningOverlay", flagPanel.transform);
+        flagPanel.warningOverlay.SetActive(false);
+
+        // The horde that comes at the flag from both gates.
+        var horde = Add<MissionMerdeka2018.EnemyHordeManager>("EnemyHordeManager", level);
+        horde.attackTarget = flag;
+        horde.maxAliveEnemyCount = 4;
+        horde.spawnCountRange = new IntRange(1, 2);
+        horde.spawnIntervalRange = new FloatRange(2f, 4f);
+        horde.spawnPoints = new[] { ModePoint("HordeGate1", level, new Vector3(-10f, 0f, 30f)), ModePoint("HordeGate2", level, new Vector3(10f, 0f, 30f)) };
+        horde.spawnedEnemiesContainer = ModeChild("HordeEnemies", level).transform;
+        horde.enemySpawnInfoList = new[] { new MissionMerdeka2018.EnemyHordeManager.EnemySpawnInfo { enemyPrefab = Engine.BuildAsset(() => BuildCodeSoldier("HordeCodeSoldier", Vector3.zero).gameObject).GetComponent<GenericEnemy>() } };
+
+        // The artillery: two pieces with their operators, the gold soldiers and the others.
+        var artilleryEnemies = ModeChild("ArtilleryEnemies", level);
+        var artilleryGroup = ModeChild("ArtilleryWeapons", level);
+        var artilleryWeapons = new MissionMerdeka2018.ArtilleryWeapon[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var piece = Add<MissionMerdeka2018.ArtilleryWeapon>("Artillery" + (i + 1), artilleryGroup.transform);
+            piece.transform.position = new Vector3(-12f + 24f * i, 0f, 45f);
+            piece.isOn = true;
+            piece.projectileWeapon = Add<ProjectileWeapon>("Cannon", piece.transform);
+            piece.projectileWeapon.projectilePrefab = BuildModeProjectile<Projectile>("ArtilleryShell", 10f);
+            piece.projectileWeapon.firingPoint = piece.projectileWeapon.transform;
+            piece.operators = new Entity[] { ModeSoldier("ArtilleryOperator" + (i + 1), artilleryEnemies.transform, piece.transform.position + Vector3.back * 2f) };
+            artilleryWeapons[i] = piece;
+        }
+        artilleryGroup.SetActive(false);
+        artilleryEnemies.SetActive(false);
+        var goldPanel = LevelView<MissionMerdeka2018.GoldEnemyPanelController>("GoldEnemyPanel", ui.transform);
+        goldPanel.textEnemyCount = Add<Text>("TextEnemyCount", goldPanel.transform);
+        var goldEnemies = ModeChild("GoldEnemies", level);
+        for (int i = 0; i < 2; i++)
+        {
+            var gold = ModeSoldier("GoldCodeSoldier" + (i + 1), goldEnemies.transform, new Vector3(-6f + 12f * i, 0f, 40f));
+            gold.OnEntityDeath.AddListener(gold.gameObject.AddComponent<MissionMerdeka2018.GoldEnemyTag>().OnKilled);
+        }
+        goldEnemies.SetActive(false);
+        var otherEnemies = ModeChild("OtherEnemies", level);
+        ModeSoldier("CodeSoldier", otherEnemies.transform, new Vector3(0f, 0f, 42f));
+        otherEnemies.SetActive(false);
+
+        // The siege: the soldiers round the flag's pillar, one of them Lanbetec in disguise; Trez behind them.
+        var flagPillar = ModeChild("FlagPillar", level);
+        var siegeEnemies = ModeChild("SiegeEnemies", level);
+        var disguised = ModeSoldier("CodeSoldierInDisguise", siegeEnemies.transform, new Vector3(0f, 0f, 26f));
+        var siegeSoldiers = new EnemyCodeSoldier[] { ModeSoldier("SiegeCodeSoldier1", siegeEnemies.transform, new Vector3(-4f, 0f, 26f)), ModeSoldier("SiegeCodeSoldier2", siegeEnemies.transform, new Vector3(4f, 0f, 26f)) };
+        foreach (EnemyCodeSoldier soldier in siegeSoldiers) soldier.enabled = false;
+        EnemyBoss_Trez trez = BuildTrez("Trez", new Vector3(0f, 0f, 30f));
+        trez.transform.SetParent(siegeEnemies.transform, true);
+        siegeEnemies.SetActive(false);
+        PlayerEntity lanbetec = BuildPlayerLanbetec();
+        lanbetec.transform.position = new Vector3(0f, 0.1f, 26f);
+        lanbetec.gameObject.SetActive(false);
+
+        // The control room (Comot's floor switch turns the stadium's system on) and the stadium of the ceremony.
+        var controlRoom = ModeChild("ControlRoom", level);
+        var stadiumSystem = Add<Door>("StadiumSystem", controlRoom.transform);
+        var systemSwitch = Add<FloorSwitch>("SystemSwitch", controlRoom.transform);
+        systemSwitch.turnOffIfNothingAbove = false;
+        systemSwitch.switchRenderer = systemSwitch.gameObject.AddComponent<MeshRenderer>();
+        systemSwitch.switchTrigger = Add<CollisionMessageRelay>("SystemSwitchTrigger", systemSwitch.transform);
+        systemSwitch.switchTrigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        stadiumSystem.switches.Add(systemSwitch);
+        controlRoom.SetActive(false);
+        var stadium = ModeChild("Stadium", level);
+        var projectorLights = new SwitchableObject[] { Add<SwitchableObject>("ProjectorLight1", stadium.transform), Add<SwitchableObject>("ProjectorLight2", stadium.transform) };
+
+        var ending = Add<MissionMerdeka2018.Event_Ending>("Event_Ending");
+        ending.perfectReward = new Reward(RewardType.Currency, "", 1000);
+        ending.alternativePerfectReward = new Reward(RewardType.Currency, "", 1000);
+        ending.standardReward = new Reward(RewardType.Currency, "", 500);
+        ending.alternativeStandardReward = new Reward(RewardType.Currency, "", 500);
+        ending.endingOverlay = LevelView<UIViewController>("EndingOverlay", ui.transform);
+        ending.endingPanelController = LevelView<UIViewController>("EndingPanel", ui.transform);
+        ending.goldEnemyPanelController = goldPanel;
+
+        var ceremony = Add<MissionMerdeka2018.Event_CeremonyOpening>("Event_CeremonyOpening");
+        ceremony.stadium = stadium;
+        ceremony.playerSpawners = new[] { aliSpawner, bakarSpawner, aliciaSpawner, comotSpawner };
+        ceremony.controlRoom = controlRoom;
+        ceremony.objectsToActivate = new GameObject[0];
+        ceremony.objectsToDeactivate = new GameObject[] { flagPillar };
+        ceremony.projectorLights = projectorLights;
+        ceremony.ceremonyMusic = music;
+        ceremony.event_Ending = ending;
+
+        var activated = Add<MissionMerdeka2018.Event_StadiumSystemActivated>("Event_StadiumSystemActivated");
+        activated.event_CeremonyOpening = ceremony;
+        stadiumSystem.doorOpenedEvent.AddListener(activated.PlayEvent);
+
+        var activation = Add<MissionMerdeka2018.Event_StadiumSystemActivation>("Event_StadiumSystemActivation");
+        activation.controlRoom = controlRoom;
+        activation.playerSpawner_Comot = comotSpawner;
+        activation.playerSpawnPoint = ModePoint("ControlRoomSpawnPoint", controlRoom.transform, new Vector3(0f, 0.1f, -10f));
+        activation.stadiumSystem = stadiumSystem;
+        systemSwitch.transform.position = new Vector3(0f, 0f, -12f);
+
+        var trezDefeated = Add<MissionMerdeka2018.Event_TrezDefeated>("Event_TrezDefeated");
+        trezDefeated.playerLanbetec = lanbetec;
+        trezDefeated.enemyBoss_Trez = trez;
+        trezDefeated.enemyGroup = siegeEnemies;
+        trezDefeated.enemyCodeSoldiers = siegeSoldiers;
+        trezDefeated.event_StadiumSystemActivation = activation;
+        trez.OnEntityDeath.AddListener(trezDefeated.PlayEvent);
+
+        var showtime = Add<MissionMerdeka2018.Event_LanbetecShowtime>("Event_LanbetecShowtime");
+        showtime.playerLanbetec = lanbetec;
+        showtime.playerSpawner_Bakar = bakarSpawner;
+        showtime.playerSpawner_Alicia = aliciaSpawner;
+        showtime.fightAreaBoundary = ModeChild("FightAreaBoundary", level);
+        showtime.fightAreaBoundary.SetActive(false);
+        showtime.flagPillar = flagPillar;
+        showtime.enemyCodeSoldiers = siegeSoldiers;
+        showtime.enemyBoss_Trez = trez;
+        showtime.standbyPoint_Trez = ModePoint("StandbyPoint_Trez", level, new Vector3(0f, 0f, 30f));
+        showtime.standbyPoint_Lanbetec = ModePoint("StandbyPoint_Lanbetec", level, new Vector3(0f, 0.1f, 22f));
+        showtime.bossFightCameraAngles = new Vector3(45f, 0f, 0f);
+        showtime.bossFightCameraOffset = new Vector3(0f, 2f, 0f);
+        showtime.bossWarningViewController = LevelView<UIViewController>("BossWarningView", ui.transform);
+        showtime.battleMusic = music;
+
+        var siege = Add<MissionMerdeka2018.Event_EnemySiege>("Event_EnemySiege");
+        siege.flagPillar = flagPillar;
+        siege.npc_Bakar = npcBakar;
+        siege.npc_Alicia = npcAlicia;
+        siege.playerSpawner_Bakar = bakarSpawner;
+        siege.playerSpawner_Alicia = aliciaSpawner;
+        siege.playerStandbyPoint1 = ModePoint("PlayerStandbyPoint1", level, new Vector3(-3f, 0.1f, 20f));
+        siege.playerStandbyPoint2 = ModePoint("PlayerStandbyPoint2", level, new Vector3(3f, 0.1f, 20f));
+        siege.siegeEventFocusPoint = ModePoint("SiegeFocusPoint", level, new Vector3(0f, 12f, 10f));
+        siege.playersInDangerFocusPoint = ModePoint("PlayersInDangerFocusPoint", level, new Vector3(0f, 8f, 14f));
+        siege.lanbetecRevelationFocusPoint = ModePoint("LanbetecRevelationFocusPoint", level, new Vector3(0f, 8f, 18f));
+        siege.lanbetecRevelationEffect = ModeChild("LanbetecRevelationEffect", level);
+        siege.lanbetecRevelationEffect.SetActive(false);
+        siege.enemyGroup = siegeEnemies;
+        siege.codeSoldierInDisguise = disguised;
+        siege.enemyCodeSoldiers = siegeSoldiers;
+        siege.playerLanbetec = lanbetec;
+        siege.dangerMusic = music;
+        siege.lanbetecTheme = music;
+        siege.event_LanbetecShowtime = showtime;
+
+        var artillery = Add<MissionMerdeka2018.Event_ArtilleryAttack>("Event_ArtilleryAttack");
+        artillery.targetToProtect = flag;
+        artillery.flagBarrier = flagBarrier.gameObject;
+        artillery.playerDestination = ModePoint("ArtilleryPlayerDestination", level, new Vector3(0f, 0.1f, 38f));
+        artillery.artilleryWeaponsGroup = artilleryGroup;
+        artillery.artilleryWeapons = artilleryWeapons;
+        artillery.flagStatsPanel = flagPanel;
+        artillery.goldEnemyPanel = goldPanel;
+        artillery.goldEnemyGroup = goldEnemies;
+        artillery.othersEnemyGroup = otherEnemies;
+        artillery.enemyGroup = artilleryEnemies;
+        artillery.event_EnemySiege = siege;
+
+        var defense = Add<MissionMerdeka2018.Event_DefenseOfTheFlag>("Event_DefenseOfTheFlag");
+        defense.targetToProtect = flag;
+        defense.objectiveDestroyedEnemyCount = 4;
+        defense.npc_Bakar = npcBakar;
+        defense.npc_Alicia = npcAlicia;
+        defense.enemyHordeManager = horde;
+        defense.flagStatsPanelController = flagPanel;
+        defense.entranceHooks = new HookableObject[0];
+        defense.event_ArtilleryAttack = artillery;
+
+        var prologue = Add<MissionMerdeka2018.Event_Prologue>("Event_Prologue");
+        prologue.playerSpawners = new[] { aliSpawner, bakarSpawner, aliciaSpawner, comotSpawner };
+        prologue.playerSpawner_Comot = comotSpawner;
+        prologue.cameraFocusPoint = ModePoint("PrologueCameraPoint", level, new Vector3(0f, 10f, 8f));
+        prologue.cameraShaker = cameraObject.AddComponent<CameraShakeBehaviour>();
+        prologue.quakeSound = AudioClip.Create("Quake", 44100, 1, 44100, false);
+        prologue.battleMusic = music;
+        prologue.event_DefenseOfTheFlag = defense;
+    }
+}
+
+/// <summary>A cutscene's timeline asset (the timelines are not shipped): it runs for its length.</summary>
+public class CutsceneTimeline : UnityEngine.Playables.PlayableAsset
+{
+    public double length = 2;
+
+    public override double duration { get { return length; } }
 }
 
 /// <summary>

@@ -192,7 +192,8 @@ public class Entity : MonoBehaviour
             finalDamage = Mathf.RoundToInt((damage - defense) / divisor);
         }
 
-        if (finalDamage <= 0)
+        // A hit of no damage at all still hurts (and so takes its status ailments); one the defense stops does not.
+        if (finalDamage < 0 || (finalDamage == 0 && damage > 0))
         {
             if (DamageBlockedEvent != null)
             {

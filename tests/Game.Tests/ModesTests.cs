@@ -208,4 +208,133 @@ public class ModesTests
         }
         Assert.Equal(reward, (int)GameDataManager.gameData.currency);
     }
+
+    [Theory]
+    [InlineData(3, "Ali_HariRaya_A", 0)]
+    [InlineData(2, null, 500)]
+    [InlineData(-1, null, 0)]
+    public void RaceToTheTowerGivesTheCostumeForEveryPacketAndIsLostWhenTheClockRunsOut(int packets, string costume, int cron)
+    {
+        TestGame.Fresh();
+        TestGame.Load(ProjectConstants.Scenes.MISSION_RAYA2018);
+        WaitForStart();
+        for (int i = 1; i <= packets; i++) Touch(GameObject.Find("GreenPacket" + i).transform);
+        if (packets < 0)
+        {
+            Engine.Run(365f, 1f / 30f);
+            Assert.Equal(GameState.GameOver, GameManager.instance.gameState);
+            Assert.False(GameManager.instance.CanRevive());
+        }
+        else
+        {
+            // The tower reached: its camera rig runs through the tower's states, then the ending gives the reward.
+            Touch(GameObject.Find("TowerTrigger").transform);
+            Assert.True(Scenes.RunUntil("LevelSelection", 60f));
+        }
+        Assert.Equal(costume != null, GameDataManager.gameData.playerInventory.ContainsItem("Ali_HariRaya_A"));
+        Assert.Equal(cron, (int)GameDataManager.gameData.currency);
+    }
+
+    [Theory]
+    [InlineData(2, 1000)]
+    [InlineData(1, 500)]
+    [InlineData(2, 0)]
+    public void MerdekaMissionIsWonWhenTheWalkerFallsWithTheBadgeRewardAndLostWithAlicia(int badges, int reward)
+    {
+        TestGame.Fresh();
+        TestGame.Load(Scenes.MissionMerdeka2017);
+        WaitForStart();
+        PlayerEntity ali = PlayerCharactersManager.instance.selectedPlayer;
+        for (int i = 1; i <= badges; i++) Touch(GameObject.Find("MATABadge" + i).transform);
+        Touch(GameObject.Find("TrapTrigger").transform);
+        StepUntil(() => !GameEventManager.instance.isProcessingEvent);
+        PlayerEntity alicia = PlayerCharactersManager.instance.selectedPlayer;
+        Assert.Equal(CharacterId.Alicia, alicia.characterId);
+        Touch(GameObject.Find("SwitchTrigger").transform);
+        Engine.Run(1f);
+        StepUntil(() => GameInput.instance.enableInput);
+        if (reward == 0)
+        {
+            // Ali cannot fall in the trap; Alicia's fall loses the mission.
+            ali.Kill();
+            alicia.Kill();
+            Engine.Run(2f);
+            Assert.False(ali.isDestroyed);
+            Assert.Equal(GameState.GameOver, GameManager.instance.gameState);
+        }
+        else
+        {
+            // Both waves beaten open the trap and the colosseum; the walker destroyed ends the mission.
+            var spawner = UnityEngine.Object.FindObjectOfType<EnemyWavesSpawner>();
+            while (!spawner.isAllWavesCleared)
+            {
+                foreach (Enemy enemy in AliveEnemies()) enemy.Kill();
+                Engine.Run(1f);
+            }
+            StepUntil(() => GameInput.instance.enableInput);
+            Assert.True(GameObject.Find("TrapDoor").GetComponent<Door>().isOpened);
+            Touch(GameObject.Find("ColosseumTrigger").transform);
+            StepUntil(() => GameInput.instance.enableInput);
+            UnityEngine.Object.FindObjectOfType<EnemyCodeAssaultWalker>().Kill();
+            Assert.True(Scenes.RunUntil("LevelSelection", 60f));
+        }
+        Assert.Equal(reward, (int)GameDataManager.gameData.currency);
+    }
+
+    static EnemyCodeSoldier_Baton[] Horde()
+    {
+        return UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier_Baton>().Where(e => !e.isDestroyed && e.transform.parent.name == "HordeEnemies").ToArray();
+    }
+
+    static void WaitForPlayer(CharacterId id)
+    {
+        StepUntil(() => PlayerCharactersManager.instance.selectedPlayer != null && PlayerCharactersManager.instance.selectedPlayer.characterId == id && GameInput.instance.enableInput);
+    }
+
+    [Theory]
+    [InlineData(2, 1000)]
+    [InlineData(1, 500)]
+    [InlineData(0, 0)]
+    public void FlagMissionIsLostWithTheFlagAndWonAtTheCeremonyWithTheGoldSoldiersReward(int gold, int reward)
+    {
+        TestGame.Fresh();
+        TestGame.Load(Scenes.MissionMerdeka2018);
+        StepUntil(() => UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.FlagStatsPanelController>() != null);
+        WaitForPlayer(CharacterId.Ali);
+        var flag = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.FlagEntity>();
+        var horde = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.EnemyHordeManager>();
+        if (reward == 0)
+        {
+            // The horde beats the flag down: lost at once, with no revive.
+            while (!flag.isDestroyed)
+            {
+                StepUntil(() => Horde().Length > 0);
+                Program.SwingAt(Horde()[0], flag.mainCollider);
+                Engine.Run(0.5f);
+            }
+            Engine.Run(3f);
+            Assert.Equal(GameState.GameOver, GameManager.instance.gameState);
+            Assert.False(GameManager.instance.CanRevive());
+        }
+        else
+        {
+            // The horde held off, the artillery's operators (and some gold soldiers) beaten, Trez beaten by Lanbetec, and Comot's switch.
+            while (horde.destroyedEnemyCount < 4)
+            {
+                StepUntil(() => Horde().Length > 0);
+                Horde()[0].Kill();
+            }
+            StepUntil(() => UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.GoldEnemyTag>() != null);
+            Engine.Run(0.5f);
+            Assert.Equal("0/2", MissionMerdeka2018.GoldEnemyPanelController.instance.textEnemyCount.text);
+            for (int i = 1; i <= gold; i++) GameObject.Find("GoldCodeSoldier" + i).GetComponent<Enemy>().Kill();
+            foreach (string name in new[] { "ArtilleryOperator1", "ArtilleryOperator2" }) GameObject.Find(name).GetComponent<Enemy>().Kill();
+            WaitForPlayer(CharacterId.Lanbetec);
+            UnityEngine.Object.FindObjectOfType<EnemyBoss_Trez>().Kill();
+            WaitForPlayer(CharacterId.Comot);
+            Touch(GameObject.Find("SystemSwitchTrigger").transform);
+            Assert.True(Scenes.RunUntil("LevelSelection", 60f));
+        }
+        Assert.Equal(reward, (int)GameDataManager.gameData.currency);
+    }
 }

@@ -70,7 +70,8 @@ namespace Prime31.StateKit
 
         public R changeState<R>() where R : SKState<T>
         {
-            return (R)changeState(typeof(R));
+            // A state that changes state again in its begin() leaves another one current: then null, as in StateKit.
+            return changeState(typeof(R)) as R;
         }
 
         /// <summary>Ends the current state and begins the one added for <paramref name="newType"/> (or for a subclass of it).
