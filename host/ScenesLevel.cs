@@ -69,6 +69,13 @@ public static partial class Scenes
             gameManager.customLevelStarsCalculator = stars;
         }
 
+        BuildLevelContent();
+        return gameManager;
+    }
+
+    /// <summary>What stands in a level: two soldiers, two cron blocks on the way and the goal.</summary>
+    public static void BuildLevelContent()
+    {
         BuildCodeSoldier("CodeSoldier1", new Vector3(0f, 0f, 8f));
         BuildCodeSoldier("CodeSoldier2", new Vector3(3f, 0f, 12f));
         BuildCronBlock("CronBlock1", new Vector3(0f, 1f, 4f), 10);
@@ -77,7 +84,6 @@ public static partial class Scenes
         var goal = Add<LevelGoalTrigger>("LevelGoal");
         goal.transform.position = new Vector3(0f, 0f, 20f);
         goal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        return gameManager;
     }
 
     /// <summary>

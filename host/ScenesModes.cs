@@ -364,13 +364,7 @@ public static partial class Scenes
         win.showRankedMissionResultView = true;
         win.rankedMissionResultViewController = result;
 
-        BuildCodeSoldier("CodeSoldier1", new Vector3(0f, 0f, 8f));
-        BuildCodeSoldier("CodeSoldier2", new Vector3(3f, 0f, 12f));
-        BuildCronBlock("CronBlock1", new Vector3(0f, 1f, 4f), 10);
-        BuildCronBlock("CronBlock2", new Vector3(0f, 1f, 14f), 10);
-        var goal = Add<LevelGoalTrigger>("LevelGoal");
-        goal.transform.position = new Vector3(0f, 0f, 20f);
-        goal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        BuildLevelContent();
     }
 
     /// <summary>
