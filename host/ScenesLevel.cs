@@ -261,59 +261,10 @@ public static partial class Scenes
     /// <summary>Ali with his yoyo: the prefab that PlayerInfoManager loads from Players/Prefabs/PlayerAli.</summary>
     static GameObject BuildPlayerAli()
     {
-        var go = new GameObject("PlayerAli");
-        go.tag = "Player";
-        var mover = go.AddComponent<CharacterController>();
-        mover.center = new Vector3(0f, 1f, 0f);
-        var body = go.AddComponent<Rigidbody>();
-        body.isKinematic = true;
-        var physicsCollider = go.AddComponent<CapsuleCollider>();
-        physicsCollider.enabled = false;
-        go.AddComponent<TimeScaleController>();
-
-        var entity = go.AddComponent<PlayerEntity>();
-        entity.characterId = CharacterId.Ali;
-        entity.entityTag = EntityTag.Player;
-        entity.hpMax = 3;
-        entity.mainCollider = mover;
-        entity.virtualPadType = VirtualPadType.PlayerStandard;
-
-        var character = go.AddComponent<PlayerCharacterController>();
-        character.mover = mover;
-        character.attachedRigidbody = body;
-        character.physicsCollider = physicsCollider;
-        character.groundCheckOrigin = new GameObject("GroundCheck").transform;
-        character.groundCheckOrigin.SetParent(go.transform, false);
-
-        var action = go.AddComponent<PlayerActionController>();
-        action.playerEntity = entity;
-        action.playerCharacterController = character;
-
-        var model = new GameObject("Model");
-        model.transform.SetParent(go.transform, false);
-        var animator = go.AddComponent<PlayerAnimatorController_Ali>();
-        animator.animator = model.AddComponent<Animator>();
-        animator.entity = entity;
-        animator.playerCharacterController = character;
-        animator.playerActionController = action;
-
         var weapon = new GameObject("Yoyo").AddComponent<YoyoWeapon>();
-        weapon.transform.SetParent(go.transform, false);
-        weapon.transform.localPosition = new Vector3(0f, 1f, 0.5f);
-        weapon.weaponId = "Yoyo_Default";
         weapon.statsList = new[] { new YoyoWeaponLevelStats { yoyoBallPrefab = BuildYoyoBall() } };
         weapon.fireEffectPrefab = Engine.BuildAsset(() => new GameObject("YoyoFireEffect")).transform;
-        weapon.targetDetector = weapon.gameObject.AddComponent<PlayerTargetDetector>();
-        weapon.targetDetector.targetLayers = 1 << ProjectConstants.Layers.ENEMY;
-        action.weaponContainer = weapon.transform;
-        action.equippedWeapon = weapon;
-
-        character.playerActionController = action;
-        character.playerAnimatorController = animator;
-        entity.characterController = character;
-        entity.actionController = action;
-        entity.animatorController = animator;
-        return go;
+        return BuildModePlayer<PlayerAnimatorController_Ali>(CharacterId.Ali, weapon).gameObject;
     }
 
     static YoyoBall BuildYoyoBall()
