@@ -217,6 +217,20 @@ namespace UnityEngine
             return a + ab * s;
         }
 
+        public static Vector3 ClosestOnCapsule(Vector3 p, Vector3 a, Vector3 b, float r)
+        {
+            Vector3 s = ClosestOnSegment(p, a, b);
+            Vector3 d = p - s;
+            return d.sqrMagnitude <= r * r ? p : s + d.normalized * r;
+        }
+
+        public static Bounds CapsuleBounds(Vector3 a, Vector3 b, float r)
+        {
+            Bounds result = new Bounds(a, Vector3.one * (r * 2f));
+            result.Encapsulate(new Bounds(b, Vector3.one * (r * 2f)));
+            return result;
+        }
+
         public static bool RayCapsule(Vector3 o, Vector3 d, Vector3 a, Vector3 b, float r, out float t, out Vector3 normal)
         {
             t = 0f;

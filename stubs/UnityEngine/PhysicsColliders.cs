@@ -114,9 +114,7 @@ namespace UnityEngine
             get
             {
                 WorldCapsule(out Vector3 a, out Vector3 b, out float r);
-                Bounds result = new Bounds(a, Vector3.one * (r * 2f));
-                result.Encapsulate(new Bounds(b, Vector3.one * (r * 2f)));
-                return result;
+                return ShapeMath.CapsuleBounds(a, b, r);
             }
         }
 
@@ -129,9 +127,7 @@ namespace UnityEngine
         internal override Vector3 ClosestPointOnShape(Vector3 position)
         {
             WorldCapsule(out Vector3 a, out Vector3 b, out float r);
-            Vector3 s = ShapeMath.ClosestOnSegment(position, a, b);
-            Vector3 d = position - s;
-            return d.sqrMagnitude <= r * r ? position : s + d.normalized * r;
+            return ShapeMath.ClosestOnCapsule(position, a, b, r);
         }
     }
 
@@ -187,9 +183,7 @@ namespace UnityEngine
             get
             {
                 WorldCapsule(out Vector3 a, out Vector3 b, out float r);
-                Bounds result = new Bounds(a, Vector3.one * (r * 2f));
-                result.Encapsulate(new Bounds(b, Vector3.one * (r * 2f)));
-                return result;
+                return ShapeMath.CapsuleBounds(a, b, r);
             }
         }
 
@@ -202,9 +196,7 @@ namespace UnityEngine
         internal override Vector3 ClosestPointOnShape(Vector3 position)
         {
             WorldCapsule(out Vector3 a, out Vector3 b, out float r);
-            Vector3 s = ShapeMath.ClosestOnSegment(position, a, b);
-            Vector3 d = position - s;
-            return d.sqrMagnitude <= r * r ? position : s + d.normalized * r;
+            return ShapeMath.ClosestOnCapsule(position, a, b, r);
         }
 
         public CollisionFlags Move(Vector3 motion)
