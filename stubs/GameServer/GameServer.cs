@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 
-public sealed class GameServer : IDisposable
+public sealed partial class GameServer : IDisposable
 {
     // The address runs point GameServerAPI at: a free port of this machine, kept for the process. Nothing answers
     // there until a server is started, so a request then fails at once.
@@ -15,6 +15,7 @@ public sealed class GameServer : IDisposable
     readonly HttpListener listener = new HttpListener();
     readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
     readonly List<string> requests = new List<string>();
+    readonly List<KeyValuePair<string, Func<HttpListenerRequest, byte[]>>> handlers = new List<KeyValuePair<string, Func<HttpListenerRequest, byte[]>>>();
 
     public GameServer()
     {
@@ -32,6 +33,12 @@ public sealed class GameServer : IDisposable
     public void Put(string path, string text)
     {
         Put(path, Encoding.UTF8.GetBytes(text));
+    }
+
+    // Answers the paths that start with prefix from handler (given the request; null answers 404), before the files.
+    public void Handle(string prefix, Func<HttpListenerRequest, byte[]> handler)
+    {
+        lock (handlers) handlers.Add(new KeyValuePair<string, Func<HttpListenerRequest, byte[]>>(prefix, handler));
     }
 
     public void Remove(string path)
@@ -55,10 +62,13 @@ public sealed class GameServer : IDisposable
             string path = context.Request.Url.AbsolutePath;
             byte[] data;
             lock (requests) requests.Add(path);
+            Func<HttpListenerRequest, byte[]> handler = null;
+            lock (handlers) foreach (var h in handlers) if (path.StartsWith(h.Key)) handler = h.Value;
             lock (files) files.TryGetValue(path, out data);
             HttpListenerResponse response = context.Response;
             try
             {
+                if (handler != null) lock (handler) data = handler(context.Request);
                 if (data == null) response.StatusCode = 404;
                 else
                 {
