@@ -7,7 +7,15 @@ using UnityEngine.SceneManagement;
 /// and runs the jobs that the game offers from there.</summary>
 public static partial class Program
 {
+    /// <summary>The game's server (the stand-in on this machine), running for the whole run as the game's server does.</summary>
+    public static GameServer server;
+
     public static int Main(string[] args)
+    {
+        using (server = new GameServer()) return Run(args);
+    }
+
+    static int Run(string[] args)
     {
         if (Array.IndexOf(args, "--library-example") >= 0)
         {

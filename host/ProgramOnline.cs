@@ -20,7 +20,6 @@ public static partial class Program
         string dir = Application.persistentDataPath + "-online";
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
         Caching.ClearCache();
-        using (var server = new GameServer())
         {
             Scenes.ServeOnlineContent(server, "1.1");
 
