@@ -24,8 +24,9 @@ public static partial class Program
         }
         int i = Array.IndexOf(args, "--data");
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
+        int l = Array.IndexOf(args, "--language");
         bool firstStart = !File.Exists(Path.Combine(data, "GameData.dat"));
-        if (!Start(Path.GetFullPath(data)))
+        if (!Start(Path.GetFullPath(data), l >= 0 && l + 1 < args.Length ? args[l + 1] : "English"))
         {
             Console.WriteLine("Stopped in scene " + Scenes.current);
             return 1;

@@ -109,7 +109,8 @@ public static partial class Program
     {
         var items = UnityEngine.Object.FindObjectsOfType<RankedMissionListItem>().OrderBy(i => i.level);
         Console.WriteLine("Ranked missions, " + GameObject.Find("RankLabel").GetComponent<UnityEngine.UI.Text>().text + ": "
-            + string.Join(", ", items.Select(i => i.level + " " + i.currentState + (i.currentState == RankedMissionListItem.State.Ready ? " " + i.currentProgressText.text : ""))));
+            + string.Join(", ", items.Select(i => i.level + " " + i.currentState + (i.currentState == RankedMissionListItem.State.Ready ? " " + i.currentProgressText.text : "")))
+            + "; 1: " + items.First().missionTitleText.text + " - " + items.First().missionDetailsText.text);
     }
 
     static void ShowRankedResult()

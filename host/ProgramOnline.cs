@@ -26,7 +26,7 @@ public static partial class Program
             // First launch: the dataset is newer than the build, so the update is offered (answered No).
             Scenes.Setup(dir);
             GameDataManager.Load();
-            if (!Start(dir))
+            if (!Start(dir, LocalizationManager.currentLanguage))
             {
                 Console.WriteLine("Online: stopped in scene " + Scenes.current);
                 return;

@@ -2,6 +2,8 @@ using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.Detectors;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class SaveSettingsLanguageTests
@@ -149,10 +151,28 @@ public class SaveSettingsLanguageTests
         SettingsPanelController panel = Scenes.AddSettingsPanel();
         panel.Show();
         Assert.Equal("Malay", panel.textLanguage.text);
-        Assert.Null(ItemDataManager.LoadItemDescription("Ali_Default"));
+        Assert.Equal("Ali (Biasa)", ItemDataManager.LoadItemDescription("Ali_Default").name);
 
         Scenes.Press("NextLanguageButton");
         Assert.Equal("English", LocalizationManager.currentLanguage);
         Assert.Equal("Ali (Standard)", ItemDataManager.LoadItemDescription("Ali_Default").name);
+    }
+
+    [Fact]
+    public void StoreInMalayListsItsMalayTextsAndBuysAnItem()
+    {
+        Assert.True(Program.Start(TestGame.Fresh(), "Malay"));
+        GameDataManager.gameData.currency = 1000;
+        Scenes.Press("ButtonStore");
+        Assert.True(Scenes.RunUntil("Store", 10f));
+        Assert.Equal(7, Object.FindObjectsOfType<ConsumableItemListItem>().Length);
+        Assert.Contains("Ejen Patriot", Object.FindObjectsOfType<CostumeListItem>().Select(i => i.textName.text));
+        Assert.Contains("HP Maksimum", Object.FindObjectsOfType<UpgradeListItem>().Select(i => i.textName.text));
+
+        ConsumableItemListItem item = Object.FindObjectsOfType<ConsumableItemListItem>().Single(i => i.textName.text == "Pemulihan Kecil");
+        item.OnPointerClick(new PointerEventData(EventSystem.current));
+        GameObject.Find("ButtonBuyItem").GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Assert.Equal(900, (int)GameDataManager.gameData.currency);
+        Assert.Equal(4, GameDataManager.gameData.playerInventory.GetItem("SmallRecovery").quantity);
     }
 }

@@ -15,6 +15,7 @@ public static class TestGame
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Scenes.Setup(dir);
         GameDataManager.Reset();
+        LocalizationManager.ChangeLanguage(null); // read again from the new, empty settings: English
         return dir;
     }
 
