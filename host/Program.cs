@@ -22,6 +22,9 @@ public static partial class Program
             LibraryExample.Run();
             return 0;
         }
+        // Lotame's server and the Graph's achievements are answered by the server stand-in too (ProgramAchievementsAPI.cs).
+        server.HandleLotame();
+        server.HandleGraphAchievements();
         int i = Array.IndexOf(args, "--data");
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         bool firstStart = !File.Exists(Path.Combine(data, "GameData.dat"));

@@ -47,6 +47,7 @@ public static partial class Program
 
             ReviveWithRewardedAd();
             FacebookLoginAndShare();
+            RegisterAchievementsWithGraph();
             Console.WriteLine("Server stand-in served: " + string.Join(", ", server.Requests.Distinct()));
         }
         PrintAnalytics();
@@ -254,7 +255,8 @@ public static partial class Program
         Console.WriteLine("Analytics: Adjust started " + Adjust.StartedConfigs.Count + "x, app token " + (adjust != null ? adjust.appToken + " (" + adjust.environment + ")" : "-")
             + "; events " + string.Join(", ", Adjust.TrackedEvents.GroupBy(e => e.eventToken).Select(g => g.Key.Replace("YOUR_ADJUST_EVENT_TOKEN_", "") + " x" + g.Count())));
         Console.WriteLine("Analytics: Firebase dependency checks " + Firebase.FirebaseApp.DependencyChecks + ", AdWords conversion id " + AdWordsConversionReporter.AndroidConversionId
-            + " (init " + AdWordsConversionReporter.InitCount + "x), Lotame " + (LotameManager.instance != null ? "started (no advertising id here, so its requests are dropped)" : "not started"));
+            + " (init " + AdWordsConversionReporter.InitCount + "x), Lotame " + (LotameManager.instance != null ? "started" : "not started"));
+        Console.WriteLine("Analytics: Lotame events at the server stand-in: " + string.Join(", ", server.LotameEvents.GroupBy(e => e["seg"] + " (" + e["dt"] + " " + e["mid"] + ")").Select(g => g.Key + " x" + g.Count())));
         Console.WriteLine("Analytics: Unity Analytics events " + string.Join(", ", UnityEngine.Analytics.Analytics.recordedCustomEvents.GroupBy(e => e.Key).Select(g => g.Key + " x" + g.Count())));
     }
 }

@@ -18,6 +18,9 @@ public static partial class Scenes
         // Every run points the game's server routes at this machine; the server stand-in answers there when a run starts it.
         GameServerAPI.Host = GameServer.Url;
         GameServerAPI.PopUpMessageHost = GameServer.Url;
+        LotameManager.Host = GameServer.Url;
+        FacebookAchievementsAPIPanel.GraphHost = GameServer.Url;
+        FacebookAchievementsAPIPanel.AchievementHost = GameServer.Url;
         // The comScore SDK library is loaded once per process.
         if (ComScoreNative.Analytics == null) ComScoreNative.Register();
 

@@ -8,7 +8,9 @@ using Facebook.Unity;
 /// </summary>
 public class FacebookAchievementsAPIPanel : MonoBehaviour
 {
-    private const string AchievementUrlFormat = "http://achievements.example/achievements/achievement_{0}.html";
+    public static string AchievementHost = "http://achievements.example";
+    public static string GraphHost = "https://graph.facebook.com";
+    private static string AchievementUrlFormat { get { return AchievementHost + "/achievements/achievement_{0}.html"; } }
 
     public string accessToken;
 
@@ -38,7 +40,7 @@ public class FacebookAchievementsAPIPanel : MonoBehaviour
             // The achievement page address is built from the enum name, so each definition needs a
             // page at that address.
             string achievementUrl = string.Format(AchievementUrlFormat, data.id);
-            string url = string.Format("https://graph.facebook.com/v2.8/{0}/achievements", Facebook.Unity.Settings.FacebookSettings.AppId);
+            string url = string.Format(GraphHost + "/v2.8/{0}/achievements", Facebook.Unity.Settings.FacebookSettings.AppId);
             Debug.Log(achievementUrl);
             WWWForm form = new WWWForm();
             form.AddField("access_token", accessToken);
@@ -69,7 +71,7 @@ public class FacebookAchievementsAPIPanel : MonoBehaviour
         AchievementManager.LoadAchievementDataList();
         var dataList = AchievementManager.achievementDataList;
 
-        string url = string.Format("https://graph.facebook.com/v2.8/{0}/achievements?limit=100&access_token={1}", Facebook.Unity.Settings.FacebookSettings.AppId, accessToken);
+        string url = string.Format(GraphHost + "/v2.8/{0}/achievements?limit=100&access_token={1}", Facebook.Unity.Settings.FacebookSettings.AppId, accessToken);
         using (WWW www = new WWW(url))
         {
             yield return www;

@@ -8,7 +8,8 @@ public class LotameManager : MonoBehaviour
 {
 	public static LotameManager instance { get; private set; }
 
-	const string UrlFormat = "http://bcp.crwdcntrl.net/5/c=LOTAME_CLIENT_ID/e=app/mid={0}/dt={1}/seg={2}";
+	public static string Host = "http://bcp.crwdcntrl.net";
+	static string UrlFormat { get { return Host + "/5/c=LOTAME_CLIENT_ID/e=app/mid={0}/dt={1}/seg={2}"; } }
 	const string Term = "GAID";
 
 	private string mobileDeviceID;

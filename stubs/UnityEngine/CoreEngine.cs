@@ -13,6 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<(Object obj, float at)> pendingDestroy = new List<(Object, float)>();
         static readonly List<Component> deferredAwake = new List<Component>();
+        static readonly List<Action> nextFrame = new List<Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         static int buildDepth;
         internal static bool buildingAsset;
@@ -29,7 +30,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             foreach (GameObject g in objects) g.destroyed = true;
-            objects.Clear(); pendingDestroy.Clear(); deferredAwake.Clear(); buildDepth = 0; buildingAsset = false;
+            objects.Clear(); pendingDestroy.Clear(); deferredAwake.Clear(); nextFrame.Clear(); buildDepth = 0; buildingAsset = false;
             Time.Reset();
             Input.ResetInputAxes();
             SceneManagement.SceneManager.ResetState();
@@ -65,11 +66,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs <paramref name="answer"/> at the start of the next frame, as the player delivers a platform's answers.</summary>
+        internal static void NextFrame(Action answer) { nextFrame.Add(answer); }
+
         public static void Step() { Step(1f / 60f); }
         public static void Step(float dt)
         {
             SceneManagement.SceneManager.ProcessPendingLoad();
             Time.BeginFrame(dt);
+            Action[] answers = nextFrame.ToArray();
+            nextFrame.Clear();
+            foreach (Action answer in answers) answer();
             foreach (MonoBehaviour mb in Behaviours()) if (!mb.started && mb.enabled && !DestroyPending(mb)) { mb.started = true; Call(mb, "Start"); }
 
             if (Time.timeScale > 0f)
@@ -88,6 +95,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(Coroutine.Phase.Frame);
             foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "OnGUI");
             RunCoroutines(Coroutine.Phase.EndOfFrame);
             ProcessDestroys();
         }

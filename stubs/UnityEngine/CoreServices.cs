@@ -66,7 +66,13 @@ namespace UnityEngine
         public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL: " + url); }
         public static void Quit() { Engine.Quit(); }
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
-        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) { return false; }
+        /// <summary>The stand-in device's advertising id (tracking enabled), answered on the frame after it is asked for.</summary>
+        public static string advertisingIdentifier { get; } = "38400000-8cf0-11bd-b23e-10b96e40000d";
+        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)
+        {
+            Engine.NextFrame(() => delegateMethod(advertisingIdentifier, true, ""));
+            return true;
+        }
     }
 
     public static class PlayerPrefs

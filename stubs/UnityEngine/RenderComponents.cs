@@ -215,7 +215,16 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        /// <summary>No GUI is drawn, so no button is ever clicked.</summary>
-        public static bool Button(string text) { return false; }
+        static string clicked;
+
+        /// <summary>Clicks the button labelled <paramref name="text"/>: the next OnGUI pass sees it clicked (nothing is drawn).</summary>
+        public static void Click(string text) { clicked = text; }
+
+        public static bool Button(string text)
+        {
+            if (text != clicked) return false;
+            clicked = null;
+            return true;
+        }
     }
 }

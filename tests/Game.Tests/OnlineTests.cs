@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -124,5 +125,40 @@ public class OnlineTests
         Assert.Equal(1, GameManager.instance.revivalCount);
         Assert.True(PlayerCharactersManager.instance.selectedPlayer.hp > 0);
         Assert.Equal(cron, (int)GameDataManager.gameData.currency);
+    }
+
+    [Fact]
+    public void LotameSendsAppOpenLoginAndWatchedAdWithTheDeviceId()
+    {
+        TestGame.Fresh();
+        using (var server = new GameServer())
+        {
+            server.HandleLotame();
+            Scenes.ServeOnlineContent(server, Application.version);
+            Preload();
+            Assert.True(Scenes.StepUntilOnline(() => server.LotameEvents.Length == 1));
+            FacebookGameServicesManager.Login();
+            MobileAdsManager.instance.ShowRewardedVideo();
+            Assert.True(Scenes.StepUntilOnline(() => server.LotameEvents.Length == 3));
+            Assert.All(server.LotameEvents, e => Assert.Equal(Application.advertisingIdentifier, e["mid"]));
+            Assert.Equal(new[] { "Android_EA3D_App_Login", "Android_EA3D_App_Open", "Android_EA3D_Watch_Ads" }, server.LotameEvents.Select(e => e["seg"]).OrderBy(s => s));
+        }
+    }
+
+    [Fact]
+    public void AchievementsPanelRegistersEveryAchievementAndFetchesTheIdsBack()
+    {
+        TestGame.Fresh();
+        using (var server = new GameServer())
+        {
+            server.HandleGraphAchievements();
+            Scenes.ServeAchievementPages(server);
+            Engine.Build(() => Scenes.AddFacebookAchievementsAPIPanel());
+            GUILayout.Click("Submit");
+            Assert.True(Scenes.StepUntilOnline(() => server.GraphAchievements.Length == AchievementManager.achievementDataList.Count));
+            Assert.Equal(AchievementManager.achievementDataList.Select(d => d.name), server.GraphAchievements.Select(a => a.title));
+            GUILayout.Click("Fetch");
+            Assert.True(Scenes.StepUntilOnline(() => AchievementManager.achievementDataList.All(d => d.facebookId == server.GraphAchievements.First(a => a.title == d.name).id)));
+        }
     }
 }
