@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -20,7 +21,7 @@ public static partial class Program
         Scenes.StepUntilOnline(() => server.GraphAchievements.Length == AchievementManager.achievementDataList.Count);
         GUILayout.Click("Fetch");
         Scenes.StepUntilOnline(() => File.Exists(saved));
-        var kept = DataSerializer.DeserializeXmlFromFile<System.Collections.Generic.List<AchievementData>>(saved);
+        var kept = DataSerializer.DeserializeXmlFromFile<List<AchievementData>>(saved);
         Console.WriteLine("Achievements API panel: " + server.GraphAchievements.Length + " achievements registered with the Graph stand-in; saved list with the fetched ids: "
             + string.Join(", ", kept.Take(3).Select(d => d.name + " " + d.facebookId)) + ", ... (" + kept.Count(d => server.GraphAchievements.Any(a => a.id == d.facebookId)) + " of " + kept.Count + ")");
     }
