@@ -18,20 +18,6 @@ public static partial class Program
         RunMissionMerdeka2018Job();
     }
 
-    /// <summary>The Graph answers of the stand-in sign-in (the server's part): the player and two friends, the player's entry holding
-    /// the score the game posts.</summary>
-    static void FillFriendScores(int playerScore)
-    {
-        string me = "{\"id\":\"" + FB.UserId + "\",\"name\":\"Player\"}";
-        FB.GraphResults["/me?fields=id,name"] = me;
-        FB.GraphResults["/me/scores"] = "{\"success\":true}";
-        string friends = "{\"data\":[{\"score\":1200,\"user\":{\"id\":\"100000000000002\",\"name\":\"Aisyah\"}},"
-            + "{\"score\":" + playerScore + ",\"user\":" + me + "},"
-            + "{\"score\":400,\"user\":{\"id\":\"100000000000003\",\"name\":\"Daniel\"}}]}";
-        FB.GraphResults["/app/scores?fields=score,user"] = friends;
-        FB.GraphResults["/app/scores?fields=score,user&arena=HexZone"] = friends;
-    }
-
     /// <summary>Back from the mode view left open (level selection reopens the last mode chosen) to the mode picker.</summary>
     static void BackToModePicker()
     {
@@ -42,20 +28,32 @@ public static partial class Program
 
     static void RunRankingJob()
     {
+        FB.GraphResults["/me?fields=id,name"] = "{\"id\":\"" + FB.UserId + "\",\"name\":\"Player\"}";
+        Scenes.ServeFriendScores(server);
+        ShowRanking();
+    }
+
+    /// <summary>The friends' ranking from the mode picker: logged in to Facebook (when not yet), the game posts the total score
+    /// to the server and lists the friends' scores with the player's.</summary>
+    static void ShowRanking()
+    {
         BackToModePicker();
-        FillFriendScores(GameDataManager.gameData.GetCompletedGameLevelScoreTotal());
         Scenes.Press("RankingButton");
         if (!Scenes.RunUntil("Ranking")) return;
         Engine.Run(0.5f);
-        Scenes.Press("FacebookLoginButton");
-        Engine.Run(2f);
+        if (!FacebookGameServicesManager.IsLoggedIn()) Scenes.Press("FacebookLoginButton");
         var panel = UnityEngine.Object.FindObjectOfType<RankingPanelController>();
-        var posted = FB.GraphCalls.LastOrDefault(c => c.Method == HttpMethod.POST);
-        Console.WriteLine("Ranking: posted score " + (posted != null ? posted.FormData["score"] : "none") + ", friends listed "
-            + panel.rankingItemListController.listItems.Count + ", player "
+        Scenes.StepUntilOnline(() => panel.rankingItemListController.listItems.Count > 0);
+        Console.WriteLine("Ranking: total score " + GameDataManager.gameData.GetCompletedGameLevelScoreTotal() + " posted, the server keeps "
+            + server.KeptScore("leaderboard", FB.UserId) + "; listed " + RankingList(panel.rankingItemListController) + "; player "
             + (panel.currentUserScoreInfo != null ? "No. " + panel.currentUserScoreInfo.rank : "not listed"));
         Scenes.Press("RankingBackButton");
         Scenes.RunUntil("LevelSelection");
+    }
+
+    static string RankingList(RankingItemListController list)
+    {
+        return string.Join(", ", list.listItems.Select(i => i.textRank.text + " " + i.textName.text + " " + i.textScore.text));
     }
 
     static void RunRankedMissionJob()
@@ -177,12 +175,10 @@ public static partial class Program
         Console.WriteLine("Arena menu: record round " + info.textClearedRound.text + ", time " + info.textTimeUsed.text + ", score " + info.textScore.text);
 
         // The friends' arena ranking tab: the record posted, then the friends' arena scores listed.
-        FillFriendScores(GameDataManager.gameData.GetArenaRecord(ArenaId.HexZone).score);
         GameObject.Find("RankingToggle").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-        Engine.Run(2f);
-        var posted = FB.GraphCalls.Last(c => c.Method == HttpMethod.POST);
-        Console.WriteLine("Arena ranking: posted " + posted.FormData["arena"] + " score " + posted.FormData["score"] + " (" + posted.FormData["character"] + ", level "
-            + posted.FormData["level"] + "), " + string.Join(", ", menu.arenaRankingPanelController.rankingItemListController.listItems.Select(i => i.textRank.text + " " + i.textName.text + " " + i.textScore.text)));
+        var list = menu.arenaRankingPanelController.rankingItemListController;
+        Scenes.StepUntilOnline(() => list.listItems.Count > 0);
+        Console.WriteLine("Arena ranking: the server keeps " + server.KeptScore("arena/" + ArenaId.HexZone, FB.UserId) + "; listed " + RankingList(list));
         Scenes.Tap("ArenaBackButton");
         Engine.Run(0.5f);
     }

@@ -46,6 +46,8 @@ public static partial class Program
             Console.WriteLine("Cloud: loaded back, play time " + GameDataManager.gameData.totalPlayTime.ToString("0.0") + " s, cron " + (int)GameDataManager.gameData.currency);
 
             ReviveWithRewardedAd();
+            // The ranking on this save: the same Facebook user, a lower total posted; the server keeps the best.
+            ShowRanking();
             FacebookLoginAndShare();
             Console.WriteLine("Server stand-in served: " + string.Join(", ", server.Requests.Distinct()));
         }

@@ -2,18 +2,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook.Unity;
+using MiniJSON;
 
 /// <summary>
-/// Facebook sign-in, leaderboards, achievements and profile pictures through the Graph API. Every
+/// Facebook sign-in, achievements and profile pictures through the Graph API; the leaderboards through the
+/// game server's routes, under the signed-in Facebook user. Every
 /// request answers through its static event (or callback); a failed request answers with false
 /// or a null list.
 /// </summary>
 public class FacebookGameServicesManager : Singleton<FacebookGameServicesManager>
 {
     private const string UserInfoQuery = "/me?fields=id,name";
-    private const string PostScoreQuery = "/me/scores";
-    private const string ScoresQuery = "/app/scores?fields=score,user";
-    private const string ArenaScoresQueryFormat = "/app/scores?fields=score,user&arena={0}";
     private const string UserAchievementsQuery = "/me/achievements";
     private const string UserPictureQueryFormat = "/{0}/picture?type=square&width=128&height=128";
 
@@ -137,73 +136,91 @@ public class FacebookGameServicesManager : Singleton<FacebookGameServicesManager
 
     public static void PostScore(int score, LeaderboardType leaderboardType)
     {
-        Dictionary<string, string> formData = new Dictionary<string, string>();
-        formData["score"] = score.ToString();
-
-        PostScore(formData);
-    }
-
-    public static void PostArenaScore(CharacterId characterId, ArenaId arenaId, int playerLevel, int score)
-    {
-        Dictionary<string, string> formData = new Dictionary<string, string>();
-        formData["score"] = score.ToString();
-        formData["arena"] = arenaId.ToString();
-        formData["character"] = characterId.ToString();
-        formData["level"] = playerLevel.ToString();
-
-        PostScore(formData);
-    }
-
-    private static void PostScore(Dictionary<string, string> formData)
-    {
-        if (!IsLoggedIn())
+        if (!IsUserInfoLoaded())
         {
             RaisePostScoreCompleted(false);
             return;
         }
 
-        FB.API(PostScoreQuery, HttpMethod.POST, result =>
-        {
-            RaisePostScoreCompleted(IsSucceeded(result));
-        }, formData);
+        WWWForm form = new WWWForm();
+        form.AddField("user_id", currentFacebookUser.id);
+        form.AddField("user_name", currentFacebookUser.name);
+        form.AddField("score", score.ToString());
+
+        PostScore(GameServerAPI.PostScoreUrl, form);
     }
 
+    public static void PostArenaScore(CharacterId characterId, ArenaId arenaId, int playerLevel, int score)
+    {
+        if (!IsUserInfoLoaded())
+        {
+            RaisePostScoreCompleted(false);
+            return;
+        }
+
+        PostScore(string.Format(GameServerAPI.PostArenaScoreUrlFormat, WWW.EscapeURL(currentFacebookUser.id), WWW.EscapeURL(currentFacebookUser.name),
+            characterId, arenaId, playerLevel, score), null);
+    }
+
+    private static void PostScore(string url, WWWForm form)
+    {
+        RequestGameServer(url, form, data => RaisePostScoreCompleted(true), () => RaisePostScoreCompleted(false));
+    }
+
+    /// <summary>
+    /// The signed-in user's friends' scores with the user's own.
+    /// </summary>
     public static void GetScores(LeaderboardType leaderboardType)
     {
-        GetScores(ScoresQuery);
+        if (!IsUserInfoLoaded())
+        {
+            RaiseGetScoresCompleted(null);
+            return;
+        }
+
+        WWWForm form = new WWWForm();
+        form.AddField("user_id", currentFacebookUser.id);
+
+        GetScores(GameServerAPI.GetScoresUrl, form);
     }
 
     public static void GetArenaScores(ArenaId arenaId)
     {
-        GetScores(string.Format(ArenaScoresQueryFormat, arenaId));
+        if (!IsUserInfoLoaded())
+        {
+            RaiseGetScoresCompleted(null);
+            return;
+        }
+
+        GetScores(string.Format(GameServerAPI.GetArenaScoresUrlFormat, WWW.EscapeURL(currentFacebookUser.id), arenaId), null);
     }
 
     /// <summary>
     /// Scores come back highest first, ranked 1, 2, 3...
     /// </summary>
-    private static void GetScores(string query)
+    private static void GetScores(string url, WWWForm form)
     {
-        FB.API(query, HttpMethod.GET, result =>
+        RequestGameServer(url, form, data =>
         {
             List<ScoreInfo> scoreInfoList = null;
+            List<object> entries = Json.Deserialize(data) as List<object>;
 
-            if (IsSucceeded(result))
+            if (entries != null)
             {
                 scoreInfoList = new List<ScoreInfo>();
 
-                foreach (Dictionary<string, object> entry in GetDataEntries(result))
+                foreach (object item in entries)
                 {
-                    ScoreInfo scoreInfo = new ScoreInfo();
-                    scoreInfo.score = GetInt(entry, "score");
+                    Dictionary<string, object> entry = item as Dictionary<string, object>;
 
-                    Dictionary<string, object> user = GetDictionary(entry, "user");
-                    if (user != null)
+                    if (entry != null)
                     {
-                        scoreInfo.userId = GetString(user, "id");
-                        scoreInfo.userName = GetString(user, "name");
+                        ScoreInfo scoreInfo = new ScoreInfo();
+                        scoreInfo.userId = GetString(entry, "user_id");
+                        scoreInfo.userName = GetString(entry, "user_name");
+                        scoreInfo.score = GetInt(entry, "score");
+                        scoreInfoList.Add(scoreInfo);
                     }
-
-                    scoreInfoList.Add(scoreInfo);
                 }
 
                 scoreInfoList.Sort((a, b) => b.score.CompareTo(a.score));
@@ -214,11 +231,8 @@ public class FacebookGameServicesManager : Singleton<FacebookGameServicesManager
                 }
             }
 
-            if (GetScoresCompletedEvent != null)
-            {
-                GetScoresCompletedEvent(scoreInfoList);
-            }
-        });
+            RaiseGetScoresCompleted(scoreInfoList);
+        }, () => RaiseGetScoresCompleted(null));
     }
 
     public static bool IsCurrentUserScore(ScoreInfo scoreInfo)
@@ -233,6 +247,38 @@ public class FacebookGameServicesManager : Singleton<FacebookGameServicesManager
         {
             PostScoreCompletedEvent(result);
         }
+    }
+
+    private static void RaiseGetScoresCompleted(List<ScoreInfo> scoreInfoList)
+    {
+        if (GetScoresCompletedEvent != null)
+        {
+            GetScoresCompletedEvent(scoreInfoList);
+        }
+    }
+
+    /// <summary>
+    /// Scores go to the game server under the signed-in user's Facebook id and name.
+    /// </summary>
+    private static bool IsUserInfoLoaded()
+    {
+        return IsLoggedIn() && currentFacebookUser != null;
+    }
+
+    /// <summary>
+    /// A game server route (a form post when form is given), run on the manager; succeeded gets the answer's data, failed
+    /// runs when the request or the server failed, or no manager is running.
+    /// </summary>
+    private static void RequestGameServer(string url, WWWForm form, Action<string> succeeded, Action failed)
+    {
+        if (instance == null)
+        {
+            failed();
+            return;
+        }
+
+        WebRequestHandler request = new WebRequestHandler(url, false);
+        instance.StartCoroutine(request.Start(form, succeeded, error => failed()));
     }
 
     #endregion

@@ -20,6 +20,7 @@ public sealed partial class GameServer : IDisposable
     public GameServer()
     {
         listener.Prefixes.Add(Url + "/");
+        HandleLeaderboards();
         listener.Start();
         Task.Run(Serve);
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Facebook.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -88,6 +89,73 @@ public class ModesTests
         record = GameDataManager.gameData.GetArenaRecord(ArenaId.HexZone);
         Assert.Equal(2, record.clearedRound);
         Assert.Equal(best, record.score);
+    }
+
+    /// <summary>The server stand-in, given the friends' earlier scores; the game's Facebook manager, logged out.</summary>
+    static GameServer FriendsServer()
+    {
+        var server = new GameServer();
+        Scenes.ServeFriendScores(server);
+        FB.GraphResults["/me?fields=id,name"] = "{\"id\":\"" + FB.UserId + "\",\"name\":\"Player\"}";
+        FacebookGameServicesManager.LogOut();
+        Engine.Build(() => Scenes.Add<FacebookGameServicesManager>("FacebookGameServicesManager"));
+        return server;
+    }
+
+    static string[] Listed(RankingItemListController list)
+    {
+        Assert.True(Scenes.StepUntilOnline(() => list.listItems.Count > 0));
+        return list.listItems.Select(i => i.textRank.text + " " + i.textName.text + " " + i.textScore.text).ToArray();
+    }
+
+    [Fact]
+    public void TotalScorePostedAfterLoginIsListedAtItsRankAndALowerPostKeepsTheBest()
+    {
+        TestGame.Fresh();
+        using (FriendsServer())
+        {
+            GameDataManager.gameData.SetLevelRecord(1, 3, 30000);
+            TestGame.Load(ProjectConstants.Scenes.RANKING);
+            Scenes.Press("FacebookLoginButton");
+            var panel = UnityEngine.Object.FindObjectOfType<RankingPanelController>();
+            Assert.Equal(new[] { "1 Aisyah 52000", "2 Player 30000", "3 Daniel 21000" }, Listed(panel.rankingItemListController));
+            Assert.Equal(2, panel.currentUserScoreInfo.rank);
+
+            // Back again with a lower total: it is posted, the best stays listed.
+            GameDataManager.gameData.ClearAllLevelRecords();
+            GameDataManager.gameData.SetLevelRecord(1, 3, 100);
+            Scenes.Press("RankingBackButton");
+            Assert.True(Scenes.RunUntil("LevelSelection"));
+            TestGame.Load(ProjectConstants.Scenes.RANKING);
+            panel = UnityEngine.Object.FindObjectOfType<RankingPanelController>();
+            Assert.Equal(new[] { "1 Aisyah 52000", "2 Player 30000", "3 Daniel 21000" }, Listed(panel.rankingItemListController));
+            FacebookGameServicesManager.LogOut();
+        }
+    }
+
+    [Fact]
+    public void ArenaRunScoreIsPostedWithItsCharacterAndListedInTheArenaRanking()
+    {
+        TestGame.Fresh();
+        using (GameServer server = FriendsServer())
+        {
+            FacebookGameServicesManager.Login();
+            Assert.True(Scenes.StepUntilOnline(() => FacebookGameServicesManager.currentFacebookUser != null));
+            PlayArena(2);
+            int score = UnityEngine.Object.FindObjectOfType<ArenaResultViewController>().score;
+            Assert.True(Scenes.StepUntilOnline(() => server.KeptScore("arena/HexZone", FB.UserId) != null));
+            Assert.Contains("\"character_id\":\"Ali\"", server.KeptScore("arena/HexZone", FB.UserId));
+
+            Scenes.Tap("ArenaQuit");
+            Assert.True(Scenes.RunUntil("LevelSelection"));
+            OpenMode("ArenaModeButton");
+            GameObject.Find("RankingToggle").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            var ranking = UnityEngine.Object.FindObjectOfType<ArenaRankingPanelController>();
+            var rows = new[] { Tuple.Create("Aisyah", 7400), Tuple.Create("Player", score), Tuple.Create("Daniel", 3100) };
+            Assert.Equal(rows.OrderByDescending(r => r.Item2).Select((r, i) => (i + 1) + " " + r.Item1 + " " + r.Item2), Listed(ranking.rankingItemListController));
+            LeaveMode();
+            FacebookGameServicesManager.LogOut();
+        }
     }
 
     /// <summary>Opens a mode from the mode picker (level selection reopens the last mode chosen: back from it first).</summary>
