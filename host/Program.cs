@@ -43,6 +43,7 @@ public static partial class Program
         }
         RunLevelJobs();
         RunStoreJobs();
+        RunLevelMenuJobs();
         RunProgressJobs();
         RunModeJobs();
         RunOnlineJobs();

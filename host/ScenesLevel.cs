@@ -35,6 +35,7 @@ public static partial class Scenes
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_3, () => LevelEvent<LevelIntro_Level_3>("LevelIntro_World_1_Level_3", true));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_4, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_4"));
         Resources.Register(ProjectConstants.Resources.TUTORIAL_EVENT, () => LevelEvent<TutorialEvent>("TutorialEvent"));
+        RegisterLevelMenus();
     }
 
     static GameObject LevelEvent<T>(string name, bool playOneTimeOnly = false) where T : GameEventObject
@@ -212,6 +213,7 @@ public static partial class Scenes
         tutorial.imageTutorial = Add<Image>("ImageTutorial", tutorial.transform);
         LevelButton("TutorialClose", tutorial.transform, tutorial.Close);
         ui.tutorialPanelController = tutorial;
+        BuildLevelMenus(ui, hud.GetComponentInChildren<VirtualPadController>());
     }
 
     static GameObject BuildPlayerStatsPanel()

@@ -44,7 +44,7 @@ public class EquipmentMenuController : UIViewController
         {
             return;
         }
-        selectedMenuViewController.Close();
+        selectedMenuViewController.CloseImmediately();
         menuViewController.Show();
         selectedMenuViewIndex = menuViewIndex;
     }

@@ -167,4 +167,66 @@ public class LevelTests
         Assert.Equal(best.score, record.score);
         Assert.False(Object.FindObjectOfType<LevelResultViewController>().labelNewHighscore.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void SmallRecoveryFromTheItemMenuRestoresHpAndItsStockGoesDownInTheSave()
+    {
+        TestGame.Fresh();
+        TestGame.Load("World_1_Level_3");
+        WaitForStart();
+        var soldier = GameObject.Find("CodeSoldier1").GetComponent<EnemyCodeSoldier_Baton>();
+        Touch(soldier, Player.mainCollider);
+        for (int i = 0; i < 300 && !(soldier.stateMachine.currentState is EnemyCodeSoldierState_Baton_Attack); i++) Engine.Step(1f / 30f);
+        Program.SwingAt(soldier, Player.mainCollider);
+        Engine.Run(1f);
+        Assert.Equal(Player.hpMax - 1, Player.hp);
+
+        Scenes.Tap("ItemMenuButton");
+        Engine.Run(0.5f);
+        Assert.True(GameManager.instance.isPaused);
+        Scenes.Tap(Object.FindObjectsOfType<InGameItemMenuListItem>().First(i => i.data.itemId == "SmallRecovery"));
+        Engine.Run(0.5f);
+        Assert.Equal(Player.hpMax, Player.hp);
+        Assert.Equal(ViewState.Closed, InGameItemMenuController.instance.viewState);
+        Assert.False(GameManager.instance.isPaused);
+
+        Win(0);
+        GameDataManager.Load();
+        Assert.Equal(2, GameDataManager.gameData.playerInventory.GetItem("SmallRecovery").quantity);
+    }
+
+    [Fact]
+    public void GadgetDraggedIntoASlotFromTheGadgetMenuFiresFromItsHudButton()
+    {
+        TestGame.Fresh();
+        TestGame.Load(Scenes.MissionMerdeka2017);
+        WaitForStart();
+        Touch(GameObject.Find("TrapTrigger").transform, Player.mainCollider);
+        for (int i = 0; i < 900 && (GameEventManager.instance.isProcessingEvent || Player.characterId != CharacterId.Alicia || !GameInput.instance.enableInput || !Player.playerCharacterController.isGrounded); i++) Engine.Step(1f / 30f);
+        Assert.Equal(CharacterId.Alicia, Player.characterId);
+
+        Scenes.Tap("GadgetMenuButton");
+        Engine.Run(0.5f);
+        var menu = GadgetMenuController.instance;
+        GadgetMenuItem[] items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
+        Program.DragToSlot(items.First(i => i.isLocked), menu.gadgetSlots[1]);
+        Assert.Null(Player.actionController.GetEquippedGadget(1));
+        Program.DragToSlot(items.First(i => i.gadgetId == GadgetId.LightningBall), menu.gadgetSlots[2]);
+        Assert.Null(Player.actionController.GetEquippedGadget(0));
+        Assert.Equal(GadgetId.LightningBall, Player.actionController.GetEquippedGadget(2).gadgetId);
+        Assert.Equal(GadgetId.LightningBall, GameDataManager.gameData.GetPlayerStatsData(CharacterId.Alicia).equippedGadgets[2]);
+        Scenes.Tap("WeaponMenuTab");
+        Engine.Run(0.5f);
+        Assert.True(GameManager.instance.isPaused);
+        Scenes.Tap("CloseEquipmentMenu");
+        Engine.Run(0.5f);
+        Assert.False(GameManager.instance.isPaused);
+
+        GadgetButton button = Object.FindObjectsOfType<GadgetButton>().First(b => b.gadgetIndex == 2);
+        button.OnPointerDown();
+        Engine.Run(0.3f);
+        button.OnPointerUp();
+        Engine.Step(1f / 30f);
+        Assert.Contains(Object.FindObjectsOfType<LightningBall>(), b => b.ownerEntity == Player);
+    }
 }
