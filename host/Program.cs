@@ -47,6 +47,7 @@ public static partial class Program
         }
         RunLevelJobs();
         RunStoreJobs();
+        RunLevelMenuJobs();
         RunProgressJobs();
         RunModeJobs();
         RunOnlineJobs();
