@@ -54,6 +54,9 @@ public static partial class Program
         Console.WriteLine("Ranking: posted score " + (posted != null ? posted.FormData["score"] : "none") + ", friends listed "
             + panel.rankingItemListController.listItems.Count + ", player "
             + (panel.currentUserScoreInfo != null ? "No. " + panel.currentUserScoreInfo.rank : "not listed"));
+        Scenes.Press("RankingMyScoreButton");
+        Console.WriteLine("Ranking: my score button selects " + string.Join("", panel.rankingItemListController.listItems.Where(i => i.isSelected).Select(i => i.textName.text))
+            + ", list scrolled to it (content at " + panel.rankingItemListController.scroller.content.anchoredPosition + ")");
         Scenes.Press("RankingBackButton");
         Scenes.RunUntil("LevelSelection");
     }

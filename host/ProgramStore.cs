@@ -57,6 +57,16 @@ public static partial class Program
         Tap(buy);
         Console.WriteLine("Store: " + costume.data.id + " costs " + costume.data.purchasePrice + " CR, buy button " + (buy.interactable ? "enabled" : "disabled (not enough cron)")
             + ", owned " + GameDataManager.gameData.playerInventory.ContainsItem(costume.data.id) + ", cron " + GameDataManager.gameData.currency);
+        // With the cron for it (the store's field), the costume is bought, its unlock popup closed and the costume equipped.
+        GameObject.Find("InputCrons").GetComponent<InputField>().text = (GameDataManager.gameData.currency + costume.data.purchasePrice).ToString();
+        Tap(costume);
+        Tap(buy);
+        var unlock = GameObject.Find("CostumeDetailsPanel").GetComponent<CostumeDetailsPanelController>().costumeUnlockPanelController;
+        Console.WriteLine("Store: bought " + costume.data.id + ", unlock popup " + unlock.viewState);
+        Tap(GameObject.Find("ButtonCloseCostumeUnlock").GetComponent<Button>());
+        Engine.Run(0.5f);
+        Tap(GameObject.Find("ButtonEquipCostume").GetComponent<Button>());
+        Console.WriteLine("Store: unlock popup " + unlock.viewState + ", " + costume.data.id + " equipped " + GameDataManager.gameData.playerEquipments.IsEquip(CharacterId.Ali, costume.data.id) + ", cron " + GameDataManager.gameData.currency);
 
         IAPStoreProductListItem product = UnityEngine.Object.FindObjectsOfType<IAPStoreProductListItem>().First(i => i.selectedProductInfo.productCategory == IAPProductCategory.Currency);
         Tap(product.buttonBuy);

@@ -57,7 +57,7 @@ public static partial class Scenes
     static void BuildGameModes()
     {
         if (UnityEngine.Object.FindObjectOfType<GameModeThemeManager>() == null)
-            Add<GameModeThemeManager>("GameModeThemeManager").themes = new[] { new GameModeTheme { id = GameModeThemeId.Default } };
+            Add<GameModeThemeManager>("GameModeThemeManager").themes = System.Array.ConvertAll((GameModeThemeId[])System.Enum.GetValues(typeof(GameModeThemeId)), id => new GameModeTheme { id = id });
         var modes = UnityEngine.Object.FindObjectOfType<GameModesPanelController>();
         if (modes == null)
         {
@@ -205,8 +205,9 @@ public static partial class Scenes
     static RankingItemListController BuildRankingItemList(Transform parent)
     {
         var list = Add<RankingItemListController>("RankingItemList", parent);
-        list.scroller = Add<ScrollRect>("Scroller", list.transform);
-        list.itemContainer = list.scroller.transform;
+        list.scroller = LevelRect<ScrollRect>("Scroller", list.transform);
+        list.scroller.content = Add<RectTransform>("Content", list.scroller.transform);
+        list.itemContainer = list.scroller.content;
         list.listItemPrefab = Engine.BuildAsset(() =>
         {
             var item = Add<RankingListItem>("RankingListItem");

@@ -12,6 +12,14 @@ public static partial class Scenes
     {
         SceneManager.Register(ProjectConstants.Scenes.STORE, BuildStore);
         Resources.Register("UI/LevelPassPurchasePanel", BuildLevelPassPurchasePanel);
+        SceneManager.sceneLoaded -= AddIAPManagerAtStart;
+        SceneManager.sceneLoaded += AddIAPManagerAtStart;
+    }
+
+    // The IAP manager comes with the Preloading scene and outlives scene loads, so every scene reaches it.
+    static void AddIAPManagerAtStart(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == "Preloading") Engine.Build(() => AddIAPManager());
     }
 
     /// <summary>The IAP manager with its catalogue: a cron pack and the level passes of the level pass data.
@@ -34,8 +42,6 @@ public static partial class Scenes
 
     static void BuildStore()
     {
-        AddIAPManager();
-
         var currency = Add<StoreCurrencyPanelController>("StoreCurrencyPanel");
         currency.textCurrency = Add<Text>("TextCurrency", currency.transform);
         var crons = Add<InputField>("InputCrons", currency.transform);
@@ -105,6 +111,7 @@ public static partial class Scenes
         unlock.panel = unlock.transform;
         unlock.characterPlaceholder = StoreObject("CharacterPlaceholder", unlock.transform).transform;
         unlock.character = StoreObject("Character", costumePanel.transform).transform;
+        Add<Button>("ButtonCloseCostumeUnlock", unlock.transform).onClick.AddListener(unlock.Close);
         unlock.gameObject.SetActive(false);
         costumeDetails.costumeUnlockPanelController = unlock;
 

@@ -72,6 +72,29 @@ public class LevelTests
     }
 
     [Fact]
+    public void LaterWorldsOpenWithTheirThemeAndLeaveBackToTheModePicker()
+    {
+        TestGame.Fresh();
+        GameDataManager.gameData.SetLevelRecord(50, 3, 1000);
+        GameDataManager.gameData.SetLevelRecord(75, 3, 1000);
+        TestGame.Load("LevelSelection");
+        // Level selection reopens the mode last chosen: the player goes back to the mode picker first.
+        GameModesPanelController.instance.ReturnToGameModesSelection();
+        Engine.Run(0.5f);
+        foreach (int world in new[] { 2, 3, 1 })
+        {
+            Scenes.Press("World" + world);
+            Engine.Run(0.5f);
+            Assert.Equal(LevelInfoManager.GetWorldLevelInfo(world).startLevel, Object.FindObjectsOfType<LevelListItem>().Min(i => i.level));
+            Assert.Equal(new[] { GameModeThemeId.Grey, GameModeThemeId.Default, GameModeThemeId.Fire }[world % 3], GameModeThemeManager.instance.currentTheme.id);
+            Scenes.Press("Back");
+            Engine.Run(0.5f);
+            Assert.Equal(GameModeThemeId.Default, GameModeThemeManager.instance.currentTheme.id);
+            Assert.True(GameModesPanelController.instance.gameObject.activeInHierarchy);
+        }
+    }
+
+    [Fact]
     public void LevelWhoseBundleIsNotLocalIsHeldAtTheBundleCheck()
     {
         TestGame.Fresh();

@@ -67,7 +67,7 @@ public class StoreTests
         OpenStore(10000);
         Tap(Item<CostumeListItem>("Ali_AgentPatriot"));
         Tap(Button("ButtonBuyCostume"));
-        Object.FindObjectOfType<CostumeUnlockPanelController>().Close();
+        Tap(Button("ButtonCloseCostumeUnlock"));
         Engine.Run(0.5f);
         Tap(Button("ButtonEquipCostume"));
 
@@ -118,6 +118,29 @@ public class StoreTests
         Assert.True(Object.FindObjectsOfType<IAPStoreProductListItem>().First(i => i.selectedProductInfo.productId == "levelpass_missioninferno").isSoldOut);
     }
 
+    [Fact]
+    public void AfterARestartALevelPassIsOfferedFromLevelSelectionAndRefusedUnpaid()
+    {
+        string dir = TestGame.Fresh();
+        Assert.True(Program.Start(dir));
+        for (int level = 1; level <= 55; level++) GameDataManager.gameData.SetLevelRecord(level, 3, 1000);
+        GameDataManager.Save();
+        Assert.True(Program.Start(dir));
+        Scenes.Press("World2");
+        Engine.Run(0.5f);
+        Tap(Object.FindObjectsOfType<LevelListItem>().First(i => i.level == 56));
+        Assert.Equal("The levels must be purchased in order to be played.\nProceed to purchase?", MessageBox.current.message);
+        MessageBox.current.Answer(MessageBoxResult.OK);
+        Engine.Run(0.5f);
+
+        // The billing service refuses the unpaid purchase: nothing is granted, the panel stays open in level selection.
+        Tap(Button("ButtonPurchase"));
+        Engine.Run(0.5f);
+        Assert.False(GameDataManager.gameData.HasLevelPass("levelpass_missioninferno"));
+        Assert.Equal(ViewState.Shown, LevelPassPurchasePanelController.instance.viewState);
+        Assert.Equal("LevelSelection", Scenes.current);
+    }
+
     // A new save with the given cron, and the store scene; the billing service is connected anew, as the store
     // controller is kept in a static for the whole run of the game.
     static void OpenStore(int cron)
@@ -126,6 +149,7 @@ public class StoreTests
         foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameDataManager.gameData.currency = cron;
+        Scenes.AddIAPManager();
         TestGame.Load("Store");
         Engine.Run(0.5f);
     }
