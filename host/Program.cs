@@ -31,6 +31,7 @@ public static partial class Program
             return 1;
         }
         Console.WriteLine("Save file: " + Path.Combine(Application.persistentDataPath, "GameData.dat") + (GameDataManager.IsGameDataFileExisted() ? "" : " (missing)"));
+        ShowStartEvent(true);
 
         // The jobs that the game offers from level selection, each in its own file (ProgramLevel.cs, ...).
         RunSettingsJobs();

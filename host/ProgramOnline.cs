@@ -9,9 +9,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The online jobs, with the server stand-in running: two launches on a new data folder (the dataset compared with the
-/// build and the update offered, a pop-up message, the bundles of the game update scene downloaded after a failed try,
-/// the save synced to the cloud and, with the local save lost, loaded back), a level where a rewarded ad revives the
-/// player, Facebook login and share, and what the analytics stand-ins were given.
+/// build and the update offered, the update prompt leading to the game update scene, whose bundles are downloaded after a
+/// failed try, the save synced to the cloud and, with the local save lost, loaded back, then the server's pop-up message),
+/// a level where a rewarded ad revives the player, Facebook login and share, and what the analytics stand-ins were given.
 /// </summary>
 public static partial class Program
 {
@@ -32,7 +32,7 @@ public static partial class Program
                 return;
             }
             Console.WriteLine("Update: dataset " + GameBundleManager.downloadedGameBundleDataset.version + " downloaded from the server stand-in, build " + ApplicationInfo.version);
-            ShowPopUpMessage();
+            ShowStartEvent(false);
             SyncToCloud();
             DownloadFromGameUpdate(server);
 
@@ -44,6 +44,7 @@ public static partial class Program
                 return;
             }
             Console.WriteLine("Cloud: loaded back, play time " + GameDataManager.gameData.totalPlayTime.ToString("0.0") + " s, cron " + (int)GameDataManager.gameData.currency);
+            ShowPopUpMessage();
 
             ReviveWithRewardedAd();
             FacebookLoginAndShare();
@@ -52,15 +53,17 @@ public static partial class Program
         PrintAnalytics();
     }
 
-    /// <summary>The pop-up message view of level selection plays the game's PopUpMessageEvent; its reward is taken.</summary>
+    /// <summary>A later start with a server pop-up: level selection's InitialGameEventsController plays the game's
+    /// PopUpMessageEvent, which shows the pop-up message view; its reward is taken.</summary>
     static void ShowPopUpMessage()
     {
-        Scenes.StepUntilOnline(() => PopUpMessageLoader.instance.HasNewPopUpMessage());
-        PopUpMessageViewController view = null;
-        Engine.Build(() => view = Scenes.AddPopUpMessageView());
-        if (GameEventManager.instance == null) Scenes.Add<GameEventManager>("GameEventManager");
-        GameEventManager.instance.PlayEvent("PopUpMessageEvent");
-        Scenes.StepUntilOnline(() => view.messageInfoImageTexture != null);
+        var view = UnityEngine.Object.FindObjectOfType<PopUpMessageViewController>();
+        if (!Scenes.StepUntilOnline(() => view.viewState == ViewState.Shown && view.messageInfoImageTexture != null))
+        {
+            Console.WriteLine("Pop-up: not shown");
+            return;
+        }
+        ShowStartEvent(false);
         Console.WriteLine("Pop-up: \"" + view.messageInfo.name + "\" (" + view.messageInfo.type + ") shown with its " + view.messageInfoImageTexture.width + "x"
             + view.messageInfoImageTexture.height + " image, button \"" + view.textButton.text + "\"");
         int cron = GameDataManager.gameData.currency;
@@ -85,7 +88,8 @@ public static partial class Program
     /// <summary>The game update scene lists the dataset's bundles; download all fails (no file yet), the retry downloads it.</summary>
     static void DownloadFromGameUpdate(GameServer server)
     {
-        GameSceneManager.GoToScene(ProjectConstants.Scenes.GAME_UPDATE, false);
+        // The update prompt's game update button (lifted onto the prompt) leads there.
+        Scenes.Press("ButtonDownload");
         if (!Scenes.RunUntil(ProjectConstants.Scenes.GAME_UPDATE)) return;
         var panel = UnityEngine.Object.FindObjectOfType<GameUpdatePanelController>();
         Scenes.StepUntilOnline(() => panel.updateLoadingState != GameUpdatePanelController.UpdateLoadingState.Loading);

@@ -35,6 +35,7 @@ public static partial class Scenes
         RegisterProgressScenes();
         RegisterModeScenes();
         RegisterOnlineScenes();
+        RegisterStartEvents();
     }
 
     // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).
@@ -43,6 +44,7 @@ public static partial class Scenes
     static partial void RegisterProgressScenes();
     static partial void RegisterModeScenes();
     static partial void RegisterOnlineScenes();
+    static partial void RegisterStartEvents();
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {

@@ -108,11 +108,8 @@ public static partial class Scenes
         daily.rewardListItemContainer.SetParent(daily.transform, false);
         daily.messagePromptDoubleReward = "Watch a video to double today's reward?";
 
+        // The daily reward is played by level selection's InitialGameEventsController (ScenesStartEvents.cs).
         Add<GameEventManager>("GameEventManager");
-        Add<GameEventScheduler>("GameEventScheduler").scheduleEntries = new[]
-        {
-            new GameEventScheduleEntry { eventName = GenericGameEventPlayer.DailyRewardEventName, playTime = GameEventPlayTime.Start },
-        };
 
         Add<Button>("AchievementsButton").onClick.AddListener(() => GameSceneManager.GoToScene("Achievements"));
     }

@@ -110,6 +110,10 @@ public class AchievementMissionDailyTests
         Assert.Equal(ViewState.Closed, panel.viewState);
 
         GameDataManager.gameData.SetLevelRecord(1, 0, 0);
+        // The store prompt comes before it, once; the daily reward on the next visit.
+        TestGame.Load("LevelSelection");
+        Engine.Run(0.5f);
+        Assert.Equal(ViewState.Closed, UnityEngine.Object.FindObjectOfType<DailyRewardPanelController>().viewState);
         TestGame.Load("LevelSelection");
         Engine.Run(0.5f);
         panel = UnityEngine.Object.FindObjectOfType<DailyRewardPanelController>();

@@ -44,6 +44,31 @@ public class OnlineTests
     }
 
     [Fact]
+    public void FirstStartShowsTheUpdatePromptAndALaterStartTheServersPopUp()
+    {
+        string dir = TestGame.Fresh();
+        using (var server = new GameServer())
+        {
+            Scenes.ServeOnlineContent(server, Application.version);
+            Assert.True(Program.Start(dir));
+            Engine.Run(0.5f);
+            GameObject prompt = GameObject.Find("ProceedGameUpdatePanel"), download = GameObject.Find("ButtonDownload");
+            Assert.Equal(ViewState.Shown, prompt.GetComponent<UIViewController>().viewState);
+            Assert.Equal(prompt.transform, download.transform.parent);
+            Assert.True(download.GetComponent<IconNotificationGameUpdate>().icon.activeSelf);
+            Assert.Equal(ViewState.Closed, Object.FindObjectOfType<PopUpMessageViewController>().viewState);
+
+            // A later start, the dataset's bundles no longer listed (so no download is offered on the way).
+            server.Put(new System.Uri(GameServerAPI.GameBundleDatasetUrl).AbsolutePath, "{\"version\":\"" + Application.version + "\",\"bundleInfoList\":[]}");
+            Assert.True(Program.Start(dir));
+            var view = Object.FindObjectOfType<PopUpMessageViewController>();
+            Assert.True(Scenes.StepUntilOnline(() => view.viewState == ViewState.Shown));
+            Assert.Equal("welcome", view.messageInfo.name);
+            Assert.Equal(ViewState.Closed, GameObject.Find("ProceedGameUpdatePanel").GetComponent<UIViewController>().viewState);
+        }
+    }
+
+    [Fact]
     public void FailedDownloadsOfferARetryThatDownloads()
     {
         TestGame.Fresh();
