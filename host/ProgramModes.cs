@@ -69,38 +69,41 @@ public static partial class Program
         PrintRankedMissions();
         Scenes.Tap(RankedMissionItem(1));
         Scenes.Tap("RankedMissionGoButton");
-        if (!Scenes.RunUntil("Rank_1_Mission_1")) return;
 
-        // Mission 1-1 (time attack): the goal reached in time. Continue goes on to mission 1-2 (destroy 7 enemies),
-        // where the goal is reached without a kill.
-        PlayToGoal(2);
-        ShowRankedResult();
-        Scenes.Tap("RankedResultContinue");
-        if (!Scenes.RunUntil("Rank_1_Mission_2")) return;
-        PlayToGoal(0);
-        ShowRankedResult();
-        Scenes.Tap("RankedResultQuit");
+        // Every rank 1 mission played for its goal, one after another: Continue goes on to the next mission, and after
+        // the last one back to the ranked menu.
+        for (int level = 1; level <= 10; level++)
+        {
+            if (!Scenes.RunUntil(RankedMissionInfoManager.GetLevelSceneName(level))) return;
+            PlayRankedMission();
+            ShowRankedResult();
+            Scenes.Tap("RankedResultContinue");
+        }
         if (!Scenes.RunUntil("LevelSelection")) return;
 
-        // Back in the ranked menu (it reopens): mission 1-4 (fewer than 3 revivals) chosen from the list and won.
-        Engine.Run(0.5f);
-        PrintRankedMissions();
-        Scenes.Tap(RankedMissionItem(4));
-        Scenes.Tap("RankedMissionGoButton");
-        if (!Scenes.RunUntil("Rank_1_Mission_4")) return;
-        PlayToGoal(2);
-        ShowRankedResult();
-        Scenes.Tap("RankedResultQuit");
-        if (!Scenes.RunUntil("LevelSelection")) return;
-
-        // The records listed, and the next rank stays locked.
+        // The records listed, and the next rank opens.
         Engine.Run(0.5f);
         PrintRankedMissions();
         Scenes.Tap("NextRankButton");
+        Engine.Step();
         Console.WriteLine("Next rank: " + GameObject.Find("RankLabel").GetComponent<UnityEngine.UI.Text>().text + " (highest rank achieved "
             + GameDataManager.gameData.RankedMissionRankingRecord.highestRankAchieved + ")");
+        PrintRankedMissions();
         Scenes.Tap("RankedMissionBackButton");
         Engine.Run(0.5f);
+    }
+
+    /// <summary>The mission played for its goal: a Demolition's soldiers destroyed, a Cron Rush's cron collected, then the
+    /// goal reached (a time attack in time, an untouchable mission without a revive).</summary>
+    static void PlayRankedMission()
+    {
+        RankedMissionInfo mission = RankedMissionInfoManager.GetMissionInfo();
+        if (mission.missionType == RankedMissionType.EnemyCount)
+        {
+            StartLevel();
+            foreach (EnemyCodeSoldier soldier in UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().OrderBy(e => e.name)) ShootUntilKilled(soldier);
+        }
+        PlayToGoal(mission.missionType == RankedMissionType.CronCount ? int.MaxValue : 2);
     }
 
     static RankedMissionListItem RankedMissionItem(int level)

@@ -365,7 +365,7 @@ public static partial class Scenes
         win.showRankedMissionResultView = true;
         win.rankedMissionResultViewController = result;
 
-        BuildLevelContent();
+        BuildRankedMissionContent();
     }
 
     /// <summary>

@@ -174,6 +174,34 @@ public class ModesTests
     }
 
     [Fact]
+    public void EveryRankOneMissionIsWonByPlayAndRankTwoOpens()
+    {
+        TestGame.Fresh();
+        TestGame.Load("LevelSelection");
+        OpenMode("RankedMissionModeButton");
+        Scenes.Tap(RankedItems()[0]);
+        Scenes.Tap("RankedMissionGoButton");
+        for (int level = 1; level <= 10; level++)
+        {
+            // The scene's soldiers destroyed, its cron collected, then the goal.
+            Assert.True(Scenes.RunUntil(RankedMissionInfoManager.GetLevelSceneName(level)));
+            WaitForStart();
+            foreach (Enemy enemy in AliveEnemies()) enemy.Kill();
+            foreach (CronBlock cron in UnityEngine.Object.FindObjectsOfType<CronBlock>()) Touch(cron);
+            Touch(UnityEngine.Object.FindObjectOfType<LevelGoalTrigger>());
+            Engine.Run(3f);
+            Assert.True(GameDataManager.gameData.GetRankedMissionRecord("Rank_1_Mission_" + level).isCompleted, "mission " + level);
+            Scenes.Tap("RankedResultContinue");
+        }
+        Assert.True(Scenes.RunUntil("LevelSelection"));
+        Engine.Run(0.5f);
+        Scenes.Tap("NextRankButton");
+        Engine.Step();
+        Assert.Equal("RANK 2", RankLabel);
+        LeaveMode();
+    }
+
+    [Fact]
     public void MyScoreButtonSelectsThePlayersEntryInTheRanking()
     {
         Assert.True(Program.Start(TestGame.Fresh()));
