@@ -141,8 +141,8 @@ public class StoreTests
         Assert.Equal("LevelSelection", Scenes.current);
     }
 
-    // A new save with the given cron, and the store scene; the billing service is connected anew, as the store
-    // controller is kept in a static for the whole run of the game.
+    // A new save with the given cron, the IAP manager (Preloading brings it) and the store scene; the billing service is
+    // connected anew, as the store controller is kept in a static for the whole run of the game.
     static void OpenStore(int cron)
     {
         TestGame.Fresh();
