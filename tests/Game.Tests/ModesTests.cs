@@ -241,6 +241,54 @@ public class ModesTests
         LeaveMode();
     }
 
+    [Fact]
+    public void EveryRankOneMissionIsWonByPlayAndRankTwoOpens()
+    {
+        TestGame.Fresh();
+        TestGame.Load("LevelSelection");
+        OpenMode("RankedMissionModeButton");
+        Scenes.Tap(RankedItems()[0]);
+        Scenes.Tap("RankedMissionGoButton");
+        for (int level = 1; level <= 10; level++)
+        {
+            // The scene's soldiers destroyed, its cron collected, then the goal.
+            Assert.True(Scenes.RunUntil(RankedMissionInfoManager.GetLevelSceneName(level)));
+            WaitForStart();
+            foreach (Enemy enemy in AliveEnemies()) enemy.Kill();
+            foreach (CronBlock cron in UnityEngine.Object.FindObjectsOfType<CronBlock>()) Touch(cron);
+            Touch(UnityEngine.Object.FindObjectOfType<LevelGoalTrigger>());
+            Engine.Run(3f);
+            Assert.True(GameDataManager.gameData.GetRankedMissionRecord("Rank_1_Mission_" + level).isCompleted, "mission " + level);
+            Scenes.Tap("RankedResultContinue");
+        }
+        Assert.True(Scenes.RunUntil("LevelSelection"));
+        Engine.Run(0.5f);
+        Scenes.Tap("NextRankButton");
+        Engine.Step();
+        Assert.Equal("RANK 2", RankLabel);
+        LeaveMode();
+    }
+
+    [Fact]
+    public void MyScoreButtonSelectsThePlayersEntryInTheRanking()
+    {
+        Assert.True(Program.Start(TestGame.Fresh()));
+        string me = "{\"id\":\"" + Facebook.Unity.FB.UserId + "\",\"name\":\"Player\"}";
+        Facebook.Unity.FB.GraphResults["/me?fields=id,name"] = me;
+        Facebook.Unity.FB.GraphResults["/me/scores"] = "{\"success\":true}";
+        Facebook.Unity.FB.GraphResults["/app/scores?fields=score,user"] = "{\"data\":[{\"score\":1200,\"user\":{\"id\":\"100000000000002\",\"name\":\"Aisyah\"}},"
+            + "{\"score\":0,\"user\":" + me + "}]}";
+        Scenes.Press("RankingButton");
+        Assert.True(Scenes.RunUntil("Ranking"));
+        Scenes.Press("FacebookLoginButton");
+        Engine.Run(2f);
+        Scenes.Press("RankingMyScoreButton");
+
+        RankingItemListController list = UnityEngine.Object.FindObjectOfType<RankingPanelController>().rankingItemListController;
+        Assert.Equal(new[] { false, true }, list.listItems.Select(i => i.isSelected));
+        Assert.Equal(list.scroller.content, list.listItems[1].transform.parent);
+    }
+
     static MissionELLATEC2018.ExamPaperProp NextExamPaper()
     {
         UnityEngine.Object.FindObjectOfType<PrefabSpawner>().Spawn();
