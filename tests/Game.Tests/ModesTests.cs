@@ -272,21 +272,19 @@ public class ModesTests
     [Fact]
     public void MyScoreButtonSelectsThePlayersEntryInTheRanking()
     {
-        Assert.True(Program.Start(TestGame.Fresh()));
-        string me = "{\"id\":\"" + Facebook.Unity.FB.UserId + "\",\"name\":\"Player\"}";
-        Facebook.Unity.FB.GraphResults["/me?fields=id,name"] = me;
-        Facebook.Unity.FB.GraphResults["/me/scores"] = "{\"success\":true}";
-        Facebook.Unity.FB.GraphResults["/app/scores?fields=score,user"] = "{\"data\":[{\"score\":1200,\"user\":{\"id\":\"100000000000002\",\"name\":\"Aisyah\"}},"
-            + "{\"score\":0,\"user\":" + me + "}]}";
-        Scenes.Press("RankingButton");
-        Assert.True(Scenes.RunUntil("Ranking"));
-        Scenes.Press("FacebookLoginButton");
-        Engine.Run(2f);
-        Scenes.Press("RankingMyScoreButton");
+        TestGame.Fresh();
+        using (FriendsServer())
+        {
+            TestGame.Load(ProjectConstants.Scenes.RANKING);
+            Scenes.Press("FacebookLoginButton");
+            RankingItemListController list = UnityEngine.Object.FindObjectOfType<RankingPanelController>().rankingItemListController;
+            Assert.Equal(3, Listed(list).Length);
+            Scenes.Press("RankingMyScoreButton");
 
-        RankingItemListController list = UnityEngine.Object.FindObjectOfType<RankingPanelController>().rankingItemListController;
-        Assert.Equal(new[] { false, true }, list.listItems.Select(i => i.isSelected));
-        Assert.Equal(list.scroller.content, list.listItems[1].transform.parent);
+            Assert.Equal(new[] { false, false, true }, list.listItems.Select(i => i.isSelected));
+            Assert.Equal(list.scroller.content, list.listItems[2].transform.parent);
+            FacebookGameServicesManager.LogOut();
+        }
     }
 
     static MissionELLATEC2018.ExamPaperProp NextExamPaper()
