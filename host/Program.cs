@@ -25,6 +25,9 @@ public static partial class Program
         int i = Array.IndexOf(args, "--data");
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         bool firstStart = !File.Exists(Path.Combine(data, "GameData.dat"));
+        // The game's server serves the dataset of this build and the bundle files from the start.
+        Scenes.ServeOnlineContent(server, Application.version);
+        Scenes.ServeBundle(server);
         if (!Start(Path.GetFullPath(data)))
         {
             Console.WriteLine("Stopped in scene " + Scenes.current);
@@ -37,6 +40,7 @@ public static partial class Program
         if (!firstStart)
         {
             // A restart shows what was kept; the other jobs play from a new save.
+            RunBundleJobs(false);
             Console.WriteLine("The other jobs play from a new save: start with a new --data folder.");
             Engine.Quit();
             return 0;
@@ -45,6 +49,7 @@ public static partial class Program
         RunStoreJobs();
         RunProgressJobs();
         RunModeJobs();
+        RunBundleJobs(true);
         RunOnlineJobs();
         Engine.Quit();
         return 0;
@@ -74,4 +79,5 @@ public static partial class Program
     static partial void RunProgressJobs();
     static partial void RunModeJobs();
     static partial void RunOnlineJobs();
+    static partial void RunBundleJobs(bool firstStart);
 }

@@ -19,7 +19,6 @@ public static partial class Program
     {
         string dir = Application.persistentDataPath + "-online";
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
-        Caching.ClearCache();
         {
             Scenes.ServeOnlineContent(server, "1.1");
 
@@ -82,7 +81,8 @@ public static partial class Program
         Console.WriteLine("Cloud: sync on, save written to the cloud " + saved + ", play time " + GameDataManager.gameData.totalPlayTime.ToString("0.0") + " s, cron " + (int)GameDataManager.gameData.currency);
     }
 
-    /// <summary>The game update scene lists the dataset's bundles; download all fails (no file yet), the retry downloads it.</summary>
+    /// <summary>The game update scene lists the dataset's bundles; download all fails (the server answers a corrupt file
+    /// once), the retry downloads the good one.</summary>
     static void DownloadFromGameUpdate(GameServer server)
     {
         GameSceneManager.GoToScene(ProjectConstants.Scenes.GAME_UPDATE, false);
@@ -93,11 +93,13 @@ public static partial class Program
             + (i.iconDownload.activeSelf ? " to download" : i.iconInstalled.activeSelf ? " installed" : ""))) + "; download all " + (panel.buttonDownloadAll.interactable ? "on" : "off"));
         printList();
         AssetBundleDownloadPanelController download = panel.assetBundleDownloadPanelController;
+        Scenes.ServeCorruptBundle(server, 1);
         Scenes.Press("ButtonDownloadAll");
         Console.WriteLine("Game update: \"" + download.textPromptMessage.text + "\" -> Yes");
         Scenes.Press("ButtonAcceptDownload");
         Scenes.StepUntilOnline(() => download.currentState != AssetBundleDownloadPanelController.State.Downloading);
-        Console.WriteLine("Game update: download " + download.currentState + (download.downloadFailedPanel.activeSelf ? ", retry offered" : ""));
+        Console.WriteLine("Game update: download " + download.currentState + (download.downloadFailedPanel.activeSelf ? ", retry offered" : "") + "; corrupt file kept in the cache "
+            + Caching.IsVersionCached("1", GameBundleManager.downloadedGameBundleDataset.bundleInfoList[0].version));
         Scenes.ServeBundle(server);
         Scenes.Press("ButtonRetryDownload");
         Scenes.StepUntilOnline(() => download.currentState != AssetBundleDownloadPanelController.State.Downloading);

@@ -68,9 +68,10 @@ public static partial class Scenes
         panel.promptConnectionRetryMessage = "Unable to connect to the server. Retry?";
         panel.promptGameUpdateMessage = "A new version of the game is available. Update now?";
         panel.promptDownloadUpdateMessageFormat = "New content is available ({0}). Download now?";
-        // The launch-time services and the bundle download panel (ScenesOnline.cs).
+        // The launch-time services, the bundle download panel (ScenesOnline.cs) and the level loader (ScenesBundles.cs).
         AddLaunchServices();
         AddAssetBundleDownloadPanel();
+        AddLevelSceneLoader();
     }
 
     static void BuildSplash()
@@ -105,8 +106,8 @@ public static partial class Scenes
 
     /// <summary>
     /// Level selection's story mode (the mode picker is added by the modes' builder): a story button per world of
-    /// WorldLevelData, the world's level list (LevelListController and its LevelListItem prefab) and the level info
-    /// panel. The story view is left active, closed, so the mode picker finds it.
+    /// WorldLevelData, the world's level list (LevelListController and its LevelListItem prefab), the level info
+    /// panel and the bundle download panel. The story view is left active, closed, so the mode picker finds it.
     /// </summary>
     static void BuildLevelSelection()
     {
@@ -133,6 +134,7 @@ public static partial class Scenes
         LevelButton("StartLevel", info.transform, info.StartLevel);
         LevelButton("CloseLevelInfo", info.transform, info.Close);
         panel.levelInfoPanelController = info;
+        AddAssetBundleDownloadPanel();
 
         for (int world = 1; LevelInfoManager.GetWorldLevelInfo(world) != null; world++)
         {
@@ -166,8 +168,8 @@ public static partial class Scenes
         go.GetComponent<Button>().onClick.Invoke();
     }
 
-    /// <summary>Steps frames until <paramref name="scene"/> is the active scene, answering each open message box with
-    /// <paramref name="answer"/>; false when it is not reached within <paramref name="seconds"/>.</summary>
+    /// <summary>Steps frames until <paramref name="scene"/> is the active scene, answering each open message box and bundle
+    /// download prompt with <paramref name="answer"/>; false when it is not reached within <paramref name="seconds"/>.</summary>
     public static bool RunUntil(string scene, float seconds = 30f, MessageBoxResult answer = MessageBoxResult.No)
     {
         if (current != scene) DismissDailyReward();
@@ -179,6 +181,7 @@ public static partial class Scenes
                 Console.WriteLine("Message: " + MessageBox.current.message + " -> " + answer);
                 MessageBox.current.Answer(answer);
             }
+            else AnswerDownloadPanel(answer);
             Engine.Step(1f / 30f);
             System.Threading.Thread.Sleep(0);
         }

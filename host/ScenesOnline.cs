@@ -174,13 +174,14 @@ public static partial class Scenes
 
     /// <summary>
     /// What the server stand-in serves at the routes GameServerAPI names: the bundle dataset of version
-    /// <paramref name="datasetVersion"/>, one reward pop-up message and the poster ad of level 1, with their images.
+    /// <paramref name="datasetVersion"/> (the ELLATEC mission's and the worlds' bundles), one reward pop-up message and the poster ad of level 1, with their images.
     /// The bundle file itself is served by ServeBundle.
     /// </summary>
     public static void ServeOnlineContent(GameServer server, string datasetVersion)
     {
         server.Put(Route(GameServerAPI.GameBundleDatasetUrl), "{\"version\":\"" + datasetVersion + "\",\"bundleInfoList\":[{\"id\":1,\"name\":\"missionellatec2018\","
-            + "\"version\":2,\"min_app_version\":\"1.0\",\"title\":\"Mission ELLATEC 2018\",\"description\":\"A special mission.\",\"whats_new\":\"New enemies.\",\"size\":2048}]}");
+            + "\"version\":2,\"min_app_version\":\"1.0\",\"title\":\"Mission ELLATEC 2018\",\"description\":\"A special mission.\",\"whats_new\":\"New enemies.\",\"size\":2048}"
+            + WorldBundlesJson() + "]}");
         server.Put(Route(GameServerAPI.GetPopUpMessageInfoUrl()), "[{\"name\":\"welcome\",\"type\":\"reward\",\"image_url\":\"" + GameServer.Url + "/images/welcome.png\","
             + "\"btn\":\"close\",\"btn_text\":\"Claim 100 CR\",\"value\":\"100\"}]");
         server.Put("/images/welcome.png", Png);
@@ -188,10 +189,11 @@ public static partial class Scenes
         server.Put("/images/poster.png", Png);
     }
 
-    /// <summary>Serves the file of the dataset's bundle (id 1): a stand-in bundle file, its first line the bundle's name.</summary>
+    /// <summary>Serves the files of the dataset's bundles (ELLATEC, id 1, and the worlds'), in the engine stand-in's bundle format.</summary>
     public static void ServeBundle(GameServer server)
     {
-        server.Put(Route(GameServerAPI.GetAssetBunldeDownloadUrl(1)), System.Text.Encoding.UTF8.GetBytes("missionellatec2018\n".PadRight(2048)));
+        server.Put(Route(GameServerAPI.GetAssetBunldeDownloadUrl(1)), BundleFile("missionellatec2018", 2048));
+        ServeWorldBundles(server);
     }
 
     static string Route(string url)

@@ -68,6 +68,8 @@ public class LevelResultViewController : UIViewController
 	LevelRecord previousLevelRecord;
 	int levelCollectedCronCount;
 	Sequence resultTweenSequence;
+	// The level's GameManager handler given to the level loader, kept to be removed when the level's objects are destroyed.
+	System.Action proceedToNextLevel;
 
 	/// <summary>
 	/// Static, so the cooldown is shared by every instance and lasts across scene loads within a
@@ -82,7 +84,8 @@ public class LevelResultViewController : UIViewController
 		{
 			// Subscribed on every activation and removed only in OnDestroy, so the view is
 			// expected to be activated once per instance.
-			Singleton<LevelSceneLoadController>.instance.LevelSceneReadyToLoadEvent += Singleton<GameManager>.instance.ProceedToNextLevel;
+			proceedToNextLevel = Singleton<GameManager>.instance.ProceedToNextLevel;
+			Singleton<LevelSceneLoadController>.instance.LevelSceneReadyToLoadEvent += proceedToNextLevel;
 		}
 		MobileAdsManager.RewardedVideoCompletedEvent += OnRewardVideoCompleted;
 		
@@ -141,7 +144,7 @@ public class LevelResultViewController : UIViewController
 	{
 		if (Singleton<LevelSceneLoadController>.instance != null)
 		{
-			Singleton<LevelSceneLoadController>.instance.LevelSceneReadyToLoadEvent -= Singleton<GameManager>.instance.ProceedToNextLevel;
+			Singleton<LevelSceneLoadController>.instance.LevelSceneReadyToLoadEvent -= proceedToNextLevel;
 		}
 		MobileAdsManager.RewardedVideoCompletedEvent -= OnRewardVideoCompleted;
 	}

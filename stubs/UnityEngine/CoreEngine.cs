@@ -33,6 +33,7 @@ namespace UnityEngine
             Time.Reset();
             Input.ResetInputAxes();
             SceneManagement.SceneManager.ResetState();
+            AssetBundle.UnloadAllAssetBundles(true);
         }
 
         /// <summary>Runs <paramref name="build"/> as a scene load does: objects it creates are awoken after it returns,

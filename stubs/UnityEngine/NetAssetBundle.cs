@@ -1,32 +1,67 @@
-// Stand-in for Unity's AssetBundle and Caching (plain: a bundle holds the downloaded bytes and reads no assets; the cache is kept in memory).
+// Stand-in for Unity's AssetBundle and Caching (plain: a bundle holds its file's bytes and reads no assets; the cache is kept
+// in files under the data folder, as Unity keeps it on the device's disk).
 using System.Collections.Generic;
-using System.Linq;
+using System.IO;
 using System.Text;
 
 namespace UnityEngine
 {
     public class AssetBundle : Object
     {
+        // A stand-in bundle file is text: the signature that Unity's bundle files begin with on its first line, the
+        // bundle's name on the second. Data without the signature is not a bundle and does not load.
+        public const string Signature = "UnityFS";
+
+        static readonly List<AssetBundle> loaded = new List<AssetBundle>();
+
         internal readonly byte[] data;
 
-        // A stand-in bundle file is text whose first line is the bundle's name; data without one is named by its file.
-        internal AssetBundle(string fileName, byte[] data)
+        AssetBundle(string name, byte[] data)
         {
-            string firstLine = Encoding.UTF8.GetString(data ?? new byte[0]).Split('\n')[0].Trim();
-            this.name = firstLine.Length > 0 && !firstLine.Any(char.IsControl) ? firstLine : fileName;
+            this.name = name;
             this.data = data;
+            lock (loaded) loaded.Add(this);
+        }
+
+        // The bundle in data, or null when data is not a bundle file.
+        internal static AssetBundle Load(byte[] data)
+        {
+            string name = NameIn(data);
+            return name == null ? null : new AssetBundle(name, data);
+        }
+
+        internal static string NameIn(byte[] data)
+        {
+            string[] lines = Encoding.UTF8.GetString(data ?? new byte[0]).Split('\n');
+            return lines.Length > 1 && lines[0].Trim() == Signature && lines[1].Trim().Length > 0 ? lines[1].Trim() : null;
         }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
+            lock (loaded) loaded.Remove(this);
             DestroyImmediate(this);
+        }
+
+        public static void UnloadAllAssetBundles(bool unloadAllObjects)
+        {
+            AssetBundle[] all;
+            lock (loaded) all = loaded.ToArray();
+            foreach (AssetBundle bundle in all) bundle.Unload(unloadAllObjects);
         }
     }
 
-    // Entries are keyed as Unity keys them: by the file name at the end of the url, and the version.
+    // Entries are keyed as Unity keys them: by the file name at the end of the url, and the version; each is a file
+    // UnityCache/<file name>/<version> in the data folder, so it survives a restart.
     public static class Caching
     {
-        static readonly Dictionary<string, Dictionary<int, byte[]>> entries = new Dictionary<string, Dictionary<int, byte[]>>();
+        static readonly object gate = new object();
+
+        static string Folder { get { return Path.Combine(Application.persistentDataPath, "UnityCache"); } }
+
+        static string PathOf(string key, int version)
+        {
+            return Path.Combine(Folder, key, version.ToString());
+        }
 
         public static bool IsVersionCached(string url, int version)
         {
@@ -35,7 +70,7 @@ namespace UnityEngine
 
         public static bool ClearCache()
         {
-            lock (entries) entries.Clear();
+            lock (gate) if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
             return true;
         }
 
@@ -49,16 +84,17 @@ namespace UnityEngine
 
         internal static byte[] Get(string key, int version)
         {
-            lock (entries)
-                return entries.TryGetValue(key, out var versions) && versions.TryGetValue(version, out var data) ? data : null;
+            string path = PathOf(key, version);
+            lock (gate) return key.Length > 0 && File.Exists(path) ? File.ReadAllBytes(path) : null;
         }
 
         internal static void Put(string key, int version, byte[] data)
         {
-            lock (entries)
+            string path = PathOf(key, version);
+            lock (gate)
             {
-                if (!entries.TryGetValue(key, out var versions)) entries[key] = versions = new Dictionary<int, byte[]>();
-                versions[version] = data ?? new byte[0];
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllBytes(path, data ?? new byte[0]);
             }
         }
     }

@@ -51,7 +51,7 @@ namespace UnityEngine
 
         WWW() { }
 
-        // Loads the bundle data kept in Caching for the url's file name and version, or downloads it and keeps it there.
+        // Loads the bundle data kept in Caching for the url's file name and version, or downloads it and keeps it there when it is a bundle.
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             var www = new WWW { url = url, cacheKey = Caching.KeyOf(url), cacheVersion = version };
@@ -124,6 +124,8 @@ namespace UnityEngine
                         }
                     }
                 }
+                // As in Unity, data that is not a bundle fails to load and is not kept in the cache.
+                if (cacheKey != null && httpError == null && AssetBundle.NameIn(data) == null) httpError = "Failed to decompress data for the AssetBundle '" + url + "'.";
                 if (cacheKey != null && httpError == null) Caching.Put(cacheKey, cacheVersion, data);
             }
             catch (Exception e)
@@ -201,7 +203,7 @@ namespace UnityEngine
             get
             {
                 if (!WaitUntilDoneIfPossible() || httpError != null) return null;
-                if (bundle == null) bundle = new AssetBundle(Path.GetFileNameWithoutExtension(cacheKey ?? Caching.KeyOf(url)), data);
+                if (bundle == null) bundle = AssetBundle.Load(data);
                 return bundle;
             }
         }

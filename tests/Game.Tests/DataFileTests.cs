@@ -31,8 +31,8 @@ public class DataFileTests
         { "Data/DailyRewardSets", () => RewardManager.GetDailyReward(0, 1).amount + " " + RewardManager.GetDailyReward(1, 0).type },
         { "Achievement/Data/AchievementDataList", () => { AchievementManager.LoadAchievementDataList(); return AchievementManager.achievementDataList.Count + " " + AchievementManager.GetAchievementData(AchievementId.CompleteLevel_First).name; } },
         { "Arena/Data/ArenaInfoList", () => ArenaInfoManager.arenaInfoList.Count + " " + ArenaInfoManager.GetArenaInfo(ArenaId.HexZone).entranceFee },
-        { "LocalBundleInfoList", () => GameBundleManager.LoadLocalBundleInfoList().Single().bundleName },
-        { "CustomAssetBundleManifest", () => GameBundleManager.LoadCustomAssetBundleManifest().assetBundleScenesInfoList.Single().scenes.Single() },
+        { "LocalBundleInfoList", () => string.Join(" ", GameBundleManager.LoadLocalBundleInfoList().Select(b => b.bundleName)) },
+        { "CustomAssetBundleManifest", () => GameBundleManager.LoadCustomAssetBundleManifest().assetBundleScenesInfoList.Single(b => b.scenes.Contains("World_2_Level_25")).bundleName },
         { "Notification/NotificationInfoList", () => { NotificationManager.ScheduleLocalNotification(NotificationId.DailyReward, DateTime.Now, true); return Assets.SimpleAndroidNotifications.NotificationManager.Scheduled.Last().Title; } },
     };
 
@@ -46,8 +46,8 @@ public class DataFileTests
     [InlineData("Data/DailyRewardSets", "200 Currency")]
     [InlineData("Achievement/Data/AchievementDataList", "30 First Steps")]
     [InlineData("Arena/Data/ArenaInfoList", "1 500")]
-    [InlineData("LocalBundleInfoList", "missionellatec2018")]
-    [InlineData("CustomAssetBundleManifest", "MissionELLATEC2018")]
+    [InlineData("LocalBundleInfoList", "missionellatec2018 missionazurium")]
+    [InlineData("CustomAssetBundleManifest", "missioninferno")]
     [InlineData("Notification/NotificationInfoList", "Daily reward")]
     public void AListFileIsReadByItsManager(string file, string read)
     {

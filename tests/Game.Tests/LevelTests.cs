@@ -71,28 +71,83 @@ public class LevelTests
         Assert.True(Item(3).isLocked);
     }
 
-    [Fact]
-    public void LevelWhoseBundleIsNotLocalIsHeldAtTheBundleCheck()
+    /// <summary>
+    /// A start with the server stand-in serving the dataset and the bundles, world 1 won, world 2's levels shown and
+    /// level 51 tapped: its bundle is not shipped, so the level loader prompts its download.
+    /// </summary>
+    static AssetBundleDownloadPanelController StartAndTapLevel51(string dir)
     {
-        TestGame.Fresh();
-        System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> addLoader = (scene, mode) => Engine.Build(() =>
-        {
-            Scenes.Add<GameBundleManager>("GameBundleManager");
-            Scenes.Add<LevelSceneLoadController>("LevelSceneLoadController").promptManageBundleMessage = "Manage the game's bundles?";
-            Scenes.AddAssetBundleDownloadPanel();
-        });
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += addLoader;
-        TestGame.Load("LevelSelection");
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= addLoader;
-        Scenes.Press("World1");
+        NewProcess();
+        Assert.True(Program.Start(dir));
+        for (int level = 1; level <= 50; level++) GameDataManager.gameData.SetLevelRecord(level, 3, 100);
+        GameDataManager.Save();
+        Scenes.Press("World2");
         Engine.Run(0.5f);
-        Assert.True(Item(1).shouldDownload);
+        Scenes.Tap(Item(51));
+        Engine.Run(0.5f);
+        return AssetBundleDownloadPanelController.instance;
+    }
 
-        Scenes.Tap(Item(1));
-        Engine.Run(1f);
-        Assert.Equal(ViewState.Shown, AssetBundleDownloadPanelController.instance.viewState);
-        Assert.Equal(ViewState.Closed, Object.FindObjectOfType<LevelSelectionPanelController>().levelInfoPanelController.viewState);
-        Assert.Equal("LevelSelection", Scenes.current);
+    /// <summary>A new process starts without the game mode that level selection kept open (a static of the game).</summary>
+    static void NewProcess()
+    {
+        typeof(GameModesPanelController).GetField("selectedGameModeData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
+
+    [Fact]
+    public void LevelOfAWorldNotShippedIsDownloadedThenLoadedFromTheCacheAtTheNextStart()
+    {
+        string dir = TestGame.Fresh();
+        using (var server = new GameServer())
+        {
+            Scenes.ServeOnlineContent(server, Application.version);
+            Scenes.ServeBundle(server);
+            AssetBundleDownloadPanelController download = StartAndTapLevel51(dir);
+            Assert.Equal(ViewState.Shown, download.viewState);
+            Assert.Equal(AssetBundleDownloadPanelController.State.DownloadPrompt, download.currentState);
+            Assert.Equal(ViewState.Closed, Object.FindObjectOfType<LevelSelectionPanelController>().levelInfoPanelController.viewState);
+            Scenes.Press("ButtonAcceptDownload");
+            Assert.True(Scenes.StepUntilOnline(() => download.currentState == AssetBundleDownloadPanelController.State.DownloadCompleted));
+            Scenes.Press("ButtonCompleteDownload");
+            Engine.Run(0.5f);
+            Scenes.Press("StartLevel");
+            Assert.True(Scenes.RunUntil("World_2_Level_1"));
+
+            // The next start on the same folder loads the bundle from the cache: no prompt, no download.
+            int served = server.Requests.Length;
+            download = StartAndTapLevel51(dir);
+            Assert.Equal(ViewState.Closed, download.viewState);
+            Scenes.Press("StartLevel");
+            Assert.True(Scenes.RunUntil("World_2_Level_1"));
+            Assert.DoesNotContain(server.Requests.Skip(served), r => r.StartsWith("/cache/bundle/"));
+        }
+        NewProcess();
+    }
+
+    [Fact]
+    public void CorruptBundleFailsToLoadAndIsNotCachedTheRetryDownloadsTheGoodOne()
+    {
+        string dir = TestGame.Fresh();
+        using (var server = new GameServer())
+        {
+            Scenes.ServeOnlineContent(server, Application.version);
+            Scenes.ServeCorruptBundle(server, 5);
+            AssetBundleDownloadPanelController download = StartAndTapLevel51(dir);
+            Scenes.Press("ButtonAcceptDownload");
+            Assert.True(Scenes.StepUntilOnline(() => download.currentState == AssetBundleDownloadPanelController.State.DownloadFailed));
+            Assert.False(Caching.IsVersionCached("5", 1));
+            Assert.False(GameBundleManager.IsSceneBundleLoaded("World_2_Level_1"));
+
+            Scenes.ServeBundle(server);
+            Scenes.Press("ButtonRetryDownload");
+            Assert.True(Scenes.StepUntilOnline(() => download.currentState == AssetBundleDownloadPanelController.State.DownloadCompleted));
+            Assert.True(Caching.IsVersionCached("5", 1));
+            Scenes.Press("ButtonCompleteDownload");
+            Engine.Run(0.5f);
+            Scenes.Press("StartLevel");
+            Assert.True(Scenes.RunUntil("World_2_Level_1"));
+        }
+        NewProcess();
     }
 
     [Theory]
