@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The online jobs, with the server stand-in running: two launches on a new data folder (the dataset compared with the
-/// build and the update offered, a pop-up message, the bundles of the game update scene downloaded after a failed try,
+/// build and the update offered, a pop-up message, the bundles of the game update scene downloaded after a corrupt file failed,
 /// the save synced to the cloud and, with the local save lost, loaded back), a level where a rewarded ad revives the
 /// player, Facebook login and share, and what the analytics stand-ins were given.
 /// </summary>
