@@ -29,6 +29,9 @@ public static partial class Program
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         int l = Array.IndexOf(args, "--language");
         bool firstStart = !File.Exists(Path.Combine(data, "GameData.dat"));
+        // The game's server serves the dataset of this build and the bundle files from the start.
+        Scenes.ServeOnlineContent(server, Application.version);
+        Scenes.ServeBundle(server);
         if (!Start(Path.GetFullPath(data), l >= 0 && l + 1 < args.Length ? args[l + 1] : "English"))
         {
             Console.WriteLine("Stopped in scene " + Scenes.current);
@@ -42,6 +45,7 @@ public static partial class Program
         if (!firstStart)
         {
             // A restart shows what was kept; the other jobs play from a new save.
+            RunBundleJobs(false);
             Console.WriteLine("The other jobs play from a new save: start with a new --data folder.");
             Engine.Quit();
             return 0;
@@ -51,6 +55,7 @@ public static partial class Program
         RunLevelMenuJobs();
         RunProgressJobs();
         RunModeJobs();
+        RunBundleJobs(true);
         RunOnlineJobs();
         Engine.Quit();
         return 0;
@@ -80,4 +85,5 @@ public static partial class Program
     static partial void RunProgressJobs();
     static partial void RunModeJobs();
     static partial void RunOnlineJobs();
+    static partial void RunBundleJobs(bool firstStart);
 }

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The online jobs, with the server stand-in running: two launches on a new data folder (the dataset compared with the
 /// build and the update offered, the update prompt leading to the game update scene, whose bundles are downloaded after a
-/// failed try, the save synced to the cloud and, with the local save lost, loaded back, then the server's pop-up message),
+/// corrupt file failed, the save synced to the cloud and, with the local save lost, loaded back, then the server's pop-up message),
 /// a level where a rewarded ad revives the player, Facebook login and share, and what the analytics stand-ins were given.
 /// </summary>
 public static partial class Program
@@ -19,7 +19,6 @@ public static partial class Program
     {
         string dir = Application.persistentDataPath + "-online";
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
-        Caching.ClearCache();
         {
             Scenes.ServeOnlineContent(server, "1.1");
 
@@ -88,7 +87,8 @@ public static partial class Program
         Console.WriteLine("Cloud: sync on, save written to the cloud " + saved + ", play time " + GameDataManager.gameData.totalPlayTime.ToString("0.0") + " s, cron " + (int)GameDataManager.gameData.currency);
     }
 
-    /// <summary>The game update scene lists the dataset's bundles; download all fails (no file yet), the retry downloads it.</summary>
+    /// <summary>The game update scene lists the dataset's bundles; download all fails (the server answers a corrupt file
+    /// once), the retry downloads the good one.</summary>
     static void DownloadFromGameUpdate(GameServer server)
     {
         // The update prompt's game update button (lifted onto the prompt) leads there.
@@ -100,11 +100,13 @@ public static partial class Program
             + (i.iconDownload.activeSelf ? " to download" : i.iconInstalled.activeSelf ? " installed" : ""))) + "; download all " + (panel.buttonDownloadAll.interactable ? "on" : "off"));
         printList();
         AssetBundleDownloadPanelController download = panel.assetBundleDownloadPanelController;
+        Scenes.ServeCorruptBundle(server, 1);
         Scenes.Press("ButtonDownloadAll");
         Console.WriteLine("Game update: \"" + download.textPromptMessage.text + "\" -> Yes");
         Scenes.Press("ButtonAcceptDownload");
         Scenes.StepUntilOnline(() => download.currentState != AssetBundleDownloadPanelController.State.Downloading);
-        Console.WriteLine("Game update: download " + download.currentState + (download.downloadFailedPanel.activeSelf ? ", retry offered" : ""));
+        Console.WriteLine("Game update: download " + download.currentState + (download.downloadFailedPanel.activeSelf ? ", retry offered" : "") + "; corrupt file kept in the cache "
+            + Caching.IsVersionCached("1", GameBundleManager.downloadedGameBundleDataset.bundleInfoList[0].version));
         Scenes.ServeBundle(server);
         Scenes.Press("ButtonRetryDownload");
         Scenes.StepUntilOnline(() => download.currentState != AssetBundleDownloadPanelController.State.Downloading);
