@@ -35,6 +35,7 @@ public static partial class Scenes
         RegisterProgressScenes();
         RegisterModeScenes();
         RegisterOnlineScenes();
+        RegisterGadgetPrefabs();
     }
 
     // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).

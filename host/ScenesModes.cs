@@ -811,7 +811,7 @@ public static partial class Scenes
     {
         var gloves = new GameObject("CombatGlove").AddComponent<CombatGlove>();
         gloves.statsList = new[] { new CombatGloveLevelStats() };
-        return BuildModePlayer<PlayerAnimatorController_Bakar>(CharacterId.Bakar, gloves).gameObject;
+        return WearBakarModel(BuildModePlayer<PlayerAnimatorController_Bakar>(CharacterId.Bakar, gloves)).gameObject;
     }
 
     /// <summary>Comot with his cat's scratch.</summary>
@@ -819,7 +819,9 @@ public static partial class Scenes
     {
         var cat = new GameObject("CatWeapon").AddComponent<CatWeapon>();
         cat.statsList = new[] { new CatWeaponLevelStats() };
-        return BuildModePlayer<PlayerAnimatorController>(CharacterId.Comot, cat).gameObject;
+        PlayerEntity comot = BuildModePlayer<PlayerAnimatorController>(CharacterId.Comot, cat);
+        WearModel<PlayerModel>(comot);
+        return comot.gameObject;
     }
 
     /// <summary>Lanbetec in his combat suit.</summary>
