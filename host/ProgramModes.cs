@@ -331,10 +331,11 @@ public static partial class Program
         Scenes.Tap("GameOverQuit");
         if (!Scenes.RunUntil("LevelSelection")) return;
 
-        // Won: both badges; Alicia shoots down both waves, the trap opens and Ali leads into the colosseum, where Alicia
+        // Won: both badges; Alicia bombs the first soldier with her fire bomb and shoots down the rest of both waves, the trap opens and Ali leads into the colosseum, where Alicia
         // paralyzes the walker with her lightning ball and shoots it down; the ending gives the perfect reward.
         if (!StartMissionMerdeka2017(2)) return;
         var spawner = UnityEngine.Object.FindObjectOfType<EnemyWavesSpawner>();
+        ThrowFireBomb(1);
         for (int i = 0; i < 60 && !spawner.isAllWavesCleared && GameManager.instance.gameState == GameState.Started; i++)
         {
             var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed).OrderBy(e => e.name).FirstOrDefault();
@@ -459,8 +460,10 @@ public static partial class Program
 
     static void RunMissionMerdeka2018Job()
     {
-        // Lost: the horde's soldiers reach the flag and beat it down; no revive, quit to level selection.
+        // Lost: the first soldier of the horde goes at Bakar, who raises his plasma shield; the horde's soldiers reach the flag
+        // and beat it down; no revive, quit to level selection.
         if (!StartMissionMerdeka2018()) return;
+        SwingAtBakar((EnemyCodeSoldier_Baton)NextHordeSoldier());
         var flag = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.FlagEntity>();
         for (var soldier = NextHordeSoldier(); soldier != null && !flag.isDestroyed && GameManager.instance.gameState == GameState.Started; soldier = NextHordeSoldier())
         {

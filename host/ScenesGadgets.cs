@@ -179,16 +179,17 @@ public static partial class Scenes
         gadget.shieldPlaceholder_L = Add<FollowTransform>("Shield_L", gadget.barrier.transform);
         gadget.shieldPlaceholder_R = Add<FollowTransform>("Shield_R", gadget.barrier.transform);
         gadget.invulnerableObjectLayers = (1 << ProjectConstants.Layers.ENEMY) | (1 << ProjectConstants.Layers.PROJECTILE);
-        gadget.statsList = new[] { new ForceBarrierGadgetLevelStats { energyConsumptionRate = 10f } };
+        gadget.statsList = new[] { new ForceBarrierGadgetLevelStats { energyConsumptionRate = 20f } };
         return gadget.gameObject;
     }
 
-    /// <summary>Alicia's fire bomb: thrown at the nearest enemy, it bursts where it lands.</summary>
+    /// <summary>Alicia's fire bomb: thrown at the nearest enemy, it bursts on what it hits or where it lands (5 m away at most).</summary>
     static GameObject BuildFireBombGadget()
     {
         var gadget = GadgetPrefab<ProjectileGadget>(GadgetId.FireBomb);
         gadget.firingPositionOffset = new Vector3(0f, 1f, 0.5f);
-        var bomb = BuildModeProjectile<FireBomb>("FireBomb", 12f);
+        var bomb = BuildModeProjectile<FireBomb>("FireBomb", 10f);
+        bomb.life = 0.5f;
         bomb.destructionEffectPrefab = GadgetExplosion("FireBombExplosion").transform;
         gadget.statsList = new[] { new ProjectileGadgetLevelStats { projectilePrefab = bomb, energyCost = 10f } };
         return gadget.gameObject;

@@ -170,4 +170,24 @@ public class EntityTests
         soldier.ApplyDamage(1, Vector3.zero, null);
         Assert.False(soldier.isImmobilize);
     }
+
+    [Fact]
+    public void AFireBombFromItsGadgetSlotHitsTheSoldierAndItsBlastFinishesHim()
+    {
+        EnemyCodeSoldier_Baton soldier = LevelWithSoldier();
+        PlayerEntity ali = PlayerCharactersManager.instance.selectedPlayer;
+        soldier.transform.position = ali.transform.position + ali.transform.forward * 5f;
+        ali.playerActionController.EquipGadget(GadgetId.FireBomb, 0);
+
+        ali.playerActionController.OnSecondaryActionButtonDown(0);
+        Engine.Step(1f / 30f);
+        ali.playerActionController.OnSecondaryActionButtonUp(0);
+        FireBomb bomb = UnityEngine.Object.FindObjectsOfType<FireBomb>().Single(b => !b.isDestroyed);
+        for (int i = 0; i < 30 && (bomb.transform.position - soldier.transform.position).magnitude > 1.5f; i++) Engine.Step(1f / 30f);
+        bomb.gameObject.SendMessage("OnTriggerEnter", soldier.mainCollider);
+        Assert.Equal(2, soldier.hp);
+        Engine.Run(0.5f);
+        Assert.True(soldier.isDestroyed);
+        Assert.Equal(1, GameDataManager.gameData.gameStatistics.usageCount_FireBomb);
+    }
 }
