@@ -36,6 +36,7 @@ public static partial class Scenes
         RegisterModeScenes();
         RegisterOnlineScenes();
         RegisterStartEvents();
+        RegisterGadgetPrefabs();
     }
 
     // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).
