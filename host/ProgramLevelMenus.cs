@@ -48,6 +48,11 @@ public static partial class Program
         Engine.Run(0.5f);
         Console.WriteLine("Item menu: used Small Recovery: hp " + player.hp + "/" + player.hpMax + ", " + ItemStock("SmallRecovery") + ", menu " + menu.viewState
             + " (paused " + GameManager.instance.isPaused + ")");
+        Scenes.Tap("ItemMenuButton");
+        Engine.Run(0.5f);
+        Scenes.Tap(UnityEngine.Object.FindObjectsOfType<InGameItemMenuListItem>().First(i => i.data.itemId == "AttackBoost"));
+        Engine.Run(0.5f);
+        Console.WriteLine("Item menu: used Attack Boost: attack boosted " + player.statusEffectController.HasEffect<StatusEffect_AttackBoost>() + ", " + ItemStock("AttackBoost"));
 
         PlayToGoal(0);
         ShowResult();

@@ -525,6 +525,7 @@ public static partial class Scenes
         entity.hpMax = 3;
         entity.mainCollider = mover;
         entity.virtualPadType = VirtualPadType.PlayerStandard;
+        Add<StatusEffectController>("StatusEffects", go.transform);
 
         var character = go.AddComponent<PlayerCharacterController>();
         character.mover = mover;
