@@ -148,16 +148,7 @@ public static partial class Program
         levels.RoundStartedEvent += i => Console.WriteLine("Arena round " + (i + 1) + " started: countdown " + timer.countdown.ToString("0.0") + " s");
         levels.RoundClearedEvent += i => Console.WriteLine("Arena round " + (i + 1) + " cleared: countdown " + timer.countdown.ToString("0.0") + " s, score " + GameManager.instance.CalculateScore());
         StartLevel();
-        while (levels.currentRoundIndex < 2 && GameManager.instance.gameState == GameState.Started)
-        {
-            var enemy = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier_Baton>().FirstOrDefault(e => !e.isDestroyed);
-            if (enemy != null)
-            {
-                Console.WriteLine("Arena enemy " + enemy.enemyId + ": hp " + enemy.hp);
-                AttackUntilKilled(enemy);
-            }
-            else Engine.Run(0.5f);
-        }
+        while (levels.currentRoundIndex < 2 && GameManager.instance.gameState == GameState.Started) FightNearestArenaEnemy();
 
         // The third round is not beaten: the countdown runs out and the game is over.
         while (GameManager.instance.gameState == GameState.Started) Engine.Run(1f);

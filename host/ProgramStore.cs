@@ -65,9 +65,11 @@ public static partial class Program
         Engine.Run(0.5f);
         Console.WriteLine("Store: in-app purchase " + product.selectedProductInfo.productId + " not paid, cron " + GameDataManager.gameData.currency);
 
-        GameDataManager.Load();
-        Console.WriteLine("Store: saved cron " + GameDataManager.gameData.currency + ", SmallRecovery " + GameDataManager.gameData.playerInventory.GetItem("SmallRecovery").quantity
-            + ", Ali HP " + GameDataManager.gameData.GetPlayerStatsData(CharacterId.Ali).hpMax);
+        // The save file read on its own: the game keeps playing on its data (its missions hold its records).
+        var saved = (GameData)DataSerializer.DeserializeBinaryData(System.IO.Path.Combine(Application.persistentDataPath, "GameData.dat"));
+        saved.OnLoaded();
+        Console.WriteLine("Store: saved cron " + saved.currency + ", SmallRecovery " + saved.playerInventory.GetItem("SmallRecovery").quantity
+            + ", Ali HP " + saved.GetPlayerStatsData(CharacterId.Ali).hpMax);
 
         Scenes.Press("ButtonBack");
         Scenes.RunUntil(ProjectConstants.Scenes.LEVEL_SELECTION);

@@ -281,31 +281,9 @@ public static partial class Scenes
     /// <summary>A code soldier with a baton, standing at <paramref name="position"/> and facing the player's start.</summary>
     public static EnemyCodeSoldier_Baton BuildCodeSoldier(string name, Vector3 position)
     {
-        var go = new GameObject(name);
-        go.layer = ProjectConstants.Layers.ENEMY;
-        go.transform.position = position;
-        go.transform.rotation = Quaternion.LookRotation(-position.normalized);
-        var collider = go.AddComponent<CapsuleCollider>();
-        collider.center = new Vector3(0f, 1f, 0f);
-
-        var seeker = go.AddComponent<Seeker>();
-        var mover = go.AddComponent<AstarPathMover>();
-        mover.seeker = seeker;
-        mover.pickNextWaypointDistance = 1f;
-
-        var soldier = go.AddComponent<EnemyCodeSoldier_Baton>();
-        soldier.enemyId = EnemyId.CodeSoldier_Baton;
-        soldier.entityTag = EntityTag.Enemy;
-        soldier.hpMax = 3;
-        soldier.mainCollider = collider;
-        soldier.pathfinderMover = mover;
-        soldier.groundCheckOrigin = new GameObject("GroundCheck").transform;
-        soldier.groundCheckOrigin.SetParent(go.transform, false);
-        soldier.groundCheckOrigin.localPosition = new Vector3(0f, 0.1f, 0f);
-        soldier.targetDetectionRangeTrigger = new GameObject("DetectionRange").transform;
-        soldier.targetDetectionRangeTrigger.SetParent(go.transform, false);
-        soldier.targetDetectionRangeTrigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
-        soldier.SetTargetDetectionRange(6f);
+        var soldier = BuildEnemyBody<EnemyCodeSoldier_Baton>(name, EnemyId.CodeSoldier_Baton, position);
+        GameObject go = soldier.gameObject;
+        soldier.pathfinderMover = AddPathMover(go);
 
         var animation = go.AddComponent<AnimatorController_CodeSoldier_Baton>();
         animation.entity = soldier;
@@ -327,10 +305,7 @@ public static partial class Scenes
         model.hitboxBinder.hitBoxGroups = new[] { hitboxGroup.transform };
         hitboxGroup.SetActive(false);
 
-        var binder = go.AddComponent<EntityModelBinder>();
-        binder.entity = soldier;
-        binder.animatorController = animation;
-        binder.defaultEntityModel = model;
+        var binder = AddModelBinder(soldier, animation, model);
         soldier.modelBinder = binder;
 
         var baton = new GameObject("Baton").AddComponent<Weapon_CodeSoldierBaton>();

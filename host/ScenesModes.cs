@@ -271,8 +271,11 @@ public static partial class Scenes
         {
             var platform = Add<ArenaPlatform>("ArenaPlatform");
             platform.type = ArenaPlatformType.None;
-            platform.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f * ArenaPlatformManager.StandardPlatformRadius, 1f, 2f * ArenaPlatformManager.StandardPlatformRadius);
+            var ground = platform.gameObject.AddComponent<BoxCollider>();
+            ground.size = new Vector3(2f * ArenaPlatformManager.StandardPlatformRadius, 1f, 2f * ArenaPlatformManager.StandardPlatformRadius);
+            ground.center = new Vector3(0f, -0.5f, 0f);
             platform.warpPoint = Add<CollisionMessageRelay>("WarpPoint", platform.transform).transform;
+            platform.warpPoint.localPosition = new Vector3(0f, 0.1f, 0f);
             platform.warpPoint.gameObject.AddComponent<SphereCollider>().isTrigger = true;
             platform.warpPoint.gameObject.SetActive(false);
             return platform.gameObject;
@@ -287,12 +290,7 @@ public static partial class Scenes
                 foreach (EnemyWaveInfo wave in set.waveInfoList)
                     foreach (EnemySpawnInfo spawn in wave.spawnInfoList)
                         if (!enemyIds.Contains(spawn.enemyId)) enemyIds.Add(spawn.enemyId);
-        enemies.enemyPrefabs = enemyIds.ConvertAll(id => (Enemy)Engine.BuildAsset(() =>
-        {
-            var enemy = BuildCodeSoldier(id.ToString(), Vector3.forward);
-            enemy.enemyId = id;
-            return enemy.gameObject;
-        }).GetComponent<Enemy>()).ToArray();
+        enemies.enemyPrefabs = enemyIds.ConvertAll(id => Engine.BuildAsset(() => BuildArenaEnemy(id).gameObject).GetComponent<Enemy>()).ToArray();
 
         var levels = Add<ArenaLevelManager>("ArenaLevelManager");
         levels.arenaRoundContainer = ModeChild("Rounds", null).transform;

@@ -5,8 +5,8 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
+        [field: SerializeField] public bool enabled { get; set; } = true;
+        [field: SerializeField] public bool isTrigger { get; set; }
 
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
@@ -37,8 +37,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public Vector3 size { get; set; } = Vector3.one;
+        [field: SerializeField] public Vector3 center { get; set; } = Vector3.zero;
+        [field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
 
         private Vector3 WorldHalfExtents
         {
@@ -61,8 +61,8 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
+        [field: SerializeField] public Vector3 center { get; set; } = Vector3.zero;
+        [field: SerializeField] public float radius { get; set; } = 0.5f;
 
         private float WorldRadius
         {
@@ -89,11 +89,11 @@ namespace UnityEngine
 
     public class CapsuleCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
+        [field: SerializeField] public Vector3 center { get; set; } = Vector3.zero;
+        [field: SerializeField] public float radius { get; set; } = 0.5f;
+        [field: SerializeField] public float height { get; set; } = 2f;
         // 0 = X axis, 1 = Y axis, 2 = Z axis.
-        public int direction { get; set; } = 1;
+        [field: SerializeField] public int direction { get; set; } = 1;
 
         internal void WorldCapsule(out Vector3 a, out Vector3 b, out float r)
         {
@@ -152,15 +152,15 @@ namespace UnityEngine
     // obstacle (no sliding or stepping).
     public class CharacterController : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public float stepOffset { get; set; } = 0.3f;
-        public float slopeLimit { get; set; } = 45f;
-        public float skinWidth { get; set; } = 0.08f;
-        public float minMoveDistance { get; set; } = 0.001f;
-        public bool detectCollisions { get; set; } = true;
-        public bool enableOverlapRecovery { get; set; } = true;
+        [field: SerializeField] public Vector3 center { get; set; } = Vector3.zero;
+        [field: SerializeField] public float radius { get; set; } = 0.5f;
+        [field: SerializeField] public float height { get; set; } = 2f;
+        [field: SerializeField] public float stepOffset { get; set; } = 0.3f;
+        [field: SerializeField] public float slopeLimit { get; set; } = 45f;
+        [field: SerializeField] public float skinWidth { get; set; } = 0.08f;
+        [field: SerializeField] public float minMoveDistance { get; set; } = 0.001f;
+        [field: SerializeField] public bool detectCollisions { get; set; } = true;
+        [field: SerializeField] public bool enableOverlapRecovery { get; set; } = true;
 
         public bool isGrounded { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
