@@ -53,13 +53,21 @@ public static partial class Program
         if (soldier != null) soldier.stateMachine.onStateChanged += () => Console.WriteLine(ArenaName(enemy) + ": " + soldier.stateMachine.currentState.GetType().Name);
     }
 
-    /// <summary>The enemy gets its attack in (for a few seconds at most), then each yoyo the player throws hits the enemy it
-    /// meets, until <paramref name="enemy"/> is destroyed.</summary>
+    /// <summary>The enemy gets its attack in (a shot, or a grenade in hand; for five seconds at most), then each yoyo the player
+    /// throws hits the enemy it meets, until <paramref name="enemy"/> is destroyed.</summary>
     static void FightArenaEnemy(GenericEnemy enemy)
     {
         PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
-        int hp = player.hp;
-        for (int i = 0; i < 240 && player.hp == hp && GameManager.instance.gameState == GameState.Started; i++) ArenaStep();
+        bool attacked = false;
+        Action<Projectile> fired = shot => attacked = true;
+        RangedWeapon[] weapons = enemy.GetComponentsInChildren<RangedWeapon>();
+        foreach (RangedWeapon weapon in weapons) weapon.ProjectileSpawnedEvent += fired;
+        for (int i = 0; i < 150 && !attacked && GameManager.instance.gameState == GameState.Started; i++)
+        {
+            ArenaStep();
+            attacked |= UnityEngine.Object.FindObjectsOfType<Grenade>().Any(g => g.ownerEntity == enemy);
+        }
+        foreach (RangedWeapon weapon in weapons) weapon.ProjectileSpawnedEvent -= fired;
 
         var button = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
         VirtualJoystick stick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;

@@ -75,7 +75,7 @@ public static partial class Scenes
     }
 
     /// <summary>A code droid: it walks its paths, shoots the target with its gun in bursts and throws grenades from its hand;
-    /// its model's animator holds the droid's animation controller.</summary>
+    /// its model's animator holds the droid's animation controller, and its controller asset the droid's state machine behaviour.</summary>
     static EnemyCodeDroid BuildCodeDroid(EnemyId id)
     {
         var droid = BuildEnemyBody<EnemyCodeDroid>(id.ToString(), id, Vector3.forward);
@@ -84,6 +84,8 @@ public static partial class Scenes
         var model = ModeChild("Model", droid.transform);
         var animation = model.AddComponent<EnemyCodeDroidAnimationController>();
         animation.animator = model.AddComponent<Animator>();
+        animation.animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "CodeDroid" };
+        animation.animator.runtimeAnimatorController.behaviours = new StateMachineBehaviour[] { ScriptableObject.CreateInstance<EnemyCodeDroidAnimationStateMachine>() };
         animation.target = droid;
         droid.animationController = animation;
 

@@ -8,6 +8,7 @@ using UnityEngine;
 public class ArenaEnemyWave : MonoBehaviour
 {
     private List<Enemy> enemies = new List<Enemy>();
+    private int pendingSpawnCount;
 
     public EnemyWaveInfo enemyWaveInfo { get; protected set; }
     public virtual bool isFinished { get; protected set; }
@@ -30,6 +31,7 @@ public class ArenaEnemyWave : MonoBehaviour
         // Spawn positions and rotations are resolved against the platform in use when the wave
         // runs.
         enemyWaveInfo.SetSpawnInfoPositionRotation(platform);
+        pendingSpawnCount = spawnInfoList.Length;
         for (int i = 0; i < spawnInfoList.Length; i++)
         {
             var spawnInfo = spawnInfoList[i];
@@ -47,6 +49,7 @@ public class ArenaEnemyWave : MonoBehaviour
         }
 
         var enemy = ArenaEnemyManager.instance.SpawnEnemy(spawnInfo.enemyId, spawnInfo.spawnPosition, spawnInfo.spawnAngles, spawnInfo.method);
+        pendingSpawnCount--;
         enemies.Add(enemy);
         enemy.DeathEvent += OnEnemyDestroyed;
     }
@@ -56,8 +59,8 @@ public class ArenaEnemyWave : MonoBehaviour
         var enemy = entity as Enemy;
         enemies.Remove(enemy);
 
-        var isAllDestroyed = true;
-        // Entries that are null or already destroyed count as gone.
+        // An enemy still waiting out its spawn delay is not gone; entries that are null or already destroyed are.
+        var isAllDestroyed = pendingSpawnCount == 0;
         for (int i = 0; i < enemies.Count; i++)
         {
             if(enemies[i] != null && !enemies[i].isDestroyed)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator, AnimatorStateInfo, StateMachineBehaviour and legacy Animation (state kept and timed, nothing animated).
+// Stand-in for Unity's Animator, AnimatorStateInfo, RuntimeAnimatorController, StateMachineBehaviour and legacy Animation (state kept and timed, nothing animated).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -34,6 +34,7 @@ namespace UnityEngine
 
         [field: SerializeField] public float speed { get; set; } = 1f;
         [field: SerializeField] public AnimatorUpdateMode updateMode { get; set; }
+        [field: SerializeField] public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public static int StringToHash(string name)
         {
@@ -78,6 +79,9 @@ namespace UnityEngine
             bool same = current != null && (current.shortName == hash || current.fullPath == hash);
             // Negative infinity keeps the time of a state already playing, else starts it from the beginning.
             if (float.IsNegativeInfinity(normalizedTime) && same) return;
+            // The controller's state machine behaviours hear the state left and the state entered (not a state played again).
+            StateMachineBehaviour[] behaviours = runtimeAnimatorController != null && !same ? runtimeAnimatorController.behaviours : new StateMachineBehaviour[0];
+            if (current != null) foreach (StateMachineBehaviour b in behaviours) b.OnStateExit(this, GetCurrentAnimatorStateInfo(layer), layer);
             layers[layer] = new LayerState
             {
                 fullPath = same ? current.fullPath : fullPath,
@@ -85,6 +89,7 @@ namespace UnityEngine
                 startTime = Now,
                 startNormalized = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime,
             };
+            foreach (StateMachineBehaviour b in behaviours) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(layer), layer);
         }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateName, StringToHash(stateName), layer, normalizedTime); }
@@ -108,6 +113,13 @@ namespace UnityEngine
 
         /// <summary>Back to the entry state: the layers forget the state played.</summary>
         public void Rebind() { layers.Clear(); }
+    }
+
+    /// <summary>The animator controller asset: here only the state machine behaviours its layers hold (the editor sets them up in
+    /// Unity; the host gives them).</summary>
+    public class RuntimeAnimatorController : Object
+    {
+        public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0];
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

@@ -90,6 +90,39 @@ public class ModesTests
         Assert.Equal(best, record.score);
     }
 
+    [Fact]
+    public void ArenaEnemiesOfTheirOwnClassesAttackWithTheirOwnWeaponsAndDestroyedClearTheRounds()
+    {
+        TestGame.Fresh();
+        ArenaLevelDataManager.SetEntranceInfo(ArenaId.HexZone, CharacterId.Ali);
+        Engine.Run(2f);
+        TestGame.Load("Arena");
+        WaitForStart();
+        var levels = ArenaLevelManager.instance;
+        var cleared = new List<int>();
+        levels.RoundClearedEvent += cleared.Add;
+        PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
+
+        // Each enemy is destroyed by the player once it has attacked: a shot (or a grenade in hand) of its own weapon out.
+        var spawned = new SortedSet<string>();
+        var attackers = new HashSet<Entity>();
+        for (float t = 0f; t < 120f && levels.currentRoundIndex < 2; t += 1f / 30f)
+        {
+            Engine.Step(1f / 30f);
+            foreach (Projectile shot in UnityEngine.Object.FindObjectsOfType<Projectile>()) attackers.Add(shot.ownerEntity);
+            foreach (Grenade grenade in UnityEngine.Object.FindObjectsOfType<Grenade>()) attackers.Add(grenade.ownerEntity);
+            foreach (Enemy enemy in AliveEnemies())
+            {
+                spawned.Add(enemy.enemyId + " " + enemy.GetType().Name);
+                if (attackers.Contains(enemy) || enemy is EnemyCodeSoldier_Baton) enemy.ApplyDamage(enemy.hp, enemy.transform.position, player, true);
+            }
+        }
+        Assert.Equal(new[] { "CodeDroid EnemyCodeDroid", "CodeDroid_Lv2 EnemyCodeDroid", "CodeDrone EnemyCodeDrone", "CodeDrone_Lv2 EnemyCodeDrone",
+            "CodeSoldier_Baton EnemyCodeSoldier_Baton", "CodeSoldier_Blaster EnemyCodeSoldier_Blaster" }, spawned);
+        Assert.Equal(new[] { 0, 1 }, cleared);
+        Assert.Equal(GameState.Started, GameManager.instance.gameState);
+    }
+
     /// <summary>Opens a mode from the mode picker (level selection reopens the last mode chosen: back from it first).</summary>
     static void OpenMode(string button)
     {
