@@ -11,10 +11,12 @@ public static partial class Program
 
     static string ArenaName(Entity entity) { return entity.name.Replace("(Clone)", ""); }
 
-    /// <summary>One frame of the arena: each enemy shot that meets the player hits it; beaten, the player revives for cron.</summary>
+    /// <summary>One frame of the arena: each enemy shot that meets the player hits it; beaten, the player revives for cron. New enemies
+    /// are printed.</summary>
     static void ArenaStep()
     {
         Engine.Step(1f / 30f);
+        foreach (GenericEnemy enemy in UnityEngine.Object.FindObjectsOfType<GenericEnemy>().Where(e => !e.isDestroyed)) WatchArenaEnemy(enemy);
         PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
         foreach (Projectile shot in UnityEngine.Object.FindObjectsOfType<Projectile>().Where(p => !p.isDestroyed && p.ownerEntity is Enemy))
             if ((PlayerCollider.ClosestPoint(shot.transform.position) - shot.transform.position).magnitude < 0.5f)
@@ -36,7 +38,6 @@ public static partial class Program
         Vector3 position = PlayerCharactersManager.instance.selectedPlayer.transform.position;
         GenericEnemy[] enemies = UnityEngine.Object.FindObjectsOfType<GenericEnemy>().Where(e => !e.isDestroyed)
             .OrderBy(e => (e.transform.position - position).sqrMagnitude).ToArray();
-        foreach (GenericEnemy enemy in enemies) WatchArenaEnemy(enemy);
         if (enemies.Length > 0) FightArenaEnemy(enemies[0]);
         else for (int i = 0; i < 15; i++) ArenaStep();
     }
@@ -45,10 +46,11 @@ public static partial class Program
     /// shoots).</summary>
     static void WatchArenaEnemy(Enemy enemy)
     {
-        if (!watchedArenaEnemies.Add(enemy)) return;
-        Console.WriteLine("Arena enemy " + enemy.enemyId + " (" + enemy.GetType().Name + "): hp " + enemy.hp);
         var droid = enemy as EnemyCodeDroid;
         var soldier = enemy as EnemyCodeSoldier;
+        // One not started yet has no state machine: it is watched from a later frame.
+        if ((droid != null && droid.stateMachine == null) || (soldier != null && soldier.stateMachine == null) || !watchedArenaEnemies.Add(enemy)) return;
+        Console.WriteLine("Arena enemy " + enemy.enemyId + " (" + enemy.GetType().Name + "): hp " + enemy.hp);
         if (droid != null) droid.stateMachine.onStateChanged += () => Console.WriteLine(ArenaName(enemy) + ": " + droid.stateMachine.currentState.GetType().Name);
         if (soldier != null) soldier.stateMachine.onStateChanged += () => Console.WriteLine(ArenaName(enemy) + ": " + soldier.stateMachine.currentState.GetType().Name);
     }
@@ -73,8 +75,8 @@ public static partial class Program
         VirtualJoystick stick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
         for (int tries = 0; tries < 20 && !enemy.isDestroyed && GameManager.instance.gameState == GameState.Started; tries++)
         {
-            // Out of the yoyo's reach, the player runs at the enemy on the stick first.
-            for (int i = 0; i < 90 && (enemy.transform.position - player.transform.position).magnitude > 4f; i++)
+            // The player turns to the enemy on the stick, and runs at it while it is out of the yoyo's reach.
+            for (int i = 0; i < 90 && (i < 5 || (enemy.transform.position - player.transform.position).magnitude > 4f); i++)
             {
                 Vector3 run = (enemy.transform.position - player.transform.position).normalized;
                 stick.axis = new Vector2(run.x, run.z);
