@@ -7,7 +7,7 @@ using UnityEngine;
 /// player's yoyo hit what they meet.</summary>
 public static partial class Program
 {
-    static readonly HashSet<Enemy> watchedArenaEnemies = new HashSet<Enemy>();
+    static readonly HashSet<Enemy> watchedArenaEnemies = new HashSet<Enemy>(), attackedArenaEnemies = new HashSet<Enemy>();
 
     static string ArenaName(Entity entity) { return entity.name.Replace("(Clone)", ""); }
 
@@ -55,12 +55,12 @@ public static partial class Program
         if (soldier != null) soldier.stateMachine.onStateChanged += () => Console.WriteLine(ArenaName(enemy) + ": " + soldier.stateMachine.currentState.GetType().Name);
     }
 
-    /// <summary>The enemy gets its attack in (a shot, or a grenade in hand; for five seconds at most), then each yoyo the player
-    /// throws hits the enemy it meets, until <paramref name="enemy"/> is destroyed.</summary>
+    /// <summary>The enemy gets its first attack in (a shot, or a grenade in hand; for five seconds at most), then each yoyo the
+    /// player throws hits the enemy it meets, until <paramref name="enemy"/> is destroyed.</summary>
     static void FightArenaEnemy(GenericEnemy enemy)
     {
         PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
-        bool attacked = false;
+        bool attacked = attackedArenaEnemies.Contains(enemy);
         Action<Projectile> fired = shot => attacked = true;
         RangedWeapon[] weapons = enemy.GetComponentsInChildren<RangedWeapon>();
         foreach (RangedWeapon weapon in weapons) weapon.ProjectileSpawnedEvent += fired;
@@ -70,6 +70,7 @@ public static partial class Program
             attacked |= UnityEngine.Object.FindObjectsOfType<Grenade>().Any(g => g.ownerEntity == enemy);
         }
         foreach (RangedWeapon weapon in weapons) weapon.ProjectileSpawnedEvent -= fired;
+        attackedArenaEnemies.Add(enemy);
 
         var button = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
         VirtualJoystick stick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
