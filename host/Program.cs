@@ -79,6 +79,14 @@ public static partial class Program
         return Scenes.RunUntil(GameDataCloudSyncManager.enableCloudSync ? "CloudSync" : "LevelSelection");
     }
 
+    /// <summary>The save file read on its own: the game keeps playing on its data (its missions hold its records).</summary>
+    static GameData SavedGame()
+    {
+        var saved = (GameData)DataSerializer.DeserializeBinaryData(Path.Combine(Application.persistentDataPath, "GameData.dat"));
+        saved.OnLoaded();
+        return saved;
+    }
+
     static partial void RunSettingsJobs();
     static partial void RunLevelJobs();
     static partial void RunStoreJobs();

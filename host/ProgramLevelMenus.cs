@@ -56,8 +56,7 @@ public static partial class Program
 
         PlayToGoal(0);
         ShowResult();
-        GameDataManager.Load();
-        Console.WriteLine("Item menu: saved " + ItemStock("SmallRecovery"));
+        Console.WriteLine("Item menu: saved SmallRecovery " + SavedGame().playerInventory.GetItem("SmallRecovery").quantity);
         Scenes.Tap("ResultQuit");
         Scenes.RunUntil(ProjectConstants.Scenes.LEVEL_SELECTION);
     }

@@ -33,8 +33,7 @@ public static partial class Program
         ClaimCompletedMission();
         ClaimAchievementReward(AchievementId.CompleteLevels_Easy);
 
-        var saved = (GameData)DataSerializer.DeserializeBinaryData(System.IO.Path.Combine(Application.persistentDataPath, "GameData.dat"));
-        saved.OnLoaded();
+        GameData saved = SavedGame();
         Console.WriteLine("Saved: claimed achievements " + string.Join(", ", saved.ClaimedAchievements) + "; missions "
             + string.Join(", ", saved.MissionRecords.Select(r => r.id + " " + r.progress + (r.isCompleted ? " completed" : ""))) + "; cron " + (int)saved.currency
             + "; next daily reward " + saved.nextDailyRewardDay.ToString("yyyy-MM-dd") + "; notifications scheduled: "

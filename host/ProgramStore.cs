@@ -75,9 +75,7 @@ public static partial class Program
         Engine.Run(0.5f);
         Console.WriteLine("Store: in-app purchase " + product.selectedProductInfo.productId + " not paid, cron " + GameDataManager.gameData.currency);
 
-        // The save file read on its own: the game keeps playing on its data (its missions hold its records).
-        var saved = (GameData)DataSerializer.DeserializeBinaryData(System.IO.Path.Combine(Application.persistentDataPath, "GameData.dat"));
-        saved.OnLoaded();
+        GameData saved = SavedGame();
         Console.WriteLine("Store: saved cron " + saved.currency + ", SmallRecovery " + saved.playerInventory.GetItem("SmallRecovery").quantity
             + ", Ali HP " + saved.GetPlayerStatsData(CharacterId.Ali).hpMax);
 
