@@ -22,9 +22,6 @@ public static partial class Program
             LibraryExample.Run();
             return 0;
         }
-        // Lotame's server and the Graph's achievements are answered by the server stand-in too (ProgramAchievementsAPI.cs).
-        server.HandleLotame();
-        server.HandleGraphAchievements();
         int i = Array.IndexOf(args, "--data");
         string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         int l = Array.IndexOf(args, "--language");

@@ -71,10 +71,12 @@ public static partial class Scenes
         panel.promptConnectionRetryMessage = "Unable to connect to the server. Retry?";
         panel.promptGameUpdateMessage = "A new version of the game is available. Update now?";
         panel.promptDownloadUpdateMessageFormat = "New content is available ({0}). Download now?";
-        // The launch-time services, the bundle download panel (ScenesOnline.cs) and the level loader (ScenesBundles.cs).
+        // The launch-time services, the bundle download panel (ScenesOnline.cs), the level loader (ScenesBundles.cs) and the
+        // IAP manager (ScenesStore.cs); they outlive scene loads, so every scene reaches them.
         AddLaunchServices();
         AddAssetBundleDownloadPanel();
         AddLevelSceneLoader();
+        AddIAPManager();
     }
 
     static void BuildSplash()

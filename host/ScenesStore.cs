@@ -12,14 +12,6 @@ public static partial class Scenes
     {
         SceneManager.Register(ProjectConstants.Scenes.STORE, BuildStore);
         Resources.Register("UI/LevelPassPurchasePanel", BuildLevelPassPurchasePanel);
-        SceneManager.sceneLoaded -= AddIAPManagerAtStart;
-        SceneManager.sceneLoaded += AddIAPManagerAtStart;
-    }
-
-    // The IAP manager comes with the Preloading scene and outlives scene loads, so every scene reaches it.
-    static void AddIAPManagerAtStart(Scene scene, LoadSceneMode mode)
-    {
-        if (scene.name == "Preloading") Engine.Build(() => AddIAPManager());
     }
 
     /// <summary>The IAP manager with its catalogue: a cron pack and the level passes of the level pass data.

@@ -1,10 +1,13 @@
 // Stand-in for the game's web server (the routes GameServerAPI names): a small HTTP server on 127.0.0.1 that serves the files it is given.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using System.Web;
 
 public sealed partial class GameServer : IDisposable
 {
@@ -21,6 +24,8 @@ public sealed partial class GameServer : IDisposable
     {
         listener.Prefixes.Add(Url + "/");
         HandleLeaderboards();
+        HandleLotame();
+        HandleGraphAchievements();
         listener.Start();
         Task.Run(Serve);
     }
@@ -45,6 +50,16 @@ public sealed partial class GameServer : IDisposable
     public void Remove(string path)
     {
         lock (files) files.Remove(path);
+    }
+
+    // A request's fields: its query's and its form post's.
+    static NameValueCollection Fields(HttpListenerRequest request)
+    {
+        NameValueCollection fields = HttpUtility.ParseQueryString(request.Url.Query);
+        if (request.HasEntityBody)
+            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+                fields.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
+        return fields;
     }
 
     // The paths asked for, in order.

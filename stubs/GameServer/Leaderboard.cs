@@ -4,12 +4,9 @@
 // (each is a friend of every other); the friends' earlier scores are given to it with PutScores.
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Text.Json;
-using System.Web;
 
 public sealed partial class GameServer
 {
@@ -82,15 +79,5 @@ public sealed partial class GameServer
     static byte[] Answer(bool success, object data)
     {
         return Encoding.UTF8.GetBytes(JsonSerializer.Serialize(new Dictionary<string, object> { { "success", success }, { "data", data } }));
-    }
-
-    // The query's fields and a form post's.
-    static NameValueCollection Fields(HttpListenerRequest request)
-    {
-        NameValueCollection fields = HttpUtility.ParseQueryString(request.Url.Query);
-        if (request.HasEntityBody)
-            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
-                fields.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
-        return fields;
     }
 }

@@ -6,12 +6,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using System.Web;
 
 public sealed partial class GameServer
 {
@@ -36,7 +34,7 @@ public sealed partial class GameServer
         get { lock (graphAchievements) return graphAchievements.ToArray(); }
     }
 
-    public void HandleLotame()
+    void HandleLotame()
     {
         Handle("/5/", request =>
         {
@@ -46,13 +44,13 @@ public sealed partial class GameServer
         });
     }
 
-    public void HandleGraphAchievements()
+    void HandleGraphAchievements()
     {
         Handle("/v2.8/", request =>
         {
             string[] path = request.Url.AbsolutePath.Split('/');
             bool post = request.HttpMethod == "POST";
-            NameValueCollection query = post ? HttpUtility.ParseQueryString(new StreamReader(request.InputStream).ReadToEnd()) : request.QueryString;
+            NameValueCollection query = Fields(request);
             if (path.Length != 4 || path[3] != "achievements" || string.IsNullOrEmpty(query["access_token"])) return null;
             lock (graphAchievements)
             {

@@ -80,7 +80,7 @@ namespace UnityEngine
             // Negative infinity keeps the time of a state already playing, else starts it from the beginning.
             if (float.IsNegativeInfinity(normalizedTime) && same) return;
             // The controller's state machine behaviours hear the state left and the state entered (not a state played again).
-            StateMachineBehaviour[] behaviours = runtimeAnimatorController != null && !same ? runtimeAnimatorController.behaviours : new StateMachineBehaviour[0];
+            StateMachineBehaviour[] behaviours = runtimeAnimatorController != null && !same ? runtimeAnimatorController.behaviours : System.Array.Empty<StateMachineBehaviour>();
             if (current != null) foreach (StateMachineBehaviour b in behaviours) b.OnStateExit(this, GetCurrentAnimatorStateInfo(layer), layer);
             layers[layer] = new LayerState
             {

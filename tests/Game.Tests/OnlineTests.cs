@@ -158,7 +158,6 @@ public class OnlineTests
         TestGame.Fresh();
         using (var server = new GameServer())
         {
-            server.HandleLotame();
             Scenes.ServeOnlineContent(server, Application.version);
             Preload();
             Assert.True(Scenes.StepUntilOnline(() => server.LotameEvents.Length == 1));
@@ -176,7 +175,6 @@ public class OnlineTests
         TestGame.Fresh();
         using (var server = new GameServer())
         {
-            server.HandleGraphAchievements();
             Scenes.ServeAchievementPages(server);
             Engine.Build(() => Scenes.AddFacebookAchievementsAPIPanel());
             GUILayout.Click("Submit");
