@@ -62,7 +62,6 @@ public static partial class Program
     public static bool Start(string dataPath, string language = "English")
     {
         Scenes.Setup(dataPath);
-        UnityEngine.Random.InitState(1); // each run rolls the same: the defenders of Merdeka 2018 don't clear the horde before the flag falls
         SceneManager.LoadScene("Preloading");
         if (!Scenes.RunUntil("Splash")) return false;
         // The splash goes on to the language selection on the first start, to the title after that.

@@ -19,6 +19,7 @@ public static partial class Scenes
         foreach (ViewController view in UnityEngine.Object.FindObjectsOfType<ViewController>())
             if (view.viewState != ViewState.Closed) view.CloseImmediately();
         Engine.Reset();
+        UnityEngine.Random.InitState(1); // every start rolls the same: the defenders of Merdeka 2018 don't clear the horde before the flag falls
         Application.persistentDataPath = dataPath;
         entered.Clear();
         SceneManager.sceneLoaded -= OnSceneLoaded;

@@ -14,7 +14,6 @@ public static class TestGame
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Scenes.Setup(dir);
-        UnityEngine.Random.InitState(1); // the same rolls on every run: a horde's spawns and the defenders' hits take one path
         GameDataManager.Reset();
         LocalizationManager.ChangeLanguage(null); // read again from the new, empty settings: English
         return dir;
