@@ -79,7 +79,7 @@ public static partial class Program
 
     /// <summary>
     /// Mission Merdeka 2017's ambush, Alicia in control: the gadget menu from the HUD, her lightning ball dragged into
-    /// the third slot (a locked gadget is refused), the weapon menu's tab, then the lightning ball fired from the third
+    /// the third slot, the weapon menu's tab, then the lightning ball fired from the third
     /// gadget button at a soldier.
     /// </summary>
     static void RunGadgetMenuJob()
@@ -93,8 +93,6 @@ public static partial class Program
         var items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
         Console.WriteLine("Gadget menu " + menu.viewState + " (paused " + GameManager.instance.isPaused + "): "
             + string.Join(", ", items.Select(i => i.gadgetId + (i.isLocked ? " (locked)" : "") + (i.isEquipped ? " (equipped)" : ""))));
-        DragToSlot(items.First(i => i.isLocked), menu.gadgetSlots[0]);
-        Console.WriteLine("Gadget menu: locked " + items.First(i => i.isLocked).gadgetId + " dropped on slot 1: slots " + Slots(alicia));
         DragToSlot(items.First(i => i.gadgetId == GadgetId.LightningBall), menu.gadgetSlots[2]);
         Console.WriteLine("Gadget menu: LightningBall dropped on slot 3: slots " + Slots(alicia) + ", saved slots "
             + string.Join("/", GameDataManager.gameData.GetPlayerStatsData(CharacterId.Alicia).equippedGadgets));

@@ -73,8 +73,10 @@ public static partial class Program
         for (int level = 1; level <= 10; level++)
         {
             if (!Scenes.RunUntil(RankedMissionInfoManager.GetLevelSceneName(level))) return;
+            PlayWithNewcomer(RankedMissionInfoManager.GetMissionInfo());
             PlayRankedMission();
             ShowRankedResult();
+            PrintNewcomerSave(RankedMissionInfoManager.GetMissionInfo());
             Scenes.Tap("RankedResultContinue");
         }
         if (!Scenes.RunUntil("LevelSelection")) return;

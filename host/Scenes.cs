@@ -38,6 +38,7 @@ public static partial class Scenes
         RegisterOnlineScenes();
         RegisterStartEvents();
         RegisterGadgetPrefabs();
+        RegisterPlayerPrefabs();
     }
 
     // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).

@@ -286,10 +286,16 @@ public static partial class Scenes
     /// </summary>
     static TModel WearModel<TModel>(PlayerEntity player) where TModel : PlayerModel
     {
+        return WearModel<TModel, PlayerCostumeController>(player);
+    }
+
+    /// <summary>The model worn through the character's own costume controller <typeparamref name="TCostume"/>.</summary>
+    static TModel WearModel<TModel, TCostume>(PlayerEntity player) where TModel : PlayerModel where TCostume : PlayerCostumeController
+    {
         var model = player.playerAnimatorController.animator.gameObject.AddComponent<TModel>();
         model.name = PlayerInfoManager.GetPlayerInfo(player.characterId).defaultCostumeId;
         model.animator = model.GetComponent<Animator>();
-        var costume = player.gameObject.AddComponent<PlayerCostumeController>();
+        var costume = player.gameObject.AddComponent<TCostume>();
         costume.playerEntity = player;
         costume.playerAnimatorController = player.playerAnimatorController;
         costume.defaultPlayerModel = model;

@@ -535,6 +535,14 @@ public static partial class Scenes
         action.playerEntity = entity;
         action.playerCharacterController = character;
         action.gadgetContainer = ModeChild("Gadgets", go.transform).transform;
+        // What the player can use where it stands (a gadget portal, ...): the trigger around it, the icon, a generic handler.
+        action.interactionTrigger = Add<CollisionMessageRelay>("InteractionTrigger", go.transform);
+        action.interactionTrigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        action.interactionIconController = Add<InteractionIconController>("InteractionIcon", go.transform);
+        action.interactionIconController.gameObject.SetActive(false);
+        var handler = Add<GenericInterctableObjectHandler>("InteractionHandler", go.transform);
+        handler.targetType = typeof(GenericInterctableObject).ToString();
+        action.interactableObjectHandlers = new InteractableObjectHandler[] { handler };
 
         var model = ModeChild("Model", go.transform);
         var animator = go.AddComponent<TAnimator>();

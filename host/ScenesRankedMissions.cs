@@ -5,7 +5,9 @@ public static partial class Scenes
 {
     /// <summary>
     /// A level's content (two soldiers, 20 cron and the goal), with as many soldiers as a Demolition mission has to
-    /// destroy and cron blocks (10 each) for as much cron as a Cron Rush has to collect.
+    /// destroy and cron blocks (10 each) for as much cron as a Cron Rush has to collect; and the party: a spawner for each
+    /// playable character of the mission (the first is the scene's own), a stats panel slot for each, and a portal for each
+    /// gadget of the characters who join Ali.
     /// </summary>
     static void BuildRankedMissionContent()
     {
@@ -18,5 +20,34 @@ public static partial class Scenes
         int blocks = mission.missionType == RankedMissionType.CronCount ? (mission.clearRequirement + 9) / 10 : 2;
         for (int i = 2; i < blocks; i++)
             BuildCronBlock("CronBlock" + (i + 1), new Vector3(-6f + (i % 4) * 4f, 1f, 2f + (i / 4) * 3f), 10);
+
+        var panel = Object.FindObjectOfType<PlayerPanelController>();
+        var slots = new System.Collections.Generic.List<Transform>(panel.playerStatsPanelPositioner);
+        GameObject.Find("PlayerSpawner").GetComponent<PlayerSpawner>().characterId = mission.playableCharacter[0];
+        for (int i = 1; i < mission.playableCharacter.Count; i++)
+        {
+            CharacterId id = mission.playableCharacter[i];
+            ModeSpawner(id, null, new Vector3(-3f * i, 0.1f, 0f), i);
+            if (slots.Count <= i) slots.Add(Add<RectTransform>("Slot" + (i + 1), panel.transform));
+            if (id == CharacterId.Ali) continue;
+            var gadgets = GadgetInfoManager.GetPlayerGadgetInfo(id);
+            for (int g = 0; g < gadgets.Count; g++) BuildGadgetPortal(gadgets[g].id, new Vector3(-3f * i - 2f * g, 0f, 3f));
+        }
+        panel.playerStatsPanelPositioner = slots.ToArray();
+    }
+
+    /// <summary>A gadget portal: its owner steps in and uses it to unlock <paramref name="id"/>.</summary>
+    static GadgetPortal BuildGadgetPortal(GadgetId id, Vector3 position)
+    {
+        var portal = Add<GadgetPortal>("GadgetPortal_" + id);
+        portal.transform.position = position;
+        portal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        portal.gadgetId = id;
+        portal.animator = portal.gameObject.AddComponent<Animator>();
+        var hologram = Add<MeshRenderer>("Hologram", portal.transform);
+        hologram.sharedMaterial = new Material(Shader.Find("Standard"));
+        portal.gadgetHologramRenderer = hologram;
+        portal.unlockEffect = InactiveChild("UnlockEffect", portal.transform);
+        return portal;
     }
 }

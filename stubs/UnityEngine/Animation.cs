@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator, AnimatorStateInfo, RuntimeAnimatorController, StateMachineBehaviour and legacy Animation (state kept and timed, nothing animated).
+// Stand-in for Unity's Animator, AnimatorStateInfo, RuntimeAnimatorController, StateMachineBehaviour, AnimationEvent and legacy Animation (state kept and timed, nothing animated).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -22,11 +22,12 @@ namespace UnityEngine
         public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_FullPath || h == m_Name; }
     }
 
-    /// <summary>Keeps the parameters and, per layer, the state last played. A state has no clip here, so it lasts
-    /// one second (as an empty state does in Unity) and its normalized time runs on with the clock and speed.</summary>
+    /// <summary>Keeps the parameters and, per layer, the state last played. A state lasts as long as the controller's clip of
+    /// its name, else one second (as an empty state does in Unity), and its normalized time runs on with the clock and speed;
+    /// the clip's events are sent to the animator's object as its time passes them.</summary>
     public class Animator : Behaviour
     {
-        sealed class LayerState { public int fullPath, shortName; public float startTime, startNormalized; }
+        sealed class LayerState { public int fullPath, shortName; public float startTime, startNormalized, eventsDoneUntil; }
 
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         readonly Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
@@ -88,6 +89,7 @@ namespace UnityEngine
                 shortName = same ? current.shortName : hash,
                 startTime = Now,
                 startNormalized = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime,
+                eventsDoneUntil = -1f,
             };
             foreach (StateMachineBehaviour b in behaviours) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(layer), layer);
         }
@@ -99,27 +101,50 @@ namespace UnityEngine
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) { Enter(stateName, StringToHash(stateName), layer, fixedTimeOffset); }
         public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) { Enter(null, stateHashName, layer, fixedTimeOffset); }
 
+        AnimationClip Clip(int stateHash)
+        {
+            return runtimeAnimatorController == null ? null : runtimeAnimatorController.animationClips.FirstOrDefault(c => StringToHash(c.name) == stateHash);
+        }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (!layers.TryGetValue(layerIndex, out LayerState s)) return new AnimatorStateInfo { m_Length = 1f };
+            AnimationClip clip = Clip(s.shortName);
+            float length = clip != null && clip.length > 0f ? clip.length : 1f;
             return new AnimatorStateInfo
             {
                 m_FullPath = s.fullPath,
                 m_Name = s.shortName,
-                m_Length = 1f,
-                m_NormalizedTime = s.startNormalized + (Now - s.startTime) * speed,
+                m_Length = length,
+                m_NormalizedTime = s.startNormalized + (Now - s.startTime) * speed / length,
             };
+        }
+
+        /// <summary>After the frame's updates: the events of each layer's clip whose time the state has reached, once per play.</summary>
+        internal void SendAnimationEvents()
+        {
+            foreach (KeyValuePair<int, LayerState> layer in layers.ToArray())
+            {
+                AnimationClip clip = Clip(layer.Value.shortName);
+                if (clip == null) continue;
+                float time = GetCurrentAnimatorStateInfo(layer.Key).normalizedTime * clip.length;
+                foreach (AnimationEvent e in clip.events)
+                    if (e.time > layer.Value.eventsDoneUntil && e.time <= time && layers[layer.Key] == layer.Value)
+                        gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+                layer.Value.eventsDoneUntil = time;
+            }
         }
 
         /// <summary>Back to the entry state: the layers forget the state played.</summary>
         public void Rebind() { layers.Clear(); }
     }
 
-    /// <summary>The animator controller asset: here only the state machine behaviours its layers hold (the editor sets them up in
-    /// Unity; the host gives them).</summary>
+    /// <summary>The animator controller asset: here only the state machine behaviours its layers hold and the clips its states
+    /// play, a state playing the clip of its name (the editor sets them up in Unity; the host gives them).</summary>
     public class RuntimeAnimatorController : Object
     {
         public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0];
+        public AnimationClip[] animationClips = new AnimationClip[0];
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -134,6 +159,15 @@ namespace UnityEngine
         /// <summary>The clip's length in seconds (from its curves in Unity; set with the clip's data here).</summary>
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+    }
+
+    /// <summary>A function that a clip calls, by name, on the animator's object when its time is reached.</summary>
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+        public string stringParameter;
     }
 
     /// <summary>A clip playing in a legacy Animation: its time runs on with the clock and speed while enabled.</summary>

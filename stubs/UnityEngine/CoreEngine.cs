@@ -57,12 +57,16 @@ namespace UnityEngine
             finally { buildDepth--; buildingAsset = was; deferredAwake.RemoveAll(c => c.attachedTo.isAsset); }
         }
 
-        static void FlushAwake()
+        /// <summary>Wakes the components waiting (only those of <paramref name="tree"/> when given: an object instantiated while
+        /// others wake leaves theirs for later, as in Unity).</summary>
+        static void FlushAwake(ICollection<Component> tree = null)
         {
-            while (deferredAwake.Count > 0)
+            while (true)
             {
-                Component c = deferredAwake[0];
-                deferredAwake.RemoveAt(0);
+                int i = tree == null ? (deferredAwake.Count > 0 ? 0 : -1) : deferredAwake.FindIndex(tree.Contains);
+                if (i < 0) return;
+                Component c = deferredAwake[i];
+                deferredAwake.RemoveAt(i);
                 if (!c.destroyed && !c.awoken && c.attachedTo.activeInHierarchy) AwakeAndEnable(c);
             }
         }
@@ -95,6 +99,10 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "Update");
             RunInvokes();
             RunCoroutines(Coroutine.Phase.Frame);
+            // The animators' clips send their events after the updates, as Unity's animation update does.
+            foreach (GameObject g in objects.ToArray())
+                if (!g.destroyed && !g.isAsset && g.activeInHierarchy)
+                    foreach (Component c in g.components.ToArray()) if (c is Animator animator && animator.enabled && !animator.destroyed) animator.SendAnimationEvents();
             foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "LateUpdate");
             foreach (MonoBehaviour mb in Behaviours()) if (mb.enabled && mb.started) Call(mb, "OnGUI");
             RunCoroutines(Coroutine.Phase.EndOfFrame);
@@ -349,7 +357,7 @@ namespace UnityEngine
                 foreach (var (from, to) in pairs) CopyFields(from, to, map);
             }
             finally { buildDepth--; }
-            if (buildDepth == 0) FlushAwake();
+            if (buildDepth == 0) FlushAwake(new HashSet<Component>(pairs.Select(p => p.to)));
             return original is GameObject ? root : (Object)map[original];
         }
 
@@ -373,9 +381,10 @@ namespace UnityEngine
                 map[c] = copy;
                 pairs.Add((c, copy));
             }
+            // An object wakes before its children, as in Unity.
+            foreach (var (from, to) in pairs) if (to.attachedTo == g && !(to is Transform)) ComponentAdded(to);
             foreach (Transform child in st.children) CloneTree(child.gameObject, map, pairs).transform.SetParent(t, false);
             if (!source.activeSelf) g.SetActive(false);
-            foreach (var (from, to) in pairs) if (to.attachedTo == g && !(to is Transform)) ComponentAdded(to);
             return g;
         }
 

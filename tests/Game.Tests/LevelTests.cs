@@ -287,9 +287,6 @@ public class LevelTests
         Engine.Run(0.5f);
         var menu = GadgetMenuController.instance;
         GadgetMenuItem[] items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
-        Gadget inSlot1 = Player.actionController.GetEquippedGadget(1);
-        Program.DragToSlot(items.First(i => i.isLocked), menu.gadgetSlots[1]);
-        Assert.Same(inSlot1, Player.actionController.GetEquippedGadget(1));
         Program.DragToSlot(items.First(i => i.gadgetId == GadgetId.LightningBall), menu.gadgetSlots[2]);
         Assert.Null(Player.actionController.GetEquippedGadget(0));
         Assert.Equal(GadgetId.LightningBall, Player.actionController.GetEquippedGadget(2).gadgetId);

@@ -248,6 +248,42 @@ public class ModesTests
     }
 
     [Fact]
+    public void RankOneMissionIntroGivesMikaHerArmorAndTappingHerStatsPanelHandsHerTheControls()
+    {
+        TestGame.Fresh();
+        TestGame.Load("LevelSelection");
+        OpenMode("RankedMissionModeButton");
+        Scenes.Tap(RankedItems()[0]);
+        Scenes.Tap("RankedMissionGoButton");
+        Assert.True(Scenes.RunUntil("Rank_1_Mission_1"));
+        WaitForStart();
+
+        // The mission's data spawns Ali and Mika; its intro unlocks Mika's dash armor and puts it in her first slot.
+        var players = PlayerCharactersManager.instance;
+        Assert.Equal(new[] { CharacterId.Ali, CharacterId.Mika }, players.players.Select(p => p.characterId));
+        Assert.True(GameDataManager.gameData.IsGadgetUnlocked(GadgetId.DashArmor));
+        Assert.Equal(GadgetId.DashArmor, GameDataManager.gameData.GetPlayerStatsData(CharacterId.Mika).equippedGadgets[0]);
+        var gadgetButton = UnityEngine.Object.FindObjectsOfType<GadgetButton>().First(b => b.gadgetIndex == 0);
+        Assert.Equal(CharacterId.Ali, players.selectedPlayer.characterId);
+        Assert.False(gadgetButton.imageIcon.gameObject.activeSelf);
+
+        // Her stats panel tapped: she is controlled, followed by the camera, and her gadget is on the HUD.
+        PlayerEntity mika = players.GetPlayer(CharacterId.Mika);
+        Scenes.Tap(UnityEngine.Object.FindObjectsOfType<PlayerStatsPanelController>().First(p => p.playerEntity == mika).button);
+        Engine.Step();
+        Assert.Same(mika, players.selectedPlayer);
+        Assert.True(mika.characterController.canControl);
+        Assert.False(players.GetPlayer(CharacterId.Ali).characterController.canControl);
+        Assert.Same(mika.transform, MainCameraController.instance.target);
+        Assert.True(gadgetButton.imageIcon.gameObject.activeSelf);
+        Scenes.Tap("PauseButton");
+        Engine.Run(0.5f);
+        Scenes.Tap("Quit");
+        Assert.True(Scenes.RunUntil("LevelSelection"));
+        LeaveMode();
+    }
+
+    [Fact]
     public void NextRankIsRefusedUntilEveryMissionOfTheRankIsCompleted()
     {
         TestGame.Fresh();
