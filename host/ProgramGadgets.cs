@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>The gadgets used in the jobs (their prefabs: host/ScenesGadgets.cs).</summary>
+/// <summary>The gadgets used in the jobs (their prefabs: host/ScenesGadgets.cs), and Ali's yoyo shield and yoyo hook in a level.</summary>
 public static partial class Program
 {
     /// <summary>
@@ -64,5 +64,115 @@ public static partial class Program
             Engine.Step(1f / 30f);
         }
         Console.WriteLine(actions.playerEntity.characterId + "'s FireBomb " + (bomb == null ? "was not thrown" : "reached no soldier"));
+    }
+
+    /// <summary>
+    /// Level 4 (its gadget portals): Ali unlocks his yoyo shield and yoyo hook at their portals and drags them into the first
+    /// two slots of the gadget menu; from the HUD's gadget buttons he holds the shield up against the soldier his weapon locks
+    /// onto, hooks the hook point (pulled to it), then runs at a soldier and hooks him (stunned and pulled in).
+    /// </summary>
+    static void RunYoyoGadgetsJob()
+    {
+        Scenes.Press("World1");
+        Engine.Run(0.5f);
+        if (!ChooseLevel(Scenes.YoyoGadgetPortalsLevel)) return;
+        StartLevel();
+        PlayerEntity ali = PlayerCharactersManager.instance.selectedPlayer;
+        var action = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
+        foreach (GadgetPortal portal in UnityEngine.Object.FindObjectsOfType<GadgetPortal>().OrderBy(p => p.transform.position.x))
+        {
+            ali.actionController.interactionTrigger.gameObject.SendMessage("OnTriggerEnter", portal.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+            action.OnPointerDown();
+            Engine.Step(1f / 30f);
+            action.OnPointerUp();
+            Engine.Run(1f);
+            var view = GameUIManager.instance.gadgetUnlockViewController;
+            Console.WriteLine(portal.name + ": unlock view " + view.viewState + " (" + view.textGadgetName.text + ", paused " + GameManager.instance.isPaused + ")");
+            Scenes.Tap("CloseGadgetUnlock");
+            Engine.Run(0.5f);
+            if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown)
+            {
+                Console.WriteLine("Tutorial shown: closed");
+                Scenes.Tap("TutorialClose");
+                Engine.Run(0.5f);
+            }
+            Console.WriteLine(portal.name + ": " + portal.gadgetId + " unlocked " + GameDataManager.gameData.IsGadgetUnlocked(portal.gadgetId) + " (paused " + GameManager.instance.isPaused + ")");
+        }
+        Scenes.Tap("GadgetMenuButton");
+        Engine.Run(0.5f);
+        var menu = GadgetMenuController.instance;
+        var items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
+        DragToSlot(items.First(i => i.gadgetId == GadgetId.YoyoShield), menu.gadgetSlots[0]);
+        DragToSlot(items.First(i => i.gadgetId == GadgetId.YoyoHook), menu.gadgetSlots[1]);
+        Scenes.Tap("CloseEquipmentMenu");
+        Engine.Run(0.5f);
+        Console.WriteLine("Gadget menu: YoyoShield and YoyoHook dropped on slots 1 and 2: slots " + Slots(ali));
+        var buttons = UnityEngine.Object.FindObjectsOfType<GadgetButton>().OrderBy(b => b.gadgetIndex).ToList();
+
+        // The shield held up for two seconds: it turns to the target of his lock-on, the nearest soldier.
+        var shield = (YoyoShieldGadget)ali.actionController.GetEquippedGadget(0);
+        var nearest = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().OrderBy(e => (e.transform.position - ali.transform.position).magnitude).First();
+        buttons[0].OnPointerDown();
+        Engine.Run(2f);
+        Transform target = ali.actionController.lockOnController.currentTarget;
+        Console.WriteLine("Yoyo Shield held 2 s: " + (shield.yoyoShield.gameObject.activeSelf ? "up" : "down") + ", locked onto " + (target != null ? target.name : "nothing")
+            + " (nearest soldier " + nearest.name + "), facing it " + Vector3.Angle(shield.yoyoShield.transform.forward, nearest.transform.position - shield.transform.position).ToString("0") + " degrees off");
+        buttons[0].OnPointerUp();
+        Engine.Step(1f / 30f);
+        Console.WriteLine("Yoyo Shield released: " + (shield.yoyoShield.gameObject.activeSelf ? "up" : "down"));
+
+        // The hook at the hook point: Ali is pulled to it.
+        Vector3 from = ali.transform.position;
+        Transform point = GameObject.Find("HookPoint").transform;
+        FireYoyoHook(buttons[1], point.GetComponent<Collider>());
+        Console.WriteLine("Yoyo Hook at HookPoint " + point.position + ": Ali pulled from " + from + " to " + ali.transform.position);
+
+        // He runs at the soldier, the hook point behind him, and hooks him: stunned, the soldier is pulled to him.
+        var soldier = GameObject.Find("CodeSoldier1").GetComponent<EnemyCodeSoldier>();
+        RunTo(soldier.transform, 4f);
+        float distance = (soldier.transform.position - ali.transform.position).magnitude;
+        FireYoyoHook(buttons[1], soldier.mainCollider, 0.3f);
+        Console.WriteLine("Yoyo Hook at " + soldier.name + " (" + distance.ToString("0.0") + " m away): stunned "
+            + soldier.statusEffectController.HasEffect<StatusEffect_Stun>() + ", pulled to " + (soldier.transform.position - ali.transform.position).magnitude.ToString("0.0") + " m");
+        Engine.Run(1f);
+        Scenes.Tap("PauseButton");
+        Engine.Run(0.5f);
+        Scenes.Tap("Quit");
+        Scenes.RunUntil(ProjectConstants.Scenes.LEVEL_SELECTION);
+    }
+
+    /// <summary>The yoyo hook thrown from <paramref name="button"/>: where the hook reaches <paramref name="target"/>, it touches it; then
+    /// <paramref name="seconds"/> of the pull.</summary>
+    public static void FireYoyoHook(GadgetButton button, Collider target, float seconds = 1f)
+    {
+        var player = PlayerCharactersManager.instance.selectedPlayer;
+        Transform hook = ((YoyoHookGadget)player.actionController.GetEquippedGadget(button.gadgetIndex)).hookStringController.hook;
+        button.OnPointerDown();
+        Engine.Step(1f / 30f);
+        button.OnPointerUp();
+        for (int i = 0; i < 60 && hook.gameObject.activeSelf && (hook.position - target.transform.position).magnitude > 1f; i++) Engine.Step(1f / 30f);
+        if (hook.gameObject.activeSelf) hook.gameObject.SendMessage("OnTriggerEnter", target, SendMessageOptions.DontRequireReceiver);
+        Engine.Run(seconds);
+    }
+
+    /// <summary>The player runs on the stick toward <paramref name="target"/> until he is within <paramref name="distance"/> of it.</summary>
+    public static void RunTo(Transform target, float distance)
+    {
+        Transform player = PlayerCharactersManager.instance.selectedPlayer.transform;
+        VirtualJoystick stick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
+        for (float t = 0f; t < 5f && (target.position - player.position).magnitude > distance; t += 1f / 30f)
+        {
+            Vector3 run = (target.position - player.position).normalized;
+            stick.axis = new Vector2(run.x, run.z);
+            Engine.Step(1f / 30f);
+        }
+        stick.axis = Vector2.zero;
+    }
+
+    /// <summary>Mission Merdeka 2018's entrance hooks, each hookable or not.</summary>
+    static string EntranceHooks()
+    {
+        return string.Join(", ", UnityEngine.Object.FindObjectsOfType<HookableObject>().Where(h => h.name.StartsWith("EntranceHook")).OrderBy(h => h.name)
+            .Select(h => h.name + (h.isHookable ? " hookable" : " unhookable")));
     }
 }

@@ -15,6 +15,7 @@ public static partial class Program
         if (Scenes.current != ProjectConstants.Scenes.LEVEL_SELECTION) return;
         RunItemMenuJob();
         RunGadgetMenuJob();
+        RunYoyoGadgetsJob();
     }
 
     static string ItemStock(string itemId)

@@ -473,6 +473,7 @@ public static partial class Program
         // operators; in the siege Lanbetec is revealed and brings Trez down with his lollipop sticks; Comot switches the
         // stadium's system on, the ceremony opens and the ending gives the perfect reward.
         if (!StartMissionMerdeka2018()) return;
+        Console.WriteLine("Merdeka 2018 entrance hooks during the flag defence: " + EntranceHooks());
         var horde = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.EnemyHordeManager>();
         for (var soldier = NextHordeSoldier(); soldier != null && horde.destroyedEnemyCount < 4 && GameManager.instance.gameState == GameState.Started; soldier = NextHordeSoldier())
             ShootUntilKilled(soldier);
@@ -481,6 +482,7 @@ public static partial class Program
         var artillery = UnityEngine.Object.FindObjectsOfType<MissionMerdeka2018.ArtilleryWeapon>();
         Console.WriteLine("Merdeka 2018 horde held off (" + horde.destroyedEnemyCount + " destroyed): artillery pieces firing " + artillery.Count(a => a.isOn)
             + ", player at " + PlayerCharactersManager.instance.selectedPlayer.transform.position + ", gold soldiers " + MissionMerdeka2018.GoldEnemyPanelController.instance.textEnemyCount.text);
+        Console.WriteLine("Merdeka 2018 entrance hooks after the flag defence: " + EntranceHooks());
         foreach (string name in new[] { "GoldCodeSoldier1", "GoldCodeSoldier2", "ArtilleryOperator1", "ArtilleryOperator2" })
             ShootUntilKilled(GameObject.Find(name).GetComponent<Enemy>());
         Console.WriteLine("Merdeka 2018 artillery silenced: pieces firing " + artillery.Count(a => a.isOn) + ", gold soldiers " + MissionMerdeka2018.GoldEnemyPanelController.instance.textEnemyCount.text);

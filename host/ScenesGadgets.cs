@@ -31,6 +31,13 @@ public static partial class Scenes
         RegisterGadget(GadgetId.RODecoy, BuildRODecoyGadget);
         RegisterGadget(GadgetId.Shackles, BuildShacklesGadget);
         RegisterGadget(GadgetId.CurveBullet, BuildCurveBulletGadget);
+        Resources.Register(ProjectConstants.Resources.GADGET_UNLOCK_EVENT, () => LevelEvent<GadgetUnlockEvent>("GadgetUnlockEvent"));
+        Resources.Register(ProjectConstants.Resources.TUTORIAL_GADGET_MENU, () =>
+        {
+            GameObject tutorial = LevelEvent<Tutorial_GadgetMenu>("Tutorial_GadgetMenu", true);
+            tutorial.GetComponent<Tutorial_GadgetMenu>().tutorialName = "Tutorial_GadgetMenu";
+            return tutorial;
+        });
     }
 
     static void RegisterGadget(GadgetId id, Func<GameObject> build)
@@ -77,7 +84,7 @@ public static partial class Scenes
         }).GetComponent<ExplosionObject>();
     }
 
-    /// <summary>The lock-on marker of a gadget that picks its own targets.</summary>
+    /// <summary>The lock-on marker of a player (his weapon's and yoyo shield's target) or of a gadget that picks its own targets.</summary>
     static LockOnController GadgetLockOn(Transform gadget)
     {
         var lockOn = Add<LockOnController>("LockOn", gadget);
@@ -165,6 +172,29 @@ public static partial class Scenes
         gadget.fireEffectPrefab = GadgetEffect("YoyoHookFireEffect");
         gadget.statsList = new[] { new YoyoHookGadgetLevelStats { canStunTarget = true } };
         return gadget.gameObject;
+    }
+
+    /// <summary>A hook point: the yoyo hook that reaches it pulls its owner to it.</summary>
+    static HookableObject BuildHookPoint(string name, Transform parent, Vector3 position)
+    {
+        var point = Add<HookableObject>(name, parent);
+        point.transform.position = position;
+        point.hookType = HookType.PullOwnerToTarget;
+        point.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        return point;
+    }
+
+    /// <summary>A gadget portal: the character whose gadget it holds unlocks the gadget there (GadgetUnlockEvent).</summary>
+    static GadgetPortal BuildGadgetPortal(GadgetId gadget, Vector3 position)
+    {
+        var portal = Add<GadgetPortal>("GadgetPortal_" + gadget);
+        portal.transform.position = position;
+        portal.gadgetId = gadget;
+        portal.animator = portal.gameObject.AddComponent<Animator>();
+        portal.gadgetHologramRenderer = Add<MeshRenderer>("Hologram", portal.transform);
+        portal.gadgetHologramRenderer.sharedMaterial = new Material(Shader.Find("Standard"));
+        portal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        return portal;
     }
 
     /// <summary>Bakar's plasma shield: a barrier around him that enemies and their shots do not pass.</summary>

@@ -15,6 +15,9 @@ public static partial class Scenes
     /// <summary>Levels whose scene rates stars by clear time (CustomLevelStarsCalculator_TimeBased).</summary>
     static readonly int[] TimeBasedStarLevels = { 3 };
 
+    /// <summary>The level whose scene holds the gadget portals of Ali's yoyo shield and yoyo hook.</summary>
+    public const int YoyoGadgetPortalsLevel = 4;
+
     static partial void RegisterLevelScenes()
     {
         SceneManager.Register(ProjectConstants.Scenes.OPENING_MOVIE, BuildOpeningMovie);
@@ -71,16 +74,22 @@ public static partial class Scenes
         }
 
         BuildLevelContent();
+        if (level == YoyoGadgetPortalsLevel)
+        {
+            BuildGadgetPortal(GadgetId.YoyoShield, new Vector3(-2f, 0f, 1f));
+            BuildGadgetPortal(GadgetId.YoyoHook, new Vector3(2f, 0f, 1f));
+        }
         return gameManager;
     }
 
-    /// <summary>What stands in a level: two soldiers, two cron blocks on the way and the goal.</summary>
+    /// <summary>What stands in a level: two soldiers, two cron blocks on the way, a hook point and the goal.</summary>
     public static void BuildLevelContent()
     {
         BuildCodeSoldier("CodeSoldier1", new Vector3(0f, 0f, 8f));
         BuildCodeSoldier("CodeSoldier2", new Vector3(3f, 0f, 12f));
         BuildCronBlock("CronBlock1", new Vector3(0f, 1f, 4f), 10);
         BuildCronBlock("CronBlock2", new Vector3(0f, 1f, 14f), 10);
+        BuildHookPoint("HookPoint", null, new Vector3(-5f, 1f, 3f));
 
         var goal = Add<LevelGoalTrigger>("LevelGoal");
         goal.transform.position = new Vector3(0f, 0f, 20f);
@@ -280,12 +289,15 @@ public static partial class Scenes
         }).GetComponent<YoyoBall>();
     }
 
-    /// <summary>A code soldier with a baton, standing at <paramref name="position"/> and facing the player's start.</summary>
+    /// <summary>A code soldier with a baton, standing at <paramref name="position"/> and facing the player's start; the yoyo hook can hook him.</summary>
     public static EnemyCodeSoldier_Baton BuildCodeSoldier(string name, Vector3 position)
     {
         var soldier = BuildEnemyBody<EnemyCodeSoldier_Baton>(name, EnemyId.CodeSoldier_Baton, position);
         GameObject go = soldier.gameObject;
         soldier.pathfinderMover = AddPathMover(go);
+
+        soldier.isHookable = true;
+        Add<StatusEffectController>("StatusEffects", go.transform);
 
         var animation = go.AddComponent<AnimatorController_CodeSoldier_Baton>();
         animation.entity = soldier;

@@ -502,8 +502,9 @@ public static partial class Scenes
     public const string MissionMerdeka2017 = "MissionMerdeka2017";
 
     /// <summary>
-    /// A playable character as its prefab Players/Prefabs/Player + id holds it: the entity, its movement and actions,
-    /// the animator controller <typeparamref name="TAnimator"/> on the model, and <paramref name="weapon"/> in hand.
+    /// A playable character as its prefab Players/Prefabs/Player + id holds it: the entity, its movement and actions (with
+    /// their lock-on marker and the handler of interactable objects), the animator controller <typeparamref name="TAnimator"/>
+    /// on the model, and <paramref name="weapon"/> in hand.
     /// </summary>
     static PlayerEntity BuildModePlayer<TAnimator>(CharacterId id, PlayerWeapon weapon) where TAnimator : PlayerAnimatorController
     {
@@ -535,6 +536,12 @@ public static partial class Scenes
         action.playerEntity = entity;
         action.playerCharacterController = character;
         action.gadgetContainer = ModeChild("Gadgets", go.transform).transform;
+        action.lockOnController = GadgetLockOn(go.transform);
+        action.interactionTrigger = Add<CollisionMessageRelay>("InteractionTrigger", go.transform);
+        var interaction = Add<GenericInterctableObjectHandler>("GenericInteraction", go.transform);
+        interaction.targetType = typeof(GenericInterctableObject).ToString();
+        action.interactableObjectHandlers = new InteractableObjectHandler[] { interaction };
+        action.interactionIconController = InactiveChild("InteractionIcon", go.transform).AddComponent<InteractionIconController>();
 
         var model = ModeChild("Model", go.transform);
         var animator = go.AddComponent<TAnimator>();
@@ -1138,7 +1145,7 @@ public static partial class Scenes
         defense.npc_Alicia = npcAlicia;
         defense.enemyHordeManager = horde;
         defense.flagStatsPanelController = flagPanel;
-        defense.entranceHooks = new HookableObject[0];
+        defense.entranceHooks = new[] { BuildHookPoint("EntranceHook1", level, new Vector3(-10f, 3f, 28f)), BuildHookPoint("EntranceHook2", level, new Vector3(10f, 3f, 28f)) };
         defense.event_ArtilleryAttack = artillery;
 
         var prologue = Add<MissionMerdeka2018.Event_Prologue>("Event_Prologue");

@@ -308,4 +308,24 @@ public class LevelTests
         Engine.Step(1f / 30f);
         Assert.Contains(Object.FindObjectsOfType<LightningBall>(), b => b.ownerEntity == Player);
     }
+
+    [Fact]
+    public void YoyoHookPullsThePlayerToAHookPointAndStunsTheSoldierItHooks()
+    {
+        TestGame.Fresh();
+        GameDataManager.gameData.UnlockGadget(GadgetId.YoyoHook);
+        GameDataManager.gameData.GetPlayerStatsData(CharacterId.Ali).equippedGadgets[0] = GadgetId.YoyoHook;
+        TestGame.Load("World_1_Level_4");
+        WaitForStart();
+        GadgetButton button = Object.FindObjectsOfType<GadgetButton>().First(b => b.gadgetIndex == 0);
+        Transform point = GameObject.Find("HookPoint").transform;
+        Program.FireYoyoHook(button, point.GetComponent<Collider>());
+        Assert.True((point.position - Player.transform.position).magnitude < 1f);
+
+        var soldier = GameObject.Find("CodeSoldier1").GetComponent<EnemyCodeSoldier>();
+        Program.RunTo(soldier.transform, 4f);
+        Program.FireYoyoHook(button, soldier.mainCollider, 0.3f);
+        Assert.True(soldier.statusEffectController.HasEffect<StatusEffect_Stun>());
+        Assert.True((soldier.transform.position - Player.transform.position).magnitude < 2f);
+    }
 }
