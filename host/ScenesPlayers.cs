@@ -4,8 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The prefabs of Mika, Rudy, Roza and Khai (Players/Prefabs/Player + id), each from the character's own classes with the
-/// weapon of PlayerData.xml; the gadget unlock event that a gadget portal plays; and the level intros of the ranked missions
-/// where they join Ali.
+/// weapon of PlayerData.xml, and the level intros of the ranked missions where they join Ali.
 /// </summary>
 public static partial class Scenes
 {
@@ -15,7 +14,6 @@ public static partial class Scenes
         Resources.Register(ProjectConstants.Resources.PLAYER_RUDY, BuildPlayerRudy);
         Resources.Register(ProjectConstants.Resources.PLAYER_ROZA, BuildPlayerRoza);
         Resources.Register(ProjectConstants.Resources.PLAYER_KHAI, BuildPlayerKhai);
-        Resources.Register(ProjectConstants.Resources.GADGET_UNLOCK_EVENT, () => LevelEvent<GadgetUnlockEvent>("GadgetUnlockEvent"));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_RANK_1_MISSION_1, () => LevelEvent<LevelIntro_Rank_1_Mission_1>("LevelIntro_Rank_1_Mission_1"));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_RANK_1_MISSION_2, () => LevelEvent<LevelIntro_Rank_1_Mission_2>("LevelIntro_Rank_1_Mission_2"));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_RANK_1_MISSION_3, () => LevelEvent<LevelIntro_Rank_1_Mission_3>("LevelIntro_Rank_1_Mission_3"));

@@ -35,19 +35,4 @@ public static partial class Scenes
         }
         panel.playerStatsPanelPositioner = slots.ToArray();
     }
-
-    /// <summary>A gadget portal: its owner steps in and uses it to unlock <paramref name="id"/>.</summary>
-    static GadgetPortal BuildGadgetPortal(GadgetId id, Vector3 position)
-    {
-        var portal = Add<GadgetPortal>("GadgetPortal_" + id);
-        portal.transform.position = position;
-        portal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        portal.gadgetId = id;
-        portal.animator = portal.gameObject.AddComponent<Animator>();
-        var hologram = Add<MeshRenderer>("Hologram", portal.transform);
-        hologram.sharedMaterial = new Material(Shader.Find("Standard"));
-        portal.gadgetHologramRenderer = hologram;
-        portal.unlockEffect = InactiveChild("UnlockEffect", portal.transform);
-        return portal;
-    }
 }
