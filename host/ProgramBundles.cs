@@ -2,12 +2,14 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The level bundles, through the game's level loader: world 1's levels load from the bundle shipped with the game,
-/// played on to the last one, whose "next level" is world 2's first: its bundle is not here, so the loader prompts
-/// its download (Yes), the bundle comes from the server stand-in into the cache and the level loads. A second start on
-/// the same folder loads both worlds' levels from the cache, without a download.
+/// The level bundles: a level whose bundle is not loaded (world 3's) does not load. Through the game's level loader,
+/// world 1's levels load from the bundle shipped with the game, played on to the last one, whose "next level" is world
+/// 2's first: its bundle is not here, so the loader prompts its download (Yes), the bundle comes from the server
+/// stand-in into the cache and the level loads. A second start on the same folder loads both worlds' levels from the
+/// cache, without a download.
 /// </summary>
 public static partial class Program
 {
@@ -17,6 +19,11 @@ public static partial class Program
         int downloadsBefore = BundleDownloads();
         Console.WriteLine("Bundles: loaded " + string.Join(", ", Enumerable.Range(1, 3).Select(w => "world " + w + " " + GameBundleManager.IsSceneBundleLoaded(LevelInfoManager.GetLevelSceneName(LevelInfoManager.GetWorldLevelInfo(w).startLevel)))));
         WorldLevelInfo world1 = LevelInfoManager.GetWorldLevelInfo(1), world2 = LevelInfoManager.GetWorldLevelInfo(2);
+        // A scene that a bundle holds loads only while its bundle is loaded: world 3's first level is refused.
+        string world3 = LevelInfoManager.GetLevelSceneName(LevelInfoManager.GetWorldLevelInfo(3).startLevel);
+        SceneManager.LoadScene(world3);
+        Engine.Step();
+        Console.WriteLine("Bundles: " + world3 + " loaded without its bundle: " + (Scenes.current == world3 ? "yes" : "no, still in " + Scenes.current));
         if (!firstStart)
         {
             if (!GameDataManager.gameData.IsLevelCompleted(world2.startLevel)) return;

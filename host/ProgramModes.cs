@@ -34,8 +34,9 @@ public static partial class Program
     }
 
     /// <summary>The friends' ranking from the mode picker: logged in to Facebook (when not yet), the game posts the total score
-    /// to the server and lists the friends' scores with the player's.</summary>
-    static void ShowRanking()
+    /// to the server and lists the friends' scores with the player's; with <paramref name="share"/>, the player's score is
+    /// shared from its details.</summary>
+    static void ShowRanking(bool share = false)
     {
         BackToModePicker();
         Scenes.Press("RankingButton");
@@ -47,9 +48,18 @@ public static partial class Program
         Console.WriteLine("Ranking: total score " + GameDataManager.gameData.GetCompletedGameLevelScoreTotal() + " posted, the server keeps "
             + server.KeptScore("leaderboard", FB.UserId) + "; listed " + RankingList(panel.rankingItemListController) + "; player "
             + (panel.currentUserScoreInfo != null ? "No. " + panel.currentUserScoreInfo.rank : "not listed"));
+        // The rows slide in, then the player taps the my score button.
+        Engine.Run(1.5f);
         Scenes.Press("RankingMyScoreButton");
         Console.WriteLine("Ranking: my score button selects " + string.Join("", panel.rankingItemListController.listItems.Where(i => i.isSelected).Select(i => i.textName.text))
             + ", list scrolled to it (content at " + panel.rankingItemListController.scroller.content.anchoredPosition + ")");
+        if (share)
+        {
+            RankingDetailsPanelController details = panel.rankingDetailsPanelController;
+            Console.WriteLine("Facebook: logged in " + panel.facebookLoginPanelController.IsLoginCompleted() + ", name shown \"" + details.textName.text + "\", score " + details.textScore.text);
+            Scenes.Press("ShareButton");
+            Console.WriteLine("Facebook: the ranking's share button sent the app request \"" + FB.AppRequestMessages.LastOrDefault() + "\"");
+        }
         Scenes.Press("RankingBackButton");
         Scenes.RunUntil("LevelSelection");
     }

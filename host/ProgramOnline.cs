@@ -11,7 +11,8 @@ using UnityEngine.UI;
 /// The online jobs, with the server stand-in running: two launches on a new data folder (the dataset compared with the
 /// build and the update offered, the update prompt leading to the game update scene, whose bundles are downloaded after a
 /// corrupt file failed, the save synced to the cloud and, with the local save lost, loaded back, then the server's pop-up message),
-/// a level where a rewarded ad revives the player, Facebook login and share, and what the analytics stand-ins were given.
+/// a level where a rewarded ad revives the player and the result shares the score on Facebook, the friends' ranking whose details
+/// share the player's score, and what the analytics stand-ins were given.
 /// </summary>
 public static partial class Program
 {
@@ -46,9 +47,10 @@ public static partial class Program
             ShowPopUpMessage();
 
             ReviveWithRewardedAd();
-            // The ranking on this save: the same Facebook user, a lower total posted; the server keeps the best.
-            ShowRanking();
-            FacebookLoginAndShare();
+            // The ranking on this save: the same Facebook user, a lower total posted; the server keeps the best. Ten more
+            // friends make a list of 13 rows; the player's score is shared from its details.
+            Scenes.ServeMoreFriendScores(server);
+            ShowRanking(true);
             RegisterAchievementsWithGraph();
             Console.WriteLine("Server stand-in served: " + string.Join(", ", server.Requests.Distinct()));
         }
@@ -74,15 +76,14 @@ public static partial class Program
         Console.WriteLine("Pop-up: reward taken, cron " + cron + " -> " + (int)GameDataManager.gameData.currency + "; another pop-up: " + PopUpMessageLoader.instance.HasNewPopUpMessage());
     }
 
-    /// <summary>Cloud sync turned on in the settings panel: the save goes to the cloud.</summary>
+    /// <summary>Cloud sync turned on in level selection's settings panel: the save goes to the cloud.</summary>
     static void SyncToCloud()
     {
         bool saved = false;
         GameDataCloudSyncManager.controller.GameDataSavedEvent += result => saved |= result;
-        SettingsPanelController settings = Scenes.AddSettingsPanel();
-        settings.Show();
-        settings.toggleCloudSync.isOn = true;
-        settings.Close();
+        Scenes.Press("ButtonSettings");
+        UnityEngine.Object.FindObjectOfType<SettingsPanelController>().toggleCloudSync.isOn = true;
+        Scenes.Press("ButtonCloseSettings");
         Engine.Run(0.5f);
         Console.WriteLine("Cloud: sync on, save written to the cloud " + saved + ", play time " + GameDataManager.gameData.totalPlayTime.ToString("0.0") + " s, cron " + (int)GameDataManager.gameData.currency);
     }
@@ -156,20 +157,13 @@ public static partial class Program
 
     /// <summary>
     /// Level 1: the level's posters show the server's poster ad; the player is killed and revived by a rewarded ad, then
-    /// wins, doubles the level's cron by another one and sees an interstitial on the way back.
+    /// wins, doubles the level's cron by another one, shares the score from the result and sees an interstitial on the way back.
     /// </summary>
     static void ReviveWithRewardedAd()
     {
         GameSceneManager.GoToScene(LevelInfoManager.GetLevelSceneName(1), false);
         if (!Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(1))) return;
-        PosterObjectManager posters = null;
-        Engine.Build(() =>
-        {
-            posters = Scenes.Add<PosterObjectManager>("PosterObjectManager");
-            posters.posterObjects = new[] { Scenes.Add<PosterObject>("Poster") };
-            posters.posterObjects[0].contentRenderer = posters.posterObjects[0].gameObject.AddComponent<MeshRenderer>();
-            posters.posterObjects[0].contentRenderer.sharedMaterial = new Material(Shader.Find("Standard"));
-        });
+        PosterObjectManager posters = UnityEngine.Object.FindObjectOfType<PosterObjectManager>();
         WaitUntilStarted();
         Scenes.StepUntilOnline(() => posters.posterObjects[0].contentRenderer.material.mainTexture != null);
         Texture poster = posters.posterObjects[0].contentRenderer.material.mainTexture;
@@ -199,6 +193,8 @@ public static partial class Program
             Engine.Run(1f);
             Console.WriteLine("Rewarded ad watched: cron " + cron + " -> " + (int)GameDataManager.gameData.currency + " (level's cron " + (int)gameManager.collectedCronCount + " given again)");
         }
+        Scenes.Tap("ResultShare");
+        Console.WriteLine("Facebook: the result's share button shared the score on the feed, link " + FB.SharedLinks.LastOrDefault());
         Scenes.Tap("ResultQuit");
         Scenes.RunUntil("LevelSelection");
         Console.WriteLine("Interstitial: " + (Scenes.entered.LastIndexOf(ProjectConstants.Scenes.ADVERTISEMENT) > Scenes.entered.LastIndexOf(LevelInfoManager.GetLevelSceneName(1))
@@ -212,47 +208,6 @@ public static partial class Program
             if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown) Scenes.Tap("TutorialClose");
             return GameManager.instance.gameState == GameState.Started && !GameEventManager.instance.isProcessingEvent;
         });
-    }
-
-    /// <summary>Facebook login through the login panel; the player's name and score in the ranking details, shared.</summary>
-    static void FacebookLoginAndShare()
-    {
-        FB.GraphResults["/me?fields=id,name"] = "{\"id\":\"" + FB.UserId + "\",\"name\":\"Siti Aminah\"}";
-        FacebookLoginPanelController login = null;
-        RankingDetailsPanelController details = null;
-        FacebookShareScore share = null;
-        Engine.Build(() =>
-        {
-            login = Scenes.Add<FacebookLoginPanelController>("FacebookLoginPanel");
-            login.viewAnimator = login.gameObject.AddComponent<Animator>();
-            Scenes.Add<Button>("ButtonFacebookLogin", login.transform).onClick.AddListener(login.Login);
-            details = Scenes.Add<RankingDetailsPanelController>("RankingDetailsPanel");
-            details.textName = Scenes.Add<Text>("TextName", details.transform);
-            details.textScore = Scenes.Add<Text>("TextScore", details.transform);
-            details.textRank = Scenes.Add<Text>("TextRank", details.transform);
-            details.buttonShare = Scenes.Add<Button>("ButtonShareScore", details.transform);
-            var shareButton = details.buttonShare.gameObject.AddComponent<ShareScoreButton>();
-            shareButton.messageFormat = "I scored {0} in Mission Merdeka!";
-            shareButton.title = "Beat my score";
-            shareButton.rankingDetailsPanelController = details;
-            share = Scenes.Add<FacebookShareScore>("FacebookShareScore");
-            share.useFacebookSdkFeedShare = true;
-            share.Link = "https://example.com/game";
-            share.Picture = "https://example.com/game/icon.png";
-            share.Name = "Mission Merdeka";
-            share.Caption = "Scored {0} on level {1}";
-            share.Description = "Can you beat {0} on level {1}?";
-        });
-        Engine.Step();
-        Scenes.Press("ButtonFacebookLogin");
-        Scenes.StepUntilOnline(() => login.viewState == ViewState.Closed);
-        FacebookUser user = FacebookGameServicesManager.currentFacebookUser;
-        int score = GameDataManager.gameData.GetCompletedGameLevelScoreTotal();
-        details.UpdateDetails(new ScoreInfo { userId = user.id, userName = user.name, score = score, rank = 1 });
-        Console.WriteLine("Facebook: logged in " + login.IsLoginCompleted() + ", name shown \"" + details.textName.text + "\", score " + details.textScore.text);
-        Scenes.Press("ButtonShareScore");
-        share.ShareScoreOnFB(score, 1);
-        Console.WriteLine("Facebook: score shared as app request \"" + FB.AppRequestMessages.LastOrDefault() + "\" and feed link " + FB.SharedLinks.LastOrDefault());
     }
 
     static void PrintAnalytics()

@@ -17,12 +17,12 @@ public static partial class Program
         ItemDescription description = ItemDataManager.LoadItemDescription("Ali_Default");
         Console.WriteLine("Language: " + LocalizationManager.currentLanguage + (firstStart ? " (chosen)" : " (kept, LanguageSelection skipped)") + ", Ali_Default is \"" + (description != null ? description.name : "?") + "\"");
 
-        // Settings: the panel shows the kept volumes; new ones are applied to the music and sounds.
-        var music = Scenes.Add<BackgroundMusicController>("BackgroundMusic");
-        music.musicClip = AudioClip.Create("LevelSelectionMusic", 44100 * 60, 2, 44100, false);
+        // Settings: level selection's settings button opens the panel with the kept volumes; new ones are applied to the
+        // scene's music and the sounds.
+        BackgroundMusicController music = BackgroundMusicController.instance;
         Engine.Run(1.5f);
-        SettingsPanelController panel = Scenes.AddSettingsPanel();
-        panel.Show();
+        Scenes.Press("ButtonSettings");
+        var panel = UnityEngine.Object.FindObjectOfType<SettingsPanelController>();
         Console.WriteLine("Settings: music " + panel.sliderVolumeMusic.value + ", sound " + panel.sliderVolumeSound.value + ", language " + panel.textLanguage.text + (firstStart ? "" : " (kept)"));
         panel.sliderVolumeMusic.value = 0.25f;
         panel.sliderVolumeSound.value = 0.5f;
@@ -30,7 +30,7 @@ public static partial class Program
         AudioManager.PlaySound(click);
         AudioSource[] sources = GameObject.Find("AudioManager").GetComponents<AudioSource>();
         Console.WriteLine("Settings: music playing at " + sources.Where(s => s.isPlaying && s.clip == music.musicClip).Select(s => s.volume).FirstOrDefault() + ", sound at " + sources.First(s => s.clip == click).volume);
-        panel.Close();
+        Scenes.Press("ButtonCloseSettings");
         Engine.Step();
 
         // Control settings from a level's pause menu: the kept choice is applied to the joystick from the start, a new one at once.
@@ -41,17 +41,15 @@ public static partial class Program
             StartLevel();
             VirtualJoystick joystick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
             Console.WriteLine("Controls: joystick " + (joystick.dynamicControl ? "dynamic" : "static") + ", range " + joystick.controlRange + (firstStart ? "" : " (kept)"));
-            Scenes.AddControlSettingsToPauseMenu();
             Scenes.Tap("PauseButton");
             Engine.Run(0.5f);
             Scenes.Press("ControlSettingsButton");
             Engine.Run(0.5f);
             ControlSettingsPanelController controls = UIViewSingleton<ControlSettingsPanelController>.instance;
-            Scenes.WireControlSettings(controls);
             controls.toggleStaticControl.isOn = true;
             controls.sliderSensitivity.value = 0.75f;
             Console.WriteLine("Controls: static chosen, sensitivity 0.75: joystick " + (joystick.dynamicControl ? "dynamic" : "static") + ", range " + joystick.controlRange);
-            controls.Close();
+            Scenes.Press("ButtonCloseControlSettings");
             Scenes.Tap("Quit");
             Scenes.RunUntil("LevelSelection");
         }

@@ -38,6 +38,7 @@ public static partial class Scenes
         RegisterOnlineScenes();
         RegisterStartEvents();
         RegisterGadgetPrefabs();
+        RegisterBundledScenes();
     }
 
     // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).
@@ -113,7 +114,8 @@ public static partial class Scenes
     /// <summary>
     /// Level selection's story mode (the mode picker is added by the modes' builder): a story button per world of
     /// WorldLevelData, the world's level list (LevelListController and its LevelListItem prefab), the level info
-    /// panel and the bundle download panel. The story view is left active, closed, so the mode picker finds it.
+    /// panel, the bundle download panel, the settings button with the panel it opens, and the scene's music. The story view
+    /// is left active, closed, so the mode picker finds it.
     /// </summary>
     static void BuildLevelSelection()
     {
@@ -157,6 +159,8 @@ public static partial class Scenes
             button.onClick.AddListener(button.OnClick);
         }
         Add<Button>("ButtonStore").gameObject.AddComponent<GoToSceneOnClick>().sceneName = ProjectConstants.Scenes.STORE;
+        LevelButton("ButtonSettings", null, AddSettingsPanel().Show);
+        Add<BackgroundMusicController>("BackgroundMusic").musicClip = AudioClip.Create("LevelSelectionMusic", 44100 * 60, 2, 44100, false);
     }
 
     /// <summary>The daily reward popup covers level selection: a player dismisses it before leaving.</summary>

@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level bundles: the game's level loader that the Preloading scene keeps across scenes, the world bundles that
-/// the server stand-in lists in its dataset and serves, and a player's answers to the bundle download panel.
+/// The level bundles: the scenes each bundle holds, the game's level loader that the Preloading scene keeps across scenes,
+/// the world bundles that the server stand-in lists in its dataset and serves, and a player's answers to the bundle
+/// download panel.
 /// </summary>
 public static partial class Scenes
 {
@@ -31,6 +33,14 @@ public static partial class Scenes
         loader.promptManageBundleMessage = "This level's content is not available. Manage the game's content?";
         loader.promptDownloadBundleMessageFormat = "This level needs a download ({0}). Download now?";
         loader.promptDownloadNewUpdateMessageFormat = "An update of this level is available ({0}). Download now?";
+    }
+
+    /// <summary>The scenes that the built bundles hold, as the bundle build's manifest lists them: each loads only while its
+    /// bundle is loaded.</summary>
+    static void RegisterBundledScenes()
+    {
+        var manifest = DataSerializer.DeserializeXmlInResources<CustomAssetBundleManifest>("CustomAssetBundleManifest");
+        foreach (AssetBundleScenesInfo bundle in manifest.assetBundleScenesInfoList) SceneManager.RegisterInBundle(bundle.bundleName, bundle.scenes);
     }
 
     /// <summary>The world bundles' entries of the server's dataset.</summary>

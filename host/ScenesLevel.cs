@@ -34,6 +34,21 @@ public static partial class Scenes
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_2, () => LevelEvent<LevelIntro_Level_2>("LevelIntro_World_1_Level_2", true));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_3, () => LevelEvent<LevelIntro_Level_3>("LevelIntro_World_1_Level_3", true));
         Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_4, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_4"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_6, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_6"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_40, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_40"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_48, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_48"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_1_LEVEL_50, () => LevelEvent<LevelIntroEvent>("LevelIntro_World_1_Level_50"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_2_LEVEL_1, () => LevelEvent<LevelIntro_World_2_Level_1>("LevelIntro_World_2_Level_1"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_2_LEVEL_3, () => LevelEvent<LevelIntro_World_2_Level_3>("LevelIntro_World_2_Level_3"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_2_LEVEL_14, () => LevelEvent<LevelIntro_World_2_Level_14>("LevelIntro_World_2_Level_14"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_2_LEVEL_17, () => LevelEvent<LevelIntro_World_2_Level_17>("LevelIntro_World_2_Level_17"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_2_LEVEL_20, () => LevelEvent<LevelIntro_World_2_Level_20>("LevelIntro_World_2_Level_20"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_2_LEVEL_23, () => LevelEvent<LevelIntro_World_2_Level_23>("LevelIntro_World_2_Level_23"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_3_LEVEL_1, () => LevelEvent<LevelIntro_World_3_Level_1>("LevelIntro_World_3_Level_1"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_3_LEVEL_9, () => LevelEvent<LevelIntro_World_3_Level_9>("LevelIntro_World_3_Level_9"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_3_LEVEL_22, () => LevelEvent<LevelIntro_World_3_Level_22>("LevelIntro_World_3_Level_22"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_WORLD_3_LEVEL_24, () => LevelEvent<LevelIntro_World_3_Level_24>("LevelIntro_World_3_Level_24"));
+        Resources.Register(ProjectConstants.Resources.LEVEL_INTRO_MISSION_MERDEKA2017, () => LevelEvent<LevelIntroEvent>("LevelIntro_MissionMerdeka2017"));
         Resources.Register(ProjectConstants.Resources.TUTORIAL_EVENT, () => LevelEvent<TutorialEvent>("TutorialEvent"));
         RegisterLevelMenus();
     }
@@ -55,8 +70,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A level scene: the gameplay (BuildGameplay), two code soldiers ahead of the player, two cron blocks on the way
-    /// and the goal at the end.
+    /// A level scene: the gameplay (BuildGameplay), two code soldiers ahead of the player, two cron blocks on the way,
+    /// the goal at the end and a poster board.
     /// </summary>
     public static LevelModeGameManager BuildLevel(int level)
     {
@@ -70,8 +85,30 @@ public static partial class Scenes
             gameManager.customLevelStarsCalculator = stars;
         }
 
+        // World 3's first level starts with Lanbetec in the party; its intro takes him out for the level.
+        if (level == LevelInfoManager.GetWorldLevelInfo(3).startLevel)
+        {
+            var lanbetec = Add<PlayerSpawner>("PlayerSpawner_Lanbetec");
+            lanbetec.characterId = CharacterId.Lanbetec;
+            lanbetec.playerPrefab = Engine.BuildAsset(() => BuildPlayerLanbetec().gameObject).GetComponent<PlayerEntity>();
+            lanbetec.order = 1;
+            lanbetec.transform.position = new Vector3(2f, 0.1f, 0f);
+        }
+
         BuildLevelContent();
+        BuildPosters();
         return gameManager;
+    }
+
+    /// <summary>A story level's poster board, which shows the poster ad that the game's server has for the level.</summary>
+    static void BuildPosters()
+    {
+        var posters = Add<PosterObjectManager>("PosterObjectManager");
+        var poster = Add<PosterObject>("Poster");
+        poster.transform.position = new Vector3(-6f, 2f, 10f);
+        poster.contentRenderer = poster.gameObject.AddComponent<MeshRenderer>();
+        poster.contentRenderer.sharedMaterial = new Material(Shader.Find("Standard"));
+        posters.posterObjects = new[] { poster };
     }
 
     /// <summary>What stands in a level: two soldiers, two cron blocks on the way and the goal.</summary>
@@ -160,6 +197,8 @@ public static partial class Scenes
         LevelButton("Continue", pauseMenu.transform, pauseMenu.Continue);
         LevelButton("Quit", pauseMenu.transform, pauseMenu.Quit);
         ui.pauseMenu = pauseMenu;
+        LevelButton("ControlSettingsButton", pauseMenu.transform, pauseMenu.ShowControlSettings);
+        ui.controlSettingsPanelControllerPrefab = BuildControlSettingsPrefab();
 
         var result = LevelView<LevelResultViewController>("LevelResultView", root);
         result.stars = new[] { Add<Image>("Star1", result.transform), Add<Image>("Star2", result.transform), Add<Image>("Star3", result.transform) };
@@ -177,6 +216,14 @@ public static partial class Scenes
         LevelButton("ResultReplay", result.transform, result.Replay);
         LevelButton("ResultContinue", result.transform, result.Continue);
         LevelButton("ResultQuit", result.transform, result.Quit);
+        LevelButton("ResultShare", result.transform, result.Share);
+        result.facebookShareScore = result.gameObject.AddComponent<FacebookShareScore>();
+        result.facebookShareScore.useFacebookSdkFeedShare = true;
+        result.facebookShareScore.Link = "https://example.com/game";
+        result.facebookShareScore.Picture = "https://example.com/game/icon.png";
+        result.facebookShareScore.Name = "Mission Merdeka";
+        result.facebookShareScore.Caption = "Scored {0} on level {1}";
+        result.facebookShareScore.Description = "Can you beat {0} on level {1}?";
 
         var win = LevelView<GameWinViewController>("GameWinView", root);
         win.levelResultViewController = result;

@@ -207,10 +207,14 @@ public static partial class Scenes
         var list = Add<RankingItemListController>("RankingItemList", parent);
         list.scroller = LevelRect<ScrollRect>("Scroller", list.transform);
         list.scroller.content = Add<RectTransform>("Content", list.scroller.transform);
+        // The content lays its rows out one under another from its top, and grows with them.
+        list.scroller.content.pivot = new Vector2(0.5f, 1f);
+        list.scroller.content.gameObject.AddComponent<VerticalLayoutGroup>();
+        list.scroller.content.gameObject.AddComponent<ContentSizeFitter>().verticalFit = ContentSizeFitter.FitMode.PreferredSize;
         list.itemContainer = list.scroller.content;
         list.listItemPrefab = Engine.BuildAsset(() =>
         {
-            var item = Add<RankingListItem>("RankingListItem");
+            var item = LevelRect<RankingListItem>("RankingListItem", null);
             Transform i = item.transform;
             item.textName = Add<Text>("Name", i);
             item.textScore = Add<Text>("Score", i);
@@ -237,6 +241,10 @@ public static partial class Scenes
         details.textScore = Add<Text>("Score", details.transform);
         details.textRank = Add<Text>("Rank", details.transform);
         details.buttonShare = LevelButton("ShareButton", details.transform, details.Share);
+        var share = details.buttonShare.gameObject.AddComponent<ShareScoreButton>();
+        share.messageFormat = "I scored {0} in Mission Merdeka!";
+        share.title = "Beat my score";
+        share.rankingDetailsPanelController = details;
         panel.rankingDetailsPanelController = details;
         LevelButton("RankingMyScoreButton", t, panel.SelectCurrentUserScore);
         LevelButton("RankingBackButton", t, () => GameSceneManager.GoToScene("LevelSelection"));

@@ -64,6 +64,8 @@ namespace UnityEngine
         public static readonly List<string> openedUrls = new List<string>();
 
         public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL: " + url); }
+        /// <summary>Whether the scene can load now: it is registered, and the bundle that holds it (if any) is loaded.</summary>
+        public static bool CanStreamedLevelBeLoaded(string levelName) { return SceneManagement.SceneManager.CanLoad(levelName); }
         public static void Quit() { Engine.Quit(); }
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
         /// <summary>The stand-in device's advertising id (tracking enabled), answered on the frame after it is asked for.</summary>
@@ -256,6 +258,7 @@ namespace UnityEngine.SceneManagement
     {
         static readonly List<string> buildOrder = new List<string>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        static readonly Dictionary<string, string> bundleOf = new Dictionary<string, string>();
         internal static readonly List<string> loaded = new List<string>();
         internal static string activeSceneName = "";
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
@@ -271,6 +274,16 @@ namespace UnityEngine.SceneManagement
         {
             if (!buildOrder.Contains(name)) buildOrder.Add(name);
             builders[name] = build;
+        }
+        /// <summary>Puts the scenes in the asset bundle named <paramref name="bundleName"/>, as a bundle build does: each then
+        /// loads only while a bundle of that name is loaded.</summary>
+        public static void RegisterInBundle(string bundleName, IEnumerable<string> sceneNames)
+        {
+            foreach (string scene in sceneNames) bundleOf[scene] = bundleName;
+        }
+        internal static bool CanLoad(string name)
+        {
+            return name != null && builders.ContainsKey(name) && (!bundleOf.TryGetValue(name, out string bundle) || AssetBundle.IsLoaded(bundle));
         }
         internal static int BuildIndexOf(string name) { return name == null ? -1 : buildOrder.IndexOf(name); }
         internal static void ResetState() { loaded.Clear(); pending.Clear(); activeSceneName = ""; }
@@ -302,8 +315,8 @@ namespace UnityEngine.SceneManagement
 
         static void Queue(string sceneName, LoadSceneMode mode, AsyncOperation op)
         {
-            if (!builders.ContainsKey(sceneName))
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+            if (!CanLoad(sceneName))
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
             else pending.Add((sceneName, mode, op));
         }
 

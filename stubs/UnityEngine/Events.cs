@@ -17,6 +17,7 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName;
+        public Object argument;
     }
 
     [Serializable]
@@ -25,8 +26,12 @@ namespace UnityEngine.Events
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         List<Delegate> listeners = new List<Delegate>();
 
-        /// <summary>Adds a call as the inspector sets one: a method (by name) of a scene object.</summary>
-        public void AddPersistentListener(Object target, string methodName) { m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName }); }
+        /// <summary>Adds a call as the inspector sets one: a method (by name) of a scene object, given <paramref name="argument"/>
+        /// (an object of the scene) in place of the event's arguments when one is set.</summary>
+        public void AddPersistentListener(Object target, string methodName, Object argument = null)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+        }
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
         public Object GetPersistentTarget(int index) { return m_PersistentCalls[index].target; }
         public string GetPersistentMethodName(int index) { return m_PersistentCalls[index].methodName; }
@@ -41,11 +46,12 @@ namespace UnityEngine.Events
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
                 if (call.target == null) continue;
+                object[] callArgs = call.argument != null ? new object[] { call.argument } : args;
                 MethodInfo m = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(x => x.Name == call.methodName && (x.GetParameters().Length == args.Length || x.GetParameters().Length == 0))
+                    .Where(x => x.Name == call.methodName && (x.GetParameters().Length == callArgs.Length || x.GetParameters().Length == 0))
                     .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
                 if (m == null) continue;
-                try { m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args); }
+                try { m.Invoke(call.target, m.GetParameters().Length == 0 ? null : callArgs); }
                 catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             }
             return runtime;

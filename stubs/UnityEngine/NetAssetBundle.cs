@@ -1,5 +1,6 @@
-// Stand-in for Unity's AssetBundle and Caching (plain: a bundle holds its file's bytes and reads no assets; the cache is kept
-// in files under the data folder, as Unity keeps it on the device's disk).
+// Stand-in for Unity's AssetBundle and Caching (plain: a bundle holds its file's bytes and reads no assets; while it is loaded,
+// the scenes registered in it (SceneManager.RegisterInBundle) can load; the cache is kept in files under the data folder, as
+// Unity keeps it on the device's disk).
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -34,6 +35,12 @@ namespace UnityEngine
         {
             string[] lines = Encoding.UTF8.GetString(data ?? new byte[0]).Split('\n');
             return lines.Length > 1 && lines[0].Trim() == Signature && lines[1].Trim().Length > 0 ? lines[1].Trim() : null;
+        }
+
+        // Whether a bundle of that name is loaded (its scenes can load).
+        internal static bool IsLoaded(string name)
+        {
+            lock (loaded) return loaded.Exists(b => b.name == name);
         }
 
         public void Unload(bool unloadAllLoadedObjects)

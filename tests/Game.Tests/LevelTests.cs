@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LevelTests
@@ -43,8 +44,7 @@ public class LevelTests
     [Fact]
     public void LevelChosenFromTheListIsWonAndUnlocksTheNext()
     {
-        TestGame.Fresh();
-        TestGame.Load("LevelSelection");
+        Assert.True(Program.Start(TestGame.Fresh()));
         Scenes.Press("World1");
         Engine.Run(0.5f);
         Assert.False(Item(1).isLocked);
@@ -145,6 +145,17 @@ public class LevelTests
             Assert.DoesNotContain(server.Requests.Skip(served), r => r.StartsWith("/cache/bundle/"));
         }
         NewProcess();
+    }
+
+    [Fact]
+    public void SceneInABundleLoadsOnlyWhileItsBundleIsLoaded()
+    {
+        Assert.True(Program.Start(TestGame.Fresh()));
+        SceneManager.LoadScene("World_3_Level_1");
+        Engine.Step();
+        Assert.Equal("LevelSelection", Scenes.current);
+        SceneManager.LoadScene("World_1_Level_1");
+        Assert.True(Scenes.RunUntil("World_1_Level_1"));
     }
 
     [Fact]

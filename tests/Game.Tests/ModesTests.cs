@@ -303,19 +303,40 @@ public class ModesTests
     }
 
     [Fact]
-    public void MyScoreButtonSelectsThePlayersEntryInTheRanking()
+    public void RankingShareButtonSendsThePlayersScoreAsAnAppRequest()
     {
         TestGame.Fresh();
         using (FriendsServer())
         {
+            GameDataManager.gameData.SetLevelRecord(1, 3, 30000);
+            TestGame.Load(ProjectConstants.Scenes.RANKING);
+            Scenes.Press("FacebookLoginButton");
+            Listed(UnityEngine.Object.FindObjectOfType<RankingPanelController>().rankingItemListController);
+            Scenes.Press("ShareButton");
+            Assert.Equal("I scored 30000 in Mission Merdeka!", FB.AppRequestMessages.Last());
+            FacebookGameServicesManager.LogOut();
+        }
+    }
+
+    [Fact]
+    public void MyScoreButtonSelectsThePlayersRowAtTheEndOfALongRankingAndScrollsTheListToIt()
+    {
+        TestGame.Fresh();
+        using (GameServer server = FriendsServer())
+        {
+            Scenes.ServeMoreFriendScores(server);
             TestGame.Load(ProjectConstants.Scenes.RANKING);
             Scenes.Press("FacebookLoginButton");
             RankingItemListController list = UnityEngine.Object.FindObjectOfType<RankingPanelController>().rankingItemListController;
-            Assert.Equal(3, Listed(list).Length);
-            Scenes.Press("RankingMyScoreButton");
+            Assert.Equal("13 Player 0", Listed(list).Last());
+            Engine.Run(1.5f);
+            var view = (RectTransform)list.scroller.transform;
+            Transform row = list.listItems[12].transform;
+            Assert.False(view.rect.Contains(view.InverseTransformPoint(row.position)));
 
-            Assert.Equal(new[] { false, false, true }, list.listItems.Select(i => i.isSelected));
-            Assert.Equal(list.scroller.content, list.listItems[2].transform.parent);
+            Scenes.Press("RankingMyScoreButton");
+            Assert.Equal(12, list.listItems.FindIndex(i => i.isSelected));
+            Assert.True(view.rect.Contains(view.InverseTransformPoint(row.position)));
             FacebookGameServicesManager.LogOut();
         }
     }

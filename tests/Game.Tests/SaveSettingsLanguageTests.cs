@@ -88,10 +88,8 @@ public class SaveSettingsLanguageTests
     {
         string dir = TestGame.Fresh();
         Assert.True(Program.Start(dir));
-        Scenes.Add<BackgroundMusicController>("Music").musicClip = AudioClip.Create("Music", 441000, 2, 44100, false);
         Engine.Run(1.5f);
-        SettingsPanelController panel = Scenes.AddSettingsPanel();
-        panel.Show();
+        SettingsPanelController panel = OpenSettings();
         panel.sliderVolumeMusic.value = 0.25f;
         panel.sliderVolumeSound.value = 0.5f;
         AudioClip click = AudioClip.Create("Click", 4410, 1, 44100, false);
@@ -101,9 +99,15 @@ public class SaveSettingsLanguageTests
         Assert.Equal(0.5f, sources.Single(s => s.clip == click).volume);
 
         Assert.True(Program.Start(dir));
-        panel = Scenes.AddSettingsPanel();
-        panel.Show();
+        panel = OpenSettings();
         Assert.Equal(new[] { 0.25f, 0.5f }, new[] { panel.sliderVolumeMusic.value, panel.sliderVolumeSound.value });
+    }
+
+    /// <summary>Level selection's settings button opens the settings panel.</summary>
+    static SettingsPanelController OpenSettings()
+    {
+        Scenes.Press("ButtonSettings");
+        return Object.FindObjectOfType<SettingsPanelController>();
     }
 
     static VirtualJoystick StartLevelAndGetJoystick()
@@ -123,13 +127,11 @@ public class SaveSettingsLanguageTests
         string dir = TestGame.Fresh();
         VirtualJoystick joystick = StartLevelAndGetJoystick();
         Assert.True(joystick.dynamicControl);
-        Scenes.AddControlSettingsToPauseMenu();
         Scenes.Tap("PauseButton");
         Engine.Run(0.5f);
         Scenes.Press("ControlSettingsButton");
         Engine.Run(0.5f);
         ControlSettingsPanelController controls = UIViewSingleton<ControlSettingsPanelController>.instance;
-        Scenes.WireControlSettings(controls);
         controls.toggleStaticControl.isOn = true;
         controls.sliderSensitivity.value = 0.75f;
         Assert.False(joystick.dynamicControl);
@@ -148,8 +150,7 @@ public class SaveSettingsLanguageTests
         Assert.True(Program.Start(dir, "Malay"));
         Assert.True(Program.Start(dir));
         Assert.DoesNotContain("LanguageSelection", Scenes.entered);
-        SettingsPanelController panel = Scenes.AddSettingsPanel();
-        panel.Show();
+        SettingsPanelController panel = OpenSettings();
         Assert.Equal("Malay", panel.textLanguage.text);
         Assert.Equal("Ali (Biasa)", ItemDataManager.LoadItemDescription("Ali_Default").name);
 

@@ -19,10 +19,17 @@ public static class TestGame
         return dir;
     }
 
-    /// <summary>Loads <paramref name="scene"/> and steps frames until it is active.</summary>
+    /// <summary>Loads <paramref name="scene"/> and steps frames until it is active; a scene that a bundle holds after the game's
+    /// bundle manager has loaded the bundles shipped with the game, as at launch.</summary>
     public static void Load(string scene)
     {
         Scenes.DismissDailyReward();
+        if (!Application.CanStreamedLevelBeLoaded(scene))
+        {
+            Engine.Build(() => Scenes.Add<GameBundleManager>("GameBundleManager"));
+            Engine.Step();
+            Assert.True(Scenes.StepUntilOnline(() => !GameBundleManager.instance.isInitializing));
+        }
         SceneManager.LoadScene(scene);
         Assert.True(Scenes.RunUntil(scene, 10f), "scene " + scene + " not reached");
     }
