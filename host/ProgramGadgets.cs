@@ -78,26 +78,7 @@ public static partial class Program
         if (!ChooseLevel(Scenes.YoyoGadgetPortalsLevel)) return;
         StartLevel();
         PlayerEntity ali = PlayerCharactersManager.instance.selectedPlayer;
-        var action = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
-        foreach (GadgetPortal portal in UnityEngine.Object.FindObjectsOfType<GadgetPortal>().OrderBy(p => p.transform.position.x))
-        {
-            ali.actionController.interactionTrigger.gameObject.SendMessage("OnTriggerEnter", portal.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
-            action.OnPointerDown();
-            Engine.Step(1f / 30f);
-            action.OnPointerUp();
-            Engine.Run(1f);
-            var view = GameUIManager.instance.gadgetUnlockViewController;
-            Console.WriteLine(portal.name + ": unlock view " + view.viewState + " (" + view.textGadgetName.text + ", paused " + GameManager.instance.isPaused + ")");
-            Scenes.Tap("CloseGadgetUnlock");
-            Engine.Run(0.5f);
-            if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown)
-            {
-                Console.WriteLine("Tutorial shown: closed");
-                Scenes.Tap("TutorialClose");
-                Engine.Run(0.5f);
-            }
-            Console.WriteLine(portal.name + ": " + portal.gadgetId + " unlocked " + GameDataManager.gameData.IsGadgetUnlocked(portal.gadgetId) + " (paused " + GameManager.instance.isPaused + ")");
-        }
+        foreach (GadgetPortal portal in UnityEngine.Object.FindObjectsOfType<GadgetPortal>().OrderBy(p => p.transform.position.x)) UseGadgetPortal(portal);
         Scenes.Tap("GadgetMenuButton");
         Engine.Run(0.5f);
         var menu = GadgetMenuController.instance;
@@ -139,6 +120,30 @@ public static partial class Program
         Engine.Run(0.5f);
         Scenes.Tap("Quit");
         Scenes.RunUntil(ProjectConstants.Scenes.LEVEL_SELECTION);
+    }
+
+    /// <summary>The player, at the portal, uses it with the action button: the gadget unlock view is shown, then closed (and the
+    /// gadget menu's tutorial after it).</summary>
+    static void UseGadgetPortal(GadgetPortal portal)
+    {
+        PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
+        var action = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
+        player.actionController.interactionTrigger.gameObject.SendMessage("OnTriggerEnter", portal.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+        action.OnPointerDown();
+        Engine.Step(1f / 30f);
+        action.OnPointerUp();
+        Engine.Run(1f);
+        var view = GameUIManager.instance.gadgetUnlockViewController;
+        Console.WriteLine(portal.name + ": unlock view " + view.viewState + " (" + view.textGadgetName.text + ", paused " + GameManager.instance.isPaused + ")");
+        Scenes.Tap("CloseGadgetUnlock");
+        Engine.Run(0.5f);
+        if (GameUIManager.instance.tutorialPanelController.viewState == ViewState.Shown)
+        {
+            Console.WriteLine("Tutorial shown: closed");
+            Scenes.Tap("TutorialClose");
+            Engine.Run(0.5f);
+        }
+        Console.WriteLine(portal.name + ": " + portal.gadgetId + " unlocked " + GameDataManager.gameData.IsGadgetUnlocked(portal.gadgetId) + " (paused " + GameManager.instance.isPaused + ")");
     }
 
     /// <summary>The yoyo hook thrown from <paramref name="button"/>: where the hook reaches <paramref name="target"/>, it touches it; then

@@ -467,13 +467,14 @@ public static partial class Program
     static void RunMissionMerdeka2018Job()
     {
         // Lost: the first soldier of the horde goes at Bakar, who raises his plasma shield; the horde's soldiers reach the flag
-        // and beat it down; no revive, quit to level selection.
+        // and all beat it down together; no revive, quit to level selection.
         if (!StartMissionMerdeka2018()) return;
         SwingAtBakar((EnemyCodeSoldier_Baton)NextHordeSoldier());
         var flag = UnityEngine.Object.FindObjectOfType<MissionMerdeka2018.FlagEntity>();
         for (var soldier = NextHordeSoldier(); soldier != null && !flag.isDestroyed && GameManager.instance.gameState == GameState.Started; soldier = NextHordeSoldier())
         {
-            SwingAt((EnemyCodeSoldier_Baton)soldier, flag.mainCollider);
+            foreach (var hordeSoldier in UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier_Baton>().Where(e => !e.isDestroyed && e.transform.parent == soldier.transform.parent))
+                SwingAt(hordeSoldier, flag.mainCollider);
             Engine.Run(0.5f);
         }
         Engine.Run(3f);

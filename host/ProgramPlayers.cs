@@ -27,36 +27,21 @@ public static partial class Program
         Engine.Run(0.2f);
     }
 
-    /// <summary>The controlled character walks on the stick until it is within <paramref name="distance"/> of <paramref name="target"/>.</summary>
-    static void WalkTo(Vector3 target, float distance)
-    {
-        PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
-        VirtualJoystick stick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
-        for (float t = 0f; t < 10f; t += 1f / 30f)
-        {
-            Vector3 way = target - player.transform.position;
-            way.y = 0f;
-            if (way.magnitude <= distance) break;
-            stick.axis = new Vector2(way.x, way.z).normalized;
-            Engine.Step(1f / 30f);
-        }
-        stick.axis = Vector2.zero;
-        Engine.Step(1f / 30f);
-    }
-
-    /// <summary>The HUD's gadget button <paramref name="slot"/> pressed, held for <paramref name="hold"/> seconds and released.</summary>
-    static void PressGadgetButton(int slot, float hold)
+    /// <summary>The HUD's gadget button <paramref name="slot"/> held for <paramref name="hold"/> seconds (the stick pushed
+    /// <paramref name="stick"/> after the first 0.3 s), then released.</summary>
+    public static void PressGadgetButton(int slot, float hold, Vector2 stick = default(Vector2))
     {
         GadgetButton button = UnityEngine.Object.FindObjectsOfType<GadgetButton>().First(b => b.gadgetIndex == slot);
+        VirtualJoystick joystick = ((VirtualJoystickAdapter)VirtualPadController.instance.movementJoystickAdapter).virtualJoystick;
         button.OnPointerDown();
-        Engine.Run(hold, 1f / 30f);
+        for (float t = 0f; t < hold; t += 1f / 30f)
+        {
+            joystick.axis = t < 0.3f ? Vector2.zero : stick;
+            Engine.Step(1f / 30f);
+        }
+        joystick.axis = Vector2.zero;
         button.OnPointerUp();
         Engine.Step(1f / 30f);
-    }
-
-    static string Slots(CharacterId id)
-    {
-        return string.Join("/", GameDataManager.gameData.GetPlayerStatsData(id).equippedGadgets);
     }
 
     /// <summary>A ranked mission with a newcomer: the intro's gadget, the switch by its stats panel, and the newcomer's gadget fired.</summary>
@@ -65,7 +50,7 @@ public static partial class Program
         if (mission.playableCharacter.Count < 2) return;
         CharacterId id = mission.playableCharacter[1];
         StartLevel();
-        Console.WriteLine(mission.id + ": players " + Party() + "; the intro gave " + id + " slots " + Slots(id) + ", R.O. robots " + UnityEngine.Object.FindObjectsOfType<RORobot>().Length);
+        Console.WriteLine(mission.id + ": players " + Party() + "; the intro gave " + id + " slots " + Slots(Player(id)));
         TapStatsPanel(id);
         var gadgetIcons = UnityEngine.Object.FindObjectsOfType<GadgetButton>().OrderBy(b => b.gadgetIndex).Select(b => b.imageIcon.gameObject.activeSelf ? "icon" : "empty");
         Console.WriteLine(mission.id + ": " + id + "'s stats panel tapped: " + Party() + ", camera on " + MainCameraController.instance.target.name.Replace("(Clone)", "")
@@ -94,37 +79,33 @@ public static partial class Program
             + string.Join("/", saved.GetPlayerStatsData(id).equippedGadgets.Where(g => g != GadgetId.Undefined && saved.IsGadgetUnlocked(g))));
     }
 
-    /// <summary>Mika walks into the portal of her armor slam and uses it, puts the slam in her second slot from the gadget menu, walks
-    /// up to a soldier and slams.</summary>
+    /// <summary>Mika drops her locked armor slam on her second slot (refused), walks into its portal and uses it, puts it in the slot
+    /// from the gadget menu, runs up to a soldier and slams.</summary>
     static void SlamWithMika()
     {
         PlayerEntity mika = Player(CharacterId.Mika);
-        GadgetPortal portal = UnityEngine.Object.FindObjectsOfType<GadgetPortal>().First(p => p.gadgetId == GadgetId.ArmorSlam);
-        WalkTo(portal.transform.position, 0.5f);
-        mika.actionController.interactionTrigger.SendMessage("OnTriggerEnter", portal.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
-        var action = UnityEngine.Object.FindObjectOfType<PrimaryActionButton>();
-        action.OnPointerDown();
-        Engine.Step(1f / 30f);
-        action.OnPointerUp();
-        Engine.Run(1f);
-        var unlock = GameUIManager.instance.gadgetUnlockViewController;
-        Console.WriteLine("Mika used the ArmorSlam portal: unlock view " + unlock.viewState + " (" + unlock.textGadgetName.text + ")");
-        Scenes.Tap("CloseGadgetUnlock");
-        Engine.Run(1f);
-        Console.WriteLine("Mika: ArmorSlam unlocked " + GameDataManager.gameData.IsGadgetUnlocked(GadgetId.ArmorSlam) + ", game paused " + GameManager.instance.isPaused);
-
         Scenes.Tap("GadgetMenuButton");
         Engine.Run(0.5f);
         var menu = GadgetMenuController.instance;
         var items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
         Console.WriteLine("Gadget menu of Mika: " + string.Join(", ", items.Select(i => i.gadgetId + (i.isLocked ? " (locked)" : "") + (i.isEquipped ? " (equipped)" : ""))));
         DragToSlot(items.First(i => i.gadgetId == GadgetId.ArmorSlam), menu.gadgetSlots[1]);
+        Console.WriteLine("Gadget menu: locked ArmorSlam dropped on slot 2: Mika's slots " + Slots(mika));
         Scenes.Tap("CloseEquipmentMenu");
         Engine.Run(0.5f);
-        Console.WriteLine("Mika's slots " + Slots(CharacterId.Mika));
+
+        GadgetPortal portal = UnityEngine.Object.FindObjectsOfType<GadgetPortal>().First(p => p.gadgetId == GadgetId.ArmorSlam);
+        RunTo(portal.transform, 0.5f);
+        UseGadgetPortal(portal);
+        Scenes.Tap("GadgetMenuButton");
+        Engine.Run(0.5f);
+        DragToSlot(menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>().First(i => i.gadgetId == GadgetId.ArmorSlam), menu.gadgetSlots[1]);
+        Scenes.Tap("CloseEquipmentMenu");
+        Engine.Run(0.5f);
+        Console.WriteLine("Gadget menu: ArmorSlam dropped on slot 2: Mika's slots " + Slots(mika));
 
         var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed).OrderBy(e => (e.transform.position - mika.transform.position).magnitude).First();
-        WalkTo(soldier.transform.position, 1.5f);
+        RunTo(soldier.transform, 1.5f);
         int hp = soldier.hp;
         string name = soldier.name;
         float energy = mika.energy;

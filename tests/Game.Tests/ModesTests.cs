@@ -284,6 +284,85 @@ public class ModesTests
     }
 
     [Fact]
+    public void EveryGadgetOfTheRankedMissionsCharactersFiredFromItsHudButtonDoesItsWork()
+    {
+        var log = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            TestGame.Fresh();
+            var gadgets = new Dictionary<CharacterId, GadgetId[]>
+            {
+                { CharacterId.Mika, new[] { GadgetId.DashArmor, GadgetId.ArmorSlam } },
+                { CharacterId.Rudy, new[] { GadgetId.DashBootsTypeStealth, GadgetId.Shackles } },
+                { CharacterId.Khai, new[] { GadgetId.DashBootsTypeIV, GadgetId.RODecoy } },
+                { CharacterId.Bakar, new[] { GadgetId.DashGear, GadgetId.ForceBarrier, GadgetId.FlyingShield } },
+                { CharacterId.Comot, new[] { GadgetId.DashPaws, GadgetId.InvisibleFur } },
+                { CharacterId.Roza, new[] { GadgetId.DashBootsTypeIII, GadgetId.CurveBullet } },
+            };
+            foreach (var character in gadgets)
+                for (int slot = 0; slot < character.Value.Length; slot++)
+                {
+                    GameDataManager.gameData.UnlockGadget(character.Value[slot]);
+                    GameDataManager.gameData.GetPlayerStatsData(character.Key).equippedGadgets[slot] = character.Value[slot];
+                }
+            string[] scenes = { "Rank_1_Mission_1", "Rank_1_Mission_2", "Rank_1_Mission_4", "Rank_3_Mission_1", "Rank_3_Mission_1", "Rank_1_Mission_3" };
+            int i = 0;
+            foreach (var character in gadgets)
+            {
+                if (Scenes.current != scenes[i]) TestGame.Load(scenes[i]);
+                i++;
+                WaitForStart();
+                PlayerEntity player = PlayerCharactersManager.instance.GetPlayer(character.Key);
+                Scenes.Tap(UnityEngine.Object.FindObjectsOfType<PlayerStatsPanelController>().First(p => p.playerEntity == player).button);
+                Engine.Step();
+                Assert.Same(player, PlayerCharactersManager.instance.selectedPlayer);
+                for (int slot = 0; slot < character.Value.Length; slot++)
+                {
+                    GadgetId id = character.Value[slot];
+                    Gadget gadget = player.actionController.GetEquippedGadget(slot);
+                    Assert.Equal(id, gadget.gadgetId);
+                    Vector3 from = player.transform.position;
+                    var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed).OrderBy(e => (e.transform.position - from).magnitude).First();
+                    if (id == GadgetId.ArmorSlam) Program.RunTo(soldier.transform, 1.5f);
+                    int soldierHp = soldier.hp;
+                    // R.O.'s decoy: the aiming circle pulled back behind Khai, so that he, whom R.O. follows, is not in R.O.'s way to it.
+                    Program.PressGadgetButton(slot, id == GadgetId.RODecoy ? 1.5f : 1f / 30f, id == GadgetId.RODecoy ? Vector2.down : Vector2.zero);
+                    Engine.Run(0.3f);
+                    string what = character.Key + "'s " + id;
+                    if (gadget is DashGadget) Assert.True((player.transform.position - from).magnitude > 1f, what);
+                    else if (id == GadgetId.ArmorSlam)
+                    {
+                        Engine.Run(1f);
+                        Assert.True(soldier.hp < soldierHp, what);
+                    }
+                    else if (id == GadgetId.Shackles) Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Shackles>().Count(s => s.ownerEntity == player));
+                    else if (id == GadgetId.RODecoy)
+                    {
+                        ROCompanionBehaviour ro = ((ROWeapon)player.actionController.equippedWeapon).ROCompanion;
+                        Assert.True(ro.isDecoyActive, what);
+                        Engine.Run(2f);
+                        Assert.True((ro.robot.transform.position - ro.target.position).magnitude < 1f, what);
+                    }
+                    else if (id == GadgetId.ForceBarrier) Assert.True(((ForceBarrierGadget)gadget).barrier.gameObject.activeInHierarchy, what);
+                    else if (id == GadgetId.FlyingShield) Assert.Contains(UnityEngine.Object.FindObjectsOfType<FlyingShield>(), f => f.isActivated);
+                    else if (id == GadgetId.InvisibleFur) Assert.True(player.invisible, what);
+                    else if (id == GadgetId.CurveBullet) Assert.True(((CurveBulletGadget)gadget).isActivated && Time.timeScale < 1f, what);
+                    // A gadget that stays on is switched off again.
+                    if (id == GadgetId.ForceBarrier || id == GadgetId.InvisibleFur) Program.PressGadgetButton(slot, 1f / 30f);
+                    Engine.Run(1f);
+                }
+            }
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
     public void NextRankIsRefusedUntilEveryMissionOfTheRankIsCompleted()
     {
         TestGame.Fresh();
