@@ -101,7 +101,6 @@ public static partial class Scenes
         PlayerEntity roza = BuildModePlayer<PlayerAnimatorController_Roza>(CharacterId.Roza, sniper);
         var model = WearModel<PlayerModel_Roza, PlayerCostumeController_Roza>(roza);
         model.targetBoneForAimingRotation = ModeChild("AimingBone", model.transform).transform;
-        ((PlayerAnimatorController_Roza)roza.animatorController).targetBoneForAimingRotation = model.targetBoneForAimingRotation;
         return roza.gameObject;
     }
 

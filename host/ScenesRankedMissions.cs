@@ -6,8 +6,8 @@ public static partial class Scenes
     /// <summary>
     /// A level's content (two soldiers, 20 cron and the goal), with as many soldiers as a Demolition mission has to
     /// destroy and cron blocks (10 each) for as much cron as a Cron Rush has to collect; and the party: a spawner for each
-    /// playable character of the mission (the first is the scene's own), a stats panel slot for each, and a portal for each
-    /// gadget of the characters who join Ali.
+    /// playable character of the mission (the first is the scene's own), a stats panel slot for each, and in the first rank a
+    /// portal for each gadget of the character who joins Ali.
     /// </summary>
     static void BuildRankedMissionContent()
     {
@@ -29,7 +29,8 @@ public static partial class Scenes
             CharacterId id = mission.playableCharacter[i];
             ModeSpawner(id, null, new Vector3(-3f * i, 0.1f, 0f), i);
             if (slots.Count <= i) slots.Add(Add<RectTransform>("Slot" + (i + 1), panel.transform));
-            if (id == CharacterId.Ali) continue;
+            // The newcomers of the first rank find their gadgets' portals there (Bakar's and Comot's come with a story level's intro).
+            if (RankedMissionInfoManager.GetCurrentLevel() > 10) continue;
             var gadgets = GadgetInfoManager.GetPlayerGadgetInfo(id);
             for (int g = 0; g < gadgets.Count; g++) BuildGadgetPortal(gadgets[g].id, new Vector3(-3f * i - 2f * g, 0f, 3f));
         }
