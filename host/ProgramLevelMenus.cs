@@ -67,6 +67,12 @@ public static partial class Program
         return string.Join("/", Enumerable.Range(0, 3).Select(i => player.actionController.GetEquippedGadget(i)).Select(g => g == null ? "empty" : g.gadgetId.ToString()));
     }
 
+    /// <summary>The gadget menu's ring as it reads: each gadget, locked or equipped.</summary>
+    static string Ring(GadgetMenuItem[] items)
+    {
+        return string.Join(", ", items.Select(i => i.gadgetId + (i.isLocked ? " (locked)" : "") + (i.isEquipped ? " (equipped)" : "")));
+    }
+
     /// <summary>A player's drag of a menu ring's item onto a slot.</summary>
     public static void DragToSlot(GadgetMenuItem item, GadgetSlot slot)
     {
@@ -93,7 +99,7 @@ public static partial class Program
         var menu = GadgetMenuController.instance;
         var items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
         Console.WriteLine("Gadget menu " + menu.viewState + " (paused " + GameManager.instance.isPaused + "): "
-            + string.Join(", ", items.Select(i => i.gadgetId + (i.isLocked ? " (locked)" : "") + (i.isEquipped ? " (equipped)" : ""))));
+            + Ring(items));
         DragToSlot(items.First(i => i.gadgetId == GadgetId.LightningBall), menu.gadgetSlots[2]);
         Console.WriteLine("Gadget menu: LightningBall dropped on slot 3: slots " + Slots(alicia) + ", saved slots "
             + string.Join("/", GameDataManager.gameData.GetPlayerStatsData(CharacterId.Alicia).equippedGadgets));

@@ -88,7 +88,7 @@ public static partial class Program
         Engine.Run(0.5f);
         var menu = GadgetMenuController.instance;
         var items = menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>();
-        Console.WriteLine("Gadget menu of Mika: " + string.Join(", ", items.Select(i => i.gadgetId + (i.isLocked ? " (locked)" : "") + (i.isEquipped ? " (equipped)" : ""))));
+        Console.WriteLine("Gadget menu of Mika: " + Ring(items));
         DragToSlot(items.First(i => i.gadgetId == GadgetId.ArmorSlam), menu.gadgetSlots[1]);
         Console.WriteLine("Gadget menu: locked ArmorSlam dropped on slot 2: Mika's slots " + Slots(mika));
         Scenes.Tap("CloseEquipmentMenu");

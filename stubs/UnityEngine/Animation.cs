@@ -123,6 +123,7 @@ namespace UnityEngine
         /// <summary>After the frame's updates: the events of each layer's clip whose time the state has reached, once per play.</summary>
         internal void SendAnimationEvents()
         {
+            if (runtimeAnimatorController == null || runtimeAnimatorController.animationClips.Length == 0) return;
             foreach (KeyValuePair<int, LayerState> layer in layers.ToArray())
             {
                 AnimationClip clip = Clip(layer.Value.shortName);
