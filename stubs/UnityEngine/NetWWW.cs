@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW, WWWForm and NetworkReachability (real HTTP and file:// requests through HttpClient, run in the background).
+// Stand-in for Unity's WWW, WWWForm and NetworkReachability (real HTTP and file:// requests through HttpClient, waited for when sent and
+// answered at the start of the next frame, however long they take in real time, so that a run takes the same frames every time).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,12 +25,11 @@ namespace UnityEngine
 
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         volatile bool done;
+        bool arrived;
         bool networkError;
         string httpError;
         byte[] data;
         Dictionary<string, string> headers;
-        long received, expected = -1;
-        volatile bool sent;
         string decodedText;
         AssetBundle bundle;
         string cacheKey;
@@ -59,8 +59,7 @@ namespace UnityEngine
             if (cached != null)
             {
                 www.data = cached;
-                www.sent = true;
-                www.done = true;
+                www.done = www.arrived = true;
             }
             else www.Start(null, null);
             return www;
@@ -69,7 +68,8 @@ namespace UnityEngine
         void Start(byte[] postData, Dictionary<string, string> postHeaders)
         {
             CancellationToken token = cancel.Token;
-            Task.Run(() => Run(postData, postHeaders, token));
+            Task.Run(() => Run(postData, postHeaders, token)).Wait();
+            Engine.NextFrame(() => arrived = true);
         }
 
         async Task Run(byte[] postData, Dictionary<string, string> postHeaders, CancellationToken token)
@@ -79,7 +79,6 @@ namespace UnityEngine
                 var uri = new Uri(url);
                 if (uri.IsFile)
                 {
-                    sent = true;
                     try { data = File.ReadAllBytes(uri.LocalPath); }
                     catch (IOException) { networkError = true; httpError = "Couldn't open file " + uri.LocalPath; }
                     catch (UnauthorizedAccessException) { networkError = true; httpError = "Couldn't open file " + uri.LocalPath; }
@@ -101,23 +100,17 @@ namespace UnityEngine
                         }
                         using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token))
                         {
-                            sent = true;
                             var found = new Dictionary<string, string>();
                             found["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
                             foreach (var h in response.Headers.Concat(response.Content.Headers))
                                 found[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                             headers = found;
-                            expected = response.Content.Headers.ContentLength ?? -1;
                             var buffer = new MemoryStream();
                             using (Stream stream = await response.Content.ReadAsStreamAsync(token))
                             {
                                 var chunk = new byte[16384];
                                 int n;
-                                while ((n = await stream.ReadAsync(chunk, 0, chunk.Length, token)) > 0)
-                                {
-                                    buffer.Write(chunk, 0, n);
-                                    Interlocked.Add(ref received, n);
-                                }
+                                while ((n = await stream.ReadAsync(chunk, 0, chunk.Length, token)) > 0) buffer.Write(chunk, 0, n);
                             }
                             data = buffer.ToArray();
                             if ((int)response.StatusCode >= 400) httpError = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -139,27 +132,19 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone { get { return done; } }
+        public bool isDone { get { return arrived; } }
 
-        public override bool keepWaiting { get { return !done; } }
+        public override bool keepWaiting { get { return !arrived; } }
 
-        public string error { get { return done ? httpError : null; } }
+        public string error { get { return arrived ? httpError : null; } }
 
-        public float progress
-        {
-            get
-            {
-                if (done) return 1f;
-                long total = Interlocked.Read(ref expected);
-                return total > 0 ? Math.Min(1f, (float)Interlocked.Read(ref received) / total) : 0f;
-            }
-        }
+        public float progress { get { return arrived ? 1f : 0f; } }
 
-        public float uploadProgress { get { return done || sent ? 1f : 0f; } }
+        public float uploadProgress { get { return arrived ? 1f : 0f; } }
 
         public Dictionary<string, string> responseHeaders
         {
-            get { return done && headers != null ? headers : new Dictionary<string, string>(); }
+            get { return arrived && headers != null ? headers : new Dictionary<string, string>(); }
         }
 
         public byte[] bytes
@@ -211,7 +196,7 @@ namespace UnityEngine
         // As in Unity: a file:// request is waited for, any other unfinished one is an error.
         bool WaitUntilDoneIfPossible()
         {
-            if (done) return true;
+            if (arrived) return true;
             if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 while (!done) Thread.Sleep(1);
@@ -223,7 +208,7 @@ namespace UnityEngine
 
         public void Dispose()
         {
-            if (!done) cancel.Cancel();
+            if (!arrived) cancel.Cancel();
         }
 
         public static string EscapeURL(string s)
