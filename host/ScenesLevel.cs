@@ -78,6 +78,7 @@ public static partial class Scenes
     /// </summary>
     public static LevelModeGameManager BuildLevel(int level)
     {
+        if (level == MechLevel) return BuildMechLevel();
         var gameManager = BuildGameplay<LevelModeGameManager>();
         if (Array.IndexOf(TimeBasedStarLevels, level) >= 0)
         {

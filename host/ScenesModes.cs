@@ -675,13 +675,7 @@ public static partial class Scenes
         walker.coreObjectsGroup = ModeChild("Core", go.transform);
         walker.destructionExplosion = ModeChild("DestructionExplosion", go.transform);
         walker.destructionExplosion.SetActive(false);
-        walker.megaLaser = Add<LaserWeapon>("MegaLaser", go.transform);
-        walker.megaLaser.transform.localPosition = new Vector3(0f, 2f, 1f);
-        walker.megaLaser.ownerEntity = walker;
-        walker.megaLaser.laser = Add<Laser>("Laser", walker.megaLaser.transform);
-        walker.megaLaser.laser.line = Add<LineRenderer>("Line", walker.megaLaser.laser.transform);
-        walker.megaLaser.laser.line.positionCount = 2;
-        walker.megaLaser.laser.gameObject.SetActive(false);
+        walker.megaLaser = AddMegaLaser(walker, go.transform, new Vector3(0f, 2f, 1f));
         walker.beamWeapons = new ProjectileWeapon[0];
         walker.missileWeapons = new TrackingProjectileWeapon[0];
         walker.thrusters = new ParticleSystem[0];

@@ -12,11 +12,12 @@ public class RobotMegaLaser : RobotGadget
     {
         base.Update();
 
-        // Turns the laser off once its time is up.
+        // Turns the laser off once its time is up, and its cooldown begins.
         if (laserWeapon.isActivated &&
             Time.time > laserWeapon.lastActivationTime + activationDuration)
         {
             laserWeapon.Deactivate();
+            stats.StartCooldown();
         }
     }
 
