@@ -51,9 +51,7 @@ public static partial class Program
         Console.SetOut(output);
         Console.WriteLine("World 1: levels " + level + "-" + LevelInfoManager.GetCurrentLevel() + " won, each next level through the game's loader; cron " + (int)GameDataManager.gameData.currency);
         if (!played) return;
-        PlayToGoal(2);
-        ShowResult();
-        Scenes.Tap("ResultContinue");
+        PlayWorldEnding();
         if (!Scenes.RunUntil("LevelSelection")) return;
 
         // World 2 from level selection: its bundle is not here, so the loader asks to download it (Yes).

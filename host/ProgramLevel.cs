@@ -39,7 +39,7 @@ public static partial class Program
         Engine.Run(0.5f);
         Console.WriteLine("Resumed: timeScale " + Time.timeScale + ", paused " + GameManager.instance.isPaused);
         PlayToGoal(2);
-        ShowResult();
+        ShowResultAndRateApp();
         Scenes.Tap("ResultContinue");
         if (!Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(3))) return;
 
@@ -49,7 +49,7 @@ public static partial class Program
         BeatenBy(GameObject.Find("CodeSoldier2").GetComponent<EnemyCodeSoldier>());
         ReviveOrNot();
         PlayToGoal(2);
-        ShowResult();
+        ShowResultAndRateApp();
 
         // Level 3 again: beaten with too little cron to revive, so the game is over; quit to the saved results.
         Scenes.Tap("ResultReplay");

@@ -208,6 +208,7 @@ public static partial class Program
         Scenes.Press("MissionELLATEC2018Button");
         if (!Scenes.RunUntil(ProjectConstants.Scenes.MISSION_ELLATEC2018)) return;
         StartLevel();
+        WatchEnemyWaves();
         var score = MissionELLATEC2018.ScoreManager.instance;
         for (int i = 0; i < destroyed; i++) NextExamPaper().Kill();
         Engine.Run(0.5f);

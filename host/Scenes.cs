@@ -40,6 +40,7 @@ public static partial class Scenes
         RegisterGadgetPrefabs();
         RegisterPlayerPrefabs();
         RegisterBundledScenes();
+        RegisterScreens();
     }
 
     // Each job's scenes and prefabs are registered in its own file (ScenesLevel.cs, ScenesStore.cs, ...).

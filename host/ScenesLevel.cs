@@ -99,6 +99,7 @@ public static partial class Scenes
         }
 
         BuildLevelContent();
+        BuildWorldEnding(level);
         if (level == YoyoGadgetPortalsLevel)
         {
             BuildGadgetPortal(GadgetId.YoyoShield, new Vector3(-2f, 0f, 1f));

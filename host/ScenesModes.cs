@@ -427,6 +427,7 @@ public static partial class Scenes
         counter.event_MissionCompleted = completed;
         counter.event_MissionFailed = Add<MissionELLATEC2018.Event_MissionFailed>("Event_MissionFailed");
         Add<MissionELLATEC2018.Event_MissionStarted>("Event_MissionStarted").playOnStart = true;
+        BuildEnemyWaves(ui, level.transform);
     }
 
     static GameEventTrigger AddEventTrigger(string name, Transform parent, Vector3 position, GameEventObject eventObject)

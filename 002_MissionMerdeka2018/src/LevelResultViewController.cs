@@ -166,6 +166,8 @@ public class LevelResultViewController : UIViewController
 
 		if (closeViewOnContinue)
 		{
+			// The win view that showed this result closes with it, so an ending waiting for it goes on.
+			Singleton<GameUIManager>.instance.gameWinView.Close();
 			Close();
 			return;
 		}

@@ -31,7 +31,7 @@ public class LevelTests
     }
 
     /// <summary>Plays the loaded level: <paramref name="crons"/> cron blocks collected, <paramref name="seconds"/> spent, the goal reached.</summary>
-    static void Win(int crons, float seconds = 0f)
+    internal static void Win(int crons, float seconds = 0f)
     {
         WaitForStart();
         foreach (CronBlock cron in Object.FindObjectsOfType<CronBlock>().OrderBy(c => c.name).Take(crons)) Touch(cron, Player.mainCollider);
@@ -112,7 +112,7 @@ public class LevelTests
     }
 
     /// <summary>A new process starts without the game mode that level selection kept open (a static of the game).</summary>
-    static void NewProcess()
+    internal static void NewProcess()
     {
         typeof(GameModesPanelController).GetField("selectedGameModeData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
