@@ -502,6 +502,7 @@ public static partial class Program
         WaitForPlayer(CharacterId.Lanbetec);
         var trez = UnityEngine.Object.FindObjectOfType<EnemyBoss_Trez>();
         Console.WriteLine("Merdeka 2018 siege: Lanbetec revealed and playing, Trez " + (trez.enabled ? "fighting" : "waiting") + ", hp " + trez.hp);
+        PlayLanbetecGadgets();
         ShootUntilKilled(trez, 1);
         WaitForPlayer(CharacterId.Comot);
         Console.WriteLine("Merdeka 2018 control room: player " + PlayerCharactersManager.instance.selectedPlayer.characterId + ", players " + PlayerCharactersManager.instance.players.Count);

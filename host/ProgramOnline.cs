@@ -194,7 +194,7 @@ public static partial class Program
             Console.WriteLine("Rewarded ad watched: cron " + cron + " -> " + (int)GameDataManager.gameData.currency + " (level's cron " + (int)gameManager.collectedCronCount + " given again)");
         }
         Scenes.Tap("ResultShare");
-        Console.WriteLine("Facebook: the result's share button shared the score on the feed, link " + FB.SharedLinks.LastOrDefault());
+        Console.WriteLine("Facebook: the result's share button shared the score on the feed, link " + FB.SharedLinks.LastOrDefault() + ", caption \"" + FB.FeedCaptions.LastOrDefault() + "\"");
         Scenes.Tap("ResultQuit");
         Scenes.RunUntil("LevelSelection");
         Console.WriteLine("Interstitial: " + (Scenes.entered.LastIndexOf(ProjectConstants.Scenes.ADVERTISEMENT) > Scenes.entered.LastIndexOf(LevelInfoManager.GetLevelSceneName(1))

@@ -66,6 +66,7 @@ public static partial class Program
             Console.WriteLine(mission.id + ": " + id + " fired " + player.actionController.GetEquippedGadget(0).gadgetId + ": moved " + (player.transform.position - from).magnitude.ToString("0.0")
                 + " m, energy " + energy.ToString("0") + " -> " + player.energy.ToString("0"));
         }
+        if (id == CharacterId.Roza) MissWithCurveBullet();
         TapStatsPanel(CharacterId.Ali);
     }
 

@@ -38,6 +38,7 @@ public static partial class Program
             + string.Join(", ", saved.MissionRecords.Select(r => r.id + " " + r.progress + (r.isCompleted ? " completed" : ""))) + "; cron " + (int)saved.currency
             + "; next daily reward " + saved.nextDailyRewardDay.ToString("yyyy-MM-dd") + "; notifications scheduled: "
             + string.Join(", ", Assets.SimpleAndroidNotifications.NotificationManager.Scheduled.Select(n => n.Title)));
+        RunHoverSuitJob();
     }
 
     /// <summary>Plays <paramref name="level"/> from level selection to its result; to level selection unless <paramref name="thenNext"/>.</summary>

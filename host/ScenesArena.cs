@@ -119,6 +119,7 @@ public static partial class Scenes
     static EnemyCodeSoldier_Blaster BuildCodeSoldierBlaster(string name, Vector3 position)
     {
         var soldier = BuildEnemyBody<EnemyCodeSoldier_Blaster>(name, EnemyId.CodeSoldier_Blaster, position);
+        Disguisable(soldier, DisguisableEntityId.EnemyCodeSoldier_Blaster);
         soldier.pathfinderMover = AddPathMover(soldier.gameObject);
         var animation = soldier.gameObject.AddComponent<AnimatorController_CodeSoldier_Blaster>();
         animation.entity = soldier;
@@ -127,9 +128,7 @@ public static partial class Scenes
 
         var model = Add<CodeSoldierModel_Blaster>("Model", soldier.transform);
         model.animator = model.gameObject.AddComponent<Animator>();
-        model.aimLine = Add<AimLine>("AimLine", model.transform);
-        model.aimLine.transform.localPosition = new Vector3(0f, 1f, 0.5f);
-        model.aimLine.gameObject.SetActive(false);
+        model.aimLine = SoldierAimLine(model.transform);
         soldier.modelBinder = AddModelBinder(soldier, animation, model);
         animation.modelBinder = soldier.modelBinder;
 

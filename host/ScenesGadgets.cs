@@ -122,11 +122,11 @@ public static partial class Scenes
         return gadget.gameObject;
     }
 
-    /// <summary>Comot's camofur: invisible while it lasts.</summary>
+    /// <summary>Comot's camofur: invisible while it lasts (its drain, 20 energy a second, beats his refill of 10).</summary>
     static GameObject BuildInvisibleGadget()
     {
         var gadget = GadgetPrefab<InvisibleGadget>(GadgetId.InvisibleFur);
-        gadget.statsList = new[] { new InvisibleGadgetLevelStats { energyConsumptionRate = 10f } };
+        gadget.statsList = new[] { new InvisibleGadgetLevelStats { energyConsumptionRate = 20f } };
         return gadget.gameObject;
     }
 
@@ -255,17 +255,17 @@ public static partial class Scenes
         return gadget.gameObject;
     }
 
-    /// <summary>Lanbetec's camouflage suit: it analyzes the disguisable target it locks onto.</summary>
+    /// <summary>Lanbetec's camouflage suit: it analyzes the disguisable target it locks onto (its arc line drawn to it) and swaps
+    /// him for the disguise of the target's kind (ScenesDisguise.cs).</summary>
     static GameObject BuildCamouflageSuitGadget()
     {
         var gadget = GadgetPrefab<CamouflageSuitGadget>(GadgetId.CamouflageSuit);
         gadget.lockOnController = GadgetLockOn(gadget.transform);
         gadget.targetDetector = Add<DisguisableTargetDetector>("TargetDetector", gadget.transform);
         gadget.targetDetector.targetLayers = ~0;
-        gadget.disguisableEntityDataSet = ScriptableObject.CreateInstance<DisguisableEntityDataSet>();
-        gadget.disguisableEntityDataSet.entityInfoList = new DisguisableEntityInfo[0];
+        gadget.disguisableEntityDataSet = DisguisableEntities();
         gadget.analyzationEffect = Add<ParticleSystem>("AnalyzationEffect", gadget.transform);
-        gadget.arcLineController = GadgetPart<TrajectoryArcLineController>("ArcLine", gadget.transform);
+        gadget.arcLineController = Add<TrajectoryArcLineController>("ArcLine", gadget.transform);
         gadget.arcLineController.line = gadget.arcLineController.gameObject.AddComponent<LineRenderer>();
         gadget.statsList = new[] { new CamouflageSuitGadgetLevelStats() };
         return gadget.gameObject;
@@ -299,7 +299,8 @@ public static partial class Scenes
         return gadget;
     }
 
-    /// <summary>Roza's curve bullet: a slow-motion shot she steers.</summary>
+    /// <summary>Roza's curve bullet: a slow-motion shot she steers, until her energy runs out (its drain, 20 a real second, beats
+    /// her refill of 10 a game second at the slowed scale of 0.3).</summary>
     static GameObject BuildCurveBulletGadget()
     {
         var bullet = BuildModeProjectile<CurveBullet>("CurveBullet", 20f);
@@ -307,7 +308,9 @@ public static partial class Scenes
         bullet.bulletCollider = bullet.gameObject.AddComponent<BoxCollider>();
         bullet.bulletCollider.isTrigger = true;
         bullet.bulletCollider.size = Vector3.one * 0.2f;
-        return BuildChargeGadget<CurveBulletGadget>(GadgetId.CurveBullet, bullet);
+        GameObject gadget = BuildChargeGadget<CurveBulletGadget>(GadgetId.CurveBullet, bullet);
+        gadget.GetComponent<CurveBulletGadget>().energyConsumptionRate = 20f;
+        return gadget;
     }
 
     /// <summary>

@@ -88,8 +88,8 @@ public static partial class Scenes
             gameManager.customLevelStarsCalculator = stars;
         }
 
-        // World 3's first level starts with Lanbetec in the party; its intro takes him out for the level.
-        if (level == LevelInfoManager.GetWorldLevelInfo(3).startLevel)
+        // World 3's first level starts with Lanbetec in the party; its intro takes him out for the level. In the next he plays.
+        if (level == LevelInfoManager.GetWorldLevelInfo(3).startLevel || level == LanbetecGadgetsLevel)
         {
             var lanbetec = Add<PlayerSpawner>("PlayerSpawner_Lanbetec");
             lanbetec.characterId = CharacterId.Lanbetec;
@@ -104,6 +104,8 @@ public static partial class Scenes
             BuildGadgetPortal(GadgetId.YoyoShield, new Vector3(-2f, 0f, 1f));
             BuildGadgetPortal(GadgetId.YoyoHook, new Vector3(2f, 0f, 1f));
         }
+        if (level == LanbetecGadgetsLevel) BuildLanbetecGadgetsContent();
+        if (level == HoverSuitPortalLevel) BuildHoverSuitContent();
         BuildPosters();
         return gameManager;
     }
@@ -305,11 +307,11 @@ public static partial class Scenes
         adapter.virtualJoystick = joystick;
         pad.movementJoystickAdapter = adapter;
 
-        var action = Add<PrimaryActionButton>("Action1", pad.content.transform);
-        action.buttonName = "Action1";
-        action.button = action.gameObject.AddComponent<Button>();
-        action.imageIcon = Add<Image>("Icon", action.transform);
-        action.interactionIcon = Add<Image>("InteractionIcon", action.transform);
+        // The player's own action panel, which the pad swaps for a disguise's (ScenesDisguise.cs).
+        pad.actionPanelController = Add<VirtualPadActionPanelController_PlayerStandard>("ActionPanel", pad.content.transform);
+        pad.actionPanelContainer = pad.content.transform;
+        pad.virtualPadDataset = DisguiseActionPanels();
+        AddActionButton(pad.actionPanelController.transform);
         pad.gadgetMenuButton = new GameObject("GadgetMenuButton");
         pad.gadgetMenuButton.transform.SetParent(pad.content.transform, false);
         pad.itemMenuButton = new GameObject("ItemMenuButton");
@@ -344,6 +346,7 @@ public static partial class Scenes
         soldier.pathfinderMover = AddPathMover(go);
 
         soldier.isHookable = true;
+        Disguisable(soldier, DisguisableEntityId.EnemyCodeSoldier_Baton);
         Add<StatusEffectController>("StatusEffects", go.transform);
 
         var animation = go.AddComponent<AnimatorController_CodeSoldier_Baton>();

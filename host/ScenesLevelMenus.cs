@@ -52,16 +52,17 @@ public static partial class Scenes
     {
         Transform root = ui.transform;
 
-        // The HUD: a gadget button for each gadget slot (Action2..Action4), and the buttons that open the menus.
+        // The HUD: a gadget button for each gadget slot (Action2..Action4) on the player's action panel, and the buttons that open the menus.
         for (int i = 0; i < 3; i++)
         {
-            var button = Add<GadgetButton>("GadgetButton" + (i + 1), pad.content.transform);
+            var button = Add<GadgetButton>("GadgetButton" + (i + 1), pad.actionPanelController.transform);
             button.buttonName = "Action" + (i + 2);
             button.gadgetIndex = i;
             button.button = button.gameObject.AddComponent<Button>();
             button.imageIcon = Add<Image>("Icon", button.transform);
             button.imageCooldownSlider = Add<Image>("Cooldown", button.transform);
         }
+        FillActionPanel(pad.actionPanelController);
 
         var items = LevelView<InGameItemMenuController>("ItemMenu", root);
         items.itemListController = Add<InGameItemMenuListController>("ItemList", items.transform);

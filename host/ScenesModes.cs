@@ -516,6 +516,12 @@ public static partial class Scenes
     /// </summary>
     static PlayerEntity BuildModePlayer<TAnimator>(CharacterId id, PlayerWeapon weapon) where TAnimator : PlayerAnimatorController
     {
+        return BuildModePlayer<PlayerEntity, TAnimator>(id, weapon);
+    }
+
+    /// <summary>The same with the entity class <typeparamref name="TEntity"/> and any animator controller (a disguise's is its soldier's).</summary>
+    static TEntity BuildModePlayer<TEntity, TAnimator>(CharacterId id, ControllableEntityWeapon weapon) where TEntity : PlayerEntity where TAnimator : EntityAnimatorController
+    {
         var go = new GameObject("Player" + id);
         go.tag = "Player";
         var mover = go.AddComponent<CharacterController>();
@@ -526,7 +532,7 @@ public static partial class Scenes
         physicsCollider.enabled = false;
         go.AddComponent<TimeScaleController>();
 
-        var entity = go.AddComponent<PlayerEntity>();
+        var entity = go.AddComponent<TEntity>();
         entity.characterId = id;
         entity.entityTag = EntityTag.Player;
         entity.hpMax = 3;
@@ -555,8 +561,11 @@ public static partial class Scenes
         var animator = go.AddComponent<TAnimator>();
         animator.animator = model.AddComponent<Animator>();
         animator.entity = entity;
-        animator.playerCharacterController = character;
-        animator.playerActionController = action;
+        if (animator is PlayerAnimatorController playerAnimator)
+        {
+            playerAnimator.playerCharacterController = character;
+            playerAnimator.playerActionController = action;
+        }
 
         weapon.transform.SetParent(go.transform, false);
         weapon.transform.localPosition = new Vector3(0f, 1f, 0.5f);
@@ -1044,6 +1053,8 @@ public static partial class Scenes
         PlayerEntity lanbetec = BuildPlayerLanbetec();
         lanbetec.transform.position = new Vector3(0f, 0.1f, 26f);
         lanbetec.gameObject.SetActive(false);
+        // By the fight, the portals of his camouflage suit and holo landmine (his world 3 levels, which hold them too, are behind a level pass).
+        BuildLanbetecGadgetPortals(new Vector3(-1f, 0f, 20f));
 
         // The control room (Comot's floor switch turns the stadium's system on) and the stadium of the ceremony.
         var controlRoom = ModeChild("ControlRoom", level);

@@ -34,8 +34,8 @@ public static partial class Scenes
         return controller;
     }
 
-    /// <summary>A melee model's hitboxes: one group before the model, switched on during a swing.</summary>
-    static EntityHitboxBinder PlayerHitboxes(PlayerModel model)
+    /// <summary>A melee model's hitboxes (a player's, or a baton soldier's disguise): one group before the model, switched on during a swing.</summary>
+    static EntityHitboxBinder PlayerHitboxes(EntityModel model)
     {
         var binder = model.gameObject.AddComponent<EntityHitboxBinder>();
         var group = InactiveChild("HitBoxes", model.transform);

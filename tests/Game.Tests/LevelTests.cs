@@ -19,7 +19,7 @@ public class LevelTests
     }
 
     /// <summary>Steps until the level has started and its intro events ended, closing tutorials as the player does.</summary>
-    static void WaitForStart()
+    internal static void WaitForStart()
     {
         for (int i = 0; i < 600 && (GameManager.instance.gameState != GameState.Started || GameEventManager.instance.isProcessingEvent); i++)
         {
@@ -112,7 +112,7 @@ public class LevelTests
     }
 
     /// <summary>A new process starts without the game mode that level selection kept open (a static of the game).</summary>
-    static void NewProcess()
+    internal static void NewProcess()
     {
         typeof(GameModesPanelController).GetField("selectedGameModeData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }

@@ -23,6 +23,7 @@ namespace Facebook.Unity
         // What the game sent.
         public static readonly List<GraphCall> GraphCalls = new List<GraphCall>();
         public static readonly List<Uri> SharedLinks = new List<Uri>();
+        public static readonly List<string> FeedCaptions = new List<string>();
         public static readonly List<string> AppRequestMessages = new List<string>();
         public static int AppActivations;
 
@@ -76,6 +77,7 @@ namespace Facebook.Unity
 
         public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null)
         {
+            if (IsInitialized) FeedCaptions.Add(linkCaption);
             Share(link, callback);
         }
 
