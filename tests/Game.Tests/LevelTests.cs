@@ -19,7 +19,7 @@ public class LevelTests
     }
 
     /// <summary>Steps until the level has started and its intro events ended, closing tutorials as the player does.</summary>
-    static void WaitForStart()
+    internal static void WaitForStart()
     {
         for (int i = 0; i < 600 && (GameManager.instance.gameState != GameState.Started || GameEventManager.instance.isProcessingEvent); i++)
         {
