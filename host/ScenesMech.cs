@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -142,7 +141,7 @@ public static partial class Scenes
         thruster.energyConsumptionRate = 40f;
         thruster.minActivationEnergy = 20f;
         // The prefab's gadget slots, which the action controller keeps in a serialized protected field.
-        typeof(EntityActionController).GetField("equippedGadgets", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(action, new Gadget[] { missiles, laser, thruster });
+        Serialized(action, "equippedGadgets", new Gadget[] { missiles, laser, thruster });
 
         BuildRobotHUD(mech, gun, missiles, laser, thruster);
     }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -104,13 +103,7 @@ public static partial class Scenes
         scheduler.waveSpawnTimeList = new[] { 1f, 3f, 3f };
 
         var counter = Add<MissionELLATEC2018.EnemyWaveInfoPanelController>("EnemyWaveInfoPanel", ui.hudCanvasGroup.transform);
-        SetSerialized(counter, "enemyWavesSpawner", spawner);
-        SetSerialized(counter, "textEnemyWaveInfo", Add<Text>("TextEnemyWaveInfo", counter.transform));
-    }
-
-    /// <summary>Sets a private field that the scene serializes, as the scene's data does.</summary>
-    static void SetSerialized(Component target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        Serialized(counter, "enemyWavesSpawner", spawner);
+        Serialized(counter, "textEnemyWaveInfo", Add<Text>("TextEnemyWaveInfo", counter.transform));
     }
 }

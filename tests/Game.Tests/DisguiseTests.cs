@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -35,23 +34,14 @@ public class DisguiseTests
         {
             Scenes.ServeOnlineContent(server, Application.version);
             Scenes.ServeBundle(server);
-            NewProcess();
+            TestGame.NewProcess();
             Assert.True(Program.Start(TestGame.Fresh()));
             PlayToWorld3(GameDataManager.gameData);
             if (GameObject.Find("StartLevel") != null) Scenes.Press("StartLevel");
             Assert.True(Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(Scenes.LanbetecGadgetsLevel)));
             LevelTests.WaitForStart();
         }
-        NewProcess();
-    }
-
-    /// <summary>A new process (before and after the test) starts without the world view that level selection kept open, and
-    /// connects anew to the billing service, whose store then holds no pass bought (both kept in statics of the game).</summary>
-    static void NewProcess()
-    {
-        LevelTests.NewProcess();
-        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-            typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        TestGame.NewProcess();
     }
 
     /// <summary>

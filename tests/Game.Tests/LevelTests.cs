@@ -100,7 +100,7 @@ public class LevelTests
     /// </summary>
     static AssetBundleDownloadPanelController StartAndTapLevel51(string dir)
     {
-        NewProcess();
+        TestGame.NewProcess();
         Assert.True(Program.Start(dir));
         for (int level = 1; level <= 50; level++) GameDataManager.gameData.SetLevelRecord(level, 3, 100);
         GameDataManager.Save();
@@ -109,12 +109,6 @@ public class LevelTests
         Scenes.Tap(Item(51));
         Engine.Run(0.5f);
         return AssetBundleDownloadPanelController.instance;
-    }
-
-    /// <summary>A new process starts without the game mode that level selection kept open (a static of the game).</summary>
-    internal static void NewProcess()
-    {
-        typeof(GameModesPanelController).GetField("selectedGameModeData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     [Fact]
@@ -144,7 +138,7 @@ public class LevelTests
             Assert.True(Scenes.RunUntil("World_2_Level_1"));
             Assert.DoesNotContain(server.Requests.Skip(served), r => r.StartsWith("/cache/bundle/"));
         }
-        NewProcess();
+        TestGame.NewProcess();
     }
 
     [Fact]
@@ -181,7 +175,7 @@ public class LevelTests
             Scenes.Press("StartLevel");
             Assert.True(Scenes.RunUntil("World_2_Level_1"));
         }
-        NewProcess();
+        TestGame.NewProcess();
     }
 
     [Theory]

@@ -1,7 +1,5 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 public class MechTests
@@ -10,43 +8,12 @@ public class MechTests
 
     static bool IsIn(string state) { return RobotHUDController.instance.hudAnimationController.animator.GetCurrentAnimatorStateInfo(0).IsName(state); }
 
-    /// <summary>The billing service connected anew, as in a new process (the game keeps its store controller, and the passes
-    /// bought with it, in a static for the whole run).</summary>
-    static void NewBillingConnection()
-    {
-        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-            typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
-    /// <summary>World 1 and levels 51-63 won, level 64 tapped: world 2's pass is bought (the billing stand-in set paid by the
-    /// test's call) and world 2's bundle downloaded, and the level loads.</summary>
+    /// <summary>Level 64 tapped in world 2's list after levels 1-63 were won: world 2's pass bought (the billing stand-in set
+    /// paid by the test's call), world 2's bundle downloaded, and the level loaded.</summary>
     static void TapLevel64AfterBuyingWorld2sPass()
     {
-        NewBillingConnection();
-        string dir = TestGame.Fresh();
-        for (int level = 1; level <= 63; level++) GameDataManager.gameData.SetLevelRecord(level, 3, 100);
-        GameDataManager.Save();
-        using (var server = new GameServer())
-        {
-            Scenes.ServeOnlineContent(server, Application.version);
-            Scenes.ServeBundle(server);
-            Assert.True(Program.Start(dir));
-            GameModesPanelController.instance.ReturnToGameModesSelection();
-            Engine.Run(0.5f);
-            Scenes.Press("World2");
-            Engine.Run(0.5f);
-            Scenes.Tap(Object.FindObjectsOfType<LevelListItem>().First(i => i.level == Scenes.MechLevel));
-            MessageBox.current.Answer(MessageBoxResult.OK);
-            Engine.Run(0.5f);
-            StandardPurchasingModule.SetNextPurchasePaidForTest(true);
-            Scenes.Tap("ButtonPurchase");
-            MessageBox.current.Answer(MessageBoxResult.OK);
-            Engine.Run(0.5f);
-            Assert.True(Scenes.AnswerDownloadPanel(MessageBoxResult.Yes));
-            Assert.True(Scenes.StepUntilOnline(() => Scenes.AnswerDownloadPanel(MessageBoxResult.Yes)));
-            Assert.True(Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(Scenes.MechLevel)));
-        }
-        NewBillingConnection();
+        using (var server = new GameServer()) TestGame.PlayPaidWorld2Level(server, Scenes.MechLevel);
+        TestGame.NewProcess();
     }
 
     /// <summary>

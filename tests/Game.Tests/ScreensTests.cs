@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 public class ScreensTests
@@ -41,28 +40,9 @@ public class ScreensTests
     [Fact]
     public void WorldTwosLastLevelEndsInItsEndingAndGivesTheCompletionRewardOnceItsPassIsPaid()
     {
-        string dir = TestGame.Fresh();
         using (var server = new GameServer())
         {
-            Scenes.ServeOnlineContent(server, Application.version);
-            Scenes.ServeBundle(server);
-            LevelTests.NewProcess();
-            StoreTests.ConnectBillingAnew();
-            Assert.True(Program.Start(dir));
-            for (int level = 1; level < 75; level++) GameDataManager.gameData.SetLevelRecord(level, 3, 100);
-            Scenes.Press("World2");
-            Engine.Run(0.5f);
-            Scenes.Tap(UnityEngine.Object.FindObjectsOfType<LevelListItem>().First(i => i.level == 75));
-            MessageBox.current.Answer(MessageBoxResult.OK);
-            Engine.Run(0.5f);
-            StandardPurchasingModule.SetNextPurchasePaidForTest(true);
-            Scenes.Tap("ButtonPurchase");
-            MessageBox.current.Answer(MessageBoxResult.OK);
-            Engine.Run(0.5f);
-            Scenes.Press("ButtonAcceptDownload");
-            Assert.True(Scenes.StepUntilOnline(() => AssetBundleDownloadPanelController.instance.currentState == AssetBundleDownloadPanelController.State.DownloadCompleted));
-            Scenes.Press("ButtonCompleteDownload");
-            Assert.True(Scenes.RunUntil("World_2_Level_25"));
+            TestGame.PlayPaidWorld2Level(server, 75);
 
             // The goal: the result first, then the reward, then the thanks panel and the splash image.
             LevelTests.Win(2);
@@ -83,7 +63,6 @@ public class ScreensTests
             Assert.True(Scenes.RunUntil("LevelSelection"));
             Assert.True(GameDataManager.gameData.IsLevelCompleted(75));
         }
-        LevelTests.NewProcess();
-        StoreTests.ConnectBillingAnew();
+        TestGame.NewProcess();
     }
 }

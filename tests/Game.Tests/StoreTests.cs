@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
@@ -142,22 +141,15 @@ public class StoreTests
     }
 
     // A new save with the given cron, the IAP manager (Preloading brings it) and the store scene; the billing service is
-    // connected anew.
+    // connected anew, as in a new process.
     static void OpenStore(int cron)
     {
         TestGame.Fresh();
-        ConnectBillingAnew();
+        TestGame.NewProcess();
         GameDataManager.gameData.currency = cron;
         Scenes.AddIAPManager();
         TestGame.Load("Store");
         Engine.Run(0.5f);
-    }
-
-    /// <summary>The next IAP manager connects to the billing service anew, as the store controller is kept in a static for the whole run of the game.</summary>
-    internal static void ConnectBillingAnew()
-    {
-        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-            typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     static void BuyInStore(IAPStoreProductListItem item)

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -32,5 +35,41 @@ public static class TestGame
         }
         SceneManager.LoadScene(scene);
         Assert.True(Scenes.RunUntil(scene, 10f), "scene " + scene + " not reached");
+    }
+
+    /// <summary>A new process (before and after a test that plays on from level selection or buys a pass) starts without the
+    /// game mode that level selection kept open, and connects anew to the billing service, whose store then holds no pass
+    /// bought (both are statics of the game).</summary>
+    public static void NewProcess()
+    {
+        typeof(GameModesPanelController).GetField("selectedGameModeData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    /// <summary>A new game, started with <paramref name="server"/> serving the bundles, whose levels before world 2's
+    /// <paramref name="level"/> are won: the level tapped in world 2's list, its pass bought (the billing stand-in's test call
+    /// pays it), world 2's bundle downloaded and the level loaded.</summary>
+    public static void PlayPaidWorld2Level(GameServer server, int level)
+    {
+        NewProcess();
+        string dir = Fresh();
+        Scenes.ServeOnlineContent(server, Application.version);
+        Scenes.ServeBundle(server);
+        Assert.True(Program.Start(dir));
+        for (int l = 1; l < level; l++) GameDataManager.gameData.SetLevelRecord(l, 3, 100);
+        Scenes.Press("World2");
+        Engine.Run(0.5f);
+        Scenes.Tap(UnityEngine.Object.FindObjectsOfType<LevelListItem>().First(i => i.level == level));
+        MessageBox.current.Answer(MessageBoxResult.OK);
+        Engine.Run(0.5f);
+        StandardPurchasingModule.SetNextPurchasePaidForTest(true);
+        Scenes.Tap("ButtonPurchase");
+        MessageBox.current.Answer(MessageBoxResult.OK);
+        Engine.Run(0.5f);
+        Scenes.Press("ButtonAcceptDownload");
+        Assert.True(Scenes.StepUntilOnline(() => AssetBundleDownloadPanelController.instance.currentState == AssetBundleDownloadPanelController.State.DownloadCompleted));
+        Scenes.Press("ButtonCompleteDownload");
+        Assert.True(Scenes.RunUntil(LevelInfoManager.GetLevelSceneName(level)));
     }
 }
