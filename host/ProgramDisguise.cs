@@ -8,28 +8,6 @@ using UnityEngine;
 /// </summary>
 public static partial class Program
 {
-    /// <summary>The gadget menu from the HUD: <paramref name="id"/> dragged onto slot <paramref name="slot"/>, the menu closed.</summary>
-    static void EquipFromGadgetMenu(GadgetId id, int slot)
-    {
-        Scenes.Tap("GadgetMenuButton");
-        Engine.Run(0.5f);
-        var menu = GadgetMenuController.instance;
-        DragToSlot(menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>().First(i => i.gadgetId == id), menu.gadgetSlots[slot]);
-        Scenes.Tap("CloseEquipmentMenu");
-        Engine.Run(0.5f);
-    }
-
-    /// <summary>The player runs to the portal of <paramref name="id"/>, uses it and puts the gadget on slot <paramref name="slot"/>.</summary>
-    static void UnlockAndEquip(GadgetId id, int slot)
-    {
-        GadgetPortal portal = UnityEngine.Object.FindObjectsOfType<GadgetPortal>().First(p => p.gadgetId == id);
-        RunTo(portal.transform, 0.5f);
-        UseGadgetPortal(portal);
-        EquipFromGadgetMenu(id, slot);
-        PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
-        Console.WriteLine(id + " put on slot " + (slot + 1) + ": " + player.characterId + "'s slots " + Slots(player));
-    }
-
     static GadgetButton HudGadgetButton(int slot)
     {
         return UnityEngine.Object.FindObjectsOfType<GadgetButton>().First(b => b.gadgetIndex == slot);
@@ -134,10 +112,7 @@ public static partial class Program
         panel.primaryActionButton.OnPointerDown();
         Engine.Step(1f / 30f);
         panel.primaryActionButton.OnPointerUp();
-        EntityHitboxBinder hitboxes = disguise.GetComponentInChildren<CodeSoldierModel_Baton>().hitboxBinder;
-        hitboxes.ToggleHitBoxGroups(true);
-        hitboxes.hitBoxes[0].gameObject.SendMessage("OnTriggerEnter", soldier.mainCollider, SendMessageOptions.DontRequireReceiver);
-        hitboxes.ToggleHitBoxGroups(false);
+        SwingAt(disguise.GetComponentInChildren<CodeSoldierModel_Baton>(), soldier.mainCollider);
         Engine.Run(0.5f);
         Console.WriteLine("The disguised Lanbetec swung the baton at " + name + ": hp " + hp + " -> " + soldier.hp);
         Scenes.Tap("RevertDisguise");

@@ -146,6 +146,23 @@ public static partial class Program
         Console.WriteLine(portal.name + ": " + portal.gadgetId + " unlocked " + GameDataManager.gameData.IsGadgetUnlocked(portal.gadgetId) + " (paused " + GameManager.instance.isPaused + ")");
     }
 
+    /// <summary>The player runs to the portal of <paramref name="id"/>, uses it and, from the HUD's gadget menu, drags the gadget
+    /// onto slot <paramref name="slot"/>.</summary>
+    static void UnlockAndEquip(GadgetId id, int slot)
+    {
+        GadgetPortal portal = UnityEngine.Object.FindObjectsOfType<GadgetPortal>().First(p => p.gadgetId == id);
+        RunTo(portal.transform, 0.5f);
+        UseGadgetPortal(portal);
+        Scenes.Tap("GadgetMenuButton");
+        Engine.Run(0.5f);
+        var menu = GadgetMenuController.instance;
+        DragToSlot(menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>().First(i => i.gadgetId == id), menu.gadgetSlots[slot]);
+        Scenes.Tap("CloseEquipmentMenu");
+        Engine.Run(0.5f);
+        PlayerEntity player = PlayerCharactersManager.instance.selectedPlayer;
+        Console.WriteLine("Gadget menu: " + id + " dropped on slot " + (slot + 1) + ": " + player.characterId + "'s slots " + Slots(player));
+    }
+
     /// <summary>The yoyo hook thrown from <paramref name="button"/>: where the hook reaches <paramref name="target"/>, it touches it; then
     /// <paramref name="seconds"/> of the pull.</summary>
     public static void FireYoyoHook(GadgetButton button, Collider target, float seconds = 1f)

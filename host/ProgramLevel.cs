@@ -190,7 +190,13 @@ public static partial class Program
     /// <summary>One swing of the soldier's baton: the attack clip switches its hitbox on, and the hitbox touches <paramref name="target"/>.</summary>
     public static void SwingAt(EnemyCodeSoldier_Baton soldier, Collider target)
     {
-        EntityHitboxBinder hitboxes = ((CodeSoldierModel_Baton)soldier.modelBinder.selectedEntityModel).hitboxBinder;
+        SwingAt((CodeSoldierModel_Baton)soldier.modelBinder.selectedEntityModel, target);
+    }
+
+    /// <summary>One swing of the baton of <paramref name="model"/> (a soldier's, or a disguise's as a soldier).</summary>
+    static void SwingAt(CodeSoldierModel_Baton model, Collider target)
+    {
+        EntityHitboxBinder hitboxes = model.hitboxBinder;
         hitboxes.ToggleHitBoxGroups(true);
         hitboxes.hitBoxes[0].gameObject.SendMessage("OnTriggerEnter", target, SendMessageOptions.DontRequireReceiver);
         hitboxes.ToggleHitBoxGroups(false);

@@ -95,15 +95,7 @@ public static partial class Program
         Scenes.Tap("CloseEquipmentMenu");
         Engine.Run(0.5f);
 
-        GadgetPortal portal = UnityEngine.Object.FindObjectsOfType<GadgetPortal>().First(p => p.gadgetId == GadgetId.ArmorSlam);
-        RunTo(portal.transform, 0.5f);
-        UseGadgetPortal(portal);
-        Scenes.Tap("GadgetMenuButton");
-        Engine.Run(0.5f);
-        DragToSlot(menu.menuItemContainer.GetComponentsInChildren<GadgetMenuItem>().First(i => i.gadgetId == GadgetId.ArmorSlam), menu.gadgetSlots[1]);
-        Scenes.Tap("CloseEquipmentMenu");
-        Engine.Run(0.5f);
-        Console.WriteLine("Gadget menu: ArmorSlam dropped on slot 2: Mika's slots " + Slots(mika));
+        UnlockAndEquip(GadgetId.ArmorSlam, 1);
 
         var soldier = UnityEngine.Object.FindObjectsOfType<EnemyCodeSoldier>().Where(e => !e.isDestroyed).OrderBy(e => (e.transform.position - mika.transform.position).magnitude).First();
         RunTo(soldier.transform, 1.5f);

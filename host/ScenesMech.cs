@@ -26,14 +26,14 @@ public static partial class Scenes
         camera.rotateSpeed = 5f;
         UnityEngine.Object.FindObjectOfType<PlayerSpawner>().playerPrefab = Engine.BuildAsset(BuildCTechMech).GetComponent<PlayerEntity>();
 
-        // The pad's primary and gadget buttons make the mech's action panel (the mech's pad type), without the gadget menu.
+        // The pad's action panel, its primary and gadget buttons, is the mech's (the mech's pad type), without the gadget menu.
         var pad = UnityEngine.Object.FindObjectOfType<VirtualPadController>();
-        var panel = Add<VirtualPadActionPanelController>("ActionPanel_CTechMech", pad.content.transform);
+        GameObject panelObject = pad.actionPanelController.gameObject;
+        UnityEngine.Object.DestroyImmediate(pad.actionPanelController);
+        var panel = panelObject.AddComponent<VirtualPadActionPanelController>();
         panel.virtualPadType = VirtualPadType.CTechMech;
         panel.enableGadgetMenuButton = false;
-        panel.primaryActionButton = pad.content.GetComponentInChildren<PrimaryActionButton>();
-        panel.gadgetButtons = pad.content.GetComponentsInChildren<GadgetButton>().OrderBy(b => b.gadgetIndex).ToArray();
-        panel.buttons = panel.gadgetButtons.Prepend<VirtualButton>(panel.primaryActionButton).ToArray();
+        FillActionPanel(panel);
         pad.actionPanelController = panel;
         pad.ToggleGadgetMenuButton(panel.enableGadgetMenuButton);
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -23,8 +22,6 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient();
 
-        readonly CancellationTokenSource cancel = new CancellationTokenSource();
-        volatile bool done;
         bool arrived;
         bool networkError;
         string httpError;
@@ -59,7 +56,7 @@ namespace UnityEngine
             if (cached != null)
             {
                 www.data = cached;
-                www.done = www.arrived = true;
+                www.arrived = true;
             }
             else www.Start(null, null);
             return www;
@@ -67,12 +64,11 @@ namespace UnityEngine
 
         void Start(byte[] postData, Dictionary<string, string> postHeaders)
         {
-            CancellationToken token = cancel.Token;
-            Task.Run(() => Run(postData, postHeaders, token)).Wait();
+            Task.Run(() => Run(postData, postHeaders)).Wait();
             Engine.NextFrame(() => arrived = true);
         }
 
-        async Task Run(byte[] postData, Dictionary<string, string> postHeaders, CancellationToken token)
+        async Task Run(byte[] postData, Dictionary<string, string> postHeaders)
         {
             try
             {
@@ -98,7 +94,7 @@ namespace UnityEngine
                                     request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                             }
                         }
-                        using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token))
+                        using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead))
                         {
                             var found = new Dictionary<string, string>();
                             found["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -106,11 +102,11 @@ namespace UnityEngine
                                 found[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                             headers = found;
                             var buffer = new MemoryStream();
-                            using (Stream stream = await response.Content.ReadAsStreamAsync(token))
+                            using (Stream stream = await response.Content.ReadAsStreamAsync())
                             {
                                 var chunk = new byte[16384];
                                 int n;
-                                while ((n = await stream.ReadAsync(chunk, 0, chunk.Length, token)) > 0) buffer.Write(chunk, 0, n);
+                                while ((n = await stream.ReadAsync(chunk, 0, chunk.Length)) > 0) buffer.Write(chunk, 0, n);
                             }
                             data = buffer.ToArray();
                             if ((int)response.StatusCode >= 400) httpError = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -125,10 +121,6 @@ namespace UnityEngine
             {
                 networkError = true;
                 httpError = e is OperationCanceledException ? "Request aborted" : e.Message;
-            }
-            finally
-            {
-                done = true;
             }
         }
 
@@ -193,23 +185,16 @@ namespace UnityEngine
             }
         }
 
-        // As in Unity: a file:// request is waited for, any other unfinished one is an error.
+        // As in Unity: a file:// request is read at once, any other not yet arrived is an error.
         bool WaitUntilDoneIfPossible()
         {
-            if (arrived) return true;
-            if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
-            {
-                while (!done) Thread.Sleep(1);
-                return true;
-            }
+            if (arrived || (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))) return true;
             Debug.LogError("You are trying to load data from a www stream which has not completed the download yet.\nYou need to yield the download or wait until isDone returns true.");
             return false;
         }
 
-        public void Dispose()
-        {
-            if (!arrived) cancel.Cancel();
-        }
+        // The request was answered when it was sent: nothing is left to cancel.
+        public void Dispose() { }
 
         public static string EscapeURL(string s)
         {

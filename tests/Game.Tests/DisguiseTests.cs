@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>Lanbetec's camouflage suit in world 3's second level, and Roza's curve bullet that hits nothing.</summary>
@@ -51,16 +50,7 @@ public class DisguiseTests
     static void PlayToWorld3(GameData data)
     {
         for (int level = 1; level <= 55; level++) data.SetLevelRecord(level, 3, 100);
-        Scenes.Press("World2");
-        Engine.Run(0.5f);
-        Scenes.Tap(Item(56));
-        MessageBox.current.Answer(MessageBoxResult.OK);
-        Engine.Run(0.5f);
-        StandardPurchasingModule.SetNextPurchasePaidForTest(true);
-        Scenes.Press("ButtonPurchase");
-        Engine.Run(0.5f);
-        MessageBox.current.Answer(MessageBoxResult.OK);
-        Engine.Run(0.5f);
+        TestGame.BuyWorld2PassAt(56);
         Assert.True(data.HasLevelPass("levelpass_missioninferno"));
         // The purchase goes on to level 56, whose download is declined.
         Scenes.AnswerDownloadPanel(MessageBoxResult.No);

@@ -47,6 +47,21 @@ public static class TestGame
             typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
+    /// <summary>In level selection, world 2's <paramref name="level"/> tapped and its pass bought (the billing stand-in's test
+    /// call pays it); the loader then offers the level's download.</summary>
+    public static void BuyWorld2PassAt(int level)
+    {
+        Scenes.Press("World2");
+        Engine.Run(0.5f);
+        Scenes.Tap(UnityEngine.Object.FindObjectsOfType<LevelListItem>().First(i => i.level == level));
+        MessageBox.current.Answer(MessageBoxResult.OK);
+        Engine.Run(0.5f);
+        StandardPurchasingModule.SetNextPurchasePaidForTest(true);
+        Scenes.Tap("ButtonPurchase");
+        MessageBox.current.Answer(MessageBoxResult.OK);
+        Engine.Run(0.5f);
+    }
+
     /// <summary>A new game, started with <paramref name="server"/> serving the bundles, whose levels before world 2's
     /// <paramref name="level"/> are won: the level tapped in world 2's list, its pass bought (the billing stand-in's test call
     /// pays it), world 2's bundle downloaded and the level loaded.</summary>
@@ -58,15 +73,7 @@ public static class TestGame
         Scenes.ServeBundle(server);
         Assert.True(Program.Start(dir));
         for (int l = 1; l < level; l++) GameDataManager.gameData.SetLevelRecord(l, 3, 100);
-        Scenes.Press("World2");
-        Engine.Run(0.5f);
-        Scenes.Tap(UnityEngine.Object.FindObjectsOfType<LevelListItem>().First(i => i.level == level));
-        MessageBox.current.Answer(MessageBoxResult.OK);
-        Engine.Run(0.5f);
-        StandardPurchasingModule.SetNextPurchasePaidForTest(true);
-        Scenes.Tap("ButtonPurchase");
-        MessageBox.current.Answer(MessageBoxResult.OK);
-        Engine.Run(0.5f);
+        BuyWorld2PassAt(level);
         Scenes.Press("ButtonAcceptDownload");
         Assert.True(Scenes.StepUntilOnline(() => AssetBundleDownloadPanelController.instance.currentState == AssetBundleDownloadPanelController.State.DownloadCompleted));
         Scenes.Press("ButtonCompleteDownload");
