@@ -183,13 +183,17 @@ namespace UnityEngine
         }
     }
 
+    // A JNI argument value: only the AndroidJNI Call*Method functions take an array of them.
+    public struct jvalue { internal object value; }
+
     public static class AndroidJNIHelper
     {
-        // Unity answers a jvalue[]; here the arguments stay objects so that Call(name, CreateJNIArgArray(...))
-        // passes them one by one.
-        public static object[] CreateJNIArgArray(object[] args)
+        // As in Unity, a jvalue[]: passed to AndroidJavaObject.Call it is one argument that matches no Java method.
+        public static jvalue[] CreateJNIArgArray(object[] args)
         {
-            return args == null ? new object[0] : (object[])args.Clone();
+            var values = new jvalue[args == null ? 0 : args.Length];
+            for (int i = 0; i < values.Length; i++) values[i].value = args[i];
+            return values;
         }
     }
 }

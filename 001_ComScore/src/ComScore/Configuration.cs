@@ -205,11 +205,10 @@ public class Configuration
 	{ return instance.Call<UnityEngine.AndroidJavaObject>("getPersistentLabels"); }
     
     /// <summary>
-    /// The labels object is wrapped in a JNI argument array before the call rather than passed
-    /// directly as the other setters do.
+    /// The labels object is passed directly as the single argument, as the other setters do.
     /// </summary>
     private void _SCORConfig_SetPersistentLabels(UnityEngine.AndroidJavaObject labels, string uuid)
-	{ instance.Call("setPersistentLabels", UnityEngine.AndroidJNIHelper.CreateJNIArgArray(new object[] { labels })); }
+	{ instance.Call("setPersistentLabels", labels); }
     
     /// <summary>
     /// The string array is cast to object[] so Call spreads it into two separate Java arguments,
