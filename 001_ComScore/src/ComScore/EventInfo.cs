@@ -115,10 +115,10 @@ namespace ComScore
         { return instance.Call<bool>("containsLabel", new object[] { name }); }
 
         /// <summary>
-        /// Name and value are packed into a JNI argument array before the call.
+        /// Name and value go as two separate Java arguments.
         /// </summary>
         private void _SCOREventInfo_SetLabel(string name, string value, string uuid)
-        { instance.Call("setLabel", AndroidJNIHelper.CreateJNIArgArray(new string[] { name, value })); }
+        { instance.Call("setLabel", name, value); }
 
         private void _SCOREventInfo_RemoveLabel(string name, string uuid)
         { instance.Call("removeLabel", name); }
@@ -142,10 +142,10 @@ namespace ComScore
         { instance.Call("setPublisherLabels", publisherId, labels); }
 
         private void _SCOREventInfo_SetPublisherWithLabel(string publisherId, string labelName, string labelValue, string uuid)
-        { instance.Call("setPublisherLabel", AndroidJNIHelper.CreateJNIArgArray(new string[] { publisherId, labelName, labelValue })); }
+        { instance.Call("setPublisherLabel", publisherId, labelName, labelValue); }
 
         private void _SCOREventInfo_RemoveLabelWithPublisherId(string publisherId, string labelName, string uuid)
-        { instance.Call("removePublisherLabel", AndroidJNIHelper.CreateJNIArgArray(new string[] { publisherId, labelName })); }
+        { instance.Call("removePublisherLabel", publisherId, labelName); }
 
         private void _SCOREventInfo_RemoveAllLabelsForPublisher(string publisherId, string uuid)
         { instance.Call("removeAllPublisherLabels", publisherId); }
@@ -154,10 +154,10 @@ namespace ComScore
         { return instance.Call<AndroidJavaObject>("getPublisherLabels", new object[] { publisherId }); }
 
         private string _SCOREventInfo_GetPublisherLabel(string publisherId, string labelName, string uuid)
-        { return instance.Call<string>("getPublisherLabel", AndroidJNIHelper.CreateJNIArgArray(new string[] { publisherId, labelName })); }
+        { return instance.Call<string>("getPublisherLabel", publisherId, labelName); }
 
         private bool _SCOREventInfo_ContainsPublisherLabel(string publisherId, string labelName, string uuid)
-        { return instance.Call<bool>("containsPublisherLabel", AndroidJNIHelper.CreateJNIArgArray(new string[] { publisherId, labelName })); }
+        { return instance.Call<bool>("containsPublisherLabel", publisherId, labelName); }
 
         // ---------------------------------------------------------------
         //
