@@ -53,16 +53,16 @@ namespace ComScore
         }
 
         /// <summary>
-        /// The two constructors wire PlaybackSession differently. The parameterless one wraps the
-        /// Java object returned by getPlaybackSession. This one hands the analytics object itself
-        /// to PlaybackSession. Keep that difference in mind before merging them.
+        /// Both constructors wire PlaybackSession the same way. The parameterless one wraps the
+        /// Java object returned by getPlaybackSession. This one wraps that same session object
+        /// as well.
         /// </summary>
         void CreateWithConfiguration (StreamingConfiguration configuration)
         {
             // Java resolves the constructor from the runtime type of configuration.JavaInstance,
             // so that object must match a constructor of the Java class named in className.
             this.instance = new AndroidJavaObject (className, configuration.JavaInstance);
-            this._playbackSession = new PlaybackSession (this.instance);
+            this._playbackSession = new PlaybackSession (this.instance.Call<AndroidJavaObject> ("getPlaybackSession"));
         }
 
         /// <summary>
@@ -121,21 +121,19 @@ namespace ComScore
         }
 
         /// <summary>
-        /// The Java method name here is the same one used by the ThrottlingEnabled getter, but the
-        /// result is read as a long.
+        /// The throttling delay is read from Java as a long.
         /// </summary>
         long _SCORStreamAnalytics_GetThrottlingDelay (String uuid)
         {
-            return this.instance.Call<long> ("isThrottlingEnabled");
+            return this.instance.Call<long> ("getThrottlingDelay");
         }
 
         /// <summary>
-        /// The Java method name here is the same one used by SetThrottlingEnabled, but it is called
-        /// with a double instead of a bool.
+        /// The throttling delay is sent to Java as a double, like the other interval setters.
         /// </summary>
         void _SCORStreamAnalytics_SetThrottlingDelay (String uuid, double value)
         {
-            this.instance.Call ("setThrottling", value);
+            this.instance.Call ("setThrottlingDelay", value);
         }
 
         long _SCORStreamAnalytics_GetPauseOnBufferingInterval (String uuid)
@@ -312,27 +310,27 @@ namespace ComScore
         }
 
         /// <summary>
-        /// The Java method name used by all four buffer-stop variants is "notify", not a
-        /// buffer-specific name. Keep the four consistent if it changes.
+        /// The Java method name used by all four buffer-stop variants is "notifyBufferStop".
+        /// Keep the four consistent if it changes.
         /// </summary>
         bool _SCORStreamAnalytics_NotifyBufferStopWithPositionWithLabels(String uuid, long position, AndroidJavaObject labels) 
         {
-            return this.instance.Call<bool> ("notify", position, labels);
+            return this.instance.Call<bool> ("notifyBufferStop", position, labels);
         }
 
         bool _SCORStreamAnalytics_NotifyBufferStopWithLabels(String uuid, AndroidJavaObject labels)
         {
-            return this.instance.Call<bool> ("notify", labels);        
+            return this.instance.Call<bool> ("notifyBufferStop", labels);        
         }
 
         bool _SCORStreamAnalytics_NotifyBufferStopWithPosition(String uuid, long position)
         {
-            return this.instance.Call<bool> ("notify", position);        
+            return this.instance.Call<bool> ("notifyBufferStop", position);        
         }
 
         bool _SCORStreamAnalytics_NotifyBufferStop(String uuid)
         {
-            return this.instance.Call<bool> ("notify");        
+            return this.instance.Call<bool> ("notifyBufferStop");        
         }
 
         bool _SCORStreamAnalytics_NotifyLoadWithPositionWithLabels(String uuid, long position, AndroidJavaObject labels) 
@@ -742,12 +740,11 @@ namespace ComScore
         }
 
         /// <summary>
-        /// Unlike every other call, the value is first wrapped in a JNI argument array. That array,
-        /// not value itself, is what reaches Call.
+        /// Like every other call, the value itself is what reaches Call.
         /// </summary>
         void _SCORStreamAnalytics_SetHeartbeatIntervals(String uuid, AndroidJavaObject value)
         {
-            this.instance.Call ("setHeartbeatIntervals", AndroidJNIHelper.CreateJNIArgArray (new object[] {value}));        
+            this.instance.Call ("setHeartbeatIntervals", value);        
         }
 
         /// <summary>
@@ -793,7 +790,7 @@ namespace ComScore
         public long PlaybackIntervalMergeTolerance { get { return this._SCORStreamAnalytics_GetPlaybackIntervalMergeTolerance (this.UUID); } set { this._SCORStreamAnalytics_SetPlaybackIntervalMergeTolerance (this.UUID, value); } }
 
         /// <summary>
-        /// Reading and writing this property reaches the same Java methods as ThrottlingEnabled.
+        /// Reading and writing this property reaches the Java throttling-delay methods.
         /// </summary>
         public long ThrottlingDelay { get { return this._SCORStreamAnalytics_GetThrottlingDelay (this.UUID); } set { this._SCORStreamAnalytics_SetThrottlingDelay (this.UUID, value); } }
 
@@ -942,8 +939,8 @@ namespace ComScore
         }
 
         /// <summary>
-        /// All four buffer-stop overloads reach the Java method "notify"; see the private methods
-        /// above.
+        /// All four buffer-stop overloads reach the Java method "notifyBufferStop"; see the private
+        /// methods above.
         /// </summary>
         public void NotifyBufferStop (long position, Dictionary<String,String> labels)
         {
@@ -1361,7 +1358,7 @@ namespace ComScore
 
         /// <summary>
         /// Each get builds a fresh dictionary from Java. Each set marshals the dictionary and sends
-        /// it wrapped in a JNI argument array.
+        /// it to Java.
         /// </summary>
         public Dictionary<String,String> HeartbeatIntervals { 
             get { return Util.ToDictionary(this._SCORStreamAnalytics_GetHeartbeatIntervals (this.UUID)); }
@@ -1369,8 +1366,8 @@ namespace ComScore
         }
 
         /// <summary>
-        /// This returns the wrapper built in the constructor. Which Java object it wraps depends on
-        /// the constructor used.
+        /// This returns the wrapper built in the constructor. It wraps the Java object returned by
+        /// getPlaybackSession, whichever constructor is used.
         /// </summary>
         public PlaybackSession PlaybackSession { get { return this._playbackSession; } }
 

@@ -60,7 +60,8 @@ namespace ComScore.Native
         public void setPauseOnBufferingEnabled(bool value) { PauseOnBufferingEnabled = value; }
         public bool isThrottlingEnabled() { return ThrottlingEnabled; }
         public void setThrottling(bool enabled) { ThrottlingEnabled = enabled; }
-        public void setThrottling(double delay) { ThrottlingDelay = (long)delay; }
+        public long getThrottlingDelay() { return ThrottlingDelay; }
+        public void setThrottlingDelay(double delay) { ThrottlingDelay = (long)delay; }
         public long getPlaybackIntervalMergeTolerance() { return PlaybackIntervalMergeTolerance; }
         public void setPlaybackIntervalMergeTolerance(double value) { PlaybackIntervalMergeTolerance = (long)value; }
         public long getPauseOnBufferingInterval() { return PauseOnBufferingInterval; }
@@ -103,10 +104,10 @@ namespace ComScore.Native
         public bool notifyBufferStart(long position) { return Notify("notifyBufferStart", null, position, null); }
         public bool notifyBufferStart(JavaHashMap labels) { return Notify("notifyBufferStart", null, null, labels); }
         public bool notifyBufferStart(long position, JavaHashMap labels) { return Notify("notifyBufferStart", null, position, labels); }
-        public bool notify() { return Notify("notify", null, null, null); }
-        public bool notify(long position) { return Notify("notify", null, position, null); }
-        public bool notify(JavaHashMap labels) { return Notify("notify", null, null, labels); }
-        public bool notify(long position, JavaHashMap labels) { return Notify("notify", null, position, labels); }
+        public bool notifyBufferStop() { return Notify("notifyBufferStop", null, null, null); }
+        public bool notifyBufferStop(long position) { return Notify("notifyBufferStop", null, position, null); }
+        public bool notifyBufferStop(JavaHashMap labels) { return Notify("notifyBufferStop", null, null, labels); }
+        public bool notifyBufferStop(long position, JavaHashMap labels) { return Notify("notifyBufferStop", null, position, labels); }
         public bool notifyLoad() { return Notify("notifyLoad", null, null, null); }
         public bool notifyLoad(long position) { return Notify("notifyLoad", null, position, null); }
         public bool notifyLoad(JavaHashMap labels) { return Notify("notifyLoad", null, null, labels); }
