@@ -81,8 +81,8 @@ public class GameSceneManager : Singleton<GameSceneManager>
 
     public static void GoToScene(int sceneIndex, bool ignoreIfSameScene = false)
     {
-        Scene scene = SceneManager.GetSceneAt(sceneIndex);
-        GoToScene(scene.name, ignoreIfSameScene);
+        string scenePath = SceneUtility.GetScenePathByBuildIndex(sceneIndex);
+        GoToScene(System.IO.Path.GetFileNameWithoutExtension(scenePath), ignoreIfSameScene);
     }
 
     public static void GoToScene(string sceneName, bool ignoreIfSameScene = false)
@@ -115,7 +115,8 @@ public class GameSceneManager : Singleton<GameSceneManager>
     {
         string previousSceneName = GetPreviousSceneName();
 
-        if (previousSceneName != null)
+        bool requestIgnored = GameSceneManager.instance != null && GameSceneManager.instance.sceneTransitionController != null && IsTransitioning();
+        if (previousSceneName != null && !requestIgnored)
         {
             // Drop the current entry first, so the previous one is already last and is not added
             // again: [A,B,C] becomes [A,B] and loads B.

@@ -285,11 +285,12 @@ namespace UnityEngine.SceneManagement
         {
             return name != null && builders.ContainsKey(name) && (!bundleOf.TryGetValue(name, out string bundle) || AssetBundle.IsLoaded(bundle));
         }
+        internal static string NameAt(int buildIndex) { return buildIndex >= 0 && buildIndex < buildOrder.Count ? buildOrder[buildIndex] : null; }
         internal static int BuildIndexOf(string name) { return name == null ? -1 : buildOrder.IndexOf(name); }
         internal static void ResetState() { loaded.Clear(); pending.Clear(); activeSceneName = ""; }
 
         public static Scene GetActiveScene() { return new Scene(activeSceneName); }
-        public static Scene GetSceneAt(int index) { return new Scene(buildOrder[index]); }
+        public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
         public static Scene GetSceneByName(string name) { return new Scene(name); }
         public static Scene GetSceneByBuildIndex(int index) { return new Scene(buildOrder[index]); }
         public static bool SetActiveScene(Scene scene) { activeSceneName = scene.name; return true; }
@@ -346,6 +347,16 @@ namespace UnityEngine.SceneManagement
                 op?.Complete();
                 sceneLoaded?.Invoke(new Scene(name), mode);
             }
+        }
+    }
+
+    /// <summary>The build list's scene paths, as the engine's editor build settings name them.</summary>
+    public static class SceneUtility
+    {
+        public static string GetScenePathByBuildIndex(int buildIndex)
+        {
+            string name = SceneManager.NameAt(buildIndex);
+            return name == null ? "" : "Assets/Scenes/" + name + ".unity";
         }
     }
 }
