@@ -90,14 +90,14 @@ public class TextureDownloader : MonoBehaviour
             // Reading renderer.material gives this renderer its own material instance.
             Texture2D oldTexture = renderer.material.mainTexture as Texture2D;
 
+            renderer.material.mainTexture = requestedTexture;
+
             // Cached textures are kept because other renderers may still show them.
-            if (oldTexture != null && !cachedTextures.Contains(oldTexture))
+            if (oldTexture != null && !cachedTextures.Contains(oldTexture) && IsTextureUnused(oldTexture))
             {
                 // Unload the texture that is not cached
                 Destroy(oldTexture);
             }
-
-            renderer.material.mainTexture = requestedTexture;
 
             if (!textureAssignRenderer.Contains(renderer))
             {
