@@ -15,19 +15,17 @@ public static class TransformUtility
     /// <param name="local">If set to <c>true</c> local.</param>
     public static IEnumerator SineMoveTowards(Transform target, Vector3 to, float duration, float period, float amplitude, bool local = true)
     {
-        // x advances by the straight-line distance from 'from' to 'to', and y oscillates around
-        // from.y. The direction and height of 'to' are not used, and z is set to 0. A duration of
-        // zero or less never enters the loop.
+        // The position moves in a straight line from 'from' to 'to', and y oscillates around
+        // that line. A duration of zero or less never enters the loop.
         float elapsed = 0;
 
         var from = local ? target.localPosition : target.position;
-        var distance = Vector3.Distance(from, to);
 
         while (elapsed < duration)
         {
             elapsed += Time.deltaTime;
 
-            // Clamping makes the last frame land exactly at t = 1, so x ends at from.x + distance.
+            // Clamping makes the last frame land exactly at t = 1, so the line ends at 'to'.
             if (elapsed > duration)
             {
                 elapsed = duration;
@@ -35,11 +33,10 @@ public static class TransformUtility
 
             float t = elapsed / duration;
 
-            var targetPosition = new Vector3();
-            targetPosition.x = from.x + (distance * t);
+            var targetPosition = Vector3.Lerp(from, to, t);
             // period counts half waves. A period of 2 gives one full cycle and ends back at
-            // from.y.
-            targetPosition.y = from.y + Mathf.Sin(Mathf.PI * period * t) * amplitude;
+            // to.y.
+            targetPosition.y += Mathf.Sin(Mathf.PI * period * t) * amplitude;
 
             if (local)
             {
