@@ -112,6 +112,7 @@ public class WebRequestHandler
             yield return null;
         }
         
+        WWW request = www;
         // A transport error is reported with its error text. Otherwise the body is parsed, and a
         // failed response is reported with its data.
         if (!string.IsNullOrEmpty(www.error))
@@ -121,7 +122,7 @@ public class WebRequestHandler
             {
                 requestFailedHandler(www.error);
             }
-            OnRequestFailed(www.error);
+            OnRequestFailed(request.error);
         }
         else
         {
@@ -144,8 +145,8 @@ public class WebRequestHandler
             }
         }
         // Releasing the request makes IsProcessing false, so Start can run again.
-        www.Dispose();
-        www = null;
+        request.Dispose();
+        if (www == request) www = null;
     }
 
     public void Stop()
