@@ -89,7 +89,7 @@ public class AchievementListItem : Button
 				iconCompleted.SetActive(false);
 				textProgress.gameObject.SetActive(true);
 				AchievementObject achievementObject = AchievementManager.GetAchievementObject(achievementData.id);
-				float progress = achievementObject.GetCurrentProgressPercent();
+				float progress = achievementObject != null ? achievementObject.GetCurrentProgressPercent() : 0f;
 				// Progress is truncated, not rounded, so 0.999 shows as 99%.
 				textProgress.text = string.Format("{0}%", (int)(progress * 100f));
 			}
