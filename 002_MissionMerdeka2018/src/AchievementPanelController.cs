@@ -18,9 +18,6 @@ public class AchievementPanelController : MonoBehaviour
 
 	private void Awake()
 	{
-		FacebookGameServicesManager.PostUserAchievementCompletedEvent += OnPostUserAchievementCompleted;
-		FacebookGameServicesManager.GetUserAchievementsCompletedEvent += OnGetUserAchievementsCompleted;
-
 		facebookLoginPanelController.LoginCompletedEvent += OnFacebookLoginCompleted;
 		achievementItemListController.ListItemSelectedEvent += OnListItemSelected;  
 	}
@@ -37,8 +34,14 @@ public class AchievementPanelController : MonoBehaviour
 		}
 	}
 
+	private void OnEnable()
+	{
+		FacebookGameServicesManager.PostUserAchievementCompletedEvent += OnPostUserAchievementCompleted;
+		FacebookGameServicesManager.GetUserAchievementsCompletedEvent += OnGetUserAchievementsCompleted;
+	}
+
 	/// <summary>
-	/// Handlers are removed on disable but added in Awake, so they are not added back if the panel
+	/// Handlers are removed on disable and added in OnEnable, so they are added back when the panel
 	/// is enabled again.
 	/// </summary>
 	private void OnDisable()
