@@ -100,7 +100,7 @@ public class ArenaEnemyManager : Singleton<ArenaEnemyManager>
         // Max HP is taken from the upgrade table at the current round index, using the prefab's
         // own hpMax as the base, and ResetStats must follow so current HP picks up the new
         // maximum.
-        var hp = enemyHPUpgradeInfo.GetCostForLevel(ArenaLevelManager.instance.currentRoundIndex, enemy.hpMax);
+        var hp = enemyHPUpgradeInfo.GetCostForLevel(ArenaLevelManager.instance.currentRoundIndex, enemyPrefab.hpMax);
         enemy.hpMax = hp;
         enemy.ResetStats();
 
@@ -119,7 +119,7 @@ public class ArenaEnemyManager : Singleton<ArenaEnemyManager>
         if(Application.isPlaying)
         {
             var playerEntity = PlayerCharactersManager.instance.selectedPlayer;
-            if (playerEntity != null && !playerEntity.isDestroyed)
+            if (genericEnemy != null && playerEntity != null && !playerEntity.isDestroyed)
             {
                 genericEnemy.SetCurrentTarget(playerEntity);
             }

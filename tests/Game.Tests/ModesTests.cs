@@ -63,6 +63,15 @@ public class ModesTests
     }
 
     [Fact]
+    public void ArenaEnemyReusedFromThePoolHasItsRoundsHpNotCompounded()
+    {
+        TestGame.Fresh();
+        var groups = PlayArena(3);
+        // Round index 2 repeats the last round's data with the pooled instances of round 2: the prefabs' 3 hp plus 2 steps.
+        Assert.Equal("CodeDroid_Lv2 5,CodeDrone_Lv2 5", groups[2][0]);
+    }
+
+    [Fact]
     public void ArenaRoundsFollowTheLevelDataAndTheBestRecordIsKept()
     {
         TestGame.Fresh();
