@@ -39,6 +39,7 @@ public class BounceBall : Projectile
 		if (Physics.Raycast (previousPosition, moveDistance, out hitInfo, moveDistance.magnitude, bounceObjectLayers, QueryTriggerInteraction.Ignore)) {
 			var normal = hitInfo.normal;
 			normal.y = 0; // avoid flying in z or -z direction
+			normal.Normalize ();
 			var reflectDirection = Vector3.Reflect (moveDistance, normal);
 			// Placing the ball one radius out along the reflected direction keeps the next cast
 			// from starting inside the surface and hitting it again.
