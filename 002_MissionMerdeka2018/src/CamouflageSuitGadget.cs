@@ -181,10 +181,12 @@ public class CamouflageSuitGadget : Gadget
         {
             if (analyzationEffect != null)
                 analyzationEffect.Stop();
-            // The recycled attractor is still referenced, so the next activation reuses it without
-            // spawning a new one.
+            // The recycled attractor is released, so the next activation spawns a new one.
             if (dataStreamAttractor != null)
+            {
                 ObjectPool.Recycle(dataStreamAttractor.gameObject);
+                dataStreamAttractor = null;
+            }
         }
 
         ToggleArcLine(active);
