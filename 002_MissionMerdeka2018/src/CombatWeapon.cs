@@ -197,7 +197,12 @@ public abstract class CombatWeapon : PlayerWeapon
 
         // Checked every step so a destroyed target ends the dash early.
         targetPursueSequence.OnUpdate(UpdatingPursueTarget);
-        targetPursueSequence.OnComplete(OnPursueTargetEnded);
+        targetPursueSequence.OnComplete(() =>
+        {
+            isPursuingTarget = false;
+            currentPursueTarget = null;
+            OnPursueTargetEnded();
+        });
 
         isPursuingTarget = true;
 
