@@ -22,10 +22,15 @@ public class CurveBullet : Projectile
         UpdateMovement();
     }
 
-    private void OnDestroy ()
+    protected override void OnDisable ()
     {
+        base.OnDisable();
+        // A bullet recycled while still steered ends its gadget; one its gadget already let go is not curving.
+        if (isCurving && curveBulletGadget != null)
+        {
+            curveBulletGadget.CancelGadget();
+        }
         isCurving = false;
-        curveBulletGadget.CancelGadget();
     }
 
     void UpdateMovement ()

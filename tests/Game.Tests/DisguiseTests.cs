@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Lanbetec's camouflage suit in world 3's second level, and Roza's curve bullet that hits nothing.</summary>
+/// <summary>Lanbetec's camouflage suit in world 3's second level, and Roza's curve bullet that hits nothing or a wall.</summary>
 public class DisguiseTests
 {
     static PlayerEntity Player { get { return PlayerCharactersManager.instance.selectedPlayer; } }
@@ -127,5 +127,33 @@ public class DisguiseTests
         Vector3 from = roza.transform.position;
         Program.RunTo(GameObject.Find("LevelGoal").transform, 1f);
         Assert.True((roza.transform.position - from).magnitude > 1f);
+    }
+
+    [Fact]
+    public void CurveBulletThatHitsAWallEndsItsSlowMotionEveryShot()
+    {
+        TestGame.Fresh();
+        Equip(CharacterId.Roza, GadgetId.CurveBullet, 1);
+        TestGame.Load("Rank_1_Mission_3");
+        LevelTests.WaitForStart();
+        PlayerEntity roza = PlayerCharactersManager.instance.GetPlayer(CharacterId.Roza);
+        TapStatsPanel(roza);
+        var gadget = (CurveBulletGadget)roza.actionController.GetEquippedGadget(1);
+        Collider wall = GameObject.Find("Floor").GetComponent<Collider>();
+        // The pool gives the second shot the first shot's bullet back.
+        for (int shot = 0; shot < 2; shot++)
+        {
+            roza.energy = roza.energyMax;
+            Program.PressGadgetButton(1, 1f / 30f);
+            Assert.True(gadget.isActivated);
+            CurveBullet bullet = Object.FindObjectsOfType<CurveBullet>().Single();
+            bullet.gameObject.SendMessage("OnTriggerEnter", wall);
+            Engine.Step(1f / 30f);
+            Assert.False(bullet.gameObject.activeSelf);
+            Assert.False(gadget.isActivated);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(roza.playerCharacterController.canMove);
+            Engine.Run(0.5f);
+        }
     }
 }
