@@ -83,8 +83,8 @@ public class CurveBulletGadget : ChargeProjectileGadget
     {
         this.isActivated = isActivated;
 
-        // Direct cast: with another weapon type equipped this throws rather than yielding null.
-        SniperWeapon sniperWeapon = (SniperWeapon)playerActionController.equippedWeapon;
+        // Safe cast: with another weapon type equipped this yields null.
+        SniperWeapon sniperWeapon = playerActionController.equippedWeapon as SniperWeapon;
         if (sniperWeapon != null)
         {
             sniperWeapon.isShooting = isActivated;
