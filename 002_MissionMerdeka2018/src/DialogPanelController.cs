@@ -113,6 +113,7 @@ public class DialogPanelController : UIViewController
 		if (applyTypewriterEffect && textTween != null && textTween.IsActive() && textTween.IsPlaying())
 		{
 			textTween.Complete();
+			elapsedTimeForCurrentSpeech = 0f;
 			return;
 		}
 		
