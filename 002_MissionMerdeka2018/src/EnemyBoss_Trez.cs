@@ -1029,8 +1029,8 @@ public class EnemyBoss_Trez_PursueTarget : SKState<EnemyBoss_Trez>
         v.y = 0;
 
         // Sets velocity directly each frame, not adding to it, so walking speed is walkAccel *
-        // speedMultiplier * deltaTime.
-        _context.velocity = v.normalized * _context.walkAccel * _context.speedMultiplier * deltaTime;
+        // speedMultiplier.
+        _context.velocity = v.normalized * _context.walkAccel * _context.speedMultiplier;
 
         _context.SetLookRotation(
             _context.transform.position + _context.velocity,
