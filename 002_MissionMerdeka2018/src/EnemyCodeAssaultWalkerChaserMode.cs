@@ -22,6 +22,7 @@ public class EnemyCodeAssaultWalkerChaserMode : EnemyCodeAssaultWalker
     protected override void UpdateStateMachine()
     {
         UpdateTargetChasing();
+        UpdateFiring();
     }
 
     private void UpdateTargetChasing()
