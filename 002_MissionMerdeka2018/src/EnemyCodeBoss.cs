@@ -143,6 +143,7 @@ public class EnemyCodeBoss : GenericEnemy
             lockLaserChargeTime -= lockLaserChargeDecrement;
             lockLaserChargeTime = lockLaserChargeTime < lockLaserChargeTimeMin ? lockLaserChargeTimeMin : lockLaserChargeTime;
 
+            lockSpinAccel = Mathf.Abs(lockSpinAccel);
             Invoke("LockSpinTrigger", lockLaserChargeTime);
 
             if (invokeEndLock)
@@ -178,8 +179,8 @@ public class EnemyCodeBoss : GenericEnemy
 
     void LockInvertSpinAccel()
     {
-        // This sign is not reset here, so each call flips the acceleration for later lock attacks
-        // as well.
+        // This sign is not reset here; StartLock makes the acceleration positive again for the
+        // next lock attack.
         lockSpinAccel *= -1;
     }
 
