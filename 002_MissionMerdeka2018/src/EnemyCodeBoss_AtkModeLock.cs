@@ -21,7 +21,8 @@ public class EnemyCodeBoss_AtkModeLock :SKState<EnemyCodeBoss>
 	public override void update( float deltaTime )
     {
         // Read each frame so the boss reacts as soon as the player becomes visible.
-        isInvi = Singleton<PlayerCharactersManager>.instance.selectedPlayer.invisible;
+        var selected = Singleton<PlayerCharactersManager>.instance.selectedPlayer;
+        isInvi = selected == null || selected.invisible;
         if (!_context.isLockAttacking && !isInvi)
         {
             _context.ChangeStateDetect();
