@@ -12,10 +12,16 @@ public class EnemyCodeBoss_AtkModeMelee :SKState<EnemyCodeBoss>{
 		
 	}
 
+	private bool _ending;
+
 	public override void end()
 	{
+		if( _ending )
+			return;
+		_ending = true;
 		base.end();
 		_context.ChangeStateDetect();
+		_ending = false;
 	}
 
 	public override void update( float deltaTime )
