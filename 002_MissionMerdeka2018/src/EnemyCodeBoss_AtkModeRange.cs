@@ -12,10 +12,16 @@ public class EnemyCodeBoss_AtkModeRange :SKState<EnemyCodeBoss>{
 		
 	}
 
+	private bool _ending;
+
 	public override void end()
 	{
 		base.end();
+		if( _ending )
+			return;
+		_ending = true;
 		_context.ChangeStateDetect();
+		_ending = false;
 	}
 
 	public override void update( float deltaTime )
