@@ -39,6 +39,12 @@ public class EnemyCodeDroid_ThrowGrenade : Prime31.StateKit.SKState<EnemyCodeDro
         // exits.
         DestroySpawnedGrenade();
 
+        if (waitForHurtEndCoroutine != null)
+        {
+            _context.StopCoroutine(waitForHurtEndCoroutine);
+            waitForHurtEndCoroutine = null;
+        }
+
         _context.HurtEvent -= OnHurt; 
         
         _context.animationController.ThrowOutGrenadeAnimationEvent -= OnThrowOutGrenade;
