@@ -49,6 +49,8 @@ public class EnemyCodeHeavyDroid_FireRocketPunch : Prime31.StateKit.SKState<Enem
 
 		_context.movementSpeed = 0f;
 
+		elapsedTime = 0f;
+
 		((EnemyCodeHeavyDroid)_context).FireRocketPunch();
 	}
 
@@ -97,6 +99,8 @@ public class EnemyCodeHeavyDroid_HeavyPunch : Prime31.StateKit.SKState<EnemyCode
 
 		// Holds the droid in place for the whole punch.
 		_context.movementSpeed = 0f;
+
+		elapsedTime = 0f;
 
 		((EnemyCodeHeavyDroid)_context).UnleashHeavyPunch();
 	}
