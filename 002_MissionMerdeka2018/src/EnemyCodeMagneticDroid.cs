@@ -131,6 +131,8 @@ public class EnemyCodeMagneticDroid : GenericEnemy
         var newVelocity = velocity;
 
         newVelocity.Set(velocity.x, currentHeight, velocity.z);
+
+        velocity = newVelocity;
     }
 
     void UpdateMagneticAttraction ()
@@ -178,7 +180,7 @@ public class EnemyCodeMagneticDroid : GenericEnemy
         {
             if (magneticFieldEffect.isPlaying)
             {
-                magneticFieldSound.Play();
+                if (!magneticFieldSound.isPlaying) magneticFieldSound.Play();
             }
             else
             {
