@@ -19,6 +19,8 @@ public class EnemyCodeMercenaryState_Evade : SKState<EnemyCodeMercenary> {
 
     public override void end() {
         base.end();
+        _context.animationController.EvadeFinishedEvent -= OnEvadeAnimationFinished;
+        _context.CancelPerfectEvade();
     }
 
     public override void update(float deltaTime) {
