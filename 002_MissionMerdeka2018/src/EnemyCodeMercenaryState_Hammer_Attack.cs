@@ -124,11 +124,13 @@ public class EnemyCodeMercenaryState_Hammer_Attack : SKState<EnemyCodeMercenary>
 	}
 
 	/// <summary>
-	/// Only waits for the hurt to end; the state is not changed afterwards.
+	/// Waits for the hurt to end, then decides again: the hurt cancelled the rest of the combo.
 	/// </summary>
 	private IEnumerator WaitForHurtEnd()
 	{
 		while (agent.isHurt) yield return null;
+
+		agent.stateMachine.changeState<EnemyCodeMercenaryState_Hammer_AttackDecision>();
 	}
 
 	/// <summary>
