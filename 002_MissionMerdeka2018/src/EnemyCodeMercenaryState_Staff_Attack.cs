@@ -114,8 +114,7 @@ public class EnemyCodeMercenaryState_Staff_Attack : SKState<EnemyCodeMercenary>
 		{
 			agent.StopCoroutine(waitForHurtEndCoroutine);
 		}
-		// Unlike the leader, the wait ends without a transition; update resumes decisions once the
-		// attack animation stops.
+		// The hurt cancels the rest of the combo, so the wait ends in a new attack decision.
 		waitForHurtEndCoroutine = agent.StartCoroutine(WaitForHurtEnd());
 
 		agent.weapon.CancelNextHit();
@@ -127,6 +126,8 @@ public class EnemyCodeMercenaryState_Staff_Attack : SKState<EnemyCodeMercenary>
 		{
 			yield return null;
 		}
+
+		agent.stateMachine.changeState<EnemyCodeMercenaryState_Staff_AttackDecision>();
 	}
 
 	/// <summary>
