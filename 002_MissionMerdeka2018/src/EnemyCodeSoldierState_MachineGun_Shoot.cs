@@ -63,6 +63,10 @@ public class EnemyCodeSoldierState_MachineGun_Shoot : SKState<EnemyCodeSoldier>
 
 	public override void update(float deltaTime)
 	{
+		// The hurt handler has already stopped firing; hold until the hurt wait changes state.
+		if (agent.isHurt)
+			return;
+
 		// While airborne only the firing animation stops; the state stays and resumes firing once
 		// grounded.
 		if (agent.shouldStayGrounded)
@@ -99,7 +103,7 @@ public class EnemyCodeSoldierState_MachineGun_Shoot : SKState<EnemyCodeSoldier>
 			return;
 		}
 
-		// Restarts the firing animation if something else ended it, such as a hurt or airborne
+		// Restarts the firing animation if something else ended it, such as an airborne
 		// frame.
 		if (!agent.IsShooting())
 			agent.StartShoot();
