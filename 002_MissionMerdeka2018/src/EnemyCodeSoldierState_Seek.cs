@@ -53,6 +53,7 @@ public class EnemyCodeSoldierState_Seek : SKState<EnemyCodeSoldier>
 
         Entity target = _context.currentTarget;
         bool hasSeekPosition = false;
+        bool idleUpdated = false;
         Vector3 seekPosition = new Vector3();
 
         if (target == null) {
@@ -67,11 +68,13 @@ public class EnemyCodeSoldierState_Seek : SKState<EnemyCodeSoldier>
                 else {
                     if (!_context.pathfinderMover.HasPath()) {
                         UpdateIdle(deltaTime);
+                        idleUpdated = true;
                     }
                 }
             }
             else {
                 UpdateIdle(deltaTime);
+                idleUpdated = true;
             }
         }
 
@@ -154,7 +157,7 @@ public class EnemyCodeSoldierState_Seek : SKState<EnemyCodeSoldier>
                 _context.movementSpeed = 0;
                 elapsedIdleTime = 0;
             }
-            else {
+            else if (!idleUpdated) {
                 UpdateIdle(deltaTime);
             }
         }
