@@ -104,8 +104,8 @@ public class EnemyInstantiationWave : EnemyWave {
 
 	private void OnEnemyDestroyed(Entity entity, Entity attacker)
 	{
-		// Only enemies spawned so far are checked. Null entries are skipped.
-		bool allEnemyCleared = true;
+		// Nothing counts as cleared until every spawn has finished. Null entries are skipped.
+		bool allEnemyCleared = currentSpawnCount >= maxSpawnCount && spawnedEnemies.Count >= currentSpawnCount;
 		for(int i = 0; i < spawnedEnemies.Count; i++)
 		{
 			if(spawnedEnemies[i] == null) continue;
