@@ -120,6 +120,11 @@ public class EnemyWavesSpawner : MonoBehaviour
 
 		// 开始激活刷怪波次
 		currentWaveIndex = waveIndex;
+		if (waves[currentWaveIndex] == null)
+		{
+			ActivateNextWave();
+			yield break;
+		}
 		waves[currentWaveIndex].Activate();
 
 
