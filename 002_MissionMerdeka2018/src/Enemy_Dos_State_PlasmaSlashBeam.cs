@@ -47,14 +47,12 @@ public class Enemy_Dos_State_PlasmaSlashBeam : SKState<Enemy_Dos_BossMode>
     public override void update(float deltaTime)
     {
         Entity target = _context.currentTarget;
-        if (target == null)
+        if (target != null)
         {
-            return;
+            // Continue turning towards target.
+            Vector3 aimPoint = target.transform.position + target.velocity * GameTime.deltaTime * _context.throwPinsRadialAimLookAheadTimeMultiplier;
+            _context.LookAt(aimPoint, true);
         }
-
-        // Continue turning towards target.
-        Vector3 aimPoint = target.transform.position + target.velocity * GameTime.deltaTime * _context.throwPinsRadialAimLookAheadTimeMultiplier;
-        _context.LookAt(aimPoint, true);
 
         if (readyToCooldown)
         {
