@@ -75,16 +75,22 @@ public class FollowTransform : MonoBehaviour
             targetPosition.z = target.position.z;
         }
 
+        Vector3 offset;
         if (offsetPositionRelativeToTarget)
         {
             // The offset turns with the target. An offset of (0,0,1) with the target yawed 90
             // degrees moves the object along world +X.
-            targetPosition += target.rotation * positionOffset;
+            offset = target.rotation * positionOffset;
         }
         else
         {
-            targetPosition += positionOffset;
+            offset = positionOffset;
         }
+
+        if (!followPositionX) offset.x = 0f;
+        if (!followPositionY) offset.y = 0f;
+        if (!followPositionZ) offset.z = 0f;
+        targetPosition += offset;
 
         transform.position = targetPosition;
     }
