@@ -552,6 +552,7 @@ public class GameBundleManager : Singleton<GameBundleManager>
 
     public void StartDownloadBundle(string url, int version)
     {
+        StopBundleDownload();
         currentBundleDownloadCoroutine =
             StartCoroutine(LoadFromCacheOrDownloadSceneBundle(url, version));
     }
@@ -633,12 +634,15 @@ public class GameBundleManager : Singleton<GameBundleManager>
 
     public static int GetBundleId(string bundleName)
     {
-        // Returns -1 when the name is unknown or the lookup is missing, since TryGetValue resets
-        // id to 0 only inside the guarded call.
+        // Returns -1 when the name is unknown or the lookup is missing; TryGetValue resets id to 0
+        // on a miss, so it is set back to -1.
         int id = -1;
         if (bundleIdLookup != null)
         {
-            bundleIdLookup.TryGetValue(bundleName, out id);
+            if (!bundleIdLookup.TryGetValue(bundleName, out id))
+            {
+                id = -1;
+            }
         }
         return id;
     }
@@ -716,12 +720,12 @@ public class GameBundleManager : Singleton<GameBundleManager>
             return false;
         }
 
-        // GetBundleInfo may return null for a bundle the server dataset omits, and its version is
-        // read without a check.
+        // GetBundleInfo may return null for a bundle the server dataset omits, which counts as no
+        // compatible download.
         GameBundleInfo bundleInfo = downloadedGameBundleDataset.GetBundleInfo(bundleName);
         AssetBundleVersionInfo compatibleBundleInfo =
             customAssetBundleManifest.GetAssetBundleCompatibilityInfo(bundleName);
-        if (compatibleBundleInfo == null)
+        if (bundleInfo == null || compatibleBundleInfo == null)
         {
             return false;
         }
