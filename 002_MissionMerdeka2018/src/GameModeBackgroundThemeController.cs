@@ -18,6 +18,8 @@ public class GameModeBackgroundThemeController : MonoBehaviour
     {
         effects.Play();
 
+        background.DOKill();
+
         if (!background.gameObject.activeInHierarchy)
         {
             background.gameObject.SetActive(true);
@@ -37,6 +39,14 @@ public class GameModeBackgroundThemeController : MonoBehaviour
             {
                 background.alpha = 1f;
             }
+        }
+        else if (useTransition)
+        {
+            background.DOFade(1f, transitionDuration);
+        }
+        else
+        {
+            background.alpha = 1f;
         }
     }
 
