@@ -490,9 +490,8 @@ public class GenericEnemy : Enemy
     protected virtual void UpdateMovement()
     {
         var targetPosition = transform.position + velocity * Time.deltaTime;
-        // 0.0001 squared is a step of 0.01 units per frame. Anything smaller is treated as
-        // standing still.
-        if ((transform.position - targetPosition).sqrMagnitude < 0.0001f)
+        // Only a zero velocity is treated as standing still.
+        if (velocity == Vector3.zero)
         {
             // Do not move to save CPU.
             return;

@@ -48,6 +48,20 @@ public class EntityTests
         return soldier;
     }
 
+    [Fact]
+    public void SlowSoldierStillMoves()
+    {
+        EnemyCodeSoldier_Baton soldier = LevelWithSoldier();
+        soldier.drag = 0f;
+        Vector3 start = soldier.transform.position;
+        for (int i = 0; i < 30; i++)
+        {
+            soldier.velocity = new Vector3(0.2f, 0f, 0f);
+            Engine.Step(1f / 30f);
+        }
+        Assert.True(soldier.transform.position.x - start.x > 0.15f);
+    }
+
     [Theory]
     [InlineData(1f, 0, 1f, false, 3)]
     [InlineData(2f, 1, 1f, false, 5)]
