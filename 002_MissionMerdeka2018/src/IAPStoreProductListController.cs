@@ -23,6 +23,11 @@ public class IAPStoreProductListController : MonoBehaviour
         IAPManager.InitializedEvent += OnIAPInitialized;
     }
 
+    void OnDestroy()
+    {
+        IAPManager.InitializedEvent -= OnIAPInitialized;
+    }
+
     private void GenerateListItems()
     {
         // Rebuilding destroys earlier items so none are duplicated.
