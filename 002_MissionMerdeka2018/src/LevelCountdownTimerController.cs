@@ -33,6 +33,8 @@ public class LevelCountdownTimerController : MonoBehaviour
 	public bool canReviveWhenCountdownFinished = true;
 
 	public event System.Action CountdownFinishedEvent;
+
+	private bool countdownFinished;
 	
 	public CountdownTimer timer{
 		get{
@@ -64,10 +66,10 @@ public class LevelCountdownTimerController : MonoBehaviour
 		}
 		else
 		{
-			// With autoDestroy off, finishing is raised every frame while countdown stays at or
-			// below zero.
-			if (timer.countdown <= 0f)
+			// Finishing is raised once per countdown when the countdown reaches zero.
+			if (!countdownFinished && timer.countdown <= 0f)
 			{
+                countdownFinished = true;
                 OnCountdownFinished();
                 if (autoDestroy)
                     Destroy(gameObject);
@@ -80,6 +82,7 @@ public class LevelCountdownTimerController : MonoBehaviour
 	/// </summary>
     public void StartCountdown()
 	{
+		countdownFinished = false;
 		timer.Show(duration);
 	}
 
@@ -87,6 +90,7 @@ public class LevelCountdownTimerController : MonoBehaviour
 	/// Resume the countdown.
 	/// </summary>
 	public void ResumeCountdown(){
+		countdownFinished = false;
 		timer.Show();
 		timer.StartCountdown();
 	}
