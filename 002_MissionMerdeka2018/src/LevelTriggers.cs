@@ -90,9 +90,8 @@ public class ObjectFadeInOutScript : MonoBehaviour
 
         if (player != null)
         {
-            // StopCoroutine with a fresh iterator does not stop the running one; the coroutines
-            // end on their own after one step.
-            StopCoroutine(FadeIn());
+            // StopAllCoroutines ends whichever fade is running before the other one starts.
+            StopAllCoroutines();
             StartCoroutine(FadeOut());
         }
     }
@@ -103,7 +102,7 @@ public class ObjectFadeInOutScript : MonoBehaviour
 
         if (player != null)
         {
-            StopCoroutine(FadeOut());
+            StopAllCoroutines();
             StartCoroutine(FadeIn());
         }
     }
@@ -111,26 +110,36 @@ public class ObjectFadeInOutScript : MonoBehaviour
     // coroutines
     private IEnumerator FadeIn()
     {
-        // Each call changes alpha by one frame's step, fadeRate * deltaTime, for example 2 * 0.016
+        // Each frame changes alpha by one step, fadeRate * deltaTime, for example 2 * 0.016
         // = 0.032.
-        foreach (GameObject obj in objects)
+        var fading = true;
+        while (fading)
         {
-            var materialRenderer = obj.GetComponent<Renderer>();
-            // Reading .material creates a copy of the material for each renderer.
-            var matColor = materialRenderer.material.color;
-
-            if (matColor.a < 1)
+            fading = false;
+            foreach (GameObject obj in objects)
             {
-                matColor.a += fadeRate * Time.deltaTime;
-                materialRenderer.material.color = matColor;
-            }
-        }
+                var materialRenderer = obj.GetComponent<Renderer>();
+                // Reading .material creates a copy of the material for each renderer.
+                var matColor = materialRenderer.material.color;
 
-        yield return null;
+                if (matColor.a < 1)
+                {
+                    matColor.a += fadeRate * Time.deltaTime;
+                    materialRenderer.material.color = matColor;
+                    fading = true;
+                }
+            }
+
+            yield return null;
+        }
     }
 
     private IEnumerator FadeOut()
     {
+        var fading = true;
+        while (fading)
+        {
+            fading = false;
         foreach (GameObject obj in objects)
         {
             var materialRenderer = obj.GetComponent<Renderer>();
@@ -140,9 +149,11 @@ public class ObjectFadeInOutScript : MonoBehaviour
             {
                 matColor.a -= fadeRate * Time.deltaTime;
                 materialRenderer.material.color = matColor;
+                fading = true;
             }
         }
 
         yield return null;
+        }
     }
 }
