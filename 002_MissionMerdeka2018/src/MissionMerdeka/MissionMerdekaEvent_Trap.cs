@@ -86,8 +86,8 @@ namespace MissionMerdeka
         IEnumerator ShowDialog(string dialog)
         {
             Singleton<GameUIManager>.instance.dialogPanelController.Show(dialog);
-            // No wait when the panel already reports showed right after Show.
-            if (Singleton<GameUIManager>.instance.dialogPanelController.viewState != ViewState.showed)
+            // Waits for the dialog to close, whether it is still showing or already showed; a missing dialog stays hidden.
+            if (Singleton<GameUIManager>.instance.dialogPanelController.viewState != ViewState.Hidden)
             {
                 yield return StartCoroutine(Singleton<GameUIManager>.instance.dialogPanelController.WaitForClosed());
             }
