@@ -170,9 +170,8 @@ namespace MissionMerdeka2018
 
 			lastAttackCommandInputTime = Time.time;
 
-			// Adds one frame's time only on the frames that attack, so with the 0.3s interval the
-			// 2s burst lasts longer in real time before the cooldown starts.
-			elapsedAttackDuration += Time.deltaTime;
+			// Each attack input counts one input interval toward the burst.
+			elapsedAttackDuration += attackCommandInputInterval;
 			if (elapsedAttackDuration > attackActionDuration)
 			{
 				elapsedAttackDuration = 0f;
