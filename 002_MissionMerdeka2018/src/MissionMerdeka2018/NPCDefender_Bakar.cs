@@ -23,9 +23,9 @@ namespace MissionMerdeka2018
 		{
 			var playerEntity = entity as PlayerEntity;
 
-			// Requires energy above 60% of max by default, and a random roll that must exceed the
+			// Requires energy above 60% of max by default, and a random roll that must fall below the
 			// configured value.
-			if (playerEntity != null && playerEntity.energy > playerEntity.energyMax * minEnergyPercentToActivateForceBarrier && Random.value > forceBarrierActivationProbability)
+			if (playerEntity != null && playerEntity.energy > playerEntity.energyMax * minEnergyPercentToActivateForceBarrier && Random.value < forceBarrierActivationProbability)
 			{
 				playerActionController.OnSecondaryActionButtonDown(0);
 				playerActionController.OnSecondaryActionButtonUp(0);
