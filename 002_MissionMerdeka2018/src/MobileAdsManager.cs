@@ -94,7 +94,7 @@ public class MobileAdsManager:Singleton<MobileAdsManager>
 
 	MobileAdsController CreateMobileAdsController (MobileAdsProvider provider)
 	{
-		if (interstitialAdsProvider == MobileAdsProvider.IronSource)
+		if (provider == MobileAdsProvider.IronSource)
 			return new IronSourceAdsController ();
 		return null;
 	}
