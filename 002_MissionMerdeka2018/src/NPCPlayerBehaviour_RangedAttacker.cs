@@ -221,7 +221,7 @@ public class NPCPlayerBehaviour_RangedAttacker : NPCPlayerBehaviour_Seek
         lastAttackCommandInputTime = Time.time;
         
         // Duration handling.
-        elapsedAttackDuration += Time.deltaTime;
+        elapsedAttackDuration += attackCommandInputInterval;
         
         if (elapsedAttackDuration > attackActionDuration)
         {
