@@ -12,6 +12,8 @@ public class ObjectCarrierCrate : MonoBehaviour
     public CollisionMessageRelay[] platformTriggers;
     public LayerMask passengerLayers = ~0;
 
+    private Dictionary<Collider, Coroutine> pendingCrates = new Dictionary<Collider, Coroutine>();
+
     protected List<ObjectCarrierCratePassenger> _passengers = new List<ObjectCarrierCratePassenger>();
     public List<ObjectCarrierCratePassenger> passengers
     {
@@ -147,6 +149,7 @@ public class ObjectCarrierCrate : MonoBehaviour
         {
             Debug.Log("enter " + this.name);
             otherCollider.GetComponent<CrateOnBeltCheck>().coroutine = StartCoroutine(AddToBelt(otherCollider));
+            pendingCrates[otherCollider] = otherCollider.GetComponent<CrateOnBeltCheck>().coroutine;
 
         }
         else
@@ -194,6 +197,15 @@ public class ObjectCarrierCrate : MonoBehaviour
     {
         // Exit always decrements the count, even for crates whose join coroutine has not finished.
         RemovePassenger(otherCollider);
+        Coroutine pending;
+        if (pendingCrates.TryGetValue(otherCollider, out pending))
+        {
+            if (pending != null)
+            {
+                StopCoroutine(pending);
+            }
+            pendingCrates.Remove(otherCollider);
+        }
         if (otherCollider.GetComponent<CrateOnBeltCheck>() != null)
         {
             Debug.Log("exit " + this.gameObject.name);
