@@ -46,6 +46,8 @@ public class ObjectivePanelController : ViewController
     private float clearRequirement = 0.0f;
 
     private float progressCount = 0.0f;
+
+    private Color? defaultProgressColor;
     #endregion
 
     #region MonoBehaviour methods
@@ -79,6 +81,16 @@ public class ObjectivePanelController : ViewController
         hasFailed = false;
 
         progressCount = 0;
+
+        if (!defaultProgressColor.HasValue)
+        {
+            defaultProgressColor = textProgress.color;
+        }
+        textProgress.color = defaultProgressColor.Value;
+
+        showObjective = true;
+        textObjective.gameObject.SetActive(true);
+        textProgress.gameObject.SetActive(false);
 
         this.missionType = missionType;
         this.clearRequirement = clearRequirement;
