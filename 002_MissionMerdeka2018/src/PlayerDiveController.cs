@@ -78,7 +78,8 @@ public class PlayerDiveController : MonoBehaviour
 
         targetRigidbody = targetPlayer.GetComponent<Rigidbody>();
         // The rotation offset becomes the baseline that ClampRotation measures turning against.
-        targetModel = targetPlayer.GetComponentInChildren<PlayerModel>().transform;
+        var playerModel = targetPlayer.GetComponentInChildren<PlayerModel>();
+        targetModel = playerModel != null ? playerModel.transform : null;
         if (targetModel != null)
         {
             targetModel.localRotation = Quaternion.Euler(playerRotationOffset);
@@ -123,14 +124,14 @@ public class PlayerDiveController : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the object inside the camera view, x from 0 to 1 and y up to 0.9 of the viewport,
+    /// Keeps the player inside the camera view, x from 0 to 1 and y up to 0.9 of the viewport,
     /// while its world height stays as it was.
     /// </summary>
     private void ClampPosition()
     {
         // The clamped value should (conditionally) be received, as the perspective rotated upon
-        var objectY = transform.position.y;
-        var objectPositionAsViewPort = Camera.main.WorldToViewportPoint(transform.position);
+        var objectY = targetRigidbody.transform.position.y;
+        var objectPositionAsViewPort = Camera.main.WorldToViewportPoint(targetRigidbody.transform.position);
         objectPositionAsViewPort.x = Mathf.Clamp01(objectPositionAsViewPort.x);
         objectPositionAsViewPort.y = Mathf.Clamp(objectPositionAsViewPort.y, 0f, 0.9f);
 
@@ -138,7 +139,7 @@ public class PlayerDiveController : MonoBehaviour
         // The viewport round trip can move y, so the old height is put back.
         clampedPosition.y = objectY;
 
-        transform.position = clampedPosition;
+        targetRigidbody.transform.position = clampedPosition;
     }
 
     private void ClampRotation()
