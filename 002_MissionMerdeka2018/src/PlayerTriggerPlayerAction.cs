@@ -14,7 +14,7 @@ public class PlayerTriggerPlayerAction : MonoBehaviour
         // have at least one.
         methodName = triggerEnterEvent.GetPersistentMethodName(0);
         scriptObject = triggerEnterEvent.GetPersistentTarget(0) as Component;
-        scriptType = scriptObject.GetType();
+        scriptType = (scriptObject != null ? scriptObject : triggerEnterEvent.GetPersistentTarget(0)).GetType();
         Debug.Log("Type: " + scriptType);
         triggerEnterEvent.GetPersistentTarget(0);
     }
