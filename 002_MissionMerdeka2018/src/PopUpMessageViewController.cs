@@ -62,12 +62,16 @@ public class PopUpMessageViewController : UIViewController
 
     private void OnMessageImageLoaded(Texture2D texture)
     {
-        // On a null texture the loading panel stays visible and the content is never shown.
+        // On a null texture the content is shown without the image.
         if(texture != null)
         {
             messageInfoImageTexture = texture;
-            OnMessageContentLoaded();
         }
+        else
+        {
+            messageInfoImageTexture = null;
+        }
+        OnMessageContentLoaded();
     }
 
     private void OnMessageContentLoaded()
@@ -107,6 +111,7 @@ public class PopUpMessageViewController : UIViewController
         // instead.
         if(messageInfo.type == "reward")
         {
+            shouldDisableSelectedMessage = false;
             toggleDisableMessage.gameObject.SetActive(false);
         }
         else

@@ -45,6 +45,26 @@ public class OnlineTests
     }
 
     [Fact]
+    public void PopUpWhoseImageFailsShowsItsContentWithoutTheImage()
+    {
+        string dir = TestGame.Fresh();
+        using (var server = new GameServer())
+        {
+            Scenes.ServeOnlineContent(server, Application.version);
+            server.Put(new System.Uri(GameServerAPI.GameBundleDatasetUrl).AbsolutePath, "{\"version\":\"" + Application.version + "\",\"bundleInfoList\":[]}");
+            server.Put("/images/welcome.png", "<html>404</html>");
+            Assert.True(Program.Start(dir));
+            Assert.True(Program.Start(dir));
+            var view = Object.FindObjectOfType<PopUpMessageViewController>();
+            Assert.True(Scenes.StepUntilOnline(() => view.viewState == ViewState.Shown));
+            Engine.Run(1f);
+            Assert.False(view.loadingPanel.activeSelf);
+            Assert.True(view.contentPanel.activeSelf);
+            Assert.False(view.messageImage.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void FirstStartShowsTheUpdatePromptAndALaterStartTheServersPopUp()
     {
         string dir = TestGame.Fresh();
