@@ -155,7 +155,8 @@ public class ROCompanionBehaviour : NPCCompanionBehaviour_Seek
                     enemiesDetected[i].ignorePotentialTargetIfCurrentTargetExisted = false;
                     // Enemies that the decoy held are made to look for targets again quickly.
                     enemiesDetected[i].targetDetectionInterval = 0.1f;
-                    enemiesDetected[i].targetDetectionRangeTrigger.gameObject.SetActive(true);
+                    if (enemiesDetected[i].targetDetectionRangeTrigger != null)
+                        enemiesDetected[i].targetDetectionRangeTrigger.gameObject.SetActive(true);
                 }
             }
             enemiesDetected.Clear();
