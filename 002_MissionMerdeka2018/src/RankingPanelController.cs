@@ -44,6 +44,14 @@ public class RankingPanelController : MonoBehaviour
         facebookLoginPanelController.LoginCompletedEvent += OnFacebookLoginCompleted;
     }
 
+    private void OnEnable()
+    {
+        FacebookGameServicesManager.PostScoreCompletedEvent -= OnPostScoreCompleted;
+        FacebookGameServicesManager.GetScoresCompletedEvent -= OnGetScoresCompleted;
+        FacebookGameServicesManager.PostScoreCompletedEvent += OnPostScoreCompleted;
+        FacebookGameServicesManager.GetScoresCompletedEvent += OnGetScoresCompleted;
+    }
+
     private void Start()
     {
         // If the login has to be skipped, start posting/getting score after the loading view
