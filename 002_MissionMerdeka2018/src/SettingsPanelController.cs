@@ -41,7 +41,7 @@ public class SettingsPanelController : UIViewController
             language = "English";
             selectedLanguageIndex = LocalizationManager.languages.IndexOf(language);
         }
-        else
+        else if (selectedLanguageIndex < LocalizationManager.languages.Count)
         {
             language = LocalizationManager.languages[selectedLanguageIndex];
         }
