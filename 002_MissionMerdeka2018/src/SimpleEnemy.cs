@@ -105,6 +105,8 @@ public class SimpleEnemy : Enemy
 
     public void SeekPath(Vector3 targetPosition)
     {
+        if (seeker == null) return;
+
         // Flattened to our height so the path request stays on our level.
         targetPosition.y = transform.position.y;
 
@@ -205,7 +207,7 @@ public class SimpleEnemy : Enemy
         {
             // Only PlayerEntity can start a chase, and only while no target is held.
             var entity = otherCollider.GetComponent<PlayerEntity>();
-            if (entity != null)
+            if (entity != null && seeker != null)
             {
                 currentTarget = entity;
                 machine.changeState<SimpleEnemy_Chase>();
@@ -218,7 +220,7 @@ public class SimpleEnemy : Enemy
         base.OnHurt(attacker, shouldCancelAction);
 
         // If attacked by player, target that player.
-        if (attacker is PlayerEntity)
+        if (attacker is PlayerEntity && seeker != null)
         {
             currentTarget = attacker;
             machine.changeState<SimpleEnemy_Chase>();
