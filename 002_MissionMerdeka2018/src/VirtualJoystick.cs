@@ -153,11 +153,12 @@ public class VirtualJoystick : MonoBehaviour
 		foreach (Touch t in Input.touches) {
 			if(isDragging == false) {
 				// Stationary and Moved also start a drag, so a finger already down when the
-				// joystick becomes enabled is picked up; only the first such touch is taken.
+				// joystick becomes enabled is picked up; only the first such touch inside the region is taken.
 				if(t.phase == TouchPhase.Began || t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved) {
 					currentTouchId = t.fingerId;
 					OnTouchDown(t.position);
-					return;
+					if(isDragging)
+						return;
 				}
 
 				continue;

@@ -144,6 +144,23 @@ public class SaveSettingsLanguageTests
     }
 
     [Fact]
+    public void JoystickEngagesWhileAnotherFingerHoldsAButton()
+    {
+        TestGame.Fresh();
+        VirtualJoystick stick = StartLevelAndGetJoystick();
+        stick.boundsInViewport = new Rect(0f, 0f, 0.5f, 1f);
+        // The first finger holds a button on the right; the second touches the stick's region on the left and drags right.
+        var button = new Touch { fingerId = 0, position = new Vector2(Screen.width * 0.9f, Screen.height * 0.2f), phase = TouchPhase.Stationary };
+        var left = new Vector2(Screen.width * 0.2f, Screen.height * 0.3f);
+        Input.SetTouches(button, new Touch { fingerId = 1, position = left, phase = TouchPhase.Began });
+        Engine.Step(1f / 30f);
+        Input.SetTouches(button, new Touch { fingerId = 1, position = left + new Vector2(Screen.width * 0.2f, 0f), phase = TouchPhase.Moved });
+        Engine.Step(1f / 30f);
+        Input.SetTouches();
+        Assert.True(stick.axis.x > 0.5f);
+    }
+
+    [Fact]
     public void ChosenLanguageIsKeptAndItsTextsAreUsed()
     {
         string dir = TestGame.Fresh();
