@@ -152,11 +152,16 @@ public class VirtualPadController : Singleton<VirtualPadController>
 
 		// If new action panel is created or found.
 		if (findActionPanel != null) {
-			// Deactivate current action panel.
-			actionPanelController.gameObject.SetActive (false);
+			// Deactivate current action panel; a panel added on this object is only disabled so the pad stays visible.
+			if (actionPanelController.gameObject != gameObject) {
+				actionPanelController.gameObject.SetActive (false);
+			} else {
+				actionPanelController.enabled = false;
+			}
 
 			// Enable new action panel.
 			findActionPanel.gameObject.SetActive (true);
+			findActionPanel.enabled = true;
 
 			// Replace action panel controller with new one.
 			actionPanelController = findActionPanel;
