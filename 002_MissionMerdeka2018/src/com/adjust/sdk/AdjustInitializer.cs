@@ -18,8 +18,12 @@ namespace com.adjust.sdk {
 
         private void Awake() {
             adjustBehaviour = gameObject.GetComponent<Adjust>();
-            // The Android token replaces the prefab's on every platform; AppTokenIOS is not read.
+            // The current platform's token replaces the prefab's.
+#if UNITY_IOS
+            adjustBehaviour.appToken = AppTokenIOS;
+#else
             adjustBehaviour.appToken = AppTokenAndroid;
+#endif
 
             AdjustConfig adjustConfig = new AdjustConfig(
                     adjustBehaviour.appToken,
