@@ -59,13 +59,12 @@ public class Enemy_Dos_State_ThrowPinsRadial : SKState<Enemy_Dos_BossMode> {
     public override void update (float deltaTime)
     {
         Entity target = _context.currentTarget;
-        // With no target the state just waits; unlike the linear state it does not exit.
-        if (target == null)
-            return;
-
         // Rotate towards player
-        Vector3 predictedPlayerPosition = target.transform.position + target.velocity * GameTime.deltaTime * _context.throwPinsRadialAimLookAheadTimeMultiplier;
-        _context.LookAt(predictedPlayerPosition, true);
+        if (target != null)
+        {
+            Vector3 predictedPlayerPosition = target.transform.position + target.velocity * GameTime.deltaTime * _context.throwPinsRadialAimLookAheadTimeMultiplier;
+            _context.LookAt(predictedPlayerPosition, true);
+        }
 
         // Until the animation event fires, the boss only keeps turning toward the target.
         if(readyToCooldown)
