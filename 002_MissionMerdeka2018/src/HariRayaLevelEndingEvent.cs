@@ -77,8 +77,8 @@ public class HariRayaLevelEndingEvent : GameEventObject
         string dialog = isGreenPacketCollectionCompleted ? DialogHariRayaLevelEnding_Completed : DialogHariRayaLevelEnding_Incomplete;
 
         Singleton<GameUIManager>.instance.dialogPanelController.Show(dialog);
-        // Waits only when the dialog is not already fully shown at once.
-        if (Singleton<GameUIManager>.instance.dialogPanelController.viewState != ViewState.Shown)
+        // Waits for the dialog to close, whether it is still showing or already shown; a missing dialog stays hidden.
+        if (Singleton<GameUIManager>.instance.dialogPanelController.viewState != ViewState.Hidden)
             yield return StartCoroutine(Singleton<GameUIManager>.instance.dialogPanelController.WaitForClosed());
     }
 
