@@ -50,9 +50,9 @@ public class Cutscene_MissionInfernoEnding : ViewController
     {
         animator.speed = 0;
         Singleton<GameUIManager>.instance.dialogPanelController.Show(dialog);
-        // If the panel already reports showed right after Show, there is no wait and the animation
-        // resumes at once.
-        if (Singleton<GameUIManager>.instance.dialogPanelController.viewState != ViewState.showed)
+        // Waits for the dialog to finish, whether it is still showing or already showed; a missing
+        // dialog stays hidden and the animation resumes at once.
+        if (Singleton<GameUIManager>.instance.dialogPanelController.viewState != ViewState.Hidden)
         {
             while (!Singleton<GameUIManager>.instance.dialogPanelController.isFinished)
             {
