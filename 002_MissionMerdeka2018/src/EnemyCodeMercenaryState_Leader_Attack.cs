@@ -108,7 +108,7 @@ public class EnemyCodeMercenaryState_Leader_Attack : Prime31.StateKit.SKState<En
         {
             agent.StopCoroutine(waitForHurtEndCoroutine);
         }
-        // This wait only holds for the hurt time; unlike the hammer state, it changes no state.
+        // The hurt cancels the rest of the combo, so the wait ends in a new attack decision.
         waitForHurtEndCoroutine = agent.StartCoroutine(WaitForHurtEnd());
 
         // Cancel attack.
@@ -121,6 +121,8 @@ public class EnemyCodeMercenaryState_Leader_Attack : Prime31.StateKit.SKState<En
         {
             yield return null;
         }
+
+        agent.stateMachine.changeState<EnemyCodeMercenaryState_Leader_AttackDecision>();
     }
 
     /// <summary>
