@@ -49,6 +49,9 @@ public class EnemyCodeBlackSoldierState_Crossbow_Shoot : SKState<EnemyCodeMercen
 
 	public override void update(float deltaTime)
 	{
+		// The hurt handler has already stopped firing; hold until the hurt wait changes state.
+		if (agent.isHurt) return;
+
 		// While airborne it only stops firing and stays in this state until it is grounded again.
 		if (agent.shouldStayGrounded && !agent.isGrounded)
 		{
@@ -82,7 +85,7 @@ public class EnemyCodeBlackSoldierState_Crossbow_Shoot : SKState<EnemyCodeMercen
 			return;
 		}
 
-		// Restarts firing if something else, such as a hurt, turned the animation flag off.
+		// Restarts firing if something else, such as an airborne frame, turned the animation flag off.
 		if (!agent.IsShooting())
 		{
 			agent.StartShoot();
