@@ -61,6 +61,7 @@ public class EnemyCodeMercenaryState_Seek : SKState<EnemyCodeMercenary>
         var currentTarget = _context.currentTarget;
 
         var isThereASeekPosition = false;
+        var idleUpdated = false;
         var seekPosition = Vector3.zero;
         
         if (!currentTarget)
@@ -78,11 +79,13 @@ public class EnemyCodeMercenaryState_Seek : SKState<EnemyCodeMercenary>
                 else if (!_context.pathfinderMover.HasPath())
                 {
                     UpdateIdle(deltaTime);
+                    idleUpdated = true;
                 }
             }
             else
             {
                 UpdateIdle(deltaTime);
+                idleUpdated = true;
             }
         }
 
@@ -114,7 +117,7 @@ public class EnemyCodeMercenaryState_Seek : SKState<EnemyCodeMercenary>
                 
                 elapsedIdleTime = 0;
             }
-            else
+            else if (!idleUpdated)
             {
                 UpdateIdle(deltaTime);
             }
