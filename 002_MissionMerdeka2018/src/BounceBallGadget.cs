@@ -170,6 +170,7 @@ public class BounceBallGadget : Gadget
             // Flattening the normal keeps the reflected line horizontal, so bounces off slopes do
             // not send it up or down.
             normal.y = 0;
+            normal.Normalize();
             Vector3 reflectDirection = Vector3.Reflect(direction, normal);
             RaycastLine(bounceCount + 1, hit.point, reflectDirection);
         }
