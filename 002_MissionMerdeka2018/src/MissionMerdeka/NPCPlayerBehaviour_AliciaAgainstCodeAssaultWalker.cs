@@ -121,18 +121,16 @@ namespace MissionMerdeka {
 
             // Should find new evade point if:
             PlayerActionController actionController = (PlayerActionController)agent.playerActionController;
-            // The enemy-to-agent vector despite its name: it measures how close the walker is to
-            // the agent, not to an evade point.
             bool isTargetingPlayer = targetEnemy.currentTarget == actionController.playerEntity;
-            Vector3 dirTargetEnemyToEvadePoint = targetEnemy.transform.position - agent.transform.position;
-            dirTargetEnemyToEvadePoint.y = 0f;
+            Vector3 agentToTargetEnemy = targetEnemy.transform.position - agent.transform.position;
+            agentToTargetEnemy.y = 0f;
             // Agent is targeted by enemy.
             if (
                 isTargetingPlayer ||
                 // No evade point is selected yet.
                 currentEvadePoint == null ||
                 // Agent's position is not in an evade point area.
-                dirTargetEnemyToEvadePoint.sqrMagnitude < Mathf.Pow(evadeDistance, 2f)
+                agentToTargetEnemy.sqrMagnitude < Mathf.Pow(evadeDistance, 2f)
             ) {
                 shouldFindNewEvadePoint = true;
             }
