@@ -122,15 +122,15 @@ public class EnemyCodeMagneticDroid : GenericEnemy
             targetHeight = groundHit.point.y + hoverHeight;
         }
 
-        // Despite its name this holds a vertical velocity that moves toward hoverHeight above the
-        // ground, or toward the absolute height when no ground is hit.
-        float currentHeight = velocity.y;
+        // Moves toward hoverHeight above the ground, or toward hoverHeight as an absolute height
+        // when no ground is hit.
+        float verticalVelocity = velocity.y;
 
-        currentHeight += (targetHeight - transform.position.y) * damping * GameTime.deltaTime;
+        verticalVelocity += (targetHeight - transform.position.y) * damping * GameTime.deltaTime;
 
         var newVelocity = velocity;
 
-        newVelocity.Set(velocity.x, currentHeight, velocity.z);
+        newVelocity.Set(velocity.x, verticalVelocity, velocity.z);
 
         velocity = newVelocity;
     }
