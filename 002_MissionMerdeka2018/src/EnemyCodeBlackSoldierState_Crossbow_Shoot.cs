@@ -109,19 +109,17 @@ public class EnemyCodeBlackSoldierState_Crossbow_Shoot : SKState<EnemyCodeMercen
 			toTargetVector.y = 0;
 
 			// Chase if target is out of Fire shootRange
-			var shouldFire = toTargetVector.sqrMagnitude < Mathf.Pow(agent.shootRange, 2);
-			// Despite its name this is a bool: true while within shootRange plus extraShootRange,
-			// for example closer than 10 to 14 with the default ranges.
-			var sqrDistanceToTarget = toTargetVector.sqrMagnitude < Mathf.Pow(agent.shootRange + agent.extraShootRange, 2);
-			if (!shouldFire && !sqrDistanceToTarget)
+			var isInShootRange = toTargetVector.sqrMagnitude < Mathf.Pow(agent.shootRange, 2);
+			var isInExtraShootRange = toTargetVector.sqrMagnitude < Mathf.Pow(agent.shootRange + agent.extraShootRange, 2);
+			if (!isInShootRange && !isInExtraShootRange)
 			{
 				agent.stateMachine.changeState<EnemyCodeMercenaryState_Seek>();
 				return;
 			}
 
-			// Firing uses the extended range, so shouldFire only matters when deciding whether to
+			// Firing uses the extended range, so isInShootRange only matters when deciding whether to
 			// chase.
-			if (sqrDistanceToTarget)
+			if (isInExtraShootRange)
 			{
 				Shoot(targetPosition);
 			}
