@@ -17,7 +17,7 @@ public class EnemyCodeFlameWheeler : EnemyCodeDrone
 
     private bool shouldActivateFlamethrower;
     private float lastFlamethrowerActivationTime;
-	private float elapsedFlamethrowerCooldownCountdown;
+	private float flamethrowerCooldownCountdown;
 
     protected override void UpdateAction()
     {
@@ -60,13 +60,13 @@ public class EnemyCodeFlameWheeler : EnemyCodeDrone
         if (flamethrower.isActivated && Time.time - lastFlamethrowerActivationTime > flamethrowerActivationDurationMin)
         {
             flamethrower.isActivated = false;
-            elapsedFlamethrowerCooldownCountdown = flamethrowerCooldownDuration;
+            flamethrowerCooldownCountdown = flamethrowerCooldownDuration;
         }
 
         // Counts down below zero while idle; any value of zero or less allows firing.
-        elapsedFlamethrowerCooldownCountdown -= Time.deltaTime;
+        flamethrowerCooldownCountdown -= Time.deltaTime;
 
-        bool canOpenFlamethrower = elapsedFlamethrowerCooldownCountdown <= 0;
+        bool canOpenFlamethrower = flamethrowerCooldownCountdown <= 0;
 
         if (canOpenFlamethrower == false)
         {
