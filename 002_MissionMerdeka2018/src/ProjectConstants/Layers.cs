@@ -35,12 +35,12 @@ namespace ProjectConstants
 		/// </summary>
 		public static int onlyIncluding(params int[] layers)
 		{
-			int num = 0;
-			foreach (int num2 in layers)
+			int mask = 0;
+			foreach (int layer in layers)
 			{
-				num |= 1 << num2;
+				mask |= 1 << layer;
 			}
-			return num;
+			return mask;
 		}
 
 		/// <summary>
