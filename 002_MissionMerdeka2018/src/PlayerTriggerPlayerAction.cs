@@ -19,8 +19,6 @@ public class PlayerTriggerPlayerAction : MonoBehaviour
         triggerEnterEvent.GetPersistentTarget(0);
     }
 
-    PlayerEntity pe;
-    bool b;
     private string methodName = string.Empty;
     public float delayInvoke;
     public Component scriptObject;
