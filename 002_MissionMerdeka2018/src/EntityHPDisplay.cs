@@ -36,7 +36,7 @@ public class EntityHPDisplay : MonoBehaviour
         }
         if (onHpTextUpdated != null)
         {
-            string hpString = String.Format(hpStringFormat, (int)hp);
+            string hpString = String.Format(hpStringFormat, hp);
             onHpTextUpdated.Invoke(hpString);
         }
         float hpPercent = 0f;
@@ -44,7 +44,7 @@ public class EntityHPDisplay : MonoBehaviour
         {
             // Example: hp 30 of hpMax 120 gives 25, which the range event receives as 0.25. An
             // hpMax of zero yields infinity or NaN.
-            hpPercent = ((float)hp / (float)entity.hpMax) * 100f;
+            hpPercent = (hp / (float)entity.hpMax) * 100f;
         }
         if (onHpRangeValueUpdated != null)
         {
@@ -57,7 +57,7 @@ public class EntityHPDisplay : MonoBehaviour
         if (onHpPercentTextUpdated != null)
         {
             // The percentage is passed as float, so the format string controls rounding.
-            string hpPercentString = String.Format(hpPercentStringFormat, (float)hpPercent);
+            string hpPercentString = String.Format(hpPercentStringFormat, hpPercent);
             onHpPercentTextUpdated.Invoke(hpPercentString);
         }
     }
