@@ -16,9 +16,9 @@ public class PlayerStatsPanelController : MonoBehaviour
     {
         this.playerEntity = playerEntity;
 
-        // The meter has one slot per whole hp point, so the value is truncated.
-        hpMeter.maxValue = (int)playerEntity.hpMax;
-        hpMeter.value = (int)playerEntity.hp;
+        // The meter has one slot per hp point.
+        hpMeter.maxValue = playerEntity.hpMax;
+        hpMeter.value = playerEntity.hp;
 
         Sprite characterIconSprite = null;
         if (playerEntity.useCustomCharacterIcon)
@@ -46,7 +46,7 @@ public class PlayerStatsPanelController : MonoBehaviour
             return;
         }
 
-        hpMeter.value = (int)playerEntity.hp;
+        hpMeter.value = playerEntity.hp;
 
         // Energy is shown as a 0 to 1 fraction; an energyMax of zero gives an infinite or NaN
         // value.
