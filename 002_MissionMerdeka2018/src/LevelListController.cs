@@ -60,7 +60,7 @@ public class LevelListController : MonoBehaviour
 
         int levelCount = worldLevelInfo.levelCount;
         // For example, 30 levels at 12 per page gives 3 pages, the last holding 6.
-        int pageCount = (int)Mathf.CeilToInt((float)levelCount / (float)itemsPerPage);
+        int pageCount = Mathf.CeilToInt((float)levelCount / itemsPerPage);
 
         // Generate Pages
         for (int i = 0; i < pageCount; i++)
