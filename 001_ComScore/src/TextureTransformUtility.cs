@@ -224,9 +224,9 @@ public static class TextureTransformUtility
         // Weights stay in [0, 1), so each channel stays between the two inputs. The byte cast
         // truncates rather than rounds.
         return new Color32(
-            (byte)(c1.r + (float)(c2.r - c1.r) * value),
-            (byte)(c1.g + (float)(c2.g - c1.g) * value),
-            (byte)(c1.b + (float)(c2.b - c1.b) * value),
-            (byte)(c1.a + (float)(c2.a - c1.a) * value));
+            (byte)(c1.r + (c2.r - c1.r) * value),
+            (byte)(c1.g + (c2.g - c1.g) * value),
+            (byte)(c1.b + (c2.b - c1.b) * value),
+            (byte)(c1.a + (c2.a - c1.a) * value));
     }
 }

@@ -34,7 +34,7 @@ public class TransformScaleAspectRatioController : MonoBehaviour
 		{
 			// Screen aspect over reference aspect, e.g. 1080x1920 against 3:4 gives 0.5625/0.75 =
 			// 0.75.
-			return ((float)Screen.width / (float)Screen.height) / (aspectRatioWidth / aspectRatioHeight);
+			return ((float)Screen.width / Screen.height) / (aspectRatioWidth / aspectRatioHeight);
 		}
 	}
 }

@@ -93,7 +93,7 @@ public class LevelModeGameManager : GameManager
             {
                 // Example: 45 of 50 gives 0.9, which is 3 stars without revival and 2 stars with
                 // any revival.
-                float collectionPercentage = (float)collectedCronBlockValue / (float)totalCronBlockValue;
+                float collectionPercentage = (float)collectedCronBlockValue / totalCronBlockValue;
 
                 if (revivalCount == 0 
                     && collectionPercentage >= MinCronBlockCollectionPercentForStar3)

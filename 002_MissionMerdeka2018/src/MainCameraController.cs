@@ -156,7 +156,7 @@ public class MainCameraController : Singleton<MainCameraController>
 			return Vector3.zero;
 		}
 
-		averageLockedOnTargetPosition /= (float)lockedOnTargets.Count;
+		averageLockedOnTargetPosition /= lockedOnTargets.Count;
 		
 		return averageLockedOnTargetPosition;
 	}

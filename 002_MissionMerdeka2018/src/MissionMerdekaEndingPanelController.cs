@@ -34,7 +34,7 @@ public class MissionMerdekaEndingPanelController : UIViewController {
         videoImage.texture = videoPlayer.texture;
 
         // Calculate and set aspect ratio of the video player.
-        float aspectRatio = (float)videoImage.texture.width / (float)videoImage.texture.height;
+        float aspectRatio = (float)videoImage.texture.width / videoImage.texture.height;
         videoImageAspectRatioFitter.aspectRatio = aspectRatio;
     }
 

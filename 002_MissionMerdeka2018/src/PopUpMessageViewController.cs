@@ -89,7 +89,7 @@ public class PopUpMessageViewController : UIViewController
             messageImage.texture = messageInfoImageTexture;
             // Width divided by height, e.g. 1024 by 512 gives 2.0.
             messageImageAspectRatioFitter.aspectRatio = (float) messageImage.texture.width/
-                        (float) messageImage.texture.height;
+                        messageImage.texture.height;
         }
 
 

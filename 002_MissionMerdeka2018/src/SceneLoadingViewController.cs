@@ -16,7 +16,7 @@ public class SceneLoadingViewController : SceneTransitionController {
 			// sets the meter to 5 (4.6 rounded).
 			_progress = Mathf.Clamp01(value);
 			textProgress.text = string.Format("{0}%", Mathf.RoundToInt(_progress * 100f));
-			progressMeter.value = Mathf.RoundToInt(_progress * (float)progressMeterMaxValue);
+			progressMeter.value = Mathf.RoundToInt(_progress * progressMeterMaxValue);
 		}
 	}
 

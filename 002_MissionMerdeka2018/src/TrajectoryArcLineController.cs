@@ -47,7 +47,7 @@ public class TrajectoryArcLineController : MonoBehaviour
         {
             // Runs 0..1 inclusive so the ends land on the start and end points; pointCount 1
             // divides by zero.
-            fracComplete = (float)i / ((float)pointCount - 1f);
+            fracComplete = i / (pointCount - 1f);
 
             P1 = Vector3.Slerp(vs, ve, fracComplete);
 

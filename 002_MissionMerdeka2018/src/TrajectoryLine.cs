@@ -111,7 +111,7 @@ public class TrajectoryLine : MonoBehaviour
 
             for (int j = 0; j < numParticles; j++)
             {
-                var position = points[i] + (normDir * (float)j * interval);
+                var position = points[i] + (normDir * j * interval);
 
                 SetParticle(particlePointIndex, position);
                 particlePointIndex++;

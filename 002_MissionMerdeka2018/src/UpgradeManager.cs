@@ -29,7 +29,7 @@ public abstract class UpgradeItem {
     /// </summary>
     public float levelProgressPercent {
         get {
-            return Mathf.Clamp01((float)(currentLevel - baseLevel) / (float)(levelLimit - baseLevel));
+            return Mathf.Clamp01((float)(currentLevel - baseLevel) / (levelLimit - baseLevel));
         }
     }
 
