@@ -110,7 +110,7 @@ public class BounceBallGadget : Gadget
             // Energy is checked on press but taken on release, so it may drop below the cost in
             // between.
             ownerEntity.energy -= prefab.energyCost;
-            var obj = ObjectPool.Spawn(prefab, firingPoint.position) as BounceBall;
+            var obj = ObjectPool.Spawn(prefab, firingPoint.position);
             obj.Initialize();
             obj.SetMovementDirection(transform.forward);
             obj.ownerEntity = ownerEntity;

@@ -166,7 +166,7 @@ public class CamouflageSuitGadget : Gadget
             if (analyzationEffect != null)
                 analyzationEffect.Play();
             if (dataStreamAttractor == null && dataStreamAttractorPrefab != null)
-                dataStreamAttractor = ObjectPool.Spawn(dataStreamAttractorPrefab) as ParticleAttractor;
+                dataStreamAttractor = ObjectPool.Spawn(dataStreamAttractorPrefab);
             // The attractor is parented to the target so the stream follows it and flows toward
             // the player.
             if (dataStreamAttractor != null && selectedTarget != null && selectedTarget.gameObject.activeInHierarchy)
@@ -223,7 +223,7 @@ public class CamouflageSuitGadget : Gadget
         disguiseEntitiesLookup.TryGetValue(targetInfo.entityPrefab, out entity);
         if (entity == null)
         {
-            entity = (PlayerEntity)GameObject.Instantiate(targetInfo.entityPrefab);
+            entity = GameObject.Instantiate(targetInfo.entityPrefab);
             disguiseEntitiesLookup.Add(targetInfo.entityPrefab, entity);
         }
         var targetIdentity = entity.GetComponent<DisguiseIdentity>();

@@ -36,7 +36,7 @@ public class CatWeapon : PlayerWeapon
 
         CatWeaponLevelStats currentStats = LevelStatsUtility.GetCurrentStats(statsList, level);
 
-        CatScratch scratchInstance = (CatScratch)ObjectPool.Spawn(currentStats.scratchPrefab);
+        CatScratch scratchInstance = ObjectPool.Spawn(currentStats.scratchPrefab);
         // The offset is rotated by the weapon, so it stays in front regardless of facing.
         scratchInstance.transform.position = transform.position + (transform.rotation * scratchPositionOffset);
         scratchInstance.transform.rotation = transform.rotation;

@@ -158,7 +158,7 @@ public class ChargeProjectileGadget : Gadget
         var prefab = levelStats.projectilePrefab;
         // Energy is taken at release even though it was checked only at press.
         ownerEntity.energy -= levelStats.energyCost;
-        var obj = ObjectPool.Spawn(prefab, firingPoint.position) as Projectile;
+        var obj = ObjectPool.Spawn(prefab, firingPoint.position);
 		Vector3 velocity = Vector3.zero;
 		// Only a quick tap (no aiming) may auto-target the nearest enemy; an aimed shot always
 		// goes forward.

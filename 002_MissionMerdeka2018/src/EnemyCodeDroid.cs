@@ -247,7 +247,7 @@ public class EnemyCodeDroid : GenericEnemy
         {
             // Detection always forces Alert, even mid-attack; Alert moves on to Seek once line of
             // sight is confirmed.
-            EnemyCodeDroid_Alert state = stateMachine.changeState<EnemyCodeDroid_Alert>() as EnemyCodeDroid_Alert;
+            EnemyCodeDroid_Alert state = stateMachine.changeState<EnemyCodeDroid_Alert>();
             state.inspectPosition = currentTarget.transform.position;
             state.begin();
         }

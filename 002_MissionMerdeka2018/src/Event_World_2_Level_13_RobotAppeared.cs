@@ -55,7 +55,7 @@ public class Event_World_2_Level_13_RobotAppeared : GameEventObject
         GameEventUtil.TogglePlayerControllability(Singleton<PlayerCharactersManager>.instance.selectedPlayer, true);
 
         // Waiting for the robot to be destroyed
-        (Singleton<MainCameraController>.instance as MainCameraController).AddLockedOnTarget(robot.transform, robot.gameObject);
+        Singleton<MainCameraController>.instance.AddLockedOnTarget(robot.transform, robot.gameObject);
 
         // A robot that has been destroyed (null) also ends the wait.
         while (robot != null && !robot.isDestroyed)
@@ -73,7 +73,7 @@ public class Event_World_2_Level_13_RobotAppeared : GameEventObject
         GameEventUtil.ToggleControlUI(false);
         GameEventUtil.TogglePlayerControllability(Singleton<PlayerCharactersManager>.instance.selectedPlayer, false);
 
-        (Singleton<MainCameraController>.instance as MainCameraController).RemoveLockedOnTarget(robot.transform, robot.gameObject);
+        Singleton<MainCameraController>.instance.RemoveLockedOnTarget(robot.transform, robot.gameObject);
 
         yield return new WaitForSeconds(1);
         yield return StartCoroutine(GameEventUtil.ShowDialog(this, DialogPart_2));

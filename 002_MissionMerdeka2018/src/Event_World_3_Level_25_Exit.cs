@@ -34,7 +34,7 @@ public class Event_World_3_Level_25_Exit : GameEventObject
         // is ready, so anything that stops this coroutine before then leaves the game slowed.
         Time.timeScale = 0.2f;
 
-        AudioManager.CrossFadeMusic((AudioClip)null, 1f);
+        AudioManager.CrossFadeMusic(null, 1f);
         endingFader.Show();
 
         // Hidden again after the fader starts, in case something showed it during the focus and

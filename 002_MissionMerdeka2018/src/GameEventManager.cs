@@ -49,7 +49,7 @@ public class GameEventManager : Singleton<GameEventManager>
 
         // The instance gets the event name again, because the record key is read from the object's
         // name when it plays.
-        GameEventObject instance = Instantiate(eventObject) as GameEventObject;
+        GameEventObject instance = Instantiate(eventObject);
         instance.name = eventName;
         instance.transform.SetParent(transform);
 

@@ -426,7 +426,7 @@ public class MissionManager : Singleton<MissionManager>
             return;
         }
 
-        MissionObject mission = (MissionObject)Instantiate(prefab);
+        MissionObject mission = Instantiate(prefab);
         mission.id = record.id;
         mission.Initialize(record);
         // Parents under the manager's container; depends on instance being set.

@@ -117,7 +117,7 @@ public class RankingItemListController : MonoBehaviour
 
     private void CreateListItem(ScoreInfo scoreInfo)
     {
-        RankingListItem listItem = Instantiate(listItemPrefab) as RankingListItem;
+        RankingListItem listItem = Instantiate(listItemPrefab);
         listItem.Initialize(scoreInfo);
         listItems.Add(listItem);
 

@@ -18,7 +18,7 @@ public class RateAppPanelController : UIViewController
                 if (_instance == null)
                 {
                     GameObject prefab = Resources.Load<GameObject>(RateAppPanelPrefabInResources);
-                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab);
                     _instance = go.GetComponent<RateAppPanelController>();
                 }
             }

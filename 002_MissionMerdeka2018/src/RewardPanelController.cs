@@ -22,7 +22,7 @@ public class RewardPanelController : UIViewController
                 if (_instance == null)
                 {
                     GameObject prefab = Resources.Load<GameObject>(RewardPanelPrefabInResources);
-                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab);
                     _instance = go.GetComponent<RewardPanelController>();
                 }
             }

@@ -21,7 +21,7 @@ public class RewardedAdPanelController : UIViewController
                 if (_instance == null)
                 {
                     GameObject prefab = Resources.Load<GameObject>(RewardedAdPanelPrefabInResources);
-                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab);
                     _instance = go.GetComponent<RewardedAdPanelController>();
                 }
             }

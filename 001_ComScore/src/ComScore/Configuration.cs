@@ -215,10 +215,10 @@ public class Configuration
     /// name then value.
     /// </summary>
     private void _SCORConfig_SetPersistentLabelWithName(string name, string value, string uuid)
-	{ instance.Call("setPersistentLabel", (object[])new string[] {name, value}); }
+	{ instance.Call("setPersistentLabel", new string[] {name, value}); }
 
 	private void _SCORConfig_SetStartLabelWithName(string name, string value, string uuid)
-	{ instance.Call("setStartLabel", (object[])new string[] {name, value}); }
+	{ instance.Call("setStartLabel", new string[] {name, value}); }
 
 	/// <summary>
 	/// Wrapped in object[] so the single string is passed as one argument and not treated as a
