@@ -31,8 +31,7 @@ public static partial class Scenes
 
         foreach (AchievementId id in Enum.GetValues(typeof(AchievementId)))
         {
-            AchievementId achievementId = id;
-            Resources.Register("Achievement/AchievementObjects/Achievement_" + id, () => BuildAchievementObject(achievementId));
+            Resources.Register("Achievement/AchievementObjects/Achievement_" + id, () => BuildAchievementObject(id));
         }
         Resources.Register("Mission/MissionObjects/Mission_DestroyEnemy", () => new GameObject("Mission_DestroyEnemy", typeof(Mission_DestroyEnemy)));
         Resources.Register("Mission/MissionObjects/Mission_CompleteLevelInTime", () => new GameObject("Mission_CompleteLevelInTime", typeof(Mission_CompleteLevelInTime)));
