@@ -42,7 +42,6 @@ public class CharacterController_CTechMech : EntityCharacterController
             Entity hitEntity = hit.collider.GetComponent<Entity>();
             if (hitEntity != null)
             {
-                var entityPos = transform.position;
                 var pushForce = hit.moveDirection * contactPushForce;
                 if (isDashing)
                 {

@@ -12,8 +12,6 @@ public class EndGame_ThanosDeath : GameEventObject
 
     public override IEnumerator Play()
     {
-        PlayerEntity playerMika = PlayerCharactersManager.instance.selectedPlayer;
-
         GameEventUtil.ToggleControlUI(false);
         GameEventUtil.TogglePlayerControllability(PlayerCharactersManager.instance.selectedPlayer, false);
 

@@ -835,7 +835,6 @@ public class EntityCharacterController : MonoBehaviour
             return;
         }
 
-        Collider hitCollider = hitInfo.collider;
         Vector3 hitNormal = hitInfo.normal;
 
         // Any hit with a vertical component, such as a ramp or floor, is rejected. Only

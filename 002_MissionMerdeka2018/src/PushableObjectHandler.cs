@@ -306,10 +306,9 @@ public class PushableObjectHandler : InteractableObjectHandler
                 // distance needed for "facing" the handle, not for "interacting".
                 Vector3 snapPosition = GetHandleSnapPosition(handle, playerTransform, playerRadius);
                 Vector3 pathDirection = snapPosition - playerTransform.position;
-                RaycastHit hitInfo;
                 // Sphere cast with the player's radius, so gaps narrower than the capsule count as
                 // blocked; triggers are ignored.
-                if (!Physics.SphereCast(playerTransform.position, playerRadius, pathDirection, out hitInfo, pathDirection.magnitude, obstacleLayers, QueryTriggerInteraction.Ignore)) {
+                if (!Physics.SphereCast(playerTransform.position, playerRadius, pathDirection, out _, pathDirection.magnitude, obstacleLayers, QueryTriggerInteraction.Ignore)) {
                     obstacleDetected = false;
                 }
             }

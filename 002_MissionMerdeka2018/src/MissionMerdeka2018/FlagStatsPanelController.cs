@@ -21,7 +21,6 @@ namespace MissionMerdeka2018
 
 		private void Update ()
 		{
-			var hp = flagEntity.hp;
 			// The float cast avoids integer division; hp 40 of 200 gives 0.2.
 			var hpPercent = (float)flagEntity.hp / flagEntity.hpMax;
 			var totalHpPercent = hpPercent;
@@ -42,7 +41,6 @@ namespace MissionMerdeka2018
 					barrierHpPanel.SetActive(true);
 				}
 
-				var barrierHp = flagBarrier.hp;
 				var barrierHpPercent = (float)flagBarrier.hp / flagBarrier.hpMax;
 				barrierHpBar.fillAmount = barrierHpPercent;
 				// The total can reach 200%: a full flag plus a full barrier shows "200 %".
