@@ -10,8 +10,7 @@ public class EnemyCodeBoss_Detect :SKState<EnemyCodeBoss>{
 	{
         //init player targeted
 		base.begin();
-        Entity currentTarget = _context.currentTarget;
-        currentTarget = Singleton<PlayerCharactersManager>.instance.selectedPlayer;
+        Entity currentTarget = Singleton<PlayerCharactersManager>.instance.selectedPlayer;
         // An invisible player counts as no target, which sends the boss into the lock laser
         // routine.
         currentTarget = currentTarget == null ? null : currentTarget.invisible ? null : currentTarget;
