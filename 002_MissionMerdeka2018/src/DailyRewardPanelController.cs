@@ -40,7 +40,7 @@ public class DailyRewardPanelController : UIViewController
         {
             rewardListItems = new List<DailyRewardListItem>();
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < GameData.MaxDailyRewardDays; i++)
             {
                 DailyRewardListItem listItem = Instantiate(rewardListItemPrefab);
                 listItem.transform.SetParent(rewardListItemContainer, false);
