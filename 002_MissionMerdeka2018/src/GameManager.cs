@@ -89,8 +89,9 @@ public class GameManager : Singleton<GameManager>
         }
         set
         {
-            // Kept within 0..999999999, so negative additions never drop the count below zero.
-            _collectedCronCount = Mathf.Clamp(value, 0, 999999999);
+            // Kept within 0..GameData.MaxCurrency, so negative additions never drop the count below
+            // zero.
+            _collectedCronCount = Mathf.Clamp(value, 0, GameData.MaxCurrency);
 
             // The UI counter is refreshed on every set, so a GameUIManager instance must exist
             // before the first assignment in Start.

@@ -55,8 +55,8 @@ public class LevelResultViewController : UIViewController
 		get { 
 			return _collectedCronCount; 
 		} set {
-			// Clamped so the displayed count never goes below 0 or above 999999999.
-			_collectedCronCount = Mathf.Clamp(value, 0, 999999999);
+			// Clamped so the displayed count never goes below 0 or above GameData.MaxCurrency.
+			_collectedCronCount = Mathf.Clamp(value, 0, GameData.MaxCurrency);
 			textCollectedCronCount.text = _collectedCronCount.ToString();
 		}
 	}

@@ -18,9 +18,9 @@ public class PlayerCronPanelController : UIViewController
         }
         set
         {
-            // Keeps the stored and shown count between 0 and 999,999,999, and any set updates the
-            // text.
-            _cronCount = Mathf.Clamp(value, 0, 999999999);
+            // Keeps the stored and shown count between 0 and GameData.MaxCurrency, and any set
+            // updates the text.
+            _cronCount = Mathf.Clamp(value, 0, GameData.MaxCurrency);
             textCronCount.text = _cronCount.ToString();
         }
     }
