@@ -90,6 +90,14 @@ public class EnemyCodeTurret : GenericEnemy {
     }
 
     /// <summary>
+    /// The transform that turns toward targets: the rotator, or the turret itself when it has none.
+    /// </summary>
+    public Transform GetRotator()
+    {
+        return rotator != null ? rotator : transform;
+    }
+
+    /// <summary>
     /// Animator and projectile weapons run only while the turret is visible on screen.
     /// </summary>
     protected override void OnVisible(VisibilityEventRelay sender)

@@ -44,13 +44,12 @@ public class EnemyCodeTurret_LockOnTarget : SKState<EnemyCodeTurret>
     public override void update(float deltaTime)
     {
         Entity target = _context.currentTarget;
-        Transform rotator = _context.rotator != null ? _context.rotator : _context.transform;
 
         // Update target lost
         if (target != null) {
             // Sight is tested along the rotator's facing; after lostTargetDuration without sight
             // the target is dropped.
-            if (!_context.IsTargetInLineOfSight(target.transform, rotator.forward)) {
+            if (!_context.IsTargetInLineOfSight(target.transform, _context.GetForwardDirection())) {
                 elapsedTargetLostTime += deltaTime;
                 if (elapsedTargetLostTime > _context.lostTargetDuration) {
                     _context.LostCurrentTarget();
@@ -77,12 +76,12 @@ public class EnemyCodeTurret_LockOnTarget : SKState<EnemyCodeTurret>
             }
             if (_context.canRotate) {
                 Vector3 targetLookAtPosition = _context.transform.position + deltaPos;
-                _context.LookAt(targetLookAtPosition, rotator, _context.freezeRotationY);
+                _context.LookAt(targetLookAtPosition, _context.GetRotator(), _context.freezeRotationY);
             }
 
             // Fire
             if (_context.IsRendererVisible() && deltaPos.sqrMagnitude < Mathf.Pow(_context.firingDistance, 2)) {
-                float lookAtDot = Vector3.Dot(deltaPos.normalized, rotator.forward);
+                float lookAtDot = Vector3.Dot(deltaPos.normalized, _context.GetForwardDirection());
                 if (lookAtDot > _context.minFiringDirectionDot) {
 
                     // The start delay counts only while fire conditions hold, and it is never

@@ -24,7 +24,7 @@ public class EnemyCodeTurret_Scout : SKState<EnemyCodeTurret>
         for (int i = 0; i < 2; ++i) {
             int directionSign = i * 2 - 1;
             Vector3 destinationDirection = Quaternion.AngleAxis(_context.scoutAngleRange * directionSign, Vector3.up) * _context.startLookDirection;
-            float angle = Vector3.Angle(GetRotator().forward, destinationDirection);
+            float angle = Vector3.Angle(_context.GetForwardDirection(), destinationDirection);
             if (angle < minAngle) {
                 minAngle = angle;
                 scoutRotationDirectionSign = directionSign;
@@ -70,17 +70,12 @@ public class EnemyCodeTurret_Scout : SKState<EnemyCodeTurret>
 
         Vector3 destinationDirection = Quaternion.AngleAxis(_context.scoutAngleRange * scoutRotationDirectionSign, Vector3.up) * _context.startLookDirection;
         Vector3 destinationPosition = _context.transform.position + destinationDirection;
-        _context.LookAt(destinationPosition, GetRotator(), _context.freezeRotationY);
+        _context.LookAt(destinationPosition, _context.GetRotator(), _context.freezeRotationY);
 
-        float angle = Vector3.Angle(GetRotator().forward, destinationDirection);
+        float angle = Vector3.Angle(_context.GetForwardDirection(), destinationDirection);
         // Counts as arrived within 1 degree of the end, then starts the rest.
         if (angle < 1f) {
             idle = true;
         }
-    }
-
-    private Transform GetRotator()
-    {
-        return _context.rotator != null ? _context.rotator : _context.transform;
     }
 }
