@@ -103,16 +103,23 @@ public class DisguiseTests
         Assert.Equal(VirtualPadType.PlayerStandard, VirtualPadController.instance.actionPanelController.virtualPadType);
     }
 
-    [Fact]
-    public void CurveBulletThatHitsNothingEndsWhenRozasEnergyRunsOutAndGivesBackTimeAndMovement()
+    /// <summary>Ranked mission 3 started with Roza's curve bullet on her second slot, Roza chosen by her stats panel.</summary>
+    static CurveBulletGadget PlayAsRozaWithCurveBullet(out PlayerEntity roza)
     {
         TestGame.Fresh();
         Equip(CharacterId.Roza, GadgetId.CurveBullet, 1);
         TestGame.Load("Rank_1_Mission_3");
         LevelTests.WaitForStart();
-        PlayerEntity roza = PlayerCharactersManager.instance.GetPlayer(CharacterId.Roza);
+        roza = PlayerCharactersManager.instance.GetPlayer(CharacterId.Roza);
         TapStatsPanel(roza);
-        var gadget = (CurveBulletGadget)roza.actionController.GetEquippedGadget(1);
+        return (CurveBulletGadget)roza.actionController.GetEquippedGadget(1);
+    }
+
+    [Fact]
+    public void CurveBulletThatHitsNothingEndsWhenRozasEnergyRunsOutAndGivesBackTimeAndMovement()
+    {
+        PlayerEntity roza;
+        CurveBulletGadget gadget = PlayAsRozaWithCurveBullet(out roza);
 
         // Fired ahead, past the soldiers: the game slows down and Roza stands still while she steers it.
         Program.PressGadgetButton(1, 1f / 30f);
@@ -132,13 +139,8 @@ public class DisguiseTests
     [Fact]
     public void CurveBulletThatHitsAWallEndsItsSlowMotionEveryShot()
     {
-        TestGame.Fresh();
-        Equip(CharacterId.Roza, GadgetId.CurveBullet, 1);
-        TestGame.Load("Rank_1_Mission_3");
-        LevelTests.WaitForStart();
-        PlayerEntity roza = PlayerCharactersManager.instance.GetPlayer(CharacterId.Roza);
-        TapStatsPanel(roza);
-        var gadget = (CurveBulletGadget)roza.actionController.GetEquippedGadget(1);
+        PlayerEntity roza;
+        CurveBulletGadget gadget = PlayAsRozaWithCurveBullet(out roza);
         Collider wall = GameObject.Find("Floor").GetComponent<Collider>();
         // The pool gives the second shot the first shot's bullet back.
         for (int shot = 0; shot < 2; shot++)
