@@ -1142,7 +1142,7 @@ public class GameData : IGameData
 
 	public bool IsRankedMissionCompleted( string id )
 	{
-        return rankedMissionRecordsLookup.ContainsKey( id );
+        return rankedMissionRecordsLookup.ContainsKey( id ) && rankedMissionRecordsLookup[ id ].isCompleted;
     }
 
 	public void ClearAllRankedMissionRecords() 

@@ -378,6 +378,7 @@ public class ModesTests
         GameData data = GameDataManager.gameData;
         for (int level = 1; level <= 9; level++) data.SetRankedMissionRecord("Rank_1_Mission_" + level, 1, level, true, 1);
         data.SetRankedMissionRecord("Rank_1_Mission_10", 1, 10, false, 1);
+        Assert.False(data.IsRankedMissionCompleted("Rank_1_Mission_10"));
         data.SetHighestRankAchieved(1);
         TestGame.Load("LevelSelection");
         OpenMode("RankedMissionModeButton");
