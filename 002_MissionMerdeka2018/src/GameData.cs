@@ -912,7 +912,7 @@ public class GameData : IGameData
 		if ( totalSeconds <= 0 )
 		{
 			// Add mission token.
-			int tokenCount = Mathf.RoundToInt( Mathf.Abs( totalSeconds ) / MissionTokenRefillDuration );
+			int tokenCount = Mathf.FloorToInt( Mathf.Abs( totalSeconds ) / MissionTokenRefillDuration ) + 1;
 
 			// At least 1 token.
 			tokenCount = Mathf.Max( tokenCount, 1 );

@@ -103,6 +103,17 @@ public class AchievementMissionDailyTests
     }
 
     [Fact]
+    public void MissionTokensOwedSinceTheGameClosedAreAllCreditedOnLoad()
+    {
+        string dir = Start();
+        // Closed with no token, 1.4 refill periods (of 24 hours) past the refill's end: that end and one full period give two.
+        GameDataManager.gameData.missionToken = 0;
+        GameDataManager.gameData.missionTokenRefillEndTime = DateTime.Now.AddHours(-24 * 1.4);
+        Engine.Quit();
+        Assert.Equal(2, Saved(dir).missionToken);
+    }
+
+    [Fact]
     public void DailyRewardIsOfferedOnceALevelIsClearedAndGivenOnceADay()
     {
         Start();
