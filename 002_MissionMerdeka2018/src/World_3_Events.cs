@@ -83,17 +83,20 @@ public class Event_World_3_Level_10_Explosion : GameEventObject
         if (entity != PlayerCharactersManager.instance.selectedPlayer)
             return;
 
-        // The listener is removed on the first player entry, so later trigger hits cannot start a
-        // second ending.
+        // Both the listener and the countdown's handler are removed on the first player entry, so
+        // neither a later trigger hit nor the countdown can start a second ending.
         destinationTrigger.onTriggerEnter.RemoveListener(OnDestinationReached);
+        timer.CountdownFinishedEvent -= OnTimerCountdownFinished;
 
         StartCoroutine(ProcessEnding(true));
     }
 
     void OnTimerCountdownFinished()
     {
-        // Unsubscribing first makes sure the ending starts only once for this timer.
+        // Unsubscribing both first makes sure the ending starts only once, even if the player
+        // reaches the destination during the fade.
         timer.CountdownFinishedEvent -= OnTimerCountdownFinished;
+        destinationTrigger.onTriggerEnter.RemoveListener(OnDestinationReached);
 
         StartCoroutine(ProcessEnding(false));
     }
