@@ -24,7 +24,7 @@ public class EnemyCodeBoss : GenericEnemy
     /// <summary>
     /// Each lock attack lengthens the next one by the increment, capped at this maximum.
     /// </summary>
-    public float lockLaserDurationMax = 5f;
+    public float lockLaserDurationMax = 12f;
     public float lockLaserChargeTime = 2f;
     public float lockLaserChargeDecrement = 0.2f;
     /// <summary>
