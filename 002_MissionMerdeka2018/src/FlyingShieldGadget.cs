@@ -99,8 +99,8 @@ public class FlyingShieldGadget : Gadget
                 // Flattened so the character only turns horizontally toward the target.
                 toNearestTarget.y = 0;
                 playerCharacterController.LookAtDirection(toNearestTarget);
-                // Without a nearest target, aimTarget keeps whatever it held, and the shield uses
-                // firingPoint's forward only when it's null.
+                // Without a nearest target, aimTarget stays null, as the shield's Deactivate left it,
+                // and the shield flies along firingPoint's forward.
                 flyingShield.aimTarget = playerActionController.equippedWeapon.nearestTarget;
             }
 
