@@ -912,10 +912,8 @@ public class GameData : IGameData
 		if ( totalSeconds <= 0 )
 		{
 			// Add mission token.
+			// At least 1 token: the end reached, plus one for each full period after it.
 			int tokenCount = Mathf.FloorToInt( Mathf.Abs( totalSeconds ) / MissionTokenRefillDuration ) + 1;
-
-			// At least 1 token.
-			tokenCount = Mathf.Max( tokenCount, 1 );
 			
 			missionToken += tokenCount;
 
@@ -1142,7 +1140,8 @@ public class GameData : IGameData
 
 	public bool IsRankedMissionCompleted( string id )
 	{
-        return rankedMissionRecordsLookup.ContainsKey( id ) && rankedMissionRecordsLookup[ id ].isCompleted;
+        RankedMissionRecord record = GetRankedMissionRecord( id );
+        return record != null && record.isCompleted;
     }
 
 	public void ClearAllRankedMissionRecords() 
